@@ -1,0 +1,300 @@
+using I2.Loc;
+using System.Collections.Generic;
+using BitBenderGames;
+using UnityEngine;
+using UnityEngine.UI;
+using Assets._GarvoVoLibs.Net;
+using System;
+using garvoVo.Logic.RENRATRO.Model;
+using garvoVo.Logic.RENRATRO.Controller;
+using garvoVo.Logic.RENRATRO.Model.Controllers;
+using garvoVo.Logic.RENRATRO.Controller.FactionCreators;
+using garvoVo.Logic.RENRATRO.Model.Controllers.FactionCreators;
+using garvoVo.Logic.RENRATRO.Model.Map;
+using System.IO;
+using Debug = Assets._GarvoVoLibs.Db;
+
+public class PlayersManager : zfMonoBehaviourSingleton<PlayersManager>
+{
+    [SerializeField]
+    private PlayerDataHolder[] playerDataHolders;
+    [SerializeField]
+    private FactionButton[] factionButtons;
+    [SerializeField]
+    private GameObject factionSelection;
+    [SerializeField]
+    private GameObject closeButton;
+    [SerializeField]
+    private GameObject closeBackground;
+    [SerializeField]
+    private GameObject visibilityButton;
+    public InputField InputField;
+    Dictionary<FactionType, GameObject> factionDictionary = new Dictionary<FactionType, GameObject>();
+    public bool Shown;
+    public zfCanvasGroupTweener MapCover;
+
+    private FactionType selectedFaction;
+    private Guid playerId;
+
+    void Start()
+    {
+        foreach (FactionButton factionButton in factionButtons)
+        {
+            factionDictionary[factionButton.FactionType] = factionButton.Object;
+        }
+    }
+
+    public void Init(bool factionChoice, Guid id)
+    {
+        ReadNotes();
+        visibilityButton.SetActive(factionChoice);
+        if (factionChoice)
+        {
+            visibilityButton.GetComponent<zfUGUITweener>().StartTransition("Enter");
+        }
+        Shown = true;
+        zfMonoBehaviourSingleton<LeftSideTerraformManager>._.Exit();
+        zfMonoBehaviourSingleton<RightSideRoundOverviewManager>._.Exit();
+        closeButton.SetActive(!factionChoice);
+        closeBackground.SetActive(!factionChoice);
+        Camera.main.GetComponent<MobileTouchCamera>().enabled = false;
+        playerId = id;
+        var game = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data;
+        for (int i = 0; i < playerDataHolders.Length; i++)
+        {
+            if (i < game.Players.Count)
+            {
+                playerDataHolders[i].gameObject.SetActive(true);
+                playerDataHolders[i].Init(game.Players[game.PlayerGuidsSorted[i]], !factionChoice);
+            }
+            else
+            {
+                playerDataHolders[i].gameObject.SetActive(false);
+            }
+        }
+        factionSelection.SetActive(factionChoice);
+        if (factionChoice)
+        {
+            foreach (var pair in factionDictionary)
+            {
+                switch (pair.Key)
+                {
+                    case(FactionType.CHAOS_MAGICIANS):
+                    case (FactionType.GIANTS):
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.BLUE));
+                        break;
+                    case(FactionType.WITCHES):
+                    case (FactionType.AUREN):
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.WHITE));
+                        break;
+                    case (FactionType.FAKIRS):
+                    case (FactionType.NOMADS):
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.BLACK));
+                        break;
+                    case (FactionType.CULTISTS):
+                    case (FactionType.HALFLINGS):
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.BROWN));
+                        break;
+                    case (FactionType.MERMAIDS):
+                    case (FactionType.SWARMLINGS):
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.GREEN));
+                        break;
+                    case (FactionType.YETIS):
+                    case (FactionType.ICE_MAIDENS):
+                        if(game.FireAndIce)
+                            pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.ICE));
+                        else
+                            pair.Value.SetActive(false);
+                        break;
+                    case (FactionType.SHAPESHIFTERS):
+                    case (FactionType.RIVERWALKERS):
+                        if (game.FireAndIce)
+                            pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.RIVER));
+                        else
+                            pair.Value.SetActive(false);
+                        break;
+                    case (FactionType.ACOLYTES):
+                    case (FactionType.DRAGONLORDS):
+                        if (game.FireAndIce)
+                            pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.LAVA));
+                        else
+                            pair.Value.SetActive(false);
+                        break;
+                    case (FactionType.ALCHEMISTS):
+                    case (FactionType.DARKLINGS):
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.RED));
+                        break;
+                    case (FactionType.ENGINEERS):
+                    case (FactionType.DWARVES):
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.GREY));
+                        break;
+                }
+            }
+        }
+        GetComponent<zfUGUITweener>().StartTransition("Enter");
+        foreach(var randomAnimator in GetComponentsInChildren<RandomAnimator>())
+        {
+            randomAnimator.Animator.enabled = true;
+        }
+    }
+
+    public void FactionClicked(string faction)
+    {
+        if (zfMonoBehaviourSingleton<MainGameScreenManager>._.InTutorial)
+        {
+            if (zfMonoBehaviourSingleton<MainGameScreenManager>._.TutorialStep != 104 || faction != "Witches")
+            {
+                return;
+            }
+        }
+        if (zfMonoBehaviourSingleton<MainGameScreenManager>._.InTutorial)
+        {
+            zfMonoBehaviourSingleton<MainGameScreenManager>._.AdvanceTutorial();
+        }
+        var player = PlayerController.CreatePlayer("dummy", Guid.Empty, false);
+        selectedFaction = (FactionType)Enum.Parse(typeof(FactionType), faction);
+        switch (selectedFaction)
+        {
+            case FactionType.GIANTS:
+                GiantsCreator.Create(player, false);
+                break;
+            case FactionType.CHAOS_MAGICIANS:
+                ChaosMagiciansCreator.Create(player, false);
+                break;
+            case FactionType.WITCHES:
+                WitchesCreator.Create(player, false);
+                break;
+            case FactionType.AUREN:
+                AurenCreator.Create(player, false);
+                break;
+            case FactionType.NOMADS:
+                NomadsCreator.Create(player, false);
+                break;
+            case FactionType.FAKIRS:
+                FakirsCreator.Create(player, false);
+                break;
+            case FactionType.HALFLINGS:
+                HalflingsCreator.Create(player, false);
+                break;
+            case FactionType.CULTISTS:
+                CultistsCreator.Create(player, false);
+                break;
+            case FactionType.SWARMLINGS:
+                SwarmlingsCreator.Create(player, false);
+                break;
+            case FactionType.MERMAIDS:
+                MermaidsCreator.Create(player, false);
+                break;
+            case FactionType.ICE_MAIDENS:
+                IceMaidensCreator.Create(player, false);
+                break;
+            case FactionType.YETIS:
+                YetisCreator.Create(player, false);
+                break;
+            case FactionType.SHAPESHIFTERS:
+                ShapeshiftersCreator.Create(player, false);
+                break;
+            case FactionType.RIVERWALKERS:
+                RiverwalkersCreator.Create(player, false);
+                if (zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data.NetworkGameInfos == null || zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data.NetworkGameInfos.Version > 39)
+                {
+                    player.Ressources[18] = 1;
+                }
+                break;
+            case FactionType.DRAGONLORDS:
+                DragonlordsCreator.Create(player, false);
+                break;
+            case FactionType.ACOLYTES:
+                AcolytesCreator.Create(player, false);
+                break;
+            case FactionType.DARKLINGS:
+                DarklingsCreator.Create(player, false);
+                break;
+            case FactionType.ALCHEMISTS:
+                AlchemistsCreator.Create(player, false);
+                break;
+            case FactionType.DWARVES:
+                DwarvesCreator.Create(player, false);
+                break;
+            case FactionType.ENGINEERS:
+                EngineersCreator.Create(player, false);
+                break;
+        }
+        zfMonoBehaviourSingleton<RaceViewManager>._.Init(player, true, true);
+        zfMonoBehaviourSingleton<zfTransitionQueueManager>._.Play("EnterPlayerScreenRaceView1");
+    }
+
+    public void SelectedFaction()
+    {
+        zfMonoBehaviourSingleton<zfTransitionQueueManager>._.Play("ExitAllPlayerScreens");
+        MonoBehaviourSingleton<SoundManager>.Instance.Stop(selectedFaction + "_Full");
+        zfMonoBehaviourSingleton<MessageManager>._.RequestCompleteChooseFaction(selectedFaction, playerId);
+        Hide(false);
+        if(zfMonoBehaviourSingleton<MainGameScreenManager>._.InTutorial)
+        {
+            Game game = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data;
+            zfMonoBehaviourSingleton<MessageManager>._.RequestCompleteChooseFaction(FactionType.ENGINEERS, game.PlayerOrder[1]);
+        }
+    }
+
+    public void RejectedFaction()
+    {
+        MonoBehaviourSingleton<SoundManager>.Instance.Stop(selectedFaction + "_Full");
+        zfMonoBehaviourSingleton<zfTransitionQueueManager>._.Play("ExitAllPlayerScreens");
+    }
+
+    public void Hide(bool save)
+    {
+        zfMonoBehaviourSingleton<LeftSideTerraformManager>._.Hide();
+        zfMonoBehaviourSingleton<RightSideRoundOverviewManager>._.Hide();
+        GetComponent<zfUGUITweener>().StartTransition("Exit");
+        Camera.main.GetComponent<MobileTouchCamera>().enabled = true;
+        foreach (var randomAnimator in GetComponentsInChildren<RandomAnimator>())
+        {
+            randomAnimator.Animator.enabled = false;
+        }
+        if (save)
+            SaveLocalNotes();
+    }
+
+    public void ToggleVisibility()
+    {
+        if (Shown)
+        {
+            GetComponent<zfUGUITweener>().StartTransition("Out");
+            visibilityButton.GetComponent<zfUGUITweener>().StartTransition("Out");
+            Shown = false;
+        }
+        else
+        {
+            GetComponent<zfUGUITweener>().StartTransition("Enter");
+            visibilityButton.GetComponent<zfUGUITweener>().StartTransition("Enter");
+            Shown = true;
+        }
+    }
+
+    public void SaveLocalNotes()
+    {
+        try
+        {
+            var json = JsonHelper.Serialize(InputField.text);
+
+            string filePath = "/notes";
+            UnifiedIO.Directory.Create(filePath);
+
+            UnifiedIO.File.WriteText(filePath + "/" + zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.CurrentGameGuid + ".note", json);
+        }
+        catch (Exception e)
+        {
+            Debug.LogException("Saving failed: ", e);
+        }
+    }
+
+    void ReadNotes()
+    {
+        if (!UnifiedIO.File.Exists("/notes/" + zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.CurrentGameGuid + ".note"))
+            return;
+        var file = UnifiedIO.File.ReadText("/notes/" + zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.CurrentGameGuid + ".note");
+        InputField.text = JsonHelper.Deserialize<string>(file);
+    }
+}

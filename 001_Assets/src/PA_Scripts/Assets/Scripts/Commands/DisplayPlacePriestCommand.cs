@@ -1,0 +1,59 @@
+namespace Assets.Scripts.Commands
+{
+    using System;
+
+    using Promises;
+
+    using garvoVo.Logic.RENRATRO.Controller;
+    using garvoVo.Logic.RENRATRO.Model;
+    using garvoVo.Logic.RENRATRO.Model.Actions;
+   
+    using I2.Loc;
+
+    /// <summary>
+    /// Command for display a placing priest
+    /// </summary>
+    public class DisplayPlacePriestCommand : ICommand
+    {
+        public DisplayPlacePriestCommand(Guid playerId)
+        {
+            this.PlayerId = playerId;
+        }
+
+        private Guid PlayerId { get; set; }
+
+        public Promise<Exception> Execute()
+        {
+            var def = new Deferred<Exception>();
+            try
+            {
+                this.DoExecute(def);
+            }
+            catch (Exception e)
+            {
+                def.Reject(e);
+            }
+
+            return def.Promise();
+        }
+
+        private void DoExecute(Deferred<Exception> def)
+        {
+            PlayerInfosManager._.GetPlayerInfo(PlayerId).ShowSource(IncomeSource.PowerAction, PlayerId); 
+            
+            GameLogicController.RequestPlacePriest(GameHolder.Instance.GetCurrentGameData().Data, this.PlayerId, MessageManager.Instance);
+
+            def.Resolve();
+        }
+
+        public string MessageAsString()
+        {
+            var game = GameHolder._.GetCurrentGameData().Data;
+            return string.Format(
+                ScriptLocalization.Get("DisplayPlacePriestCommand"),
+                ScriptLocalization.Get("FactionName" + game.Players[this.PlayerId].Faction));
+        }
+
+    }
+
+}

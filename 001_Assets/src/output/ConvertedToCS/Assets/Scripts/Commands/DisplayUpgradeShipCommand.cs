@@ -1,0 +1,43 @@
+using System;
+using garvoVo.Logic.RENRATRO.Controller;
+using garvoVo.Logic.RENRATRO.Model.Actions;
+
+namespace Assets.Scripts.Commands
+{
+    public class DisplayUpgradeShipCommand : ICommand
+	{
+		public DisplayUpgradeShipCommand (Guid playerId)
+		{
+			PlayerId = playerId;
+		}
+	
+	    private Guid PlayerId { get; set; }
+	
+	    public Promises.Promise<System.Exception> Execute()
+	    {
+	        var def = new Promises.Deferred<System.Exception>();
+	        try
+	        {
+                this.DoExecute(def);
+            }
+	        catch (System.Exception e)
+	        {
+	            def.Reject(e);
+	        }
+	        return def.Promise();
+	    }
+		
+		private void DoExecute (Promises.Deferred<System.Exception> def)
+		{
+            PlayerInfosManager._.GetPlayerInfo(this.PlayerId).ShowSource(IncomeSource.UpgradeShip, this.PlayerId);
+			GameLogicController.RequestUpgradeShip (GameHolder.Instance.GetCurrentGameData().Data, PlayerId, MessageManager.Instance);
+		    def.Resolve();
+		}
+
+		public string MessageAsString()
+		{
+            var currentGame = GameHolder._.GetCurrentGameData().Data;
+		    return string.Format(I2.Loc.ScriptLocalization.Get("DisplayUpgradeShipCommand"), I2.Loc.ScriptLocalization.Get("FactionName" + currentGame.Players[this.PlayerId].Faction.ToString()));
+		}
+	}
+}

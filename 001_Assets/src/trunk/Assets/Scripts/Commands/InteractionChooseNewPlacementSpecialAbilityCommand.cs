@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BitBenderGames;
+using garvoVo.Logic.RENRATRO.AI;
+using garvoVo.Logic.RENRATRO.Model;
+using garvoVo.Logic.RENRATRO.Model.Map;
+using I2.Loc;
+using Promises;
+using _GarvoVoLibs;
+using UnityEngine;
+using zUnity;
+
+namespace Assets.Scripts.Commands
+{
+    public class InteractionChooseNewPlacementSpecialAbilityCommand : ICommand
+    {
+        public InteractionChooseNewPlacementSpecialAbilityCommand(Guid playerId)
+        {
+            PlayerId = playerId;
+        }
+
+        private void DoExecute(Deferred<Exception> def)
+        {
+            var gameData = GameHolder.Instance.GetCurrentGameData();
+            if (gameData.IsLocal && gameData.AiPlayers.Contains(PlayerId) || AIHolder.Instance.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId))
+            {
+                var playernumber = gameData.Data.PlayerGuidsSorted.IndexOf(PlayerId);
+                System.Threading.ThreadPool.QueueUserWorkItem(o =>
+                {
+                    try
+                    {
+                        AIHolder.Instance.SelectedAI(playernumber).AI.ChooseNewPlacementSpecialAbility(
+                            GameHolder.Instance.
+                                       GetCurrentGameData().Data,
+                            GameHolder.Instance.
+                                       GetCurrentGameData().
+                                       Data.Players[PlayerId],
+                            MessageManager.Instance);
+                    }
+                    catch (Exception err)
+                    {
+                        Db.LogException(err.Message, err);
+                    }
+                });
+
+
+                def.Resolve();
+                return;
+            }
+            if (gameData.LocalPlayers.Contains(PlayerId))
+            {
+                PrompterManager.Instance.Show(ScriptLocalization.Get("InteractionChooseNewPlacementSpecialAbility"));
+                var camcomponent = Camera.main.GetComponent<MobileTouchCamera>();
+                var player = gameData.Data.Players[PlayerId];
+                Action<FieldColor> onColorChosen = color =>
+                {
+                    zfTransitionQueueManager._.Play("ExitAllPlayerScreens", () => MapGOManager._.GoToOverview().Done(() =>
+                    {
+                        camcomponent.enabled = true;
+                        MessageManager._.RequestCompleteChooseColor(color, player.Id);
+                    }));
+                };
+                Action onColorCancel = () => { zfTransitionQueueManager._.Play("ExitAllPlayerScreens", () => MapGOManager._.GoToOverview().Done(() => { camcomponent.enabled = true; MessageManager._.TryInteraction(this); })); };
+                camcomponent.enabled = false;
+                zfTransitionQueueManager._.Play("EnterPlayerScreenTerraform");
+                var disabledTitleColors = new List<FieldColor>();
+                disabledTitleColors.Add(gameData.Data.ColorToColorless); 
+                foreach (var ability in player.SpecialAbilities)
+                {
+                    switch (ability)
+                    {
+                        case SpecialAbility.CanExtractRed: disabledTitleColors.Add(FieldColor.CRed); break; 
+                    
+                        case SpecialAbility.CanExtractBrown: disabledTitleColors.Add(FieldColor.CBrown); break;
+
+                        case SpecialAbility.CanExtractYellow: disabledTitleColors.Add(FieldColor.CYellow); break;
+
+                        case SpecialAbility.CanExtractGreen: disabledTitleColors.Add(FieldColor.CGreen); break;
+
+                        case SpecialAbility.CanExtractBlue: disabledTitleColors.Add(FieldColor.CBlue); break;
+
+                        case SpecialAbility.CanExtractOrange: disabledTitleColors.Add(FieldColor.COrange); break;
+
+                        case SpecialAbility.CanExtractPurple: disabledTitleColors.Add(FieldColor.CPurple); break;
+                    }
+
+                }
+                TerraformViewManager._.InitChooseFactionColor(player, onColorChosen, onColorCancel, disabledTitleColors);
+                def.Resolve();
+                return;
+            }
+            def.Resolve();
+        }
+
+        public string MessageAsString()
+        {
+            var game = GameHolderBase<garvoVo.Logic.RENRATRO.Model.Game, garvoVo.Logic.RENRATRO.Model.Player, garvoVo.Logic.RENRATRO.Model.Statistics>._.GetCurrentGameData().Data;
+            return string.Format(I2.Loc.ScriptLocalization.Get("InteractionChooseNewPlacementSpecialAbilityCommand"), I2.Loc.ScriptLocalization.Get("FactionName" + game.Players[PlayerId].Faction)); 
+        }
+
+        private Guid PlayerId { get; set; }
+
+        #region ICommand Members
+
+        public Promise<Exception> Execute()
+        {
+            var def = new Deferred<Exception>();
+            try
+            {
+                DoExecute(def);
+            }
+            catch (Exception e)
+            {
+                def.Reject(e);
+            }
+
+            return def.Promise();
+        }
+
+        #endregion
+    }
+}
