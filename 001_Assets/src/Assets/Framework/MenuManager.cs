@@ -1,0 +1,10 @@
+using garvoVo.Logic.RENRATRO.Model;
+
+public class MenuScreenManager : MenuScreenManagerBase<Game, Player, Statistics>
+{
+}
+
+/// <summary>RENRATRO's main menu.</summary>
+public class MenuManager : MenuScreenManager
+{
+}

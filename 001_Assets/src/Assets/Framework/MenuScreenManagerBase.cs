@@ -1,0 +1,14 @@
+/// <summary>The main menu: FullyLoaded brings it in once the intro or a game has left the screen.</summary>
+public class MenuScreenManagerBase<TGame, TPlayer, TStatistics> : zfMonoBehaviourSingleton<MenuScreenManagerBase<TGame, TPlayer, TStatistics>>
+{
+    public bool Loaded { get; private set; }
+
+    public void FullyLoaded(bool showMenu = true)
+    {
+        Loaded = true;
+        if (showMenu)
+        {
+            zfTransitionQueueManager._.Play("MenuStart");
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace garvoVo.Logic.RENRATRO.Model
+{
+    public class Player
+    {
+    }
+}

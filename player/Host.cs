@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Player
+{
+    /// <summary>
+    /// Runs the frame loop and does what a player's input lines ask; after each line it runs frames until the
+    /// scene is idle and reports the new log lines, the sounds that started or stopped and the texts that changed.
+    /// </summary>
+    public class Host
+    {
+        public const float FrameTime = 1f / 30f;
+        private const int MaxFrames = 30 * 120;
+
+        private readonly StringWriter log = new StringWriter();
+        private Dictionary<string, string> texts = new Dictionary<string, string>();
+        private Dictionary<string, bool> sounds = new Dictionary<string, bool>();
+
+        public bool Quit { get; private set; }
+
+        public Host()
+        {
+            Debug.Out = log;
+            Scene.Build();
+        }
+
+        /// <summary>Runs the first frames and reports what the screen shows.</summary>
+        public string Start()
+        {
+            return Run(RunUntilIdle);
+        }
+
+        public string Step(string line)
+        {
+            string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                return "";
+            }
+            switch (words[0])
+            {
+                case "click":
+                    return Run(() => Click(string.Join(" ", words.Skip(1))));
+                case "call":
+                    object result = null;
+                    string report = Run(() => result = Call(words[1], words.Skip(2).ToArray()));
+                    return result == null ? report : (words[1] + " = " + result + "\n" + report).TrimEnd('\n');
+                case "wait":
+                    return Run(() => Frames((int)(float.Parse(words[1], CultureInfo.InvariantCulture) / FrameTime)));
+                case "show":
+                    RunUntilIdle();
+                    return string.Join("\n", Visible().Select(t => t.Key + ": " + t.Value));
+                case "quit":
+                    Quit = true;
+                    return "";
+                default:
+                    return "Unknown input. Use: click <object path>, call <Component>.<Method> [args], show, wait <seconds>, quit";
+            }
+        }
+
+        private string Run(Action action)
+        {
+            try
+            {
+                action();
+                RunUntilIdle();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e.InnerException ?? e);
+            }
+            return Report();
+        }
+
+        private static void Frames(int count)
+        {
+            for (int i = 0; i < Math.Max(1, count); i++)
+            {
+                Engine.Frame(FrameTime);
+            }
+        }
+
+        private static void RunUntilIdle()
+        {
+            Engine.Frame(FrameTime);
+            for (int i = 0; i < MaxFrames && Engine.Busy; i++)
+            {
+                Engine.Frame(FrameTime);
+            }
+        }
+
+        private static void Click(string path)
+        {
+            GameObject go = GameObject.Find(path);
+            if (go == null)
+            {
+                throw new ArgumentException("No active object at " + path);
+            }
+            Button button = go.GetComponent<Button>();
+            if (button == null)
+            {
+                throw new ArgumentException(path + " cannot be clicked");
+            }
+            button.onClick.Invoke();
+        }
+
+        private static object Call(string target, string[] args)
+        {
+            string[] parts = target.Split('.');
+            Type type = typeof(SoundManager).Assembly.GetTypes().FirstOrDefault(t => t.Name == parts[0]);
+            Component component = type == null ? null : (Component)UnityEngine.Object.FindObjectOfType(type);
+            if (component == null)
+            {
+                throw new ArgumentException("No active " + parts[0]);
+            }
+            MethodInfo method = type.GetMethods().FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length >= args.Length
+                && m.GetParameters().Skip(args.Length).All(p => p.IsOptional));
+            if (method == null)
+            {
+                throw new ArgumentException(parts[0] + " has no method " + parts[1] + " taking " + args.Length + " arguments");
+            }
+            ParameterInfo[] parameters = method.GetParameters();
+            object[] values = parameters.Select((p, i) => i < args.Length ? Parse(args[i], p.ParameterType) : p.DefaultValue).ToArray();
+            return method.Invoke(component, values);
+        }
+
+        private static object Parse(string text, Type type)
+        {
+            return type.IsEnum ? Enum.Parse(type, text, true) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+        }
+
+        private static string PathOf(Transform t)
+        {
+            return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+        }
+
+        private static bool Seen(Transform t)
+        {
+            for (; t != null; t = t.parent)
+            {
+                zfUGUITweener tweener = t.GetComponent<zfUGUITweener>();
+                if (tweener != null && !tweener.Shown)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>The texts a person sees: active, and in no panel that has moved out.</summary>
+        public static Dictionary<string, string> Visible()
+        {
+            return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => Seen(t.transform) && t.text.Length > 0)
+                .ToDictionary(t => PathOf(t.transform), t => t.text);
+        }
+
+        private string Report()
+        {
+            var report = new StringBuilder(log.ToString());
+            log.GetStringBuilder().Clear();
+            Dictionary<string, bool> nowSounds = UnityEngine.Object.FindObjectsOfType<AudioSource>().ToDictionary(s => s.name, s => s.isPlaying);
+            foreach (var s in nowSounds.Where(s => sounds.TryGetValue(s.Key, out bool was) ? was != s.Value : s.Value))
+            {
+                report.AppendLine("sound: " + s.Key + (s.Value ? " plays" : " stops"));
+            }
+            sounds = nowSounds;
+            Dictionary<string, string> nowTexts = Visible();
+            foreach (var t in nowTexts.Where(t => !texts.TryGetValue(t.Key, out string was) || was != t.Value))
+            {
+                report.AppendLine(t.Key + ": " + t.Value);
+            }
+            foreach (string gone in texts.Keys.Where(k => !nowTexts.ContainsKey(k)))
+            {
+                report.AppendLine(gone + ": (gone)");
+            }
+            texts = nowTexts;
+            return report.ToString().TrimEnd('\n');
+        }
+    }
+}
