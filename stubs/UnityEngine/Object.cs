@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: objects, the GameObject/Transform hierarchy, components and the MonoBehaviour lifecycle.
+// Stand-in for the Unity engine: objects, Instantiate/Destroy, the GameObject/Transform hierarchy, components and the MonoBehaviour lifecycle.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,8 +9,10 @@ namespace UnityEngine
 {
     public class Object
     {
+        [NonSerialized]
         internal bool destroyed;
 
+        [field: NonSerialized]
         public string name { get; set; }
 
         public static void Destroy(Object obj)
@@ -23,6 +25,109 @@ namespace UnityEngine
             {
                 c.gameObject.RemoveComponent(c);
             }
+        }
+
+        /// <summary>
+        /// Clones the original's GameObject hierarchy and its components: references into the hierarchy point to the clones,
+        /// serialized arrays, lists, [Serializable] classes and UnityEvents are copied; Awake/OnEnable run on active clones.
+        /// </summary>
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            GameObject source = original as GameObject ?? ((Component)(object)original).gameObject;
+            var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+            GameObject clone = source.CloneTree(null, map);
+            clone.name = source.name + "(Clone)";
+            foreach (Component c in clone.components)
+            {
+                c.name = clone.name;
+            }
+            foreach (var pair in map.ToList())
+            {
+                if (pair.Key is Component)
+                {
+                    CopyFields(pair.Key, pair.Value, map);
+                }
+            }
+            if (clone.activeInHierarchy)
+            {
+                Engine.HierarchyActivated(clone, true);
+            }
+            return (T)map[original];
+        }
+
+        private static void CopyFields(object from, object to, Dictionary<object, object> map)
+        {
+            for (Type t = from.GetType(); t != null && t != typeof(object); t = t.BaseType)
+            {
+                bool engine = t.Assembly == typeof(Object).Assembly;
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    bool serialized = engine || (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly;
+                    object value;
+                    if (serialized && !f.IsDefined(typeof(NonSerializedAttribute), false) && TryCopy(f.GetValue(from), map, out value))
+                    {
+                        f.SetValue(to, value);
+                    }
+                }
+            }
+        }
+
+        /// <summary>The clone of a serialized value; false for what the engine does not serialize (the clone keeps its own).</summary>
+        private static bool TryCopy(object value, Dictionary<object, object> map, out object copy)
+        {
+            copy = value;
+            if (value == null || value is string || value.GetType().IsValueType)
+            {
+                return true;
+            }
+            object known;
+            if (map.TryGetValue(value, out known))
+            {
+                copy = known;
+                return true;
+            }
+            Type type = value.GetType();
+            if (value is Object)
+            {
+                return true;
+            }
+            if (value is Delegate d)
+            {
+                copy = d.Target != null && map.TryGetValue(d.Target, out known) ? Delegate.CreateDelegate(type, known, d.Method) : d;
+                return true;
+            }
+            if (value is Array array)
+            {
+                Array items = (Array)array.Clone();
+                map[value] = copy = items;
+                for (int i = 0; i < items.Length; i++)
+                {
+                    object item;
+                    TryCopy(array.GetValue(i), map, out item);
+                    items.SetValue(item, i);
+                }
+                return true;
+            }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var list = (IList)Activator.CreateInstance(type);
+                map[value] = copy = list;
+                foreach (object element in (IList)value)
+                {
+                    object item;
+                    TryCopy(element, map, out item);
+                    list.Add(item);
+                }
+                return true;
+            }
+            if (type.Assembly != typeof(object).Assembly && type.IsDefined(typeof(SerializableAttribute), false))
+            {
+                map[value] = copy = type.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(type)
+                    : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+                CopyFields(value, copy, map);
+                return true;
+            }
+            return false;
         }
 
         public static T FindObjectOfType<T>() where T : Object
@@ -86,7 +191,7 @@ namespace UnityEngine
         {
             this.name = name;
             all.Add(this);
-            AddComponent<Transform>();
+            AddComponent<RectTransform>();
         }
 
         public Transform transform
@@ -161,6 +266,29 @@ namespace UnityEngine
             return c;
         }
 
+        /// <summary>Copies this object and its children without their fields; map gets original to clone.</summary>
+        internal GameObject CloneTree(Transform parent, Dictionary<object, object> map)
+        {
+            var clone = new GameObject(name) { activeSelfValue = false };
+            clone.transform.SetParent(parent);
+            clone.activeSelfValue = activeSelfValue;
+            map[this] = clone;
+            map[transform] = clone.transform;
+            foreach (Component c in components.Skip(1))
+            {
+                Component copy = (Component)Activator.CreateInstance(c.GetType());
+                copy.gameObject = clone;
+                copy.name = name;
+                clone.components.Add(copy);
+                map[c] = copy;
+            }
+            foreach (Transform child in transform.children)
+            {
+                child.gameObject.CloneTree(clone.transform, map);
+            }
+            return clone;
+        }
+
         internal void RemoveComponent(Component c)
         {
             if (activeInHierarchy)
@@ -222,6 +350,7 @@ namespace UnityEngine
 
     public class Component : Object
     {
+        [field: NonSerialized]
         public GameObject gameObject { get; internal set; }
 
         public Transform transform
@@ -252,11 +381,27 @@ namespace UnityEngine
 
     public class Transform : Component, IEnumerable
     {
+        [NonSerialized]
         internal readonly List<Transform> children = new List<Transform>();
+        [NonSerialized]
+        private Transform parentValue;
 
-        public Transform parent { get; private set; }
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
+        public Quaternion localRotation { get; set; } = Quaternion.identity;
+
+        public Transform parent
+        {
+            get { return parentValue; }
+            set { SetParent(value); }
+        }
+
+        /// <summary>The rotation kept as given: the stand-in does not turn positions.</summary>
+        public Quaternion rotation
+        {
+            get { return localRotation; }
+            set { localRotation = value; }
+        }
 
         public Vector3 position
         {
@@ -281,7 +426,7 @@ namespace UnityEngine
             {
                 parent.children.Remove(this);
             }
-            parent = newParent;
+            parentValue = newParent;
             if (parent != null)
             {
                 parent.children.Add(this);
@@ -289,6 +434,15 @@ namespace UnityEngine
             if (was != gameObject.activeInHierarchy)
             {
                 Engine.HierarchyActivated(gameObject, !was);
+            }
+        }
+
+        public void SetSiblingIndex(int index)
+        {
+            if (parent != null)
+            {
+                parent.children.Remove(this);
+                parent.children.Insert(Math.Min(index, parent.children.Count), this);
             }
         }
 
@@ -320,6 +474,13 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Every object's transform is a RectTransform here, so UI code finds one on any object.</summary>
+    public sealed class RectTransform : Transform
+    {
+        public Vector2 anchoredPosition { get; set; }
+        public Vector2 sizeDelta { get; set; }
+    }
+
     public class Behaviour : Component
     {
         private bool enabledValue = true;
@@ -349,7 +510,9 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
+        [NonSerialized]
         internal bool awoken;
+        [NonSerialized]
         internal bool started;
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -481,6 +644,7 @@ namespace UnityEngine
                 co.Step();
             }
             coroutines.RemoveAll(c => c.done);
+            Input.EndFrame();
         }
 
         /// <summary>Destroys every object and clears the clock and the singletons' scene (a new scene).</summary>
@@ -537,21 +701,23 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Wakes or puts to sleep the components of root and of its children that are active themselves.</summary>
         internal static void HierarchyActivated(GameObject root, bool active)
         {
-            foreach (GameObject go in root.transform.Tree().Where(g => g.activeSelf).ToList())
+            foreach (Component c in root.components.ToList())
             {
-                foreach (Component c in go.components.ToList())
+                if (active)
                 {
-                    if (active)
-                    {
-                        Wake(c);
-                    }
-                    else
-                    {
-                        Sleep(c);
-                    }
+                    Wake(c);
                 }
+                else
+                {
+                    Sleep(c);
+                }
+            }
+            foreach (Transform child in root.transform.children.ToList().Where(t => t.gameObject.activeSelf))
+            {
+                HierarchyActivated(child.gameObject, active);
             }
         }
 
@@ -575,9 +741,16 @@ namespace UnityEngine
                     {
                         continue;
                     }
+                    if (!typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(GameObject))
+                    {
+                        var asset = (Object)Activator.CreateInstance(f.FieldType);
+                        asset.name = f.Name;
+                        f.SetValue(c, asset);
+                        continue;
+                    }
                     var go = new GameObject(f.Name);
                     go.transform.SetParent(c.transform);
-                    f.SetValue(c, f.FieldType == typeof(GameObject) ? go : f.FieldType == typeof(Transform) ? go.transform : go.AddComponent(f.FieldType));
+                    f.SetValue(c, f.FieldType == typeof(GameObject) ? go : typeof(Transform).IsAssignableFrom(f.FieldType) ? go.transform : go.AddComponent(f.FieldType));
                 }
             }
         }
