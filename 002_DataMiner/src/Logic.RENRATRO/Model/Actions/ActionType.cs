@@ -1,0 +1,33 @@
+using System;
+
+namespace garvoVo.Logic.RENRATRO.Model.Actions
+{
+    [Serializable]
+    public enum ActionType
+    {
+        Pass,
+        Terraform,
+        TerraformToColor,
+        PlaceHouse,
+        RiverwalkerPlaceHouse,
+        UpgradeBuilding,
+        UpgradeBoat,
+        UpgradeShovel,
+        PlacePriestForCult,
+        SpendPriestForCult,
+        EarnChosenCult,
+        Optional,
+
+        TERRAFORM = Terraform,
+        TERRAFORM_TO_COLOR = TerraformToColor,
+        BUILD_RIVERWALKER_HOUSE = RiverwalkerPlaceHouse,
+        RiverWalkerPlaceHouse = RiverwalkerPlaceHouse,
+        EARN_CHOSEN_CULT = EarnChosenCult,
+        // The pending action is read as an EarnChosenCultAction.
+        Choose = EarnChosenCult,
+        // The cult board then asks for the cult to advance on.
+        ChooseRessource = EarnChosenCult,
+        PowerActionSimpleChooseRessource = EarnChosenCult,
+        OPTIONAL_ACTION = Optional
+    }
+}

@@ -1,0 +1,75 @@
+using System;
+
+namespace garvoVo.Logic.RENRATRO.Model.Actions
+{
+    [Serializable]
+    public enum IncomeSource
+    {
+        // 0: default(IncomeSource) is "no source shown".
+        None,
+        Round,
+        Terraform,
+        HouseLevel,
+        TradeHouseLevel,
+        TempleLevel,
+        CastleLevel,
+        SanctuaryLevel,
+        ShovelLevel,
+        BoatLevel,
+        WorkerPriest,
+        GroundGain,
+        // PlayerInfo.ShowSource shows exchange (source - 12).
+        Exchange_1 = 12,
+        Exchange_2,
+        Exchange_3,
+        Exchange_4,
+        Exchange_5,
+        Exchange_6,
+        Exchange_7,
+        Exchange_8,
+        // PlayerInfo.ShowSource shows favour tile (source - 20).
+        Feat_1 = 20,
+        Feat_2,
+        Feat_3,
+        Feat_4,
+        Feat_5,
+        Feat_6,
+        Feat_7,
+        Feat_8,
+        Feat_9,
+        Feat_10,
+        Feat_11,
+        Feat_12,
+        Miracle_Coins_1,
+        Miracle_Coins_2,
+        Miracle_Coins_3,
+        Miracle_Coins_4,
+        Miracle_Coins_5,
+        Miracle_Coins_6,
+        RoundScroll,
+        Pass,
+        // Power action i (0..5) is PowerAction + 1 + i; PlayerInfo.ShowSource shows power action (source - 52).
+        PowerAction = 51,
+        PowerAction1,
+
+        // Set after the bank closes: no source shown.
+        NoSource = None,
+        Main = None,
+        // Labels of the merged building income in the income previews.
+        Turn = Round,
+        All = Round,
+        BeginMove = Round,
+        UpgradeShip = BoatLevel,
+        UpgradeShovel = ShovelLevel,
+        // Paired with BuildingType.Sawmill/Smeltery/Tribe/IceBank.
+        UpgradeSawmill = TradeHouseLevel,
+        UpgradeSmeltery = TempleLevel,
+        UpgradeTribe = CastleLevel,
+        UpgradeIceBank = SanctuaryLevel,
+        // Shown as power actions 0..3.
+        RoundPower_Fire = PowerAction1,
+        RoundPower_Water = PowerAction1 + 1,
+        RoundPower_Earth = PowerAction1 + 2,
+        RoundPower_Air = PowerAction1 + 3
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+
+namespace garvoVo.Logic.RENRATRO.Model
+{
+    [Serializable]
+    public enum SpecialAbility
+    {
+        // Riverwalkers' unlocked terrains, in FieldColor order (same colour names as FieldColor.C<colour>).
+        CanExtractBrown,
+        CanExtractPurple,
+        CanExtractBlue,
+        CanExtractGreen,
+        CanExtractOrange,
+        CanExtractRed,
+        CanExtractYellow,
+        PowerActionDiscount,
+        IgnoreExhausted,
+
+        // Power actions cost one power less.
+        ExtraCubeOnMagicAction = PowerActionDiscount,
+        // Power actions can be taken even when already used.
+        NoExhaustionOnMagicAction = IgnoreExhausted
+    }
+}
