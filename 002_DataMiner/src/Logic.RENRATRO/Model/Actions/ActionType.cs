@@ -17,6 +17,8 @@ namespace garvoVo.Logic.RENRATRO.Model.Actions
         SpendPriestForCult,
         EarnChosenCult,
         Optional,
+        PayChosenCult,
+        EarnNeighboringMana,
 
         TERRAFORM = Terraform,
         TERRAFORM_TO_COLOR = TerraformToColor,

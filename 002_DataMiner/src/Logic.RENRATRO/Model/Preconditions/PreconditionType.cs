@@ -6,6 +6,11 @@ namespace garvoVo.Logic.RENRATRO.Model.Preconditions
     public enum PreconditionType
     {
         Conquest,
-        ConquestOrTradehouse
+        ConquestOrTradehouse,
+        // The types of the precondition classes.
+        MinRessources,
+        MinScore,
+        CanAffordShovelOrHouse,
+        MermaidCityConnection
     }
 }
