@@ -79,6 +79,7 @@ namespace garvoVo.Logic.RENRATRO.Model
             FireAndIce = other.FireAndIce;
             KeepPassOrder = other.KeepPassOrder;
             FireIceScoring = other.FireIceScoring;
+            FactionScores = other.FactionScores == null ? null : new Dictionary<FactionType, int>(other.FactionScores);
             DictionaryToListRefactoringBugFixed = other.DictionaryToListRefactoringBugFixed;
             Copy = true;
         }
@@ -150,6 +151,9 @@ namespace garvoVo.Logic.RENRATRO.Model
 
         /// <summary>The extra final scoring (0..3), -1 for none.</summary>
         public int FireIceScoring { get; set; }
+
+        /// <summary>Starting VP per faction (the map's table) when map scores are used; null: every faction starts with 20.</summary>
+        public Dictionary<FactionType, int> FactionScores { get; set; }
 
         /// <summary>Older saves: the map and the extra costs have been moved from dictionaries to lists.</summary>
         public bool DictionaryToListRefactoringBugFixed { get; set; }

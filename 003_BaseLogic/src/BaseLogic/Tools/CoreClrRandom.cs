@@ -75,5 +75,15 @@ namespace garvoVo.BaseLogic.Tools
         {
             return InternalSample() * (1.0 / MBIG);
         }
+
+        /// <summary>A number from 0 to maxValue - 1 (0 when maxValue is 0), as System.Random's.</summary>
+        public int Next(int maxValue)
+        {
+            if (maxValue < 0)
+            {
+                throw new ArgumentOutOfRangeException(nameof(maxValue));
+            }
+            return (int)(NextDouble() * maxValue);
+        }
     }
 }
