@@ -102,6 +102,8 @@ namespace garvoVo.Logic.RENRATRO.Controller
             {
                 slots.AddRange(new[] { 3, 2, 2, 2 }.Select(amount => new PriestSlot { Amount = amount }));
             }
+            game.PowerActions = CreatePowerActions();
+            game.ExchangeActions = CreateExchangeActions();
             return game;
         }
 

@@ -22,7 +22,7 @@ namespace garvoVo.Logic.RENRATRO.Controller
             AskCurrentDecision(game, mm);
         }
 
-        /// <summary>A colour: an F&amp;I faction's terrain in the setup.</summary>
+        /// <summary>A colour: an F&amp;I faction's terrain in the setup; in the action phase a transformed field's.</summary>
         public static void RequestCompleteChooseColor(Game game, FieldColor color, Guid playerId, IRENRATROMessageManager mm)
         {
             bool done = false;
@@ -34,6 +34,9 @@ namespace garvoVo.Logic.RENRATRO.Controller
                 case GamePhases.ChooseVulcanColor:
                     done = TryChooseVulcanColor(game, color, playerId, mm);
                     break;
+                case GamePhases.PlayGame:
+                    done = TryCompleteMapColor(game, color, playerId, mm);
+                    break;
             }
             if (!done)
             {
@@ -41,7 +44,10 @@ namespace garvoVo.Logic.RENRATRO.Controller
             }
         }
 
-        /// <summary>A number: the field of an initial dwelling, the index of a bonus scroll in Game.RoundScrolls.</summary>
+        /// <summary>
+        /// A number: the field of an initial dwelling, the index of a bonus scroll in Game.RoundScrolls; in the action
+        /// phase a field to transform, upgrade or build on, or a favour tile (0..11).
+        /// </summary>
         public static void RequestCompleteChooseInteger(Game game, int value, Guid playerId, IRENRATROMessageManager mm)
         {
             bool done = false;
@@ -52,6 +58,9 @@ namespace garvoVo.Logic.RENRATRO.Controller
                     break;
                 case GamePhases.ExchangeScroll:
                     done = TryTakeInitialScroll(game, value, playerId, mm);
+                    break;
+                case GamePhases.PlayGame:
+                    done = TryCompleteMapInteger(game, value, playerId, mm);
                     break;
             }
             if (!done)
@@ -73,6 +82,9 @@ namespace garvoVo.Logic.RENRATRO.Controller
                 case GamePhases.ExchangeScroll:
                     game.RoundDescription.WaitingForEndTurn = false;
                     ContinueSetup(game, mm);
+                    break;
+                case GamePhases.PlayGame:
+                    NextPlayerTurn(game, mm);
                     break;
             }
         }
@@ -99,6 +111,12 @@ namespace garvoVo.Logic.RENRATRO.Controller
                     break;
                 case GamePhases.ExchangeScroll:
                     mm.InteractionExchangeScroll(current);
+                    break;
+                case GamePhases.PlayGame:
+                    if (!AskMapDecision(game, mm))
+                    {
+                        AskTurnDecision(game, mm);
+                    }
                     break;
             }
         }

@@ -81,6 +81,10 @@ namespace garvoVo.Logic.RENRATRO.Controller.FactionCreators
             {
                 player.SpecialAbilities.Add(SpecialAbility.PowerActionDiscount);
             }
+            if (faction == FactionType.Engineers)
+            {
+                player.AdditionalActions.Add(new RENRATROActionBase { Type = ActionType.PlaceBridge, Marker = MarkerType.FactionAction, PaymentDict = Cost(2, 0) });
+            }
         }
 
         private static void SetIncome(Player player, FactionType faction)

@@ -19,6 +19,14 @@ namespace garvoVo.Logic.RENRATRO.Model.Actions
         Optional,
         PayChosenCult,
         EarnNeighboringMana,
+        // Gains RessourceDict: ACT2..ACT4 and the exchanges (an EarnRessourceAction).
+        EarnRessource,
+        // Places a bridge: ACT1 and the Engineers' action.
+        PlaceBridge,
+        // Choosing favour tiles (a ChooseMiracleAction).
+        ChooseMiracle,
+        // The Chaos Magicians' stronghold action: two actions in one turn.
+        DoubleAction,
 
         TERRAFORM = Terraform,
         TERRAFORM_TO_COLOR = TerraformToColor,

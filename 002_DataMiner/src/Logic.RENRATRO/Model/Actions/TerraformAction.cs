@@ -9,12 +9,19 @@ namespace garvoVo.Logic.RENRATRO.Model.Actions
         public TerraformAction()
         {
             Type = ActionType.Terraform;
+            TargetField = -1;
         }
 
         public int FreeAmount { get; set; }
 
-        /// <summary>Spades of a cult reward between rounds (no teleport, no shipping bonus).</summary>
+        /// <summary>
+        /// Only the free spades, no dwelling, no teleport (as the client reads it): a cult reward between rounds, or the
+        /// spades left of an action after its dwelling or tunnelling / carpet flight.
+        /// </summary>
         public bool EndOfRound { get; set; }
+
+        /// <summary>The field chosen while its colour is asked (InteractionChooseTerraformColor); -1 before.</summary>
+        public int TargetField { get; set; }
 
         public override bool SameData(RENRATROActionBase other)
         {

@@ -11,6 +11,7 @@ namespace garvoVo.Logic.RENRATRO.Model.Rounds
         public RoundDescription()
         {
             AdditionalActionCostAsArray = new int[20];
+            BuiltFields = new List<int>();
         }
 
         public RoundDescription(RoundDescription other)
@@ -19,6 +20,8 @@ namespace garvoVo.Logic.RENRATRO.Model.Rounds
             CurrentPlayerID = other.CurrentPlayerID;
             WaitingForEndTurn = other.WaitingForEndTurn;
             AlreadyGettingMana = other.AlreadyGettingMana;
+            DoubleAction = other.DoubleAction;
+            BuiltFields = other.BuiltFields?.ConvertAll(f => f);
             AdditionalActionCostAsArray = (int[])other.AdditionalActionCostAsArray?.Clone();
             AdditionalActionCost = other.AdditionalActionCost == null ? null : new Dictionary<RessourceType, int>(other.AdditionalActionCost);
         }
@@ -31,6 +34,12 @@ namespace garvoVo.Logic.RENRATRO.Model.Rounds
 
         /// <summary>The current player has acted and only ends the turn (or converts) now.</summary>
         public bool WaitingForEndTurn { get; set; }
+
+        /// <summary>The current player takes one more action after the current one (Chaos Magicians' double action).</summary>
+        public bool DoubleAction { get; set; }
+
+        /// <summary>Fields built on or upgraded in the current action: their neighbours are offered power when its choices are made.</summary>
+        public List<int> BuiltFields { get; set; }
 
         /// <summary>A power gain is still being shown while the next choice is asked.</summary>
         public bool AlreadyGettingMana { get; set; }
