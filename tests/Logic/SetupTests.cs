@@ -119,7 +119,11 @@ namespace Tests.Logic
             game = New("FireIce1", 3, true);
             Do("ChooseFaction0", () => new G().StartGame(game, mm));
             Do("ChooseNewHomeColor0", Fac(0, F.IceMaidens));
-            Do("ChooseFaction1", Col(0, C.Lake));
+            Col(0, C.Lake)();
+            Refused(Int(0, 12));
+            // The Ice Maidens' favour tile at selection: FAV2, Water 1 + 3 and its power.
+            Do("ChooseFaction1", Int(0, 1));
+            Assert.Equal((1, 4, 5), (game.Players[ids[0]].ClaimedMiracles.Single(), Res(0)[(int)R.Water], Res(0)[(int)R.ManaBlack]));
             Refused(Fac(1, F.Mermaids));
             Do("ChooseFaction2", Fac(1, F.Dragonlords));
             Refused(Fac(2, F.Yetis));

@@ -17,7 +17,7 @@ namespace garvoVo.Logic.RENRATRO.Controller
     /// </summary>
     public partial class GameLogicController
     {
-        // The factions with a special action of their own in this issue (the Mermaids' town connection comes later).
+        // The factions with a special action of their own here (the Mermaids' and Shapeshifters': TryFireIceSpecialAction).
         private static readonly FactionType[] ActionFactions =
         {
             FactionType.Witches, FactionType.Auren, FactionType.Engineers, FactionType.Swarmlings, FactionType.ChaosMagicians, FactionType.Giants, FactionType.Nomads
@@ -139,11 +139,11 @@ namespace garvoVo.Logic.RENRATRO.Controller
                 {
                     Pay(game, player, exchange.PaymentDict, source, mm);
                 }
-                if (exchange.RessourceDict.Count > 0)
-                {
-                    Earn(player, new Dictionary<RessourceType, int>(exchange.RessourceDict), source, mm);
-                }
                 AddScore(player, score, source, mm);
+                if (exchange.RessourceDict.Count > 0 && EarnWithUnlocks(game, player, new Dictionary<RessourceType, int>(exchange.RessourceDict), source, false, mm))
+                {
+                    return;
+                }
             }
             AskCurrentDecision(game, mm);
         }
@@ -156,6 +156,10 @@ namespace garvoVo.Logic.RENRATRO.Controller
         /// </summary>
         public static void RequestSpecialAction(Game game, Guid playerId, int additionalActionIndex, IRENRATROMessageManager mm)
         {
+            if (TryFireIceSpecialAction(game, playerId, additionalActionIndex, mm))
+            {
+                return;
+            }
             Player player = MayAct(game, playerId) ? game.Players[playerId] : null;
             RENRATROActionBase action = player != null && additionalActionIndex >= 0 && additionalActionIndex < player.AdditionalActions.Count
                 ? player.AdditionalActions[additionalActionIndex] : null;
@@ -163,7 +167,7 @@ namespace garvoVo.Logic.RENRATRO.Controller
             bool repeatable = faction == FactionType.Engineers;
             bool known = faction == FactionType.None ? action is TerraformAction || action is EarnChosenCultAction : ActionFactions.Contains(faction);
             if (action == null || !known || action.Exhausted && !repeatable || !Allowed(game, player, action)
-                || action is TerraformAction && player.TerraformAction == null
+                || action is TerraformAction && player.Faction == FactionType.Riverwalkers
                 || repeatable && player.Ressources[(int)RessourceType.BuiltBridges] >= 3)
             {
                 AskCurrentDecision(game, mm);
@@ -249,6 +253,11 @@ namespace garvoVo.Logic.RENRATRO.Controller
                 return;
             }
             Player player = game.Players[playerId];
+            if (pending is PayChosenCultAction pay)
+            {
+                PayCult(game, player, pay, chosenRessource, mm);
+                return;
+            }
             List<PriestSlot> slots = new[] { game.FirePriestSlots, game.WaterPriestSlots, game.EarthPriestSlots, game.AirPriestSlots }[chosenRessource - RessourceType.Fire];
             int slot = slots.FindIndex(s => s.Owner == Guid.Empty);
             bool done = pending.Type == ActionType.EarnChosenCult
@@ -266,6 +275,10 @@ namespace garvoVo.Logic.RENRATRO.Controller
                 player.Ressources[(int)RessourceType.PriestsOwned]--;
                 steps = slots[slot].Amount;
                 mm.DisplayPriestPlaced(playerId, chosenRessource, slot);
+            }
+            if (!(pending is EarnChosenCultAction) && player.Faction == FactionType.Acolytes && player.Ressources[(int)RessourceType.CastleCounter] > 0)
+            {
+                steps++;
             }
             AdvanceCult(game, player, chosenRessource, steps, mm);
             if (pending is EarnChosenCultAction)
@@ -348,7 +361,7 @@ namespace garvoVo.Logic.RENRATRO.Controller
             {
                 MapController.SetOpenFieldsInRange(game, player, false);
             }
-            if (withEffect && (action is TerraformAction && player.TerraformAction == null
+            if (withEffect && (action is TerraformAction && player.Faction == FactionType.Riverwalkers
                 || action.Type == ActionType.PlaceBridge && r[(int)RessourceType.BuiltBridges] >= 3
                 || !action.Preconditions.Where(p => p.Type != PreconditionType.MinRessources).All(p => PreconditionController.EvaluatePrecondition(p, game, player, false))))
             {
@@ -362,8 +375,10 @@ namespace garvoVo.Logic.RENRATRO.Controller
             }
             else if (action is EarnRessourceAction earn)
             {
-                Earn(player, new Dictionary<RessourceType, int>(earn.RessourceDict), IncomeSource.PowerAction1 + index, mm);
-                FinishAction(game, player, mm);
+                if (!EarnWithUnlocks(game, player, new Dictionary<RessourceType, int>(earn.RessourceDict), IncomeSource.PowerAction1 + index, true, mm))
+                {
+                    FinishAction(game, player, mm);
+                }
             }
             else if (action is TerraformAction spades)
             {
@@ -437,13 +452,17 @@ namespace garvoVo.Logic.RENRATRO.Controller
                     {
                         mm.InteractionRiverwalkerPlaceHouse(chooser);
                     }
+                    else if (pending.Type == ActionType.Pass)
+                    {
+                        mm.InteractionExchangeScroll(chooser);
+                    }
                     break;
             }
         }
 
         /// <summary>
         /// The turn goes to the next player in turn order who has not passed (the current one again when all others
-        /// have); when everybody has passed nothing follows here.
+        /// have); when everybody has passed the round ends (EndRound).
         /// </summary>
         private static void NextPlayerTurn(Game game, IRENRATROMessageManager mm)
         {
@@ -454,6 +473,7 @@ namespace garvoVo.Logic.RENRATRO.Controller
                 .FirstOrDefault(id => !game.Players[id].HasPassed);
             if (next == Guid.Empty)
             {
+                EndRound(game, mm);
                 return;
             }
             game.CurrentPlayer = next;

@@ -64,7 +64,11 @@ namespace garvoVo.Logic.RENRATRO.Controller
         public static void RequestTerraform(Game game, Guid playerId, IRENRATROMessageManager mm)
         {
             Player player = MayAct(game, playerId) ? game.Players[playerId] : null;
-            if (player?.TerraformAction == null || player.TerraformAction is TerraformToColorAction { TargetColor: FieldColor.Volcano })
+            if (player != null && TryFireIceTerraform(game, player, mm))
+            {
+                return;
+            }
+            if (player?.TerraformAction == null)
             {
                 AskCurrentDecision(game, mm);
                 return;
@@ -136,7 +140,10 @@ namespace garvoVo.Logic.RENRATRO.Controller
             to.Locked[from.Id] = false;
             player.Ressources[(int)RessourceType.BuiltBridges]++;
             mm.DisplayBridgePlaced(playerId, from.Id, to.Id);
-            FinishAction(game, player, mm);
+            if (!NextFreeBridge(game, player, pending.Marker == MarkerType.FactionAction ? 1 : 0, mm))
+            {
+                EndMapAction(game, mm);
+            }
         }
 
         /// <summary>
@@ -188,12 +195,20 @@ namespace garvoVo.Logic.RENRATRO.Controller
                     OfferPower(game, mm);
                     return;
             }
+            if (offer != null && TryFireIceOptional(game, player, offer, boolean, mm))
+            {
+                return;
+            }
             AskCurrentDecision(game, mm);
         }
 
         /// <summary>Spades to use now (a power action, scroll or faction action): a field, its colour, maybe a paid dwelling there.</summary>
         internal static void BeginTerraform(Game game, Player player, int freeSpades, bool mayBuild, IRENRATROMessageManager mm)
         {
+            if (TrySpadesWithoutTransform(game, player, freeSpades, mm))
+            {
+                return;
+            }
             AskTerraformField(game, player, WithSpades(player.TerraformAction, freeSpades, !mayBuild), mm);
         }
 
@@ -250,17 +265,19 @@ namespace garvoVo.Logic.RENRATRO.Controller
                     BuildDwelling(game, player, field, mm);
                     EndMapAction(game, mm);
                     return true;
+                case TerraformToColorAction volcano when field != null && volcano.TargetColor == FieldColor.Volcano && field.Color != FieldColor.Volcano:
+                    return TryVolcano(game, player, volcano, field, mm);
                 case TerraformToColorAction toColor when field != null:
                     return TryTransform(game, player, toColor, field, toColor.TargetColor, mm);
             }
-            return false;
+            return pending != null && (TryCompleteTownInteger(game, player, pending, value, mm) || TryCompleteFireIceInteger(game, player, pending, value, mm));
         }
 
         /// <summary>The colour for the field chosen for the pending TerraformAction; false when refused (nothing changed).</summary>
         private static bool TryCompleteMapColor(Game game, FieldColor color, Guid playerId, IRENRATROMessageManager mm)
         {
             TerraformAction pending = Pending<TerraformAction>(game, playerId);
-            return pending != null && pending.TargetField >= 0
+            return pending == null ? TryFireIceColor(game, color, playerId, mm) : pending.TargetField >= 0
                 && TryTransform(game, game.Players[playerId], pending, game.Map.FieldsAsList[pending.TargetField], color, mm);
         }
 
@@ -283,7 +300,7 @@ namespace garvoVo.Logic.RENRATRO.Controller
                     mm.InteractionPlaceBridge(chooser);
                     return true;
             }
-            return false;
+            return AskTownDecision(game, mm) || AskFireIceDecision(game, mm);
         }
 
         /// <summary>
@@ -446,7 +463,7 @@ namespace garvoVo.Logic.RENRATRO.Controller
             {
                 BeginTerraform(game, player, 3, true, mm);
             }
-            else
+            else if (!FireIceStronghold(game, player, mm))
             {
                 EndMapAction(game, mm);
             }
@@ -542,9 +559,13 @@ namespace garvoVo.Logic.RENRATRO.Controller
             game.RoundDescription.BuiltFields.Add(field.Id);
         }
 
-        /// <summary>The action's own choices are made: its builds' neighbours are offered power, then it ends.</summary>
+        /// <summary>The action's own choices are made: a town founded now is asked for (Towns), its builds' neighbours are offered power, then it ends.</summary>
         private static void EndMapAction(Game game, IRENRATROMessageManager mm)
         {
+            if (AskTown(game, game.Players[game.CurrentPlayer], false, mm))
+            {
+                return;
+            }
             game.RoundDescription.CurrentPlayerID = game.CurrentPlayer;
             OfferPower(game, mm);
         }

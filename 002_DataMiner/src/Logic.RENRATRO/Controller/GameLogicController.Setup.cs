@@ -161,6 +161,10 @@ namespace garvoVo.Logic.RENRATRO.Controller
             {
                 mm.InteractionChooseNewPlacementSpecialAbility(player.Id);
             }
+            else if (StartMiracleOpen(game, player))
+            {
+                mm.InteractionChoseMiracle(player.Id);
+            }
             else
             {
                 mm.InteractionChooseNewHomeColor(player.Id);
@@ -168,12 +172,12 @@ namespace garvoVo.Logic.RENRATRO.Controller
         }
 
         /// <summary>
-        /// After a faction or terrain choice: the current player's terrain if still open, else the next player without
-        /// a faction, else the volcano faction's terrain, else the initial dwellings.
+        /// After a faction or terrain choice: the current player's terrain (Ice Maidens: then their favour tile) if still
+        /// open, else the next player without a faction, else the volcano faction's terrain, else the initial dwellings.
         /// </summary>
         private static void ContinueFactionChoice(Game game, IRENRATROMessageManager mm)
         {
-            if (!TerrainOpen(game, game.Players[game.CurrentPlayer]))
+            if (!TerrainOpen(game, game.Players[game.CurrentPlayer]) && !StartMiracleOpen(game, game.Players[game.CurrentPlayer]))
             {
                 Guid next = game.PlayerGuidsSorted.FirstOrDefault(id => game.Players[id].Faction == FactionType.None);
                 Guid volcano = game.PlayerGuidsSorted.FirstOrDefault(id => game.Players[id].Homefield == FieldColor.Volcano);

@@ -45,14 +45,18 @@ namespace garvoVo.Logic.RENRATRO.Controller
         }
 
         /// <summary>
-        /// A number: the field of an initial dwelling, the index of a bonus scroll in Game.RoundScrolls; in the action
-        /// phase a field to transform, upgrade or build on, or a favour tile (0..11).
+        /// A number: the Ice Maidens' favour tile, the field of an initial dwelling, the index of a bonus scroll in
+        /// Game.RoundScrolls; in the action phase the new scroll of a pass, a field to transform, upgrade or build on, a
+        /// favour tile (0..11), a town tile (0..7) or the Mermaids' river cell.
         /// </summary>
         public static void RequestCompleteChooseInteger(Game game, int value, Guid playerId, IRENRATROMessageManager mm)
         {
             bool done = false;
             switch (game.GamePhase)
             {
+                case GamePhases.ChooseFaction:
+                    done = TryChooseStartMiracle(game, value, playerId, mm);
+                    break;
                 case GamePhases.PlaceHouseFreely:
                     done = TryPlaceInitialDwelling(game, value, playerId, mm);
                     break;
@@ -60,7 +64,7 @@ namespace garvoVo.Logic.RENRATRO.Controller
                     done = TryTakeInitialScroll(game, value, playerId, mm);
                     break;
                 case GamePhases.PlayGame:
-                    done = TryCompleteMapInteger(game, value, playerId, mm);
+                    done = TryPassScroll(game, value, playerId, mm) || TryCompleteMapInteger(game, value, playerId, mm);
                     break;
             }
             if (!done)
@@ -149,7 +153,10 @@ namespace garvoVo.Logic.RENRATRO.Controller
                 action.Exhausted = false;
             }
             game.CurrentPlayer = game.PlayerOrder[0];
-            mm.InteractionPlayerTurn(game.CurrentPlayer, false, false);
+            if (game.RoundDescription.ActionToComplete == null)
+            {
+                mm.InteractionPlayerTurn(game.CurrentPlayer, false, false);
+            }
         }
 
         /// <summary>The income of the player's buildings (per count on the map), favour tiles and bonus scroll.</summary>
@@ -174,10 +181,8 @@ namespace garvoVo.Logic.RENRATRO.Controller
             {
                 income[pair.Key] = (income.TryGetValue(pair.Key, out int sum) ? sum : 0) + pair.Value;
             }
-            if (income.Count > 0)
-            {
-                Earn(player, income, IncomeSource.Round, mm);
-            }
+            // A Riverwalker's priests are offered as unlocks first (the first turn waits for the answers).
+            EarnWithUnlocks(game, player, income, IncomeSource.Round, false, mm);
         }
 
         /// <summary>

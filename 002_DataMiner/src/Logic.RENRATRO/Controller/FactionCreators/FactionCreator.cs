@@ -3,6 +3,7 @@ using System.Linq;
 using garvoVo.Logic.RENRATRO.Model;
 using garvoVo.Logic.RENRATRO.Model.Actions;
 using garvoVo.Logic.RENRATRO.Model.Map;
+using garvoVo.Logic.RENRATRO.Model.Preconditions;
 
 namespace garvoVo.Logic.RENRATRO.Controller.FactionCreators
 {
@@ -84,6 +85,12 @@ namespace garvoVo.Logic.RENRATRO.Controller.FactionCreators
             if (faction == FactionType.Engineers)
             {
                 player.AdditionalActions.Add(new RENRATROActionBase { Type = ActionType.PlaceBridge, Marker = MarkerType.FactionAction, PaymentDict = Cost(2, 0) });
+            }
+            if (faction == FactionType.Mermaids)
+            {
+                var connect = new RENRATROActionBase { Type = ActionType.MermaidCityConnection, Marker = MarkerType.FactionAction };
+                connect.Preconditions.Add(new MermaidCityConnectionPrecondition());
+                player.AdditionalActions.Add(connect);
             }
         }
 
@@ -180,7 +187,8 @@ namespace garvoVo.Logic.RENRATRO.Controller.FactionCreators
                     player.TerraformAction = new TerraformToColorAction { TargetColor = FieldColor.Volcano };
                     break;
                 case FactionType.Riverwalkers:
-                    player.TerraformAction = null;
+                    // No spades: the terraform button builds a dwelling by the river (the map reads its Type).
+                    player.TerraformAction = new RENRATROActionBase { Type = ActionType.RiverwalkerPlaceHouse, PaymentDict = Cost(1, 2) };
                     break;
                 default:
                     player.TerraformAction = new TerraformAction();

@@ -27,6 +27,14 @@ namespace garvoVo.Logic.RENRATRO.Model.Actions
         ChooseMiracle,
         // The Chaos Magicians' stronghold action: two actions in one turn.
         DoubleAction,
+        // Choosing the tile of the town just founded (RequestCompleteChooseInteger: 0..7 = TW1..TW8).
+        ChooseCityBonus,
+        // The Mermaids' action: a river cell to found a town across.
+        MermaidCityConnection,
+        // The Shapeshifters' stronghold action: a new home terrain.
+        Shapeshift,
+        // A Riverwalker's terrain unlocked instead of a priest.
+        UnlockTerrain,
 
         TERRAFORM = Terraform,
         TERRAFORM_TO_COLOR = TerraformToColor,

@@ -13,6 +13,9 @@ namespace garvoVo.Logic.RENRATRO.Model.Actions
 
         public int Amount { get; set; }
 
+        /// <summary>The field the payment turns into Volcano.</summary>
+        public int TargetField { get; set; }
+
         public override bool SameData(RENRATROActionBase other)
         {
             return base.SameData(other) && ((PayChosenCultAction)other).Amount == Amount;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using garvoVo.Logic.RENRATRO.EmbeddedMaps;
 using garvoVo.Logic.RENRATRO.Model.Map;
 
 namespace garvoVo.Logic.RENRATRO.Model.Controllers
@@ -182,6 +183,51 @@ namespace garvoVo.Logic.RENRATRO.Model.Controllers
             return ignoreBowlLimit ? gain : Math.Min(gain, movable);
         }
 
+        /// <summary>
+        /// The player's buildings by network (field ids), as the final scoring links them: directly adjacent (built bridges
+        /// count), or, unless directOnly, within shipping range (CurrentBoat river cells, no bonus tile) or the Dwarves'
+        /// tunnelling / Fakirs' carpet flight range. With directOnly the groups are the clusters of adjacent buildings.
+        /// </summary>
+        public static List<List<int>> GetBuildingNetworks(Game game, Player player, bool directOnly)
+        {
+            RENRATROMap map = game.Map;
+            List<MapField> own = OwnBuildings(map, player.Id);
+            int steps = directOnly ? 0 : player.Faction == FactionType.Dwarves ? 2 : player.Faction == FactionType.Fakirs ? player.TeleportRange + 1 : 0;
+            var seen = new HashSet<int>();
+            var networks = new List<List<int>>();
+            foreach (MapField start in own.Where(f => seen.Add(f.Id)))
+            {
+                var network = new List<int> { start.Id };
+                for (int i = 0; i < network.Count; i++)
+                {
+                    MapField field = map.FieldsAsList[network[i]];
+                    var linked = new HashSet<int>(DirectNeighbors(map, field));
+                    if (!directOnly)
+                    {
+                        linked.UnionWith(ShippingReach(map, new List<MapField> { field }, player.CurrentBoat));
+                    }
+                    network.AddRange(own.Where(f => (linked.Contains(f.Id) || GetHexDistance(map, field.Id, f.Id) <= steps) && seen.Add(f.Id)).Select(f => f.Id));
+                }
+                networks.Add(network);
+            }
+            return networks;
+        }
+
+        /// <summary>Hex steps between two cells (river cells count), from their coordinates.</summary>
+        public static int GetHexDistance(RENRATROMap map, int fromId, int toId)
+        {
+            (int q, int r) = Axial(map, map.FieldsAsList[fromId]);
+            (int q2, int r2) = Axial(map, map.FieldsAsList[toId]);
+            return (Math.Abs(q - q2) + Math.Abs(r - r2) + Math.Abs(q - q2 + r - r2)) / 2;
+        }
+
+        /// <summary>Axial coordinates: q drops by one at each row not shifted right (see RENRATROMap.GetNeighborIds).</summary>
+        private static (int Q, int R) Axial(RENRATROMap map, MapField field)
+        {
+            int y = field.YCoordinate;
+            return (field.XCoordinate - (map.MapType == MapType.SmallM ? y / 2 : (y + 1) / 2), y);
+        }
+
         private static bool IsBaseColor(FieldColor color)
         {
             return color >= FieldColor.Fields && color <= FieldColor.Desert;
@@ -193,7 +239,7 @@ namespace garvoVo.Logic.RENRATRO.Model.Controllers
             return Math.Min(d, WheelSize - d);
         }
 
-        private static int PowerValue(BuildingType building, FactionType faction)
+        internal static int PowerValue(BuildingType building, FactionType faction)
         {
             switch (building)
             {
@@ -296,7 +342,7 @@ namespace garvoVo.Logic.RENRATRO.Model.Controllers
         /// The player's buildings by connected group (field id to the group's first field id): adjacency, built
         /// bridges, and river cells the player owns (a used Mermaid connection) link them.
         /// </summary>
-        private static Dictionary<int, int> BuildingGroups(RENRATROMap map, Guid playerId)
+        internal static Dictionary<int, int> BuildingGroups(RENRATROMap map, Guid playerId)
         {
             var groups = new Dictionary<int, int>();
             foreach (MapField start in OwnBuildings(map, playerId).Where(f => !groups.ContainsKey(f.Id)))
