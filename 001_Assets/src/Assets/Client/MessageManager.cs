@@ -1,0 +1,229 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using _GarvoVoLibs;
+using Assets.Scripts.Commands;
+using garvoVo.BaseLogic.BaseModel;
+using garvoVo.BaseLogic.MatchMaking;
+using garvoVo.Logic.Base.garvoVoMessaging;
+using garvoVo.Logic.RENRATRO.Controller;
+using garvoVo.Logic.RENRATRO.EmbeddedMaps;
+using garvoVo.Logic.RENRATRO.Model;
+using garvoVo.Logic.RENRATRO.Model.Actions;
+using garvoVo.Logic.RENRATRO.Model.Map;
+
+/// <summary>
+/// The command hub. The game logic and the screens queue commands here (Display... shows or applies what happened,
+/// Interaction... asks a player, Request... sends a player's move); Update runs them one at a time, each after the
+/// previous one's promise settled, and writes each command's line to the game log. Queueing is thread-safe (the AI
+/// decides on worker threads); commands run on the frame loop.
+/// </summary>
+public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATROMessageManager
+{
+    private readonly LinkedList<ICommand> queue = new LinkedList<ICommand>();
+    private ICommand running;
+
+    /// <summary>Moves of this device's players waiting to be sent to the server (online games).</summary>
+    public List<garvoVoMessageBase> QueuedServerMessages { get; } = new List<garvoVoMessageBase>();
+
+    /// <summary>The logic assembly, which holds the embedded maps.</summary>
+    public Assembly GameAssembly
+    {
+        get { return typeof(MapReader).Assembly; }
+    }
+
+    private void Enqueue(ICommand command)
+    {
+        lock (queue)
+        {
+            queue.AddLast(command);
+        }
+    }
+
+    public bool AreQueuesEmpty()
+    {
+        lock (queue)
+        {
+            return running == null && queue.Count == 0;
+        }
+    }
+
+    public IEnumerable<ICommand> GetQueuedDisplays()
+    {
+        lock (queue)
+        {
+            return queue.ToList();
+        }
+    }
+
+    /// <summary>Asks again: the interaction runs next (after the player cancelled a choice).</summary>
+    public void TryInteraction(ICommand interaction)
+    {
+        lock (queue)
+        {
+            queue.AddFirst(interaction);
+        }
+    }
+
+    public void EmptyQueues()
+    {
+        lock (queue)
+        {
+            queue.Clear();
+            running = null;
+        }
+    }
+
+    public void ClearQueues()
+    {
+        EmptyQueues();
+    }
+
+    private void Update()
+    {
+        ICommand command;
+        lock (queue)
+        {
+            if (running != null || queue.Count == 0)
+            {
+                return;
+            }
+            command = running = queue.First.Value;
+            queue.RemoveFirst();
+        }
+        try
+        {
+            string line = command.MessageAsString();
+            if (!string.IsNullOrEmpty(line))
+            {
+                Db.Log(line);
+            }
+            command.Execute().Done(e => Finished(command)).Fail(e =>
+            {
+                Db.LogException(command.GetType().Name + " failed", e);
+                Finished(command);
+            });
+        }
+        catch (Exception e)
+        {
+            Db.LogException(command.GetType().Name + " failed", e);
+            Finished(command);
+        }
+    }
+
+    private void Finished(ICommand command)
+    {
+        lock (queue)
+        {
+            if (running == command)
+            {
+                running = null;
+            }
+        }
+    }
+
+    public void DisplayActionEnded(Guid playerId) => Enqueue(new DisplayActionEndedCommand(playerId));
+    public void DisplayAddActionTypeTrigger(Guid playerId, ActionType actionType, RENRATROActionBase newAction) => Enqueue(new DisplayAddActionTypeTriggerCommand(playerId, actionType, newAction));
+    public void DisplayAddIncomeAction(Guid playerId, RENRATROActionBase newAction) => Enqueue(new DisplayAddIncomeActionCommand(playerId, newAction));
+    public void DisplayAddPlayerAction(Guid playerId, RENRATROActionBase newAction) => Enqueue(new DisplayAddPlayerActionCommand(playerId, newAction));
+    public void DisplayAddSpecialAbility(Guid playerId, SpecialAbility newAbility) => Enqueue(new DisplayAddSpecialAbilityCommand(playerId, newAbility));
+    public void DisplayBlockPowerAction(Guid playerId, int actionIndex) => Enqueue(new DisplayBlockPowerActionCommand(playerId, actionIndex));
+    public void DisplayBoatUpgraded(Guid playerId, int newBoatLevel) => Enqueue(new DisplayBoatUpgradedCommand(playerId, newBoatLevel));
+    public void DisplayBridgePlaced(Guid playerId, int fromFieldId, int toFieldId) => Enqueue(new DisplayBridgePlacedCommand(playerId, fromFieldId, toFieldId));
+    public void DisplayChangeCityCost(Guid playerId, int newCost) => Enqueue(new DisplayChangeCityCostCommand(playerId, newCost));
+    public void DisplayCityBonusSelected(Guid playerId, int selectedCityBonus) => Enqueue(new DisplayCityBonusSelectedCommand(playerId, selectedCityBonus));
+    public void DisplayClaimedMiracle(Guid playerId, int miracleId) => Enqueue(new DisplayClaimedMiracleCommand(playerId, miracleId));
+    public void DisplayCoinBonusScrolls(List<int> coinbonusscrolls) => Enqueue(new DisplayCoinBonusScrollsCommand(coinbonusscrolls));
+    public void DisplayCompleteChooseBoolean(bool boolean, Guid playerId) => Enqueue(new DisplayCompleteChooseBooleanCommand(boolean, playerId));
+    public void DisplayCompleteChooseBoolean(bool boolean, Guid playerId, bool fromServer) => DisplayCompleteChooseBoolean(boolean, playerId);
+    public void DisplayCompleteChooseColor(FieldColor fieldColor, Guid playerId) => Enqueue(new DisplayCompleteChooseColorCommand(fieldColor, playerId));
+    public void DisplayCompleteChooseColor(FieldColor fieldColor, Guid playerId, bool fromServer) => DisplayCompleteChooseColor(fieldColor, playerId);
+    public void DisplayCompleteChooseFaction(FactionType factionType, Guid playerId) => Enqueue(new DisplayCompleteChooseFactionCommand(factionType, playerId));
+    public void DisplayCompleteChooseFaction(FactionType factionType, Guid playerId, bool fromServer) => DisplayCompleteChooseFaction(factionType, playerId);
+    public void DisplayCompleteChooseInteger(int id, Guid playerId) => Enqueue(new DisplayCompleteChooseIntegerCommand(id, playerId));
+    public void DisplayCompleteChooseInteger(int id, Guid playerId, bool fromServer) => DisplayCompleteChooseInteger(id, playerId);
+    public void DisplayCompleteChooseInteger2(int chosenInteger1, int chosenInteger2, Guid playerId) => Enqueue(new DisplayCompleteChooseInteger2Command(chosenInteger1, chosenInteger2, playerId));
+    public void DisplayCompleteChooseInteger2(int chosenInteger1, int chosenInteger2, Guid playerId, bool fromServer) => DisplayCompleteChooseInteger2(chosenInteger1, chosenInteger2, playerId);
+    public void DisplayCompleteChooseRessource(RessourceType chosenRessource, Guid playerId) => Enqueue(new DisplayCompleteChooseRessourceCommand(chosenRessource, playerId));
+    public void DisplayCompleteChooseRessource(RessourceType chosenRessource, Guid playerId, bool fromServer) => DisplayCompleteChooseRessource(chosenRessource, playerId);
+    public void DisplayDoubleAction(Guid playerId) => Enqueue(new DisplayDoubleActionCommand(playerId));
+    public void DisplayDraw(List<Guid> scoreorder) => Enqueue(new DisplayDrawCommand(scoreorder));
+    public void DisplayEarnNewManaToken(Guid playerId, int amount) => Enqueue(new DisplayEarnNewManaTokenCommand(playerId, amount));
+    public void DisplayEarnRessourcePerRessource(Guid playerId, int multiplicator, RessourceType fromRessource, Dictionary<RessourceType, int> ressourceDict) => Enqueue(new DisplayEarnRessourcePerRessourceCommand(playerId, multiplicator, fromRessource, Dictionary<RessourceType, ressourceDict));
+    public void DisplayEarnScore(Guid playerId, int amount, IncomeSource source) => Enqueue(new DisplayEarnScoreCommand(playerId, amount, source));
+    public void DisplayEarnScorePerRessource(Guid playerId, RessourceType ressourceType, int earnedscore) => Enqueue(new DisplayEarnScorePerRessourceCommand(playerId, ressourceType, earnedscore));
+    public void DisplayEarnStartPlayerToken(Guid playerId) => Enqueue(new DisplayEarnStartPlayerTokenCommand(playerId));
+    public void DisplayEndTurn(Guid playerId) => Enqueue(new DisplayEndTurnCommand(playerId));
+    public void DisplayExchangeAction(Guid playerId, int actionIndex) => Enqueue(new DisplayExchangeActionCommand(playerId, actionIndex));
+    public void DisplayExchangeAction(Guid playerId, int actionIndex, bool fromServer) => DisplayExchangeAction(playerId, actionIndex);
+    public void DisplayFactionAction(Guid playerId, int actionIndex) => Enqueue(new DisplayFactionActionCommand(playerId, actionIndex));
+    public void DisplayFactionAction(Guid playerId, int actionIndex, bool fromServer) => DisplayFactionAction(playerId, actionIndex);
+    public void DisplayFactionSelected(Guid playerId, FactionType factionType) => Enqueue(new DisplayFactionSelectedCommand(playerId, factionType));
+    public void DisplayHomeColorChanged(Guid playerId, FieldColor newColor) => Enqueue(new DisplayHomeColorChangedCommand(playerId, newColor));
+    public void DisplayNewBuildSpecialAbility(Guid playerId, FieldColor newColor) => Enqueue(new DisplayNewBuildSpecialAbilityCommand(playerId, newColor));
+    public void DisplayNewRound() => Enqueue(new DisplayNewRoundCommand());
+    public void DisplayNewTeleportCost(Guid playerId, Dictionary<RessourceType, int> teleportCost) => Enqueue(new DisplayNewTeleportCostCommand(playerId, Dictionary<RessourceType, teleportCost));
+    public void DisplayNewTeleportRange(Guid playerId, int teleportRange) => Enqueue(new DisplayNewTeleportRangeCommand(playerId, teleportRange));
+    public void DisplayPass(Guid playerId) => Enqueue(new DisplayPassCommand(playerId));
+    public void DisplayPass(Guid playerId, bool fromServer) => DisplayPass(playerId);
+    public void DisplayPayedRessources(Guid playerId, Dictionary<RessourceType, int> paymentDict) => Enqueue(new DisplayPayedRessourcesCommand(playerId, Dictionary<RessourceType, paymentDict));
+    public void DisplayPayedScore(Guid playerId, int scoreCost) => Enqueue(new DisplayPayedScoreCommand(playerId, scoreCost));
+    public void DisplayPlaceBuilding(Guid playerId, int fieldId, BuildingType buildingType) => Enqueue(new DisplayPlaceBuildingCommand(playerId, fieldId, buildingType));
+    public void DisplayPlacePriest(Guid playerId) => Enqueue(new DisplayPlacePriestCommand(playerId));
+    public void DisplayPlayerChoseFaction(Guid playerId, FactionType factionType) => Enqueue(new DisplayPlayerChoseFactionCommand(playerId, factionType));
+    public void DisplayPowerAction(Guid playerId, int actionIndex) => Enqueue(new DisplayPowerActionCommand(playerId, actionIndex));
+    public void DisplayPriestPlaced(Guid playerId, RessourceType cult, int cultIndex) => Enqueue(new DisplayPriestPlacedCommand(playerId, cult, cultIndex));
+    public void DisplayReadyToPlay(Guid gameid) => Enqueue(new DisplayReadyToPlayCommand(gameid));
+    public void DisplayReloadGame(object game, bool isLocal) => Enqueue(new DisplayReloadGameCommand(game, isLocal));
+    public void DisplayReloadGameV2(object game, bool isLocal) => Enqueue(new DisplayReloadGameV2Command(game, isLocal));
+    public void DisplayRemoveActionTypeTrigger(Guid playerId, ActionType actionType, List<RENRATROActionBase> actionstoremove) => Enqueue(new DisplayRemoveActionTypeTriggerCommand(playerId, actionType, actionstoremove));
+    public void DisplayReplayGame(GameReplayData data) => Enqueue(new DisplayReplayGameCommand(data));
+    public void DisplayRessourceEarned(Guid playerId, Dictionary<RessourceType, int> earnedRessources, IncomeSource source) => Enqueue(new DisplayRessourceEarnedCommand(playerId, Dictionary<RessourceType, earnedRessources, source));
+    public void DisplayScoreForRessource(Guid playerId, RessourceType ressourceType, int requiredAmout, int scoreperamount, int gainedscore) => Enqueue(new DisplayScoreForRessourceCommand(playerId, ressourceType, requiredAmout, scoreperamount, gainedscore));
+    public void DisplayScrollReturned(Guid playerId, int scrollIndex) => Enqueue(new DisplayScrollReturnedCommand(playerId, scrollIndex));
+    public void DisplayScrollTaken(Guid playerId, int scrollIndex) => Enqueue(new DisplayScrollTakenCommand(playerId, scrollIndex));
+    public void DisplaySetPowerPreferences(Guid playerId, int maxpower, bool acolytes, bool cultists, bool manualpower, bool blockair, bool blockfire, bool blockearth, bool blockwater) => Enqueue(new DisplaySetPowerPreferencesCommand(playerId, maxpower, acolytes, cultists, manualpower, blockair, blockfire, blockearth, blockwater));
+    public void DisplayShovelUpgraded(Guid playerId, int newShovelCost) => Enqueue(new DisplayShovelUpgradedCommand(playerId, newShovelCost));
+    public void DisplaySpecialAction(Guid playerId, int actionIndex) => Enqueue(new DisplaySpecialActionCommand(playerId, actionIndex));
+    public void DisplaySpendPriest(Guid playerId) => Enqueue(new DisplaySpendPriestCommand(playerId));
+    public void DisplayStartGame(bool local, GameType gameType, Guid[] aiplayers, List<PlayerIdNamePic> playerIdNamePics, Guid[] localplayers, Guid gameid, int turntimeminutes, IAdditionalGameData additionalGameData) => Enqueue(new DisplayStartGameCommand(local, gameType, aiplayers, playerIdNamePics, localplayers, gameid, turntimeminutes, additionalGameData));
+    public void DisplayTerraform(Guid playerId) => Enqueue(new DisplayTerraformCommand(playerId));
+    public void DisplayTerraformField(int fieldId, FieldColor newColor) => Enqueue(new DisplayTerraformFieldCommand(fieldId, newColor));
+    public void DisplayUpgradeBuilding(Guid playerId, BuildingType buildingType) => Enqueue(new DisplayUpgradeBuildingCommand(playerId, buildingType));
+    public void DisplayUpgradeShip(Guid playerId) => Enqueue(new DisplayUpgradeShipCommand(playerId));
+    public void DisplayUpgradeShovel(Guid playerId) => Enqueue(new DisplayUpgradeShovelCommand(playerId));
+    public void DisplayVictory(List<Guid> scoreorder) => Enqueue(new DisplayVictoryCommand(scoreorder));
+    public void DisplayVulcanColorChosen(FieldColor chosenColor) => Enqueue(new DisplayVulcanColorChosenCommand(chosenColor));
+    public void InteractionChooseFaction(Guid playerId) => Enqueue(new InteractionChooseFactionCommand(playerId));
+    public void InteractionChooseNewHomeColor(Guid playerId) => Enqueue(new InteractionChooseNewHomeColorCommand(playerId));
+    public void InteractionChooseNewPlacementSpecialAbility(Guid playerId) => Enqueue(new InteractionChooseNewPlacementSpecialAbilityCommand(playerId));
+    public void InteractionChooseTerraformColor(Guid playerId, int fieldid, int freeshovels, bool endOfRound) => Enqueue(new InteractionChooseTerraformColorCommand(playerId, fieldid, freeshovels, endOfRound));
+    public void InteractionChooseTerraformField(Guid playerId, bool endOfRound) => Enqueue(new InteractionChooseTerraformFieldCommand(playerId, endOfRound));
+    public void InteractionChooseVulcanColor(Guid playerId) => Enqueue(new InteractionChooseVulcanColorCommand(playerId));
+    public void InteractionChoseBuildingToUpgrade(Guid playerId, BuildingType fromBuilding, BuildingType toBuilding) => Enqueue(new InteractionChoseBuildingToUpgradeCommand(playerId, fromBuilding, toBuilding));
+    public void InteractionChoseCityBonus(Guid playerId) => Enqueue(new InteractionChoseCityBonusCommand(playerId));
+    public void InteractionChoseMiracle(Guid playerId) => Enqueue(new InteractionChoseMiracleCommand(playerId));
+    public void InteractionEarnChosenCult(Guid playerId, int amount) => Enqueue(new InteractionEarnChosenCultCommand(playerId, amount));
+    public void InteractionExchangeScroll(Guid playerId) => Enqueue(new InteractionExchangeScrollCommand(playerId));
+    public void InteractionMermaidCityConnectionAction(Guid activeplayerId) => Enqueue(new InteractionMermaidCityConnectionActionCommand(activeplayerId));
+    public void InteractionOptional(Guid playerId, string locaString, int locaValue) => Enqueue(new InteractionOptionalCommand(playerId, locaString, locaValue));
+    public void InteractionPayChosenCult(Guid playerId) => Enqueue(new InteractionPayChosenCultCommand(playerId));
+    public void InteractionPlaceBridge(Guid playerId) => Enqueue(new InteractionPlaceBridgeCommand(playerId));
+    public void InteractionPlaceHouseFreely(Guid playerId) => Enqueue(new InteractionPlaceHouseFreelyCommand(playerId));
+    public void InteractionPlacePriestForCult(Guid playerId) => Enqueue(new InteractionPlacePriestForCultCommand(playerId));
+    public void InteractionPlayerTurn(Guid playerId, bool noanimation = false, bool nosaving = false) => Enqueue(new InteractionPlayerTurnCommand(playerId, noanimation, nosaving));
+    public void InteractionRiverwalkerPlaceHouse(Guid playerId) => Enqueue(new InteractionRiverwalkerPlaceHouseCommand(playerId));
+    public void InteractionSpendPriestForCult(Guid playerId) => Enqueue(new InteractionSpendPriestForCultCommand(playerId));
+    public void InteractionTeleport(Guid playerId) => Enqueue(new InteractionTeleportCommand(playerId));
+    public void RequestChangeGame(Guid gameid) => Enqueue(new RequestChangeGameCommand(gameid));
+    public void RequestCompleteChooseBoolean(bool boolean, Guid playerId) => Enqueue(new RequestCompleteChooseBooleanCommand(boolean, playerId));
+    public void RequestCompleteChooseColor(FieldColor fieldColor, Guid playerId) => Enqueue(new RequestCompleteChooseColorCommand(fieldColor, playerId));
+    public void RequestCompleteChooseFaction(FactionType factionType, Guid playerId) => Enqueue(new RequestCompleteChooseFactionCommand(factionType, playerId));
+    public void RequestCompleteChooseInteger(int id, Guid playerId) => Enqueue(new RequestCompleteChooseIntegerCommand(id, playerId));
+    public void RequestCompleteChooseInteger2(int chosenInteger1, int chosenInteger2, Guid playerId) => Enqueue(new RequestCompleteChooseInteger2Command(chosenInteger1, chosenInteger2, playerId));
+    public void RequestCompleteChooseRessource(RessourceType chosenRessource, Guid playerId) => Enqueue(new RequestCompleteChooseRessourceCommand(chosenRessource, playerId));
+    public void RequestExchangeAction(Guid playerId, int actionIndex) => Enqueue(new RequestExchangeActionCommand(playerId, actionIndex));
+    public void RequestFactionAction(Guid playerId, int actionIndex) => Enqueue(new RequestFactionActionCommand(playerId, actionIndex));
+    public void RequestPass(Guid playerId) => Enqueue(new RequestPassCommand(playerId));
+}
