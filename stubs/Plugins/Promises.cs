@@ -113,6 +113,11 @@ namespace Promises
             promise.Settle(default(T), null);
         }
 
+        public void Resolve(T value)
+        {
+            promise.Settle(value, null);
+        }
+
         public void Reject(Exception error)
         {
             promise.Settle(default(T), error ?? new Exception("Rejected"));

@@ -3,15 +3,22 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using _GarvoVoLibs;
+using Assets.Scripts.Bridges;
 using Assets.Scripts.Commands;
+using Assets.Scripts.Commands.Display;
 using garvoVo.BaseLogic.BaseModel;
 using garvoVo.BaseLogic.MatchMaking;
 using garvoVo.Logic.Base.garvoVoMessaging;
+using garvoVo.BaseLogic.garvoVoMessaging.Signals;
 using garvoVo.Logic.RENRATRO.Controller;
 using garvoVo.Logic.RENRATRO.EmbeddedMaps;
 using garvoVo.Logic.RENRATRO.Model;
 using garvoVo.Logic.RENRATRO.Model.Actions;
 using garvoVo.Logic.RENRATRO.Model.Map;
+using garvoVo.Logic.RENRATRO.Messages.Signals;
+using Assets.Scripts.RENRATROSpecific;
+using Net.Net;
+using Promises;
 
 /// <summary>
 /// The command hub. The game logic and the screens queue commands here (Display... shows or applies what happened,
@@ -23,6 +30,10 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
 {
     private readonly LinkedList<ICommand> queue = new LinkedList<ICommand>();
     private ICommand running;
+    private Func<bool> advanceReplay;
+
+    /// <summary>The game server's game hub (chat, archive); stubs/Server's in-process stand-in.</summary>
+    public static GameHub GameHub { get; } = new GameHub();
 
     /// <summary>Moves of this device's players waiting to be sent to the server (online games).</summary>
     public List<garvoVoMessageBase> QueuedServerMessages { get; } = new List<garvoVoMessageBase>();
@@ -66,7 +77,15 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
         }
     }
 
+    /// <summary>Drops every queued command and the replay being shown (leaving a game).</summary>
     public void EmptyQueues()
+    {
+        ClearQueues();
+        advanceReplay = null;
+    }
+
+    /// <summary>Drops every queued command (e.g. before the game is put back to its last state).</summary>
+    public void ClearQueues()
     {
         lock (queue)
         {
@@ -75,22 +94,29 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
         }
     }
 
-    public void ClearQueues()
-    {
-        EmptyQueues();
-    }
-
     private void Update()
     {
-        ICommand command;
+        ICommand command = null;
         lock (queue)
         {
-            if (running != null || queue.Count == 0)
+            if (running != null)
             {
                 return;
             }
-            command = running = queue.First.Value;
-            queue.RemoveFirst();
+            if (queue.Count > 0)
+            {
+                command = running = queue.First.Value;
+                queue.RemoveFirst();
+            }
+        }
+        if (command == null)
+        {
+            // Idle: a replay that is playing shows its next move.
+            if (advanceReplay != null && ReplayManager.Instance != null && ReplayManager.Instance.Playing)
+            {
+                InteractionAdvanceReplay();
+            }
+            return;
         }
         try
         {
@@ -150,7 +176,7 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
     public void DisplayDoubleAction(Guid playerId) => Enqueue(new DisplayDoubleActionCommand(playerId));
     public void DisplayDraw(List<Guid> scoreorder) => Enqueue(new DisplayDrawCommand(scoreorder));
     public void DisplayEarnNewManaToken(Guid playerId, int amount) => Enqueue(new DisplayEarnNewManaTokenCommand(playerId, amount));
-    public void DisplayEarnRessourcePerRessource(Guid playerId, int multiplicator, RessourceType fromRessource, Dictionary<RessourceType, int> ressourceDict) => Enqueue(new DisplayEarnRessourcePerRessourceCommand(playerId, multiplicator, fromRessource, Dictionary<RessourceType, ressourceDict));
+    public void DisplayEarnRessourcePerRessource(Guid playerId, int multiplicator, RessourceType fromRessource, Dictionary<RessourceType, int> ressourceDict) => Enqueue(new DisplayEarnRessourcePerRessourceCommand(playerId, multiplicator, fromRessource, ressourceDict));
     public void DisplayEarnScore(Guid playerId, int amount, IncomeSource source) => Enqueue(new DisplayEarnScoreCommand(playerId, amount, source));
     public void DisplayEarnScorePerRessource(Guid playerId, RessourceType ressourceType, int earnedscore) => Enqueue(new DisplayEarnScorePerRessourceCommand(playerId, ressourceType, earnedscore));
     public void DisplayEarnStartPlayerToken(Guid playerId) => Enqueue(new DisplayEarnStartPlayerTokenCommand(playerId));
@@ -163,11 +189,11 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
     public void DisplayHomeColorChanged(Guid playerId, FieldColor newColor) => Enqueue(new DisplayHomeColorChangedCommand(playerId, newColor));
     public void DisplayNewBuildSpecialAbility(Guid playerId, FieldColor newColor) => Enqueue(new DisplayNewBuildSpecialAbilityCommand(playerId, newColor));
     public void DisplayNewRound() => Enqueue(new DisplayNewRoundCommand());
-    public void DisplayNewTeleportCost(Guid playerId, Dictionary<RessourceType, int> teleportCost) => Enqueue(new DisplayNewTeleportCostCommand(playerId, Dictionary<RessourceType, teleportCost));
+    public void DisplayNewTeleportCost(Guid playerId, Dictionary<RessourceType, int> teleportCost) => Enqueue(new DisplayNewTeleportCostCommand(playerId, teleportCost));
     public void DisplayNewTeleportRange(Guid playerId, int teleportRange) => Enqueue(new DisplayNewTeleportRangeCommand(playerId, teleportRange));
     public void DisplayPass(Guid playerId) => Enqueue(new DisplayPassCommand(playerId));
     public void DisplayPass(Guid playerId, bool fromServer) => DisplayPass(playerId);
-    public void DisplayPayedRessources(Guid playerId, Dictionary<RessourceType, int> paymentDict) => Enqueue(new DisplayPayedRessourcesCommand(playerId, Dictionary<RessourceType, paymentDict));
+    public void DisplayPayedRessources(Guid playerId, Dictionary<RessourceType, int> paymentDict) => Enqueue(new DisplayPayedRessourcesCommand(playerId, paymentDict));
     public void DisplayPayedScore(Guid playerId, int scoreCost) => Enqueue(new DisplayPayedScoreCommand(playerId, scoreCost));
     public void DisplayPlaceBuilding(Guid playerId, int fieldId, BuildingType buildingType) => Enqueue(new DisplayPlaceBuildingCommand(playerId, fieldId, buildingType));
     public void DisplayPlacePriest(Guid playerId) => Enqueue(new DisplayPlacePriestCommand(playerId));
@@ -179,7 +205,7 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
     public void DisplayReloadGameV2(object game, bool isLocal) => Enqueue(new DisplayReloadGameV2Command(game, isLocal));
     public void DisplayRemoveActionTypeTrigger(Guid playerId, ActionType actionType, List<RENRATROActionBase> actionstoremove) => Enqueue(new DisplayRemoveActionTypeTriggerCommand(playerId, actionType, actionstoremove));
     public void DisplayReplayGame(GameReplayData data) => Enqueue(new DisplayReplayGameCommand(data));
-    public void DisplayRessourceEarned(Guid playerId, Dictionary<RessourceType, int> earnedRessources, IncomeSource source) => Enqueue(new DisplayRessourceEarnedCommand(playerId, Dictionary<RessourceType, earnedRessources, source));
+    public void DisplayRessourceEarned(Guid playerId, Dictionary<RessourceType, int> earnedRessources, IncomeSource source) => Enqueue(new DisplayRessourceEarnedCommand(playerId, earnedRessources, source));
     public void DisplayScoreForRessource(Guid playerId, RessourceType ressourceType, int requiredAmout, int scoreperamount, int gainedscore) => Enqueue(new DisplayScoreForRessourceCommand(playerId, ressourceType, requiredAmout, scoreperamount, gainedscore));
     public void DisplayScrollReturned(Guid playerId, int scrollIndex) => Enqueue(new DisplayScrollReturnedCommand(playerId, scrollIndex));
     public void DisplayScrollTaken(Guid playerId, int scrollIndex) => Enqueue(new DisplayScrollTakenCommand(playerId, scrollIndex));
@@ -226,4 +252,144 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
     public void RequestExchangeAction(Guid playerId, int actionIndex) => Enqueue(new RequestExchangeActionCommand(playerId, actionIndex));
     public void RequestFactionAction(Guid playerId, int actionIndex) => Enqueue(new RequestFactionActionCommand(playerId, actionIndex));
     public void RequestPass(Guid playerId) => Enqueue(new RequestPassCommand(playerId));
+
+    // The moves without a request command of their own: applied through the Display command of the same move.
+    public void RequestTerraform(Guid playerId) => DisplayTerraform(playerId);
+    public void RequestUpgradeShip(Guid playerId) => DisplayUpgradeShip(playerId);
+    public void RequestUpgradeShovel(Guid playerId) => DisplayUpgradeShovel(playerId);
+    public void RequestUpgradeBuilding(Guid playerId, BuildingType buildingType) => DisplayUpgradeBuilding(playerId, buildingType);
+    public void RequestSpecialAction(Guid playerId, int actionIndex, bool fromServer) => DisplaySpecialAction(playerId, actionIndex);
+    public void RequestPlacePriest(Guid playerId) => DisplayPlacePriest(playerId);
+    public void RequestSpendPriest(Guid playerId) => DisplaySpendPriest(playerId);
+    public void RequestPowerAction(Guid playerId, int actionIndex) => DisplayPowerAction(playerId, actionIndex);
+    public void RequestBlockPowerAction(Guid playerId, int actionIndex) => DisplayBlockPowerAction(playerId, actionIndex);
+    public void RequestEndTurn(Guid playerId) => DisplayEndTurn(playerId);
+    public void RequestSetPowerPreferences(Guid playerId, int maxpower, bool acolytes, bool cultists, bool manualpower, bool blockair, bool blockfire, bool blockearth, bool blockwater) => DisplaySetPowerPreferences(playerId, maxpower, acolytes, cultists, manualpower, blockair, blockfire, blockearth, blockwater);
+    public void RequestExchangeAction(Guid playerId, int actionIndex, bool fromServer) => RequestExchangeAction(playerId, actionIndex);
+
+    /// <summary>Leaves the game on screen for the main menu, or for the list of running games.</summary>
+    public void RequestBackToMenu(bool toRunning = false) => MainGameScreenManager._.EndGame(toRunning);
+
+    /// <summary>
+    /// The player gives up: they drop out and the game ends at once, the others ranked by score before them (there is
+    /// no surrender move in the rules; an online game's server would be told the same).
+    /// </summary>
+    public void RequestSurrenderAction(Guid playerId, Guid gameId)
+    {
+        GameData<Game, Player, Statistics> data;
+        if (!GameHolder.Instance.Games.TryGetValue(gameId, out data))
+        {
+            return;
+        }
+        Game game = data.Data;
+        game.Players[playerId].DroppedOut = true;
+        if (game.NetworkGameInfos != null)
+        {
+            game.NetworkGameInfos.EndedBySurrender = true;
+        }
+        game.GamePhase = GamePhases.GameFinished;
+        game.MetaGameInfos.GameEnded = true;
+        List<Guid> order = game.PlayerGuidsSorted.OrderBy(id => id == playerId).ThenByDescending(id => game.Players[id].Score).ToList();
+        game.MetaGameInfos.WinnerId = order[0];
+        DisplayVictory(order);
+    }
+
+    /// <summary>
+    /// Starts tutorial n (MainGameScreenManager.AdvanceTutorial's steps n*100 on): the previous game is dropped, the
+    /// tutorial's game (TutorialGames) is held as a local game with your seat local and the opponent's played by the
+    /// tutorial script, the screen is shown in tutorial mode, the game asks your turn (from tutorial 2 on; tutorial 1
+    /// asks the faction itself), and the first step is shown.
+    /// </summary>
+    public void DisplayStartTutorial(int tutorial)
+    {
+        EmptyQueues();
+        Guid previous = GameHolder.Instance.CurrentGameGuid;
+        if (previous != Guid.Empty && MainGameScreenManager._.InTutorial)
+        {
+            GameHolder.Instance.Games.Remove(previous);
+        }
+        Game game = TutorialGames.Create(tutorial, GameAssembly);
+        GameHolder.Instance.Games[game.Id] = new GameData<Game, Player, Statistics>
+        {
+            Data = game,
+            IsLocal = true,
+            LocalPlayers = new List<Guid> { game.PlayerGuidsSorted[0] },
+            AiPlayers = new List<Guid>()
+        };
+        GameHolder.Instance.CurrentGameGuid = game.Id;
+        GameScreenStarter.Show(game.Id, false, true).Done(() =>
+        {
+            MainGameScreenManager._.TutorialStep = tutorial * 100;
+            if (tutorial >= 2)
+            {
+                GameControllerBridge.StartGame(game, this);
+            }
+            MainGameScreenManager._.AdvanceTutorial();
+        });
+    }
+
+    /// <summary>A replay on screen: advance gives its next step (false when none is left).</summary>
+    public void StartReplay(Func<bool> advance)
+    {
+        advanceReplay = advance;
+    }
+
+    /// <summary>The replay on screen applies its next stored move (the replay controls' step and play).</summary>
+    public void InteractionAdvanceReplay()
+    {
+        if (advanceReplay != null && !advanceReplay())
+        {
+            advanceReplay = null;
+        }
+    }
+
+    /// <summary>
+    /// A message of the server about the game on screen (or a replayed one): a player's move goes to the Display
+    /// command of the move, for the player the game waits for; an AI take-over marks the seat as played by an AI.
+    /// </summary>
+    public void HandleMessage(object message)
+    {
+        GameData<Game, Player, Statistics> data = GameHolder.Instance.GetCurrentGameData();
+        if (data == null)
+        {
+            return;
+        }
+        Guid player = ReloadMessageManager.DecidingPlayer(data.Data);
+        switch (message)
+        {
+            case RequestPassSignal _:
+                DisplayPass(player);
+                break;
+            case RequestExchangeActionSignal s:
+                DisplayExchangeAction(player, s.ActionIndex);
+                break;
+            case RequestFactionActionSignal s:
+                DisplayFactionAction(player, s.ActionIndex);
+                break;
+            case RequestCompleteChooseBooleanSignal s:
+                DisplayCompleteChooseBoolean(s.Boolean, player);
+                break;
+            case RequestCompleteChooseColorSignal s:
+                DisplayCompleteChooseColor(s.FieldColor, player);
+                break;
+            case RequestCompleteChooseFactionSignal s:
+                DisplayCompleteChooseFaction(s.FactionType, player);
+                break;
+            case RequestCompleteChooseIntegerSignal s:
+                DisplayCompleteChooseInteger(s.Id, player);
+                break;
+            case RequestCompleteChooseInteger2Signal s:
+                DisplayCompleteChooseInteger2(s.ChosenInteger1, s.ChosenInteger2, player);
+                break;
+            case RequestCompleteChooseRessourceSignal s:
+                DisplayCompleteChooseRessource(s.ChosenRessource, player);
+                break;
+            case NotifyAiTakeOverMessage m:
+                data.Data.Players[m.PlayerId].IsAI = true;
+                break;
+            default:
+                Db.LogWarning("No move for " + message.GetType().Name);
+                break;
+        }
+    }
 }

@@ -3,6 +3,9 @@ public class MenuScreenManagerBase<TGame, TPlayer, TStatistics> : zfMonoBehaviou
 {
     public bool Loaded { get; private set; }
 
+    /// <summary>Set when games are played one after another without a person (automatic matchmaking).</summary>
+    public bool AutoMatchMake;
+
     public void FullyLoaded(bool showMenu = true)
     {
         Loaded = true;
@@ -10,5 +13,11 @@ public class MenuScreenManagerBase<TGame, TPlayer, TStatistics> : zfMonoBehaviou
         {
             zfTransitionQueueManager._.Play("MenuStart");
         }
+    }
+
+    /// <summary>Shows the list of running games.</summary>
+    public void RunningClicked()
+    {
+        zfTransitionQueueManager._.Play("MenuRunning");
     }
 }

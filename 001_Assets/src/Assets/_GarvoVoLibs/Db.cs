@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using Promises;
 using UnityEngine;
 
 namespace _GarvoVoLibs
@@ -24,6 +26,28 @@ namespace _GarvoVoLibs
         public static void LogException(string message, Exception e)
         {
             Debug.LogError(message + " " + e);
+        }
+
+        /// <summary>
+        /// Files a bug report with the game it is about; there is no log server, so it is kept under the data folder
+        /// (bugreports/) and the promise gives the report's path.
+        /// </summary>
+        public static Promise<string> TryUploadLog(Guid gameId, string text, string gamePrefix, bool silent)
+        {
+            var def = new Deferred<string>();
+            try
+            {
+                string dir = Path.Combine(Application.persistentDataPath, "bugreports");
+                Directory.CreateDirectory(dir);
+                string path = Path.Combine(dir, gamePrefix + "_" + DateTime.UtcNow.Ticks + ".txt");
+                File.WriteAllText(path, "Game: " + gameId + Environment.NewLine + text);
+                def.Resolve(path);
+            }
+            catch (Exception e)
+            {
+                def.Reject(e);
+            }
+            return def.Promise();
         }
     }
 }

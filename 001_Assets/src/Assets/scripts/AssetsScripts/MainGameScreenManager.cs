@@ -20,7 +20,6 @@ using garvoVo.Logic.RENRATRO.Model.Controllers;
 using garvoVo.Logic.RENRATRO.Model;
 using Promises;
 using garvoVo.Logic.RENRATRO.AI;
-using garvoVo.BaseLogic.garvoVoMessaging.Signals.Profile;
 using Assets.Scripts.AIBehaveRuntime;
 using Assets.Scripts.Shared;
 using Assets._GarvoVoLibs.Net;
@@ -686,7 +685,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 				foreach (ChatThreadMessage message in signal.ChatThread.ChatMessages) {
 					Player sender = game.Data.Players[message.Sender];
 					int index = game.Data.PlayerGuidsSorted.IndexOf(sender.Id);
-					GameChatManager.Instance.AddChat(message.Message, index, sender.Name);
+					GameChatManager.Instance.AddChat(message.Message, index, sender.Name, false);
 				}
 			});
 		}
@@ -700,7 +699,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 		var deferred = new Deferred();
 		GameData<Game, Player, Statistics> game = GameHolder.Instance.GetCurrentGameData();
 
-		PlayerInfosManager.Instance.UpdateData();
+		PlayerInfosManager.Instance.UpdateData(false);
 		RightSideRoundOverviewManager._.Init();
 
 		if (game.Data.CurrentPlayer != Guid.Empty) {
@@ -901,8 +900,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 	public void ExitGameClicked()
 	{
 		if (SaveReplayToggle.gameObject.activeSelf && !SaveReplayToggle.isOn) {
-			var axNetSO = Assets._GarvoVoLibs.Net.Net.Social; 
-			axNetSO.RemoveReplayFromAccount(new RemoveReplayFromAccountSignal("renratro", GameHolder._.GetCurrentGameData().Data.Id));
+			Assets._GarvoVoLibs.Net.Net.Social.RemoveReplayFromAccount(new RemoveReplayFromAccountSignal("renratro", GameHolder._.GetCurrentGameData().Data.Id));
 		}
 
 		Game game = GameHolder._.GetCurrentGameData().Data;
@@ -979,7 +977,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 			});
 		} else {
 			MonoBehaviourSingleton<zfTransitionQueueManager>.Instance.Play("EnterSmallProfile", () => {
-				SmallProfileManager.Instance.Init(game.AiPlayers.Contains(playerid), true, player.Id, player.Name, player.ImageUrl, true);
+				SmallProfileManager.Instance.Init(game.AiPlayers.Contains(playerid), true, player.Id, player.Name, player.ImageUrl, true, false, false);
 			});
 		}
 	}

@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 
 using garvoVo.Logic.RENRATRO;
-using Assets.Scripts.Model;
-using Assets.Scripts.Model.Map;
 
 namespace Assets.Scripts.Commands
 {

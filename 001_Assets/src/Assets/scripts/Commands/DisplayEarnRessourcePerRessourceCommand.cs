@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 using garvoVo.Logic.RENRATRO;
 using garvoVo.Logic.RENRATRO.Model;
-using Assets.Scripts.Model;
-using Assets.Scripts.Model.Map;
 
 namespace Assets.Scripts.Commands
 {

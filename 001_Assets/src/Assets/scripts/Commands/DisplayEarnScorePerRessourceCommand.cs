@@ -4,8 +4,6 @@ using System;
 
 using garvoVo.Logic.RENRATRO;
 using garvoVo.Logic.RENRATRO.Model;
-using Assets.Scripts.Model;
-using Assets.Scripts.Model.Map;
 
 namespace Assets.Scripts.Commands
 {

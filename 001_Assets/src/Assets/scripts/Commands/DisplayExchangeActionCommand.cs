@@ -4,8 +4,6 @@ using System;
 
 using garvoVo.Logic.RENRATRO;
 using garvoVo.Logic.RENRATRO.Controller;
-using Assets.Scripts.Model;
-using Assets.Scripts.Model.Map;
 using I2.Loc;
 
 namespace Assets.Scripts.Commands

@@ -3,8 +3,6 @@ using UnityEngine;
 using System;
 
 using garvoVo.Logic.RENRATRO;
-using Assets.Scripts.Model;
-using Assets.Scripts.Model.Map;
 
 namespace Assets.Scripts.Commands
 {

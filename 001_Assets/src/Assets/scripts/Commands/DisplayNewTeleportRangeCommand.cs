@@ -2,7 +2,6 @@ using UnityEngine;
 
 using System;
 
-using Assets.Scripts.Model;
 
 using garvoVo.Logic.RENRATRO;
 using I2.Loc;

@@ -3,8 +3,6 @@ using UnityEngine;
 using System;
 
 using garvoVo.Logic.RENRATRO;
-using Assets.Scripts.Model;
-using Assets.Scripts.Model.Map;
 using garvoVo.Logic.RENRATRO.Controller;
 using I2.Loc;
 

@@ -3,7 +3,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using Assets.Scripts.Model;
 
 using garvoVo.Logic.RENRATRO;
 using garvoVo.Logic.RENRATRO.Model;

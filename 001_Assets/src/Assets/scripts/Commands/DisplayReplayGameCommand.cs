@@ -13,7 +13,6 @@ using Game = garvoVo.Logic.RENRATRO.Model.Game;
 using InitialPlayerConfig = garvoVo.Logic.RENRATRO.Model.InitialPlayerConfig;
 using Player = garvoVo.Logic.RENRATRO.Model.Player;
 using Statistics = garvoVo.Logic.RENRATRO.Model.Statistics;
-using garvoVo.Logic.RENRATRO.Manager;
 using Assets._GarvoVoLibs.Net;
 
 public class DisplayReplayGameCommand : DisplayReplayGameCommandBase<Game, Player, Statistics>

@@ -91,7 +91,7 @@ namespace Assets.Scripts.Commands
                                                   RoundScrollsManager.Instance.ShowConfirm(selectedScrollId, confirmAction, player.Faction);
                                               };
 
-                RoundScrollsManager.Instance.Init(gameData.Data, newScrollAction, I2.Loc.ScriptLocalization.Get("InteractionExchangeScrollDescription"), true);
+                RoundScrollsManager.Instance.Init(gameData.Data, newScrollAction, I2.Loc.ScriptLocalization.Get("InteractionExchangeScrollDescription"), true, -1);
 
                 def.Resolve();
             }

@@ -5,10 +5,8 @@ using Promises;
 using garvoVo.Logic.RENRATRO.Model;
 using garvoVo.Logic.RENRATRO.Model.Actions;
 using garvoVo.Logic.RENRATRO.Model.Controllers;
-using garvoVo.Logic.RENRATRO.Model.Statistics;
 using I2.Loc;
 using Assets.Scripts.AIBehaveRuntime;
-using lanmelor.garvoVo.XMHelpers;
 using System.Threading;
 using _GarvoVoLibs;
 

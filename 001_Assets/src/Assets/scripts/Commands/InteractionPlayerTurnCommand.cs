@@ -2,14 +2,10 @@ using System;
 using garvoVo.Logic.RENRATRO.AI;
 using garvoVo.Logic.RENRATRO.Model;
 using garvoVo.Logic.RENRATRO.Model.Actions;
-using garvoVo.Logic.RENRATRO.Model.Buildings;
-using Assets.Scripts.BuildingsRuntime.BuildingsHolder;
 using I2.Loc;
 using garvoVo.Logic.RENRATRO.Model.Controllers;
 using Promises;
-using garvoVo.Logic.RENRATRO.Model.Statistics;
 using Assets.Scripts.AIBehaveRuntime;
-using lanmelor.garvoVo.XMHelpers;
 using System.Threading;
 using _GarvoVoLibs;
 

@@ -7,9 +7,7 @@ using UnityEngine;
 using BitBenderGames;
 using I2.Loc;
 using garvoVo.Logic.RENRATRO.Model.Controllers;
-using garvoVo.Logic.RENRATRO.Model.Statistics;
 using Assets.Scripts.AIBehaveRuntime;
-using lanmelor.garvoVo.XMHelpers;
 using System.Threading;
 using _GarvoVoLibs;
 

@@ -1,6 +1,5 @@
 using garvoVo.BaseLogic;
 using Promises;
-using _GarvoVoLibs.TypedResolve;
 using garvoVo.Logic.RENRATRO.Messages.Signals;
 using System;
 using garvoVo.Logic.RENRATRO.Model;
@@ -127,6 +126,13 @@ namespace Assets.Scripts.Commands
             {
                 def.Resolve();
             }
+        }
+
+        public string MessageAsString()
+        {
+            var game = GameHolder.Instance.GetCurrentGameData().Data;
+            return string.Format(I2.Loc.ScriptLocalization.Get("InteractionTeleportCommand"),
+                I2.Loc.ScriptLocalization.Get("FactionName" + game.Players[PlayerId].Faction));
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using Promises;
 using garvoVo.BaseLogic;
 using garvoVo.Logic.RENRATRO.Messages.Signals;
-using _GarvoVoLibs.TypedResolve;
 
 namespace Assets.Scripts.Commands
 {

@@ -3,18 +3,12 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using garvoVo.BaseLogic;
-using garvoVo.BaseLogic.Grid;
-using garvoVo.BaseLogic.HexSphere;
 using garvoVo.Logic.RENRATRO.Controller;
 using garvoVo.Logic.RENRATRO.Model;
 using garvoVo.Logic.RENRATRO.Model.Actions;
-using garvoVo.Logic.RENRATRO.Model.Actions.ReactOnRoundStart;
-using garvoVo.Logic.UI;
-using garvoVo.Logic.RENRATRO.Controller.Monument;
 using UnityEngine;
 using Promises;
 using _GarvoVoLibs;
-using ChaosLogic.Util;
 using UnityEngine.UI;
 using GoEasing = Go.EaseType;
 

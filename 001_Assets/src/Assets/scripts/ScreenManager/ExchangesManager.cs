@@ -32,7 +32,7 @@ public class ExchangesManager : zfMonoBehaviourSingleton<ExchangesManager> {
 	private int selectedAction;
 
 	public void Init(Player currentPlayer, int selectedaction) {
-		zfMonoBehaviourSingleton<RoundScrollsManager>._.Hide();
+		zfMonoBehaviourSingleton<RoundScrollsManager>._.Hide(false);
 		zfMonoBehaviourSingleton<CultsManager>._.Hide();
 		zfMonoBehaviourSingleton<MiraclesManager>._.Hide();
 		zfMonoBehaviourSingleton<CitiesManager>._.Hide();

@@ -9,7 +9,6 @@ using garvoVo.Logic.RENRATRO.Model;
 using garvoVo.Logic.RENRATRO.Controller;
 using garvoVo.Logic.RENRATRO.Model.Controllers;
 using garvoVo.Logic.RENRATRO.Controller.FactionCreators;
-using garvoVo.Logic.RENRATRO.Model.Controllers.FactionCreators;
 using garvoVo.Logic.RENRATRO.Model.Map;
 using System.IO;
 using Debug = Assets._GarvoVoLibs.Db;

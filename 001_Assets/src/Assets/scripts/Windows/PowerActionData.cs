@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using garvoVo.Logic.RENRATRO.Model;
 using garvoVo.Logic.RENRATRO.Model.Actions;
 using garvoVo.Logic.RENRATRO.Model.Controllers;
-using garvoVo.Logic.BaseModel;
 using garvoVo.Logic.RENRATRO.Model.Preconditions;
 using System;
 

@@ -48,19 +48,19 @@ public class ConfirmViewManager : zfMonoBehaviourSingleton<ConfirmViewManager>
         var player = game.Players[game.CurrentPlayer];
 
         //current stats
-        magicValue3a[0].text = player.Ressources[RessourceType.Level3Magic].ToString();
-        priestValue[0].text = player.Ressources[RessourceType.Priest].ToString();
-        workerValue[0].text = player.Ressources[RessourceType.Worker].ToString();
-        goldValue[0].text = player.Ressources[RessourceType.Gold].ToString();
+        magicValue3a[0].text = player.Ressources[(int)RessourceType.Level3Magic].ToString();
+        priestValue[0].text = player.Ressources[(int)RessourceType.Priest].ToString();
+        workerValue[0].text = player.Ressources[(int)RessourceType.Worker].ToString();
+        goldValue[0].text = player.Ressources[(int)RessourceType.Gold].ToString();
 
         //current income
         var incomeActions = new List<EarnRessourceAction>();
 
-        incomeActions.Add(player.HouseIncomeActions[player.Ressources[RessourceType.House]]);
-        incomeActions.Add(player.TradeHouseIncomeActions[player.Ressources[RessourceType.TradeHouse]]);
-        incomeActions.Add(player.TempleIncomeActions[player.Ressources[RessourceType.Temple]]);
-        incomeActions.Add(player.CastleIncomeActions[player.Ressources[RessourceType.Castle]]);
-        incomeActions.Add(player.SanctuaryIncomeActions[player.Ressources[RessourceType.Sanctuary]]);
+        incomeActions.Add(player.HouseIncomeActions[player.Ressources[(int)RessourceType.House]]);
+        incomeActions.Add(player.TradeHouseIncomeActions[player.Ressources[(int)RessourceType.TradeHouse]]);
+        incomeActions.Add(player.TempleIncomeActions[player.Ressources[(int)RessourceType.Temple]]);
+        incomeActions.Add(player.CastleIncomeActions[player.Ressources[(int)RessourceType.Castle]]);
+        incomeActions.Add(player.SanctuaryIncomeActions[player.Ressources[(int)RessourceType.Sanctuary]]);
         incomeActions.AddRange (player.AdditionalIncomeActions);
 
         var income = ActionController.MergeIncomeActions(game, player, incomeActions, IncomeSource.BeginMove);

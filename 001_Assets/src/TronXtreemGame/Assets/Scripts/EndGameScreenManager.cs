@@ -351,7 +351,7 @@ public class EndGameScreenManager : zfMonoBehaviourSingleton<EndGameScreenManage
     {
         if(this.ReplayToggle.gameObject.activeSelf && !this.ReplayToggle.isOn)
         {
-            Net.Social.RemoveReplayFromAccount(new garvoVo.BaseLogic.garvoVoMessaging.Signals.RemoveReplayFromAccountSignal("renratro", this.gameid));
+            Net.Net.Social.RemoveReplayFromAccount(new garvoVo.BaseLogic.garvoVoMessaging.Signals.RemoveReplayFromAccountSignal("renratro", this.gameid));
         }
     }
 }

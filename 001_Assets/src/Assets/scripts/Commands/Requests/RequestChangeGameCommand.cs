@@ -1,7 +1,6 @@
 using System;
 using Promises;
 using garvoVo.BaseLogic.BaseModel;
-using _GarvoVoLibs.TypedResolve;
 using Assets.Scripts.Commands.Requests;
 using garvoVo.Logic.RENRATRO.Messages.Signals;
 using garvoVo.Logic.RENRATRO.Model;

@@ -6,7 +6,6 @@ using Assets.Scripts.Commands;
 using garvoVo.Logic.RENRATRO.Model.Controllers;
 using I2.Loc;
 using System.Linq;
-using garvoVo.Logic.RENRATRO.Model.Renegades;
 using UnityEngine;
 using garvoVo.Logic.RENRATRO.Model;
 using garvoVo.Logic.RENRATRO.Model.Actions;

@@ -3,7 +3,6 @@ using Promises;
 using garvoVo.Logic.RENRATRO.Controller;
 using garvoVo.Logic.RENRATRO.Model;
 using garvoVo.Logic.RENRATRO.Model.Actions;
-using garvoVo.Logic.RENRATRO.Model.Actions.PowerActions;
 using I2.Loc;
 
 namespace Assets.Scripts.Commands

@@ -9,8 +9,6 @@ namespace Assets.Scripts.Commands
     using garvoVo.Logic.RENRATRO.Controller;
     using garvoVo.Logic.RENRATRO.Model;
     using garvoVo.Logic.RENRATRO.Model.Actions;
-    using garvoVo.Logic.RENRATRO.Model.Messages.Actions;
-    using garvoVo.Logic.RENRATRO.Model.Technologies;
 
     using I2.Loc;
 

@@ -8,7 +8,6 @@ using garvoVo.Logic.RENRATRO.Model.Map;
 using Promises;
 using _GarvoVoLibs;
 using UnityEngine;
-using zUnity;
 
 namespace Assets.Scripts.Commands
 {

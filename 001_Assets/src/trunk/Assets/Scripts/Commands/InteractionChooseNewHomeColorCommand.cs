@@ -9,7 +9,6 @@ using I2.Loc;
 using Promises;
 using _GarvoVoLibs;
 using UnityEngine;
-using zUnity;
 
 namespace Assets.Scripts.Commands
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using garvoVo.Logic.RENRATRO.Model;
+using garvoVo.Logic.RENRATRO.Model.Map;
 using I2.Loc;
 using Promises;
 using UnityEngine;

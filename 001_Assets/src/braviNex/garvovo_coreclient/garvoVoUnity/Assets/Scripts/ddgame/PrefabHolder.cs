@@ -1,6 +1,6 @@
 using garvoVo;
-using garvoVo.OrderedSupport;
 using garvoVo.Logic.RENRATRO.Model;
+using Map = garvoVo.Logic.RENRATRO.Model.Map;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,0 +1,30 @@
+using garvoVo.Logic.RENRATRO.AI;
+using garvoVo.Logic.RENRATRO.Model;
+using UnityEngine;
+
+namespace Assets.Scripts.AIBehaveRuntime
+{
+    /// <summary>An AI seat's object: makes the seat's ItxmAI on the first Init (or when forced) and keeps it for the game.</summary>
+    public class UctAIObject : MonoBehaviour, IAIObject<ItxmAI, Game>
+    {
+        public int PlayerIndex = -1;
+
+        public ItxmAI AI { get; private set; }
+
+        public void Init(Game game, int playerIndex, bool forceNew)
+        {
+            if (AI == null || forceNew)
+            {
+                AI = new ItxmAI();
+            }
+            PlayerIndex = playerIndex;
+        }
+
+        /// <summary>Drops the AI (leaving a game): the next Init makes a new one.</summary>
+        public void ResetInitialization()
+        {
+            AI = null;
+            PlayerIndex = -1;
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using System;
+using _GarvoVoLibs;
+using Assets._GarvoVoSharedScripts.MessageManagerNamespace;
+using garvoVo.Logic.Base.garvoVoMessaging;
+using garvoVo.Logic.RENRATRO.Controller;
+using garvoVo.Logic.RENRATRO.Messages.Signals;
+using garvoVo.Logic.RENRATRO.Model;
+
+namespace Assets.Scripts.RENRATROSpecific
+{
+    /// <summary>
+    /// Rebuilds a game from its stored messages: each player move signal is applied to Game through the logic, silently
+    /// (a dummy message manager), for the player the game waits for. An AI take-over marks the seat as played by an AI
+    /// when the rebuilt game is to be played here (aiTakeOver); a game only listed ignores it.
+    /// </summary>
+    public class ReloadMessageManager : ReloadMessageManagerBase<Game>
+    {
+        private readonly bool aiTakeOver;
+        private readonly RENRATRODummyMessageManager silent = new RENRATRODummyMessageManager();
+
+        public ReloadMessageManager(bool aiTakeOver)
+        {
+            this.aiTakeOver = aiTakeOver;
+        }
+
+        /// <summary>The player whose answer the game waits for: the one asked in a pending map decision, else the current player.</summary>
+        public static Guid DecidingPlayer(Game game)
+        {
+            return game.GamePhase == GamePhases.PlayGame && game.RoundDescription.ActionToComplete != null
+                ? game.RoundDescription.CurrentPlayerID
+                : game.CurrentPlayer;
+        }
+
+        public override void HandleMessage(object concreteStreamMessage)
+        {
+            Guid player = DecidingPlayer(Game);
+            switch (concreteStreamMessage)
+            {
+                case RequestPassSignal _:
+                    GameLogicController.RequestPass(Game, player, silent);
+                    break;
+                case RequestExchangeActionSignal s:
+                    GameLogicController.RequestExchangeAction(Game, player, s.ActionIndex, silent);
+                    break;
+                case RequestCompleteChooseBooleanSignal s:
+                    GameLogicController.RequestCompleteChooseBoolean(Game, s.Boolean, player, silent);
+                    break;
+                case RequestCompleteChooseColorSignal s:
+                    GameLogicController.RequestCompleteChooseColor(Game, s.FieldColor, player, silent);
+                    break;
+                case RequestCompleteChooseFactionSignal s:
+                    GameLogicController.RequestCompleteChooseFaction(Game, s.FactionType, player, silent);
+                    break;
+                case RequestCompleteChooseIntegerSignal s:
+                    GameLogicController.RequestCompleteChooseInteger(Game, s.Id, player, silent);
+                    break;
+                case RequestCompleteChooseInteger2Signal s:
+                    GameLogicController.RequestCompleteChooseInteger2(Game, s.ChosenInteger1, s.ChosenInteger2, player, silent);
+                    break;
+                case RequestCompleteChooseRessourceSignal s:
+                    GameLogicController.RequestCompleteChooseRessource(Game, s.ChosenRessource, player, silent);
+                    break;
+                case NotifyAiTakeOverMessage m:
+                    if (aiTakeOver)
+                    {
+                        Game.Players[m.PlayerId].IsAI = true;
+                    }
+                    break;
+                default:
+                    // A faction action has no move in the rules (DisplayFactionActionCommand shows nothing either).
+                    Db.LogWarning("Reload: no move for " + concreteStreamMessage.GetType().Name);
+                    break;
+            }
+        }
+    }
+}

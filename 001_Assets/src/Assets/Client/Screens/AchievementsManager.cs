@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using _GarvoVoLibs;
+using garvoVo.BaseLogic.BaseController;
+using UnityEngine;
+
+/// <summary>
+/// Achievements of this device's players. There is no platform or online achievement service here: an unlocked
+/// achievement is queued, then UnlockQueuedAchievements keeps it in PlayerPrefs ("Achievements") and logs it.
+/// </summary>
+public class AchievementsManager : zfMonoBehaviourSingleton<AchievementsManager>, IClientAchievmentManagerBase
+{
+    private const string PrefsKey = "Achievements";
+    private readonly List<string> queued = new List<string>();
+
+    /// <summary>Queues name; checkgame: only if userid plays the current game on this device.</summary>
+    public void UnlockAchievement(Guid userid, string name, bool checkgame)
+    {
+        var data = GameHolder._.GetCurrentGameData();
+        if (checkgame && (data == null || !data.LocalPlayers.Contains(userid)))
+        {
+            return;
+        }
+        lock (queued)
+        {
+            if (!queued.Contains(name) && !Unlocked().Contains(name))
+            {
+                queued.Add(name);
+            }
+        }
+    }
+
+    public void UnlockQueuedAchievements(bool shownotification, bool sendtoservice)
+    {
+        lock (queued)
+        {
+            List<string> unlocked = Unlocked();
+            foreach (string name in queued)
+            {
+                unlocked.Add(name);
+                Db.Log("Achievement unlocked: " + name + (sendtoservice ? " (kept on this device: no achievement service)" : string.Empty));
+            }
+            queued.Clear();
+            PlayerPrefs.SetString(PrefsKey, string.Join("\n", unlocked));
+        }
+    }
+
+    private static List<string> Unlocked()
+    {
+        return PlayerPrefs.GetString(PrefsKey, string.Empty).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+    }
+}

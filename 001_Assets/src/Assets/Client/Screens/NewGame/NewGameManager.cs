@@ -1,0 +1,208 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using _GarvoVoLibs;
+using Assets._GarvoVoLibs.Net;
+using Assets.Scripts.Managers;
+using Assets.Scripts.RENRATROControls;
+using garvoVo.BaseLogic.BaseModel;
+using garvoVo.BaseLogic.MatchMaking;
+using garvoVo.BaseLogic.Profile;
+using garvoVo.BaseLogic.Social;
+using garvoVo.Logic.RENRATRO.EmbeddedMaps;
+using garvoVo.Logic.RENRATRO.Model;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Assets.Scripts.Managers
+{
+    /// <summary>Who plays the new game: players of this device (Local) or accounts of the server (Online).</summary>
+    public enum GameManagerMode
+    {
+        Local,
+        Online
+    }
+}
+
+namespace Assets.Scripts.RENRATROScreens
+{
+    /// <summary>
+    /// The new-game screen: seats 1..5 (DropHandlers, one PlayerDropHandler each) and the list of further player tiles
+    /// (PlayerContainer). A click on a listed tile seats it (a copy for the AI tile), a click on a seated tile sends it back;
+    /// the master in seat 1 stays. Start (two seats or more) creates the game from the options the screen saved in
+    /// PlayerPrefs: Map, FireIce (the expansion), Expansion (next round's order is the passing order), MapScore (the map's
+    /// starting VP), Shuffle (random seats).
+    /// </summary>
+    public class NewGameManager : zfMonoBehaviourSingleton<NewGameManager>
+    {
+        private const int MinPlayers = 2;
+
+        public Toggle SuffleToggle;
+        public GameManagerMode mode;
+        public GameObject MenuPlayerDragPrefab;
+        public GameObject MenuPlayerCopyDragPrefab;
+        public GameObject[] DropHandlers;
+        public Transform PlayerContainer;
+        public Text PlayerInfo;
+        public Button StartButton;
+
+        private MenuPlayer[] seats = new MenuPlayer[0];
+
+        /// <summary>A game of this device's players: Player 1 and 2 seated, Players 3 to 5 in the list.</summary>
+        public virtual void InitLocalGame()
+        {
+            Clear();
+            mode = GameManagerMode.Local;
+            SuffleToggle.isOn = 1 == PlayerPrefs.GetInt("Shuffle", 0);
+            PlayerInfo.gameObject.SetActive(false);
+            for (int i = 0; i < DropHandlers.Length; i++)
+            {
+                GameObject tile = Instantiate(MenuPlayerDragPrefab);
+                string name = "Player " + (i + 1);
+                tile.GetComponent<MenuPlayer>().Init(i == 0, false, 0, name, new FriendInfo { garvoVoAccountID = Guid.NewGuid(), DisplayName = name }, string.Empty);
+                if (i < MinPlayers)
+                {
+                    Seat(tile, i);
+                }
+                else
+                {
+                    Place(tile, PlayerContainer);
+                }
+                if (i > 0)
+                {
+                    tile.GetComponent<Button>().onClick.AddListener(() => PlayerClicked(tile));
+                }
+            }
+        }
+
+        /// <summary>A game with friends of the account (online; RENRATRONewGameManager brings the account and its friends).</summary>
+        public virtual void InitCustomGame()
+        {
+            Clear();
+            mode = GameManagerMode.Online;
+        }
+
+        /// <summary>Empties the seats and the list.</summary>
+        public void Clear()
+        {
+            seats = new MenuPlayer[DropHandlers.Length];
+            foreach (GameObject seat in DropHandlers)
+            {
+                var handler = seat.GetComponent<PlayerDropHandler>();
+                if (handler.Content != null)
+                {
+                    Destroy(handler.Content);
+                }
+                handler.Content = null;
+                handler.CheckContent();
+            }
+            foreach (MenuPlayer listed in PlayerContainer.GetComponentsInChildren<MenuPlayer>(true))
+            {
+                Destroy(listed.gameObject);
+            }
+            PlayerInfo.gameObject.SetActive(true);
+            StartButton.interactable = false;
+        }
+
+        public void SetPlayer(MenuPlayer player, int slot)
+        {
+            seats[slot] = player;
+            StartButton.interactable = seats.Count(p => p != null) >= MinPlayers;
+        }
+
+        /// <summary>A listed tile goes to the first free seat (the AI tile: a copy of it); a seated one back to the list.</summary>
+        public void PlayerClicked(GameObject tile)
+        {
+            MonoBehaviourSingleton<SoundManager>.Instance.Play("Click");
+            int seated = Array.FindIndex(seats, p => p != null && p.gameObject == tile);
+            if (seated >= 0)
+            {
+                if (tile.GetComponent<PlayerCopyDragHandler>() != null)
+                {
+                    Destroy(tile);
+                }
+                else
+                {
+                    Place(tile, PlayerContainer);
+                }
+                DropHandlers[seated].GetComponent<PlayerDropHandler>().CheckContent();
+                SetPlayer(null, seated);
+                return;
+            }
+            int free = Array.IndexOf(seats, null);
+            if (free < 0)
+            {
+                return;
+            }
+            if (tile.GetComponent<PlayerCopyDragHandler>() != null)
+            {
+                MenuPlayer original = tile.GetComponent<MenuPlayer>();
+                GameObject copy = Instantiate(tile);
+                copy.GetComponent<MenuPlayer>().Init(false, true, original.AILevel, original.Name,
+                    new FriendInfo { garvoVoAccountID = Guid.NewGuid(), DisplayName = original.Name, IsAI = true, ProfilePicUrl = original.PicUrl }, original.PicUrl);
+                copy.GetComponent<Button>().onClick.RemoveAllListeners();
+                copy.GetComponent<Button>().onClick.AddListener(() => PlayerClicked(copy));
+                tile = copy;
+            }
+            Seat(tile, free);
+        }
+
+        /// <summary>The Start button: queues the start of the game with the seated players.</summary>
+        public void StartClicked()
+        {
+            List<MenuPlayer> players = seats.Where(p => p != null).ToList();
+            if (players.Count < MinPlayers)
+            {
+                return;
+            }
+            MonoBehaviourSingleton<SoundManager>.Instance.Play("Click");
+            if (mode == GameManagerMode.Online)
+            {
+                Db.LogWarning("An online game is created by the server, which is not part of this build.");
+                return;
+            }
+            PlayerPrefs.SetInt("Shuffle", SuffleToggle.isOn ? 1 : 0);
+            var random = new System.Random();
+            if (SuffleToggle.isOn)
+            {
+                players = players.OrderBy(p => random.Next()).ToList();
+            }
+            List<PlayerIdNamePic> pics = players.Select(p => new PlayerIdNamePic { Id = p.Id, Name = p.Name, ImageUrl = p.PicUrl }).ToList();
+            string map = PlayerPrefs.GetString("Map", "Map1");
+            var data = new RENRATROAdditionalGameData
+            {
+                GameId = Guid.NewGuid(),
+                GameType = GameType.LocalGame,
+                SortedPlayerNamePairs = pics,
+                CustomGameTimeoutMode = CustomGameTimeoutMode.None,
+                RankedGameTimeMode = RankedGameTimeMode.NotRanked,
+                MapName = map,
+                MapDescriptor = MapReader.ReadMap(MessageManager._.GameAssembly, JsonHelper.Deserialize<Dictionary<FactionType, int>>, map),
+                FireAndIceExpansion = 1 == PlayerPrefs.GetInt("FireIce", 0),
+                KeepPassOrder = 1 == PlayerPrefs.GetInt("Expansion", 1),
+                UseMapScores = 1 == PlayerPrefs.GetInt("MapScore", 1),
+                SelectionMode = SelectionMode.Free,
+                RandomSeed = random.Next()
+            };
+            MessageManager._.DisplayStartGame(true, GameType.LocalGame, players.Where(p => p.IsAI).Select(p => p.Id).ToArray(), pics,
+                players.Where(p => !p.IsAI).Select(p => p.Id).ToArray(), data.GameId, data.TurnTimeInMinutes, data);
+        }
+
+        private void Seat(GameObject tile, int slot)
+        {
+            Place(tile, DropHandlers[slot].transform);
+            var handler = DropHandlers[slot].GetComponent<PlayerDropHandler>();
+            handler.Content = tile;
+            handler.CheckContent();
+            SetPlayer(tile.GetComponent<MenuPlayer>(), slot);
+        }
+
+        private static void Place(GameObject tile, Transform parent)
+        {
+            tile.transform.SetParent(parent);
+            tile.transform.localPosition = Vector3.zero;
+            tile.transform.localScale = Vector3.one;
+            tile.transform.localRotation = Quaternion.identity;
+        }
+    }
+}
