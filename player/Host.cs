@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Player
@@ -104,11 +105,24 @@ namespace Player
                 throw new ArgumentException("No active object at " + path);
             }
             Button button = go.GetComponent<Button>();
-            if (button == null)
+            Toggle toggle = go.GetComponent<Toggle>();
+            IPointerClickHandler handler = go.GetComponent<IPointerClickHandler>();
+            if (button != null)
+            {
+                button.onClick.Invoke();
+            }
+            else if (toggle != null)
+            {
+                toggle.isOn = !toggle.isOn;
+            }
+            else if (handler != null)
+            {
+                handler.OnPointerClick(new PointerEventData(EventSystem.current));
+            }
+            else
             {
                 throw new ArgumentException(path + " cannot be clicked");
             }
-            button.onClick.Invoke();
         }
 
         private static object Call(string target, string[] args)
@@ -158,7 +172,10 @@ namespace Player
         public static Dictionary<string, string> Visible()
         {
             return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => Seen(t.transform) && t.text.Length > 0)
-                .ToDictionary(t => PathOf(t.transform), t => t.text);
+                .Select(t => new KeyValuePair<string, string>(PathOf(t.transform), t.text))
+                .Concat(UnityEngine.Object.FindObjectsOfType<Toggle>().Where(t => Seen(t.transform))
+                    .Select(t => new KeyValuePair<string, string>(PathOf(t.transform), t.isOn ? "[on]" : "[off]")))
+                .ToDictionary(t => t.Key, t => t.Value);
         }
 
         private string Report()

@@ -36,13 +36,35 @@ namespace Player
             blocker.AddComponent<zfUGUITweener>();
             blocker.AddComponent<LoadingBlockerManager>();
 
+            var game = new GameObject("Game");
+            Add<MainGameScreenManager>(game, "MainGameScreen");
+
             var canvas = new GameObject("Canvas");
             var menu = Add<MenuManager>(canvas, "Menu");
             zfUGUITweener mainMenu = Panel(menu.gameObject, "MainMenu", false);
-            Text(mainMenu.gameObject, "Title", "RENRATRO");
+            Text(mainMenu.gameObject, "Title", "RENRATRO - main menu");
+            Switch(mainMenu.gameObject, "Music", sound.PlayMusic, sound.TogglePlayMusic);
+            Switch(mainMenu.gameObject, "Sound", sound.PlaySoundFX, sound.TogglePlaySoundFX);
+            Switch(mainMenu.gameObject, "Quality", quality.QualitySetting, on => quality.QualitySetting = on);
             zfUGUITweener sideBars = Panel(canvas, "SideBars", true);
             Transition(transitions, "MenuStart", mainMenu, "Enter");
             Transition(transitions, "ExitSideBars", sideBars, "Exit");
+
+            var intro = Add<RENRATROIntroManager>(canvas, "Intro");
+            intro.SideBarsImages.Add(sideBars.gameObject.AddComponent<Image>());
+            intro.MenuMask.SetActive(false);
+            Text(intro.ProductLogo.gameObject, "Logo", "RENRATRO");
+            var next = Add<Button>(intro.ProductLogo.gameObject, "Continue");
+            Text(next.gameObject, "Label", "Touch to continue");
+            next.onClick.AddListener(intro.ContinueClicked);
+        }
+
+        /// <summary>A switch of the main menu: shows the setting, and a click changes it.</summary>
+        private static void Switch(GameObject parent, string name, bool isOn, System.Action<bool> changed)
+        {
+            var toggle = Add<Toggle>(parent, name);
+            toggle.isOn = isOn;
+            toggle.onValueChanged.AddListener(changed);
         }
 
         private static T Add<T>(GameObject parent, string name) where T : Component

@@ -28,21 +28,21 @@ namespace Tests.Player
         }
 
         [Fact]
-        public void MusicSoundAndQualitySwitchesAreKeptAcrossStarts()
+        public void IntroLeadsToTheMainMenuWhoseSwitchesAreKeptAcrossStarts()
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            const string check = "call SoundManager.Play Theme\ncall SoundManager.Play Click\ncall QualityManager.get_QualitySetting\nquit\n";
-            string first = RunPlayer(dir, check);
+            const string menu = "click Canvas/Intro/ProductLogo/Continue\n";
+            string first = RunPlayer(dir, menu + "click Canvas/Menu/MainMenu/Music\nclick Canvas/Menu/MainMenu/Sound\nclick Canvas/Menu/MainMenu/Quality\nquit\n");
             Assert.Contains("sound: Theme plays", first);
-            Assert.Contains("sound: Click plays", first);
-            Assert.Contains("QualityManager.get_QualitySetting = True", first);
+            Assert.Contains("Canvas/Menu/MainMenu/Title: RENRATRO - main menu", first);
+            Assert.Contains("Canvas/Menu/MainMenu/Music: [on]", first);
+            Assert.Contains("sound: Theme stops", first);
 
-            RunPlayer(dir, "call SoundManager.TogglePlayMusic false\ncall SoundManager.TogglePlaySoundFX false\ncall QualityManager.set_QualitySetting false\nquit\n");
-
-            string again = RunPlayer(dir, check);
+            string again = RunPlayer(dir, menu + "quit\n");
             Assert.DoesNotContain("sound: Theme plays", again);
-            Assert.DoesNotContain("sound: Click plays", again);
-            Assert.Contains("QualityManager.get_QualitySetting = False", again);
+            Assert.Contains("Canvas/Menu/MainMenu/Music: [off]", again);
+            Assert.Contains("Canvas/Menu/MainMenu/Sound: [off]", again);
+            Assert.Contains("Canvas/Menu/MainMenu/Quality: [off]", again);
             Directory.Delete(dir, true);
         }
     }
