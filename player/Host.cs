@@ -66,7 +66,8 @@ namespace Player
             }
         }
 
-        private string Run(Action action)
+        /// <summary>Does the action as an input line would, runs frames until the scene is idle and reports what changed.</summary>
+        public string Run(Action action)
         {
             try
             {
@@ -88,10 +89,11 @@ namespace Player
             }
         }
 
+        /// <summary>Runs frames until no coroutine runs and the message manager has no command queued or running.</summary>
         private static void RunUntilIdle()
         {
             Engine.Frame(FrameTime);
-            for (int i = 0; i < MaxFrames && Engine.Busy; i++)
+            for (int i = 0; i < MaxFrames && (Engine.Busy || !MessageManager.Instance.AreQueuesEmpty()); i++)
             {
                 Engine.Frame(FrameTime);
             }
@@ -168,14 +170,17 @@ namespace Player
             return true;
         }
 
-        /// <summary>The texts a person sees: active, and in no panel that has moved out.</summary>
+        /// <summary>
+        /// The texts a person sees: active, and in no panel that has moved out. Objects of one name under one parent (e.g.
+        /// the tiles of a list) share a path: their texts are joined with " | ", and a click on the path takes the first.
+        /// </summary>
         public static Dictionary<string, string> Visible()
         {
             return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => Seen(t.transform) && t.text.Length > 0)
                 .Select(t => new KeyValuePair<string, string>(PathOf(t.transform), t.text))
                 .Concat(UnityEngine.Object.FindObjectsOfType<Toggle>().Where(t => Seen(t.transform))
                     .Select(t => new KeyValuePair<string, string>(PathOf(t.transform), t.isOn ? "[on]" : "[off]")))
-                .ToDictionary(t => t.Key, t => t.Value);
+                .GroupBy(t => t.Key).ToDictionary(g => g.Key, g => string.Join(" | ", g.Select(t => t.Value)));
         }
 
         private string Report()

@@ -1,7 +1,13 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Assets._GarvoVoSharedScripts.UI.MenuScreen;
+using Assets.Scripts.RENRATROControls;
 using Assets.Scripts.Shared;
+using BitBenderGames;
+using garvoVo.Logic.RENRATRO.Model;
+using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -21,7 +27,8 @@ namespace Player
 
             var sound = Add<SoundManager>(managers, "Sound");
             var sources = new List<AudioSource>();
-            foreach (string name in new[] { "Theme", "Credits", "Game0", "Game1", "Click" })
+            // The factions' themes under the names the code asks for (the faction's enum name + "_Full").
+            foreach (string name in new[] { "Theme", "Credits", "Game0", "Game1", "Click" }.Concat(Enumerable.Range(0, (int)FactionType.None).Select(i => (FactionType)i + "_Full")))
             {
                 AudioSource source = Child(sound.gameObject, name).AddComponent<AudioSource>();
                 source.loop = name != "Click";
@@ -36,8 +43,7 @@ namespace Player
             blocker.AddComponent<zfUGUITweener>();
             blocker.AddComponent<LoadingBlockerManager>();
 
-            var game = new GameObject("Game");
-            Add<MainGameScreenManager>(game, "MainGameScreen");
+            Game(transitions);
 
             var canvas = new GameObject("Canvas");
             var menu = Add<MenuManager>(canvas, "Menu");
@@ -46,6 +52,7 @@ namespace Player
             Switch(mainMenu.gameObject, "Music", sound.PlayMusic, sound.TogglePlayMusic);
             Switch(mainMenu.gameObject, "Sound", sound.PlaySoundFX, sound.TogglePlaySoundFX);
             Switch(mainMenu.gameObject, "Quality", quality.QualitySetting, on => quality.QualitySetting = on);
+            NewGame(menu.gameObject, mainMenu, transitions);
             zfUGUITweener sideBars = Panel(canvas, "SideBars", true);
             Transition(transitions, "MenuStart", mainMenu, "Enter");
             Transition(transitions, "ExitSideBars", sideBars, "Exit");
@@ -54,9 +61,183 @@ namespace Player
             intro.SideBarsImages.Add(sideBars.gameObject.AddComponent<Image>());
             intro.MenuMask.SetActive(false);
             Text(intro.ProductLogo.gameObject, "Logo", "RENRATRO");
-            var next = Add<Button>(intro.ProductLogo.gameObject, "Continue");
-            Text(next.gameObject, "Label", "Touch to continue");
-            next.onClick.AddListener(intro.ContinueClicked);
+            Button(intro.ProductLogo.gameObject, "Continue", intro.ContinueClicked, "Touch to continue");
+        }
+
+        /// <summary>The new-game screen of a local game: the main menu's New game button moves it in, Start queues the game.</summary>
+        private static void NewGame(GameObject menu, zfUGUITweener mainMenu, zfTransitionQueueManager transitions)
+        {
+            zfUGUITweener panel = Panel(menu, "NewGame", false);
+            var screen = panel.gameObject.AddComponent<RENRATRONewGameManager>();
+            var prefabs = Child(menu, "Prefabs");
+            prefabs.SetActive(false);
+            screen.MenuPlayerDragPrefab = Add<MenuPlayer>(prefabs, "Player").gameObject;
+            screen.MenuPlayerDragPrefab.AddComponent<Button>();
+            screen.MenuPlayerDragPrefab.AddComponent<PlayerDragHandler>();
+            screen.DropHandlers = Enumerable.Range(1, 5).Select(i => Add<PlayerDropHandler>(panel.gameObject, "Seat" + i)).ToArray()
+                .Select(seat =>
+                {
+                    seat.Content = null;
+                    Text(seat.EmptyMarker, "Label", "(empty seat)");
+                    return seat.gameObject;
+                }).ToArray();
+            Text(screen.StartButton.gameObject, "Label", "Start");
+            screen.StartButton.onClick.AddListener(screen.StartClicked);
+            screen.FireIceToggle.onValueChanged.AddListener(screen.ToggleFireIce);
+            screen.ExpansionToggle.onValueChanged.AddListener(screen.ToggleExpansion);
+            screen.MapScoreToggle.onValueChanged.AddListener(screen.ToggleMapScore);
+            Button(mainMenu.gameObject, "NewGame", () =>
+            {
+                transitions.Play("EnterNewGame");
+                screen.InitLocalGame();
+            }, "New game");
+            Transition(transitions, "EnterNewGame", mainMenu, "Exit");
+            Transition(transitions, "EnterNewGame", panel, "Enter");
+            Transition(transitions, "PlayStart", panel, "Exit");
+        }
+
+        /// <summary>
+        /// The game: the command hub, the holders, the map under its camera, the tile prefabs, and the game screen with
+        /// its windows (the panels with a tweener are what transitions move in and out).
+        /// </summary>
+        private static void Game(zfTransitionQueueManager transitions)
+        {
+            var game = new GameObject("Game");
+            foreach (Type type in new[] { typeof(MessageManager), typeof(GameHolder), typeof(AIHolder), typeof(SRManager), typeof(ProfilePicsRepo) })
+            {
+                Child(game, type.Name).AddComponent(type);
+            }
+            var camera = Child(game, "Main Camera");
+            camera.AddComponent<Camera>();
+            camera.AddComponent<MobileTouchCamera>();
+            Add<MapGOManager>(game, "Map");
+
+            var prefabs = Child(game, "Prefabs");
+            prefabs.SetActive(false);
+            var tile = Add<MapFieldGO>(prefabs, "Tile").gameObject;
+            var bridge = Add<BridgeGO>(prefabs, "Bridge").gameObject;
+            var animation = Add<Animator>(prefabs, "FactionAnimation").gameObject;
+            var holder = Add<PrefabHolder>(game, "PrefabHolder");
+            foreach (FieldInfo f in typeof(PrefabHolder).GetFields().Where(f => f.FieldType == typeof(GameObject)))
+            {
+                GameObject prefab = f.Name.StartsWith("MapTile") || f.Name.StartsWith("River_") ? tile
+                    : f.Name.StartsWith("Bridge") ? bridge : f.Name.StartsWith("AnimationObject_") ? animation : null;
+                if (f.Name.StartsWith("RoundScroll_"))
+                {
+                    // One per bonus scroll type, named after it, with what it gives.
+                    prefab = Add<RoundScrollGO>(prefabs, f.Name).gameObject;
+                    prefab.AddComponent<Animator>();
+                    Text(prefab, "Label", ScriptLocalization.Get("RoundScrollDescription" + f.Name.Substring(12)));
+                }
+                if (prefab != null)
+                {
+                    f.SetValue(holder, prefab);
+                }
+            }
+
+            GameScreen(game, transitions);
+        }
+
+        /// <summary>The game screen and its windows; a transition moves each window panel in or out.</summary>
+        private static void GameScreen(GameObject game, zfTransitionQueueManager transitions)
+        {
+            var screen = Add<MainGameScreenManager>(game, "MainGameScreen");
+            GameObject hud = screen.gameObject;
+            foreach (Component c in new Component[] { screen.SaveReplayToggle, screen.endButton, screen.RateMeButton.transform })
+            {
+                c.transform.SetParent(screen.EndGameControls.transform);
+            }
+            Child(screen.OnlinePowerButton, "Icon");
+            screen.OnlinePowerButton.AddComponent<Button>();
+            Child(screen.ChatButton, "Icon");
+            screen.ChatButton.AddComponent<Button>();
+            foreach (Type type in new[] { typeof(TopPanelManager), typeof(ReplayManager), typeof(OptionsManager), typeof(LeftSideConsoleManager) })
+            {
+                Window(hud, type, false);
+            }
+            var console = hud.GetComponentInChildren<LeftSideConsoleManager>();
+            console.EndTurnTweener = console.EndTurnButton.gameObject.AddComponent<zfUGUITweener>();
+            Text(console.EndTurnButton.gameObject, "Label", "End turn");
+            Window(hud, typeof(GoToNextGameManager), false).gameObject.AddComponent<Button>();
+            foreach (Type type in new[] { typeof(CultsManager), typeof(CitiesManager), typeof(TutorialScreenManager), typeof(PrompterManager),
+                typeof(ExchangesManager), typeof(ScoresManager), typeof(MiraclesManager), typeof(PowerActionsManager), typeof(RoundBonusManager) })
+            {
+                Window(hud, type, true);
+            }
+            var scrolls = (RoundScrollsManager)Window(hud, typeof(RoundScrollsManager), true);
+            Button confirmScroll = (Button)Get(scrolls, "confirmButton");
+            Text(confirmScroll.gameObject, "Label", "Confirm");
+            confirmScroll.onClick.AddListener(scrolls.ConfirmClicked);
+            var terraform = (LeftSideTerraformManager)Window(hud, typeof(LeftSideTerraformManager), true);
+            Array<Image>(terraform, "ColorImages", 7);
+            Array<Text>(terraform, "SpadeTexts", 7);
+            Array<Transform>(Window(hud, typeof(RightSideRoundOverviewManager), true), "RoundSlots", 6);
+            var infos = Window(hud, typeof(PlayerInfosManager), true);
+            foreach (PlayerInfo info in Array<PlayerInfo>(infos, "playerInfos", 5))
+            {
+                Array<Image>(info, "Bridges", 3);
+                Array<Image>(info, "Terraform", 3);
+                info.Source = Panel(info.gameObject, "Source", false);
+            }
+
+            var players = (PlayersManager)Window(hud, typeof(PlayersManager), true);
+            Array<PlayerDataHolder>(players, "playerDataHolders", 5);
+            ((GameObject)Get(players, "visibilityButton")).AddComponent<zfUGUITweener>();
+            GameObject factions = (GameObject)Get(players, "factionSelection");
+            var buttons = new List<FactionButton>();
+            // The twenty factions under their first names (the enum's later names are aliases).
+            foreach (FieldInfo f in typeof(FactionType).GetFields(BindingFlags.Public | BindingFlags.Static).Take((int)FactionType.None))
+            {
+                var button = Button(factions, f.Name, () => players.FactionClicked(f.Name), ScriptLocalization.Get("FactionName" + f.Name));
+                buttons.Add(new FactionButton { FactionType = (FactionType)f.GetValue(null), Object = button.gameObject });
+            }
+            SetField(players, "factionButtons", buttons.ToArray());
+
+            var raceView = (RaceViewManager)Window(hud, typeof(RaceViewManager), true);
+            Text(raceView.AcceptButton.gameObject, "Label", "Accept");
+            Text(raceView.RejectButton.gameObject, "Label", "Reject");
+            var confirmView = Window(hud, typeof(ConfirmViewManager), true);
+            foreach (string field in new[] { "magicValue3a", "priestValue", "workerValue", "goldValue", "magicIncomeValue", "priestIncomeValue", "workerIncomeValue", "goldIncomeValue" })
+            {
+                Array<Text>(confirmView, field, 1);
+            }
+            Button(confirmView.gameObject, "Confirm", ((ConfirmViewManager)confirmView).ConfirmClicked);
+            Button(confirmView.gameObject, "Reject", ((ConfirmViewManager)confirmView).RejectClicked);
+            var mover = (ResourceMover)Window(hud, typeof(ResourceMover), false);
+            mover.Bank = Panel(mover.gameObject, "Bank", false);
+            mover.Source = Panel(mover.gameObject, "Source", false);
+            Component round = Window(hud, typeof(RENRATRORoundOverlayManager), true), turn = Window(hud, typeof(RENRATROOverlayManager), true);
+            foreach (var (name, window, step) in new[] { ("PlayStart", infos, "Enter"), ("EnterPlayerScreenRaceView1", raceView, "Enter"),
+                ("EnterPlayerScreenConfirm", confirmView, "Enter"), ("ExitAllPlayerScreens", raceView, "Exit"), ("ExitAllPlayerScreens", confirmView, "Exit"),
+                ("EnterNewRound", round, "Enter"), ("ExitNewRound", round, "Exit"), ("EnterNewTurn", turn, "Enter"), ("ExitNewTurn", turn, "Exit") })
+            {
+                Transition(transitions, name, window.GetComponent<zfUGUITweener>(), step);
+            }
+        }
+
+        /// <summary>A window of the game screen: an object named after the manager, in a panel that moves in and out or not.</summary>
+        private static Component Window(GameObject parent, Type manager, bool panel)
+        {
+            GameObject go = panel ? Panel(parent, manager.Name.Replace("Manager", ""), false).gameObject : Child(parent, manager.Name.Replace("Manager", ""));
+            return go.AddComponent(manager);
+        }
+
+        /// <summary>The array field of count new children with a T each (e.g. the player rows of a window).</summary>
+        private static T[] Array<T>(Component owner, string field, int count) where T : Component
+        {
+            T[] items = Enumerable.Range(0, count).Select(i => Child(owner.gameObject, field + i))
+                .Select(go => typeof(T) == typeof(Transform) ? (T)(Component)go.transform : go.AddComponent<T>()).ToArray();
+            SetField(owner, field, items);
+            return items;
+        }
+
+        /// <summary>A button with a label (its name unless given) that calls clicked.</summary>
+        private static Button Button(GameObject parent, string name, Action clicked, string label = null)
+        {
+            var button = Add<Button>(parent, name);
+            Text(button.gameObject, "Label", label ?? name);
+            button.onClick.AddListener(clicked);
+            return button;
         }
 
         /// <summary>A switch of the main menu: shows the setting, and a click changes it.</summary>
@@ -93,16 +274,31 @@ namespace Player
             return t;
         }
 
+        /// <summary>Adds a step to the named transition (a new transition the first time).</summary>
         private static void Transition(zfTransitionQueueManager manager, string name, zfUGUITweener tweener, string transitionName)
         {
-            var transition = new zfTransitionQueueManager.Transition { Name = name };
+            var transition = manager.Transitions.FirstOrDefault(t => t.Name == name);
+            if (transition == null)
+            {
+                transition = new zfTransitionQueueManager.Transition { Name = name };
+                manager.Transitions.Add(transition);
+            }
             transition.Steps.Add(new zfTransitionQueueManager.Step { Tweener = tweener, TransitionName = transitionName });
-            manager.Transitions.Add(transition);
+        }
+
+        private static FieldInfo Field(object target, string field)
+        {
+            return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
         }
 
         private static void SetField(object target, string field, object value)
         {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+            Field(target, field).SetValue(target, value);
+        }
+
+        private static object Get(object target, string field)
+        {
+            return Field(target, field).GetValue(target);
         }
     }
 }

@@ -310,11 +310,13 @@ namespace UnityEngine
             {
                 child.gameObject.DestroyTree();
             }
-            foreach (Component c in components.ToList())
+            // The transform goes last: the other components' removal still asks where the object is.
+            foreach (Component c in components.Skip(1).ToList())
             {
                 RemoveComponent(c);
             }
             transform.SetParent(null);
+            RemoveComponent(transform);
             destroyed = true;
             all.Remove(this);
         }
