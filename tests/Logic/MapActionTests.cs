@@ -23,7 +23,7 @@ namespace Tests.Logic
 {
     public class MapActionTests
     {
-        private static readonly string[] Decisions = { "ChooseTerraformField", "ChooseTerraformColor", "ChoseBuildingToUpgrade", "ChoseMiracle", "Optional", "PlaceBridge", "ActionEnded" };
+        private static readonly string[] Decisions = { "ChooseTerraformField", "ChooseTerraformColor", "ChoseBuildingToUpgrade", "ChoseMiracle", "Optional", "PlaceBridge", "Teleport", "ActionEnded" };
         private readonly IRENRATROMessageManager mm = DispatchProxy.Create<IRENRATROMessageManager, Recorder>();
         private readonly Guid[] ids = { Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid() };
         private Game game;
@@ -145,6 +145,39 @@ namespace Tests.Logic
             Do("ActionEnded0", () => G.RequestCompleteChooseInteger(game, 6, ids[0], mm));
             Assert.Equal((1, 0, 5, 2, 1), (Res(0)[(int)R.TempleCounter], Res(0)[(int)R.TradeHouseCounter], Res(0)[(int)R.Fire], Res(0)[(int)R.Earth],
                 P(0).AdditionalIncomeActions.Single().RessourceDict[R.Worker]));
+        }
+
+        [Fact]
+        public void Fav11AddsATriggerPaying2VpPerDwelling()
+        {
+            Start(F.Witches, F.Nomads);
+            Put(0, 0, B.TradeHouse);
+            Do("ChoseBuildingToUpgrade0", () => G.RequestUpgradeBuilding(game, ids[0], B.Temple, mm));
+            Do("ChoseMiracle0", () => G.RequestCompleteChooseInteger(game, 0, ids[0], mm));
+            Do("ActionEnded0", () => G.RequestCompleteChooseInteger(game, 10, ids[0], mm));
+            var added = ((Recorder)(object)mm).Calls.Single(c => c.Name == "AddActionTypeTrigger");
+            Assert.Equal((ids[0], garvoVo.Logic.RENRATRO.Model.Actions.ActionType.PlaceHouse, 2),
+                ((Guid)added.Args[0], (garvoVo.Logic.RENRATRO.Model.Actions.ActionType)added.Args[1], ((garvoVo.Logic.RENRATRO.Model.Actions.EarnScoreAction)added.Args[2]).Amount));
+        }
+
+        [Fact]
+        public void DwarvesTunnelToAFieldTwoStepsAwayThroughInteractionTeleport()
+        {
+            Start(F.Dwarves, F.Nomads);
+            C home = P(0).Homefield;
+            // A field of the home colour and one 2 steps away, neither next to it nor across a bridge.
+            (int at, int far) = Fields.Where(f => f.Color == home).SelectMany(f => f.NeighborIds.SelectMany(n => Fields[n].NeighborIds).Select(n => (f, n)))
+                .Where(p => Fields[p.n].Color == home && p.n != p.f.Id && !p.f.NeighborIds.Contains(p.n) && !p.f.BridgesIds.Contains(p.n)).Select(p => (p.f.Id, p.n)).First();
+            Put(0, at, B.House);
+            Res(0)[(int)R.Worker] = 9;
+            Do("ChooseTerraformField0", () => G.RequestTerraform(game, ids[0], mm));
+            Assert.Contains(far, P(0).FieldsInTeleportRange);
+            Do("Teleport0", () => G.RequestCompleteChooseInteger(game, far, ids[0], mm));
+            Refused("Teleport0", () => G.RequestCompleteChooseColor(game, home, ids[0], mm));
+            Do("ChooseTerraformColor0", () => G.RequestCompleteChooseInteger(game, far, ids[0], mm));
+            Do("ActionEnded0", () => G.RequestCompleteChooseColor(game, home, ids[0], mm));
+            // 2 workers to tunnel and the dwelling's 1 worker; 4 VP for tunnelling, 2 of the round's tile.
+            Assert.Equal((ids[0], 9 - 2 - 1, 26f), (Fields[far].Owner, Res(0)[(int)R.Worker], P(0).Score));
         }
 
         [Fact]

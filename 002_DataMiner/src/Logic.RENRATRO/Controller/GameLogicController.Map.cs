@@ -15,9 +15,9 @@ namespace garvoVo.Logic.RENRATRO.Controller
     /// of temples and sanctuaries, the strongholds' effects, and the power offered to the neighbours of each build.
     /// <para>
     /// Decisions, each kept in RoundDescription.ActionToComplete for RoundDescription.CurrentPlayerID and asked again by
-    /// AskMapDecision: a field to transform (TerraformAction: then its colour; TerraformToColorAction: Giants to
-    /// Wasteland, Nomads' sandstorm to Desert), a field to upgrade (UpgradeBuildingAction), a free dwelling's field
-    /// (TerraformToColorAction of Type PlaceHouse: Witches' ride), the two ends of a bridge (Type PlaceBridge), favour
+    /// AskMapDecision: a field to transform (TerraformAction: one out of plain reach confirmed by InteractionTeleport,
+    /// then its colour; TerraformToColorAction: Giants to Wasteland, Nomads' sandstorm to Desert), a field to upgrade
+    /// (UpgradeBuildingAction), a free dwelling's field (TerraformToColorAction of Type PlaceHouse: Witches' ride), the two ends of a bridge (Type PlaceBridge), favour
     /// tiles (ChooseMiracleAction) and yes/no offers (OptionalAction: a dwelling on the transformed field, more of the
     /// free spades, power from a neighbour's build, the Shapeshifters' token). An action's choices come first; then the
     /// neighbours of what it built are offered power (RoundDescription.BuiltFields) and the action ends (FinishAction).
@@ -42,7 +42,7 @@ namespace garvoVo.Logic.RENRATRO.Controller
         private static readonly int[] MaxBuildings = { 8, 4, 3, 1, 1 };
 
         // FAV1..FAV12 (Player.ClaimedMiracles 0..11): cult steps and income. FAV5 lowers the town power to 6, FAV6 is an
-        // action, FAV10 and FAV11 pay VP per trading house and dwelling built (see Built), FAV12 pays on passing.
+        // action, FAV10 and FAV11 add VP triggers per trading house and dwelling built (see Built), FAV12 pays on passing.
         private static readonly (RessourceType Cult, int Steps, Dictionary<RessourceType, int> Income)[] Miracles =
         {
             (RessourceType.Fire, 3, null), (RessourceType.Water, 3, null), (RessourceType.Earth, 3, null), (RessourceType.Air, 3, null),
@@ -253,8 +253,19 @@ namespace garvoVo.Logic.RENRATRO.Controller
                     return true;
                 case UpgradeBuildingAction upgrade when field != null:
                     return TryUpgrade(game, player, upgrade, field, mm);
-                case TerraformAction terraform when field != null && InReach(game, player, terraform, field, out bool _):
-                    terraform.TargetField = field.Id;
+                case TerraformAction terraform when field != null && InReach(game, player, terraform, field, out bool teleport):
+                    if (terraform.Teleport && !teleport)
+                    {
+                        return false;
+                    }
+                    if (teleport && !terraform.Teleport)
+                    {
+                        // Out of plain reach: the tunnelling / carpet flight is asked and answered with a field first.
+                        (terraform.TargetField, terraform.Teleport) = (-1, true);
+                        mm.InteractionTeleport(playerId);
+                        return true;
+                    }
+                    (terraform.TargetField, terraform.Teleport) = (field.Id, false);
                     mm.InteractionChooseTerraformColor(playerId, field.Id, terraform.FreeAmount, terraform.EndOfRound);
                     return true;
                 case TerraformToColorAction dwelling when dwelling.Type == ActionType.PlaceHouse:
@@ -289,6 +300,9 @@ namespace garvoVo.Logic.RENRATRO.Controller
             {
                 case TerraformToColorAction dwelling when dwelling.Type == ActionType.PlaceHouse:
                     mm.InteractionPlaceHouseFreely(chooser);
+                    return true;
+                case TerraformAction terraform when terraform.Teleport:
+                    mm.InteractionTeleport(chooser);
                     return true;
                 case UpgradeBuildingAction upgrade:
                     mm.InteractionChoseBuildingToUpgrade(chooser, UpgradedFrom(upgrade.ToBuilding), upgrade.ToBuilding);
@@ -535,6 +549,14 @@ namespace garvoVo.Logic.RENRATRO.Controller
                 player.AdditionalActions.Add(action);
                 mm.DisplayAddPlayerAction(player.Id, action);
             }
+            if (index == 9 || index == 10)
+            {
+                AddTrigger(player, index == 10 ? ActionType.PlaceHouse : ActionType.UpgradeBuilding, new EarnScoreAction
+                {
+                    Amount = index == 10 ? 2 : 3, Building = index == 10 ? BuildingType.House : BuildingType.TradeHouse,
+                    Source = IncomeSource.Feat_1 + index, Marker = MarkerType.MiracleAction
+                }, mm);
+            }
         }
 
         private static void BuildDwelling(Game game, Player player, MapField field, IRENRATROMessageManager mm)
@@ -547,16 +569,44 @@ namespace garvoVo.Logic.RENRATRO.Controller
             Built(game, player, field, mm);
         }
 
-        /// <summary>A building placed or upgraded: VP of FAV11 (dwelling) or FAV10 (trading house) and of the round's tile; its neighbours get an offer later.</summary>
+        /// <summary>
+        /// A building placed or upgraded: VP of the player's triggers for it (FAV11 dwelling, FAV10 trading house) and of
+        /// the round's tile; its neighbours get an offer later.
+        /// </summary>
         private static void Built(Game game, Player player, MapField field, IRENRATROMessageManager mm)
         {
-            int favour = field.Building == BuildingType.House ? 10 : field.Building == BuildingType.TradeHouse ? 9 : -1;
-            if (player.ClaimedMiracles.Contains(favour))
+            ActionType type = field.Building == BuildingType.House ? ActionType.PlaceHouse : ActionType.UpgradeBuilding;
+            if (player.ActionTypeTriggers.TryGetValue(type, out List<RENRATROActionBase> triggers))
             {
-                AddScore(player, favour == 10 ? 2 : 3, IncomeSource.Feat_1 + favour, mm);
+                foreach (EarnScoreAction score in triggers.OfType<EarnScoreAction>().Where(t => t.Building == field.Building))
+                {
+                    AddScore(player, score.Amount, score.Source, mm);
+                }
             }
             AddScore(player, RoundVp(game, field.Building), IncomeSource.Round, mm);
             game.RoundDescription.BuiltFields.Add(field.Id);
+        }
+
+        /// <summary>An action run each time the player performs one of type (Player.ActionTypeTriggers).</summary>
+        private static void AddTrigger(Player player, ActionType type, RENRATROActionBase action, IRENRATROMessageManager mm)
+        {
+            if (!player.ActionTypeTriggers.TryGetValue(type, out List<RENRATROActionBase> triggers))
+            {
+                triggers = new List<RENRATROActionBase>();
+                player.ActionTypeTriggers[type] = triggers;
+            }
+            triggers.Add(action);
+            mm.DisplayAddActionTypeTrigger(player.Id, type, action);
+        }
+
+        /// <summary>Ends all of the player's triggers (Player.ActionTypeTriggers), one DisplayRemoveActionTypeTrigger per action type.</summary>
+        private static void RemoveTriggers(Player player, IRENRATROMessageManager mm)
+        {
+            foreach (KeyValuePair<ActionType, List<RENRATROActionBase>> pair in player.ActionTypeTriggers.Where(p => p.Value?.Count > 0).ToList())
+            {
+                mm.DisplayRemoveActionTypeTrigger(player.Id, pair.Key, pair.Value);
+            }
+            player.ActionTypeTriggers.Clear();
         }
 
         /// <summary>The action's own choices are made: a town founded now is asked for (Towns), its builds' neighbours are offered power, then it ends.</summary>

@@ -210,6 +210,8 @@ namespace garvoVo.Logic.RENRATRO.Controller
                 Award(players, p => FireIceValue(game, p, networks[p.Id]), AreaVps, (p, vp) => AddScore(p, vp, IncomeSource.GroundGain, mm));
             }
             players.ForEach(p => ConvertRessources(p, mm));
+            // The game is over: so are the actions run on each action of a type (the favour tiles' VP per build).
+            players.ForEach(p => RemoveTriggers(p, mm));
 
             game.GamePhase = GamePhases.GameFinished;
             List<Guid> order = players.OrderByDescending(p => p.Score).Select(p => p.Id).ToList();

@@ -23,6 +23,12 @@ namespace garvoVo.Logic.RENRATRO.Model.Actions
         /// <summary>The field chosen while its colour is asked (InteractionChooseTerraformColor); -1 before.</summary>
         public int TargetField { get; set; }
 
+        /// <summary>
+        /// A field reachable only by tunnelling / carpet flight was chosen: InteractionTeleport is asked, answered with
+        /// such a field (RequestCompleteChooseInteger); its colour is asked next.
+        /// </summary>
+        public bool Teleport { get; set; }
+
         public override bool SameData(RENRATROActionBase other)
         {
             return base.SameData(other) && ((TerraformAction)other).FreeAmount == FreeAmount && ((TerraformAction)other).EndOfRound == EndOfRound;
