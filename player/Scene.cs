@@ -103,7 +103,7 @@ namespace Player
         private static void Game(zfTransitionQueueManager transitions)
         {
             var game = new GameObject("Game");
-            foreach (Type type in new[] { typeof(MessageManager), typeof(GameHolder), typeof(AIHolder), typeof(SRManager), typeof(ProfilePicsRepo) })
+            foreach (Type type in new[] { typeof(MessageManager), typeof(GameHolder), typeof(AIHolder), typeof(SRManager), typeof(ProfilePicsRepo), typeof(CostStringCreator) })
             {
                 Child(game, type.Name).AddComponent(type);
             }
@@ -203,6 +203,11 @@ namespace Player
             }
             Button(confirmView.gameObject, "Confirm", ((ConfirmViewManager)confirmView).ConfirmClicked);
             Button(confirmView.gameObject, "Reject", ((ConfirmViewManager)confirmView).RejectClicked);
+            ActionScreens(hud, transitions, raceView);
+            foreach (PlayerInfo info in infos.GetComponentsInChildren<PlayerInfo>(true))
+            {
+                info.gameObject.AddComponent<Button>().onClick.AddListener(info.Clicked);
+            }
             var mover = (ResourceMover)Window(hud, typeof(ResourceMover), false);
             mover.Bank = Panel(mover.gameObject, "Bank", false);
             mover.Source = Panel(mover.gameObject, "Source", false);
@@ -212,6 +217,63 @@ namespace Player
                 ("EnterNewRound", round, "Enter"), ("ExitNewRound", round, "Exit"), ("EnterNewTurn", turn, "Enter"), ("ExitNewTurn", turn, "Exit") })
             {
                 Transition(transitions, name, window.GetComponent<zfUGUITweener>(), step);
+            }
+        }
+
+        /// <summary>
+        /// The screens of a turn: the action menu (the own player's row opens it), its special actions, and the terraform
+        /// colours; their buttons call the handlers the Unity scene wires.
+        /// </summary>
+        private static void ActionScreens(GameObject hud, zfTransitionQueueManager transitions, RaceViewManager raceView)
+        {
+            var actions = (ActionViewManager)Window(hud, typeof(ActionViewManager), true);
+            actions.shown = false;
+            string[] names = { "Terraform", "UpgradeShip", "UpgradeShovel", "UpgradeBuilding", "SendPriest", "PowerAction", "SpecialAction", "Pass" };
+            SetField(actions, "actionButtons", names.Select((n, i) => Button(actions.gameObject, n, () => actions.ButtonClicked(i))).ToArray());
+            SetField(actions, "unavailableImages", names.Take(7).Select(n => Add<Image>(actions.gameObject, n + "Unavailable")).ToArray());
+            SetField(actions, "currentActionImages", names.Select(n => Child(actions.gameObject, n + "Selected")).ToArray());
+            Button confirm = (Button)Get(actions, "confirmButton");
+            Text(confirm.gameObject, "Label", "Confirm");
+            confirm.onClick.AddListener(actions.ConfirmCliced);
+            zfUGUITweener special = Panel(actions.gameObject, "SpecialActions", false);
+            special.gameObject.AddComponent<Animator>();
+            foreach (var (field, clicked) in new (string, Action)[] { ("Scroll4Button", actions.ScrollClicked), ("Scroll7Button", actions.ScrollClicked),
+                ("MiracleButton", actions.MiracleClicked), ("FeatButton", actions.FeatClicked), ("confirm7Button", actions.Confirm7Clicked) })
+            {
+                Button button = (Button)Get(actions, field);
+                button.transform.SetParent(special.transform);
+                button.gameObject.AddComponent<Animator>();
+                Text(button.gameObject, "Label", field.Replace("Button", "").Replace("confirm7", "Confirm"));
+                button.onClick.AddListener(clicked);
+            }
+
+            var terraform = (TerraformViewManager)Window(hud, typeof(TerraformViewManager), true);
+            SetField(terraform, "terraformButtons", Enumerable.Range(0, 7).Select(i => Add<TerraformButton>(terraform.gameObject, "Color" + i)).ToArray());
+            foreach (string field in new[] { "magicValue3a", "priestValue", "workerValue", "goldValue", "magicIncomeValue", "priestIncomeValue", "workerIncomeValue", "goldIncomeValue" })
+            {
+                Array<Text>(terraform, field, 1);
+            }
+            SetField(terraform, "iceTerraformButton", Add<TerraformButton>(terraform.gameObject, "Ice"));
+            SetField(terraform, "LayerTweener", Panel(terraform.gameObject, "Layer", true));
+            Button terraformConfirm = (Button)Get(terraform, "confirmButton");
+            Text(terraformConfirm.gameObject, "Label", "Confirm");
+            terraformConfirm.onClick.AddListener(terraform.ConfirmClicked);
+            Button(terraform.gameObject, "Reject", terraform.RejectClicked);
+            ((GameObject)Get(terraform, "EyeButton")).AddComponent<Button>().onClick.AddListener(terraform.EyeClicked);
+
+            var yesNo = (YesNoActionPanelManager)Window(hud, typeof(YesNoActionPanelManager), true);
+            foreach (Button button in new[] { yesNo.YesButton, yesNo.NoButton, yesNo.MinimizeButton })
+            {
+                Text(button.gameObject, "Label", button.name.Replace("Button", ""));
+            }
+
+            foreach (var (name, tweener, step) in new[] { ("EnterPlayerScreenAction", actions.GetComponent<zfUGUITweener>(), "Enter"),
+                ("SwitchToAction7", special, "Enter"), ("SwitchFromActionToRace1", actions.GetComponent<zfUGUITweener>(), "Exit"),
+                ("SwitchFromActionToRace1", raceView.GetComponent<zfUGUITweener>(), "Enter"), ("ExitAllPlayerScreens", actions.GetComponent<zfUGUITweener>(), "Exit"),
+                ("ExitAllPlayerScreens", special, "Exit"), ("EnterPlayerScreenTerraform", terraform.GetComponent<zfUGUITweener>(), "Enter"),
+                ("ExitAllPlayerScreens", terraform.GetComponent<zfUGUITweener>(), "Exit") })
+            {
+                Transition(transitions, name, tweener, step);
             }
         }
 

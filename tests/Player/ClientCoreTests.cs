@@ -126,5 +126,26 @@ namespace Tests.Player
             Assert.Contains(Game.Map.FieldsAsList, f => f.Owner == ann);
             Assert.True(LeftSideConsoleManager.Instance.EndTurnButton.interactable);
         }
+
+        [Fact]
+        public void DwellingIsBuiltThroughTheActionMenuAndTheTerraformScreen()
+        {
+            NewGame(out Guid ann, out Guid bob);
+            host.Run(() => Mm.RequestCompleteChooseFaction(FactionType.Witches, ann));
+            host.Run(() => Mm.RequestCompleteChooseFaction(FactionType.Giants, bob));
+            const string S = "click Game/MainGameScreen/", End = S + "LeftSideConsole/EndTurnButton";
+            foreach (int f in new[] { 31, 43, 80, 68 })
+            {
+                new[] { "click Game/Map/Field" + f, S + "ConfirmView/Confirm", End }.ToList().ForEach(l => host.Step(l));
+            }
+            host.Run(() => Mm.RequestCompleteChooseInteger(0, bob));
+            host.Step(End);
+            host.Run(() => Mm.RequestCompleteChooseInteger(1, ann));
+            new[] { S + "PlayerInfos/playerInfos0", S + "ActionView/Terraform", S + "ActionView/confirmButton", "click Game/Map/Field44",
+                S + "TerraformView/Color0", S + "TerraformView/confirmButton" }.ToList().ForEach(l => host.Step(l));
+            Assert.Contains("Build a dwelling", PlayerHost.Visible()["Game/MainGameScreen/YesNoActionPanel/QuestionText"]);
+            host.Step(S + "YesNoActionPanel/YesButton");
+            Assert.Equal(ann, Game.Map.FieldsAsList[44].Owner);
+        }
     }
 }
