@@ -204,6 +204,7 @@ namespace Player
             Button(confirmView.gameObject, "Confirm", ((ConfirmViewManager)confirmView).ConfirmClicked);
             Button(confirmView.gameObject, "Reject", ((ConfirmViewManager)confirmView).RejectClicked);
             ActionScreens(hud, transitions, raceView);
+            TurnWindows(hud);
             foreach (PlayerInfo info in infos.GetComponentsInChildren<PlayerInfo>(true))
             {
                 info.gameObject.AddComponent<Button>().onClick.AddListener(info.Clicked);
@@ -275,6 +276,39 @@ namespace Player
             {
                 Transition(transitions, name, tweener, step);
             }
+        }
+
+        /// <summary>
+        /// The windows a turn action opens from the action menu: the power actions (ACT1..ACT6, a button each, then Confirm)
+        /// and the exchanges; a button of the game screen opens each board (as the HUD's buttons do).
+        /// </summary>
+        private static void TurnWindows(GameObject hud)
+        {
+            var power = hud.GetComponentsInChildren<PowerActionsManager>(true)[0];
+            foreach (var (data, i) in Array<PowerActionData>(power, "powerActionDatas", 6).Select((d, i) => (d, i)))
+            {
+                Text(data.gameObject, "Label", "ACT" + (i + 1));
+                data.gameObject.AddComponent<Button>().onClick.AddListener(data.OnClick);
+            }
+            SetField(power, "actionGraphics", Enumerable.Range(0, 6).Select(i => Child(power.gameObject, "actionGraphic" + i)).ToArray());
+            Button powerConfirm = (Button)Get(power, "confirmButton");
+            Text(powerConfirm.gameObject, "Label", "Confirm");
+            powerConfirm.onClick.AddListener(power.ConfirmClicked);
+            ((Button)Get(power, "emptyActionToggle")).onClick.AddListener(power.ToggleOnlyBlock);
+            Button(hud, "PowerActionsButton", power.PowerActionsClicked, "Power actions");
+
+            var exchanges = hud.GetComponentsInChildren<ExchangesManager>(true)[0];
+            foreach (var (data, i) in Array<ExchangeActionData>(exchanges, "exchangeActionDatas", 8).Select((d, i) => (d, i)))
+            {
+                Text(data.gameObject, "Label", ScriptLocalization.Get("Exchange" + i));
+                data.gameObject.AddComponent<Animator>();
+                data.gameObject.AddComponent<Button>().onClick.AddListener(data.OnClick);
+            }
+            Button exchangeConfirm = (Button)Get(exchanges, "confirmButton");
+            Text(exchangeConfirm.gameObject, "Label", "Confirm");
+            exchangeConfirm.onClick.AddListener(exchanges.ConfirmClicked);
+            ((Button)Get(exchanges, "mermaidButton")).onClick.AddListener(exchanges.MermaidClicked);
+            Button(hud, "ExchangesButton", exchanges.ExchangesClicked, "Exchanges");
         }
 
         /// <summary>A window of the game screen: an object named after the manager, in a panel that moves in and out or not.</summary>

@@ -147,5 +147,25 @@ namespace Tests.Player
             host.Step(S + "YesNoActionPanel/YesButton");
             Assert.Equal(ann, Game.Map.FieldsAsList[44].Owner);
         }
+
+        [Fact]
+        public void WorkerIsExchangedForACoinOnTheExchangesBoard()
+        {
+            NewGame(out Guid ann, out Guid bob);
+            host.Run(() => Mm.RequestCompleteChooseFaction(FactionType.Witches, ann));
+            host.Run(() => Mm.RequestCompleteChooseFaction(FactionType.Giants, bob));
+            const string S = "click Game/MainGameScreen/";
+            foreach (int f in new[] { 31, 43, 80, 68 })
+            {
+                new[] { "click Game/Map/Field" + f, S + "ConfirmView/Confirm", S + "LeftSideConsole/EndTurnButton" }.ToList().ForEach(l => host.Step(l));
+            }
+            host.Run(() => Mm.RequestCompleteChooseInteger(0, bob));
+            host.Step(S + "LeftSideConsole/EndTurnButton");
+            host.Run(() => Mm.RequestCompleteChooseInteger(1, ann));
+            int[] before = (int[])Game.Players[ann].Ressources.Clone();
+            new[] { "ExchangesButton", "Exchanges/exchangeActionDatas5", "Exchanges/confirmButton" }.ToList().ForEach(l => host.Step(S + l));
+            int[] r = Game.Players[ann].Ressources;
+            Assert.Equal((before[(int)RessourceType.Worker] - 1, before[(int)RessourceType.Coin] + 1), (r[(int)RessourceType.Worker], r[(int)RessourceType.Coin]));
+        }
     }
 }
