@@ -14,7 +14,7 @@ using UnityEngine.UI;
 namespace Player
 {
     /// <summary>Builds the scene in code: what the Unity editor's scene and prefabs would hold.</summary>
-    public static class Scene
+    public static partial class Scene
     {
         public static void Build()
         {
@@ -116,12 +116,17 @@ namespace Player
             prefabs.SetActive(false);
             var tile = Add<MapFieldGO>(prefabs, "Tile").gameObject;
             var bridge = Add<BridgeGO>(prefabs, "Bridge").gameObject;
-            var animation = Add<Animator>(prefabs, "FactionAnimation").gameObject;
             var holder = Add<PrefabHolder>(game, "PrefabHolder");
             foreach (FieldInfo f in typeof(PrefabHolder).GetFields().Where(f => f.FieldType == typeof(GameObject)))
             {
                 GameObject prefab = f.Name.StartsWith("MapTile") || f.Name.StartsWith("River_") ? tile
-                    : f.Name.StartsWith("Bridge") ? bridge : f.Name.StartsWith("AnimationObject_") ? animation : null;
+                    : f.Name.StartsWith("Bridge") ? bridge : null;
+                if (f.Name.StartsWith("AnimationObject_"))
+                {
+                    // The faction's figure (e.g. on the bonus scroll it holds): its name.
+                    prefab = Add<Animator>(prefabs, f.Name).gameObject;
+                    Text(prefab, "Label", ScriptLocalization.Get("FactionName" + f.Name.Substring(16)));
+                }
                 if (f.Name.StartsWith("RoundScroll_"))
                 {
                     // One per bonus scroll type, named after it, with what it gives.
