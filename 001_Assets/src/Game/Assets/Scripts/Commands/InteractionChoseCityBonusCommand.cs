@@ -48,7 +48,7 @@ namespace Assets.Scripts.Commands
 
                 Action confirmAction = delegate
                 {
-                    MiraclesManager.@_.Hide();
+                    CitiesManager.@_.Hide();
                     MessageManager.@_.RequestCompleteChooseInteger(selectedCityId, player.Id);
                 };
 
