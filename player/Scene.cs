@@ -86,6 +86,7 @@ namespace Player
             screen.FireIceToggle.onValueChanged.AddListener(screen.ToggleFireIce);
             screen.ExpansionToggle.onValueChanged.AddListener(screen.ToggleExpansion);
             screen.MapScoreToggle.onValueChanged.AddListener(screen.ToggleMapScore);
+            Setup(screen, transitions);
             Button(mainMenu.gameObject, "NewGame", () =>
             {
                 transitions.Play("EnterNewGame");

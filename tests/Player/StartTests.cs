@@ -8,7 +8,7 @@ namespace Tests.Player
     public class StartTests
     {
         /// <summary>Runs the start program as a person does, with its own data folder, and returns what it printed.</summary>
-        private static string RunPlayer(string dataDir, string input)
+        internal static string RunPlayer(string dataDir, string input)
         {
             var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "player.dll"))
             {
