@@ -53,6 +53,8 @@ namespace Player
                     object result = null;
                     string report = Run(() => result = Call(words[1], words.Skip(2).ToArray()));
                     return result == null ? report : (words[1] + " = " + result + "\n" + report).TrimEnd('\n');
+                case "key":
+                    return Run(() => Input.Press((KeyCode)Parse(words[1], typeof(KeyCode))));
                 case "wait":
                     return Run(() => Frames((int)(float.Parse(words[1], CultureInfo.InvariantCulture) / FrameTime)));
                 case "show":
@@ -62,7 +64,7 @@ namespace Player
                     Quit = true;
                     return "";
                 default:
-                    return "Unknown input. Use: click <object path>, call <Component>.<Method> [args], show, wait <seconds>, quit";
+                    return "Unknown input. Use: click <object path>, key <KeyCode>, call <Component>.<Method> [args], show, wait <seconds>, quit";
             }
         }
 

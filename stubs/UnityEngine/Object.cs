@@ -630,23 +630,30 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            List<MonoBehaviour> behaviours = GameObject.all.Where(go => go.activeInHierarchy)
-                .SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList();
-            foreach (MonoBehaviour b in behaviours.Where(b => !b.started && b.isActiveAndEnabled))
+            try
             {
-                b.started = true;
-                Call(b, "Start");
+                List<MonoBehaviour> behaviours = GameObject.all.Where(go => go.activeInHierarchy)
+                    .SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList();
+                foreach (MonoBehaviour b in behaviours.Where(b => !b.started && b.isActiveAndEnabled))
+                {
+                    b.started = true;
+                    Call(b, "Start");
+                }
+                foreach (MonoBehaviour b in behaviours.Where(b => b.started && !b.destroyed && b.isActiveAndEnabled))
+                {
+                    Call(b, "Update");
+                }
+                foreach (Coroutine co in coroutines.ToList())
+                {
+                    co.Step();
+                }
+                coroutines.RemoveAll(c => c.done);
             }
-            foreach (MonoBehaviour b in behaviours.Where(b => b.started && !b.destroyed && b.isActiveAndEnabled))
+            finally
             {
-                Call(b, "Update");
+                // A key is down for one frame, also when an Update throws.
+                Input.EndFrame();
             }
-            foreach (Coroutine co in coroutines.ToList())
-            {
-                co.Step();
-            }
-            coroutines.RemoveAll(c => c.done);
-            Input.EndFrame();
         }
 
         /// <summary>Destroys every object and clears the clock and the singletons' scene (a new scene).</summary>

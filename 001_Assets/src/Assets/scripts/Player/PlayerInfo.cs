@@ -231,7 +231,7 @@ public class PlayerInfo : MonoBehaviour
 	public void SetData(Player player, bool current, bool skipscore)
 	{
 		CoinText.text = player.Ressources[(int)RessourceType.Coin].ToString();
-		WorkerText.text = player.Ressources[(int)RessourceType.Shovel].ToString();
+		WorkerText.text = player.Ressources[(int)RessourceType.Worker].ToString();
 		PriesterText.text = player.Ressources[(int)RessourceType.Priest].ToString();
 		PriestRemaining.text = player.Ressources[(int)RessourceType.PriestsOwned].ToString();
 		ManaText3.text = player.Ressources[(int)RessourceType.ManaRed].ToString();
@@ -265,8 +265,8 @@ public class PlayerInfo : MonoBehaviour
 		else
 			PriestIncomeText.text = "0";
 
-		if (earnAction.RessourceDict.ContainsKey(RessourceType.Shovel) && game.RoundIndex < 5)
-			WorkerIncomeText.text = earnAction.RessourceDict[RessourceType.Shovel].ToString();
+		if (earnAction.RessourceDict.ContainsKey(RessourceType.Worker) && game.RoundIndex < 5)
+			WorkerIncomeText.text = earnAction.RessourceDict[RessourceType.Worker].ToString();
 		else
 			WorkerIncomeText.text = "0";
 
@@ -479,7 +479,7 @@ public class PlayerInfo : MonoBehaviour
 		{
 			case RessourceType.Coin:
 				return CoinText.transform;
-			case RessourceType.Shovel:
+			case RessourceType.Worker:
 				return WorkerText.transform;
 			case RessourceType.Priest:
 				return PriesterText.transform;
@@ -529,7 +529,7 @@ public class PlayerInfo : MonoBehaviour
 					Go.to(CoinText.transform, zfMonoBehaviourSingleton<ParameterHolder>._.GUIMovementDuration / 6f, new GoTweenConfig().scale(Vector3.one)); }));
 					break;
 				}
-				case RessourceType.Shovel:
+				case RessourceType.Worker:
 				{
 					Go.to(WorkerText.transform, zfMonoBehaviourSingleton<ParameterHolder>._.GUIMovementDuration / 6f, new GoTweenConfig().scale(new Vector3(1.5f,1.5f,1.5f)).onComplete(t => { WorkerText.text = (Convert.ToInt32(WorkerText.text) + value).ToString(); 
 						Go.to(WorkerText.transform, zfMonoBehaviourSingleton<ParameterHolder>._.GUIMovementDuration / 6f, new GoTweenConfig().scale(Vector3.one)); }));

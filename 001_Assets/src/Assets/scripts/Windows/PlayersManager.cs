@@ -244,6 +244,7 @@ public class PlayersManager : zfMonoBehaviourSingleton<PlayersManager>
 
     public void Hide(bool save)
     {
+        Shown = false;
         zfMonoBehaviourSingleton<LeftSideTerraformManager>._.Hide();
         zfMonoBehaviourSingleton<RightSideRoundOverviewManager>._.Hide();
         GetComponent<zfUGUITweener>().StartTransition("Exit");
