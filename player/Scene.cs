@@ -212,6 +212,7 @@ namespace Player
             ActionScreens(hud, transitions, raceView);
             TurnWindows(hud);
             Upgrade(hud);
+            Special(hud);
             foreach (PlayerInfo info in infos.GetComponentsInChildren<PlayerInfo>(true))
             {
                 info.gameObject.AddComponent<Button>().onClick.AddListener(info.Clicked);
