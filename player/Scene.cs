@@ -210,6 +210,7 @@ namespace Player
             Button(confirmView.gameObject, "Reject", ((ConfirmViewManager)confirmView).RejectClicked);
             ActionScreens(hud, transitions, raceView);
             TurnWindows(hud);
+            Cults(hud);
             foreach (PlayerInfo info in infos.GetComponentsInChildren<PlayerInfo>(true))
             {
                 info.gameObject.AddComponent<Button>().onClick.AddListener(info.Clicked);
