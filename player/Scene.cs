@@ -213,6 +213,7 @@ namespace Player
             TurnWindows(hud);
             Upgrade(hud);
             Special(hud);
+            Cults(hud);
             foreach (PlayerInfo info in infos.GetComponentsInChildren<PlayerInfo>(true))
             {
                 info.gameObject.AddComponent<Button>().onClick.AddListener(info.Clicked);
