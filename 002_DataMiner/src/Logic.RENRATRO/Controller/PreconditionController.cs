@@ -23,8 +23,10 @@ namespace garvoVo.Logic.RENRATRO.Controller
             {
                 return false;
             }
-            return (action.Preconditions ?? new List<RENRATROPreconditionBase>()).All(p => EvaluatePrecondition(p, game, player, true))
-                && CheckRessourceAndPowerCosts(game, player, action.PaymentDict, true);
+            var preconditions = action.Preconditions ?? new List<RENRATROPreconditionBase>();
+            // Power actions (the only ones with MinRessources) may burn from bowl II what bowl III lacks: see that case.
+            return preconditions.All(p => EvaluatePrecondition(p, game, player, true))
+                && (preconditions.Any(p => p.Type == PreconditionType.MinRessources) || CheckRessourceAndPowerCosts(game, player, action.PaymentDict, true));
         }
 
         /// <summary>
@@ -102,7 +104,11 @@ namespace garvoVo.Logic.RENRATRO.Controller
             switch (precondition.Type)
             {
                 case PreconditionType.MinRessources:
-                    return CheckRessourceAndPowerCosts(game, player, ((MinRessourcesPrecondition)precondition).MinRessources, setAdditionalCost);
+                    // A power action's power: what bowl III lacks is burnt from bowl II, 2 tokens each (as TryPowerAction).
+                    var min = new Dictionary<RessourceType, int>(((MinRessourcesPrecondition)precondition).MinRessources);
+                    int burn = Math.Max(0, (min.TryGetValue(RessourceType.ManaRed, out int red) ? red : 0) - have[(int)RessourceType.ManaRed]);
+                    min[RessourceType.ManaRed] = red - burn;
+                    return have[(int)RessourceType.ManaBlue] >= 2 * burn && CheckRessourceAndPowerCosts(game, player, min, setAdditionalCost);
                 case PreconditionType.MinScore:
                     return player.Score >= ((MinScorePrecondition)precondition).Amount;
                 case PreconditionType.CanAffordShovelOrHouse:
