@@ -77,8 +77,7 @@ namespace garvoVo.Logic.RENRATRO.Controller
         private static void Pass(Game game, Player player, int newScroll, IRENRATROMessageManager mm)
         {
             game.RoundDescription.DoubleAction = false;
-            AddScore(player, PassScore(game, player), IncomeSource.Pass, mm);
-            int old = player.CurrentRoundScrollIndex;
+            int vp = PassScore(game, player), old = player.CurrentRoundScrollIndex;
             if (newScroll >= 0)
             {
                 player.AdditionalActions.RemoveAll(a => a.Marker == MarkerType.ScrollAction);
@@ -89,6 +88,8 @@ namespace garvoVo.Logic.RENRATRO.Controller
                     mm.DisplayScrollReturned(player.Id, old);
                 }
             }
+            // Scored after the new scroll is taken: the client's score display closes the scroll window, reverting a pick still open.
+            AddScore(player, vp, IncomeSource.Pass, mm);
             player.HasPassed = true;
             game.PassOrder.Add(player.Id);
             if (game.PassOrder.Count == 1 && game.RoundIndex < 5)
