@@ -191,11 +191,11 @@ namespace Player
             ((GameObject)Get(players, "visibilityButton")).AddComponent<zfUGUITweener>();
             GameObject factions = (GameObject)Get(players, "factionSelection");
             var buttons = new List<FactionButton>();
-            // The twenty factions under their first names (the enum's later names are aliases).
-            foreach (FieldInfo f in typeof(FactionType).GetFields(BindingFlags.Public | BindingFlags.Static).Take((int)FactionType.None))
+            // The twenty factions under their own names (ToString; the enum's other names are aliases).
+            foreach (FactionType faction in Enumerable.Range(0, (int)FactionType.None).Select(i => (FactionType)i))
             {
-                var button = Button(factions, f.Name, () => players.FactionClicked(f.Name), ScriptLocalization.Get("FactionName" + f.Name));
-                buttons.Add(new FactionButton { FactionType = (FactionType)f.GetValue(null), Object = button.gameObject });
+                var button = Button(factions, faction.ToString(), () => players.FactionClicked(faction.ToString()), ScriptLocalization.Get("FactionName" + faction));
+                buttons.Add(new FactionButton { FactionType = faction, Object = button.gameObject });
             }
             SetField(players, "factionButtons", buttons.ToArray());
 
@@ -214,6 +214,7 @@ namespace Player
             Upgrade(hud);
             Special(hud);
             Cults(hud);
+            Polish(hud, transitions);
             foreach (PlayerInfo info in infos.GetComponentsInChildren<PlayerInfo>(true))
             {
                 info.gameObject.AddComponent<Button>().onClick.AddListener(info.Clicked);

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using garvoVo.BaseLogic.garvoVoMessaging.Signals;
 using garvoVo.BaseLogic.garvoVoMessaging.Signals.Chat;
+using garvoVo.BaseLogic.garvoVoMessaging.Signals.Statistics;
 using garvoVo.BaseLogic.Profile;
 using Promises;
 
@@ -42,6 +43,14 @@ namespace Net.Net
             {
                 return Social.Answer(new BoolSignal(archived.Add(game.Id)));
             }
+        }
+
+        /// <summary>An account's statistics: the server keeps them, and there is no server, so the request fails.</summary>
+        public Promise<StatisticsReplySignal> Statistics(GuidSignal account)
+        {
+            var reply = new Deferred<StatisticsReplySignal>();
+            reply.Reject(new Exception("No server: the statistics of " + account.Id + " are kept online."));
+            return reply.Promise();
         }
 
         private ChatThread Thread(Guid gameId)

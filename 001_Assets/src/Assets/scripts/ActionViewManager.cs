@@ -292,6 +292,7 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 			if(zfMonoBehaviourSingleton<MainGameScreenManager>.Instance.TutorialStep.Is(135,303,318,319))
 				zfMonoBehaviourSingleton<MainGameScreenManager>.Instance.AdvanceTutorial();
 		}
+		shown = false;
 		switch (selectedIndex) {
 			case 0:
 				zfMonoBehaviourSingleton<RaceViewManager>.Instance.Hide().Done(()=>{

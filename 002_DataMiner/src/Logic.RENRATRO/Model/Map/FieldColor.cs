@@ -5,51 +5,52 @@ namespace garvoVo.Logic.RENRATRO.Model.Map
     [Serializable]
     public enum FieldColor
     {
-        // The seven base terrains, 0..6 in colour-wheel order (MasterActions uses them as policy slots 0..6).
-        Fields,
-        Swamp,
-        Lake,
-        Forest,
-        Mountain,
-        Wasteland,
-        Desert,
-        // Home "colour" of Shapeshifters and Riverwalkers.
-        Colorless,
-        // 8: MasterActions maps Ice to TerraColor + 7 itself, as TerraColor + 8 would hit AdvanceCult.
-        Ice,
-        Volcano,
-        River,
-        None,
-
-        // PlayersManager: colours reserved by the faction pairs (Cultists/Halflings ... Engineers/Dwarves).
+        // Listed in value order, so .NET keeps this order of the names. With over 32 names, Enum.ToString finds a value by
+        // binary search: each value's own name stands where that search lands among its names (tests: EnumNameTests).
+        // BROWN ... LAVA: PlayersManager's colours reserved by the faction pairs (Cultists/Halflings ... Engineers/Dwarves).
         BROWN = Fields,
-        RED = Swamp,
-        GREEN = Lake,
-        WHITE = Forest,
-        GREY = Mountain,
-        BLUE = Wasteland,
-        BLACK = Desert,
-        RIVER = Colorless,
-        ICE = Ice,
-        LAVA = Volcano,
-        // Riverwalkers' terrain unlocks; same terrain as SpecialAbility.CanExtract<colour>.
+        // The seven base terrains, 0..6 in colour-wheel order (MasterActions uses them as policy slots 0..6).
+        Fields = 0,
+        // CBrown ... CYellow: Riverwalkers' terrain unlocks; same terrain as SpecialAbility.CanExtract<colour>.
         CBrown = Fields,
+        Swamp,
+        RED = Swamp,
         CPurple = Swamp,
+        GREEN = Lake,
         CBlue = Lake,
-        CGreen = Forest,
-        COrange = Mountain,
-        CRed = Wasteland,
-        CYellow = Desert,
-        // InteractionChooseNewHomeColor skips opponents at home on C8 or CNONE (no base terrain).
-        C8 = Colorless,
-        CNONE = None,
+        Lake = 2,
         // Tutorial terraform target (Mountain (6,4) and Forest (6,2) both turned into it).
         DarkBlue = Lake,
+        Forest,
+        WHITE = Forest,
+        CGreen = Forest,
+        Mountain,
+        GREY = Mountain,
+        COrange = Mountain,
+        BLUE = Wasteland,
+        CRed = Wasteland,
+        Wasteland = 5,
+        BLACK = Desert,
+        Desert = 6,
+        CYellow = Desert,
+        // Home "colour" of Shapeshifters and Riverwalkers.
+        Colorless,
+        RIVER = Colorless,
+        // InteractionChooseNewHomeColor skips opponents at home on C8 or CNONE (no base terrain).
+        C8 = Colorless,
+        ColorlessHex = Colorless,
+        ICE = Ice,
+        // 8: MasterActions maps Ice to TerraColor + 7 itself, as TerraColor + 8 would hit AdvanceCult.
+        Ice = 8,
+        IceHex = Ice,
+        Volcano,
+        LAVA = Volcano,
+        VolcanoHex = Volcano,
+        River,
         // Nomads' free neighbour transform leaves this one out: river cells are neighbours too.
         Red = River,
-        IceHex = Ice,
-        VolcanoHex = Volcano,
-        ColorlessHex = Colorless,
+        None,
+        CNONE = None,
         NoField = None
     }
 }

@@ -227,7 +227,7 @@ namespace Assets.Scripts.Commands
             
             foreach (var item in this.EarnedRessources)
             {
-                ressources += ScriptLocalization.Get("RessourceType_" + item.Key) + ": " + item.Value;
+                ressources += ScriptLocalization.Get("RessourceType_" + item.Key) + ": " + item.Value + "   ";
             }
 
             return string.Format(ScriptLocalization.Get("DisplayRessourceEarnedCommand"), ScriptLocalization.Get("FactionName" + game.Players[this.PlayerId].Faction), ressources);
