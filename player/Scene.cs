@@ -214,6 +214,7 @@ namespace Player
             Upgrade(hud);
             Special(hud);
             Cults(hud);
+            FireIce(hud);
             foreach (PlayerInfo info in infos.GetComponentsInChildren<PlayerInfo>(true))
             {
                 info.gameObject.AddComponent<Button>().onClick.AddListener(info.Clicked);

@@ -77,8 +77,7 @@ namespace garvoVo.Logic.RENRATRO.Controller
         private static void Pass(Game game, Player player, int newScroll, IRENRATROMessageManager mm)
         {
             game.RoundDescription.DoubleAction = false;
-            AddScore(player, PassScore(game, player), IncomeSource.Pass, mm);
-            int old = player.CurrentRoundScrollIndex;
+            int old = player.CurrentRoundScrollIndex, score = PassScore(game, player);
             if (newScroll >= 0)
             {
                 player.AdditionalActions.RemoveAll(a => a.Marker == MarkerType.ScrollAction);
@@ -89,6 +88,8 @@ namespace garvoVo.Logic.RENRATRO.Controller
                     mm.DisplayScrollReturned(player.Id, old);
                 }
             }
+            // After the new scroll is shown (its window's choice closed): a VP display first would close it as a revert.
+            AddScore(player, score, IncomeSource.Pass, mm);
             player.HasPassed = true;
             game.PassOrder.Add(player.Id);
             if (game.PassOrder.Count == 1 && game.RoundIndex < 5)

@@ -1703,6 +1703,7 @@ public class PrefabHolder : zfMonoBehaviourSingleton<PrefabHolder>
 			case RessourceType.Priest:
                 return RessourceVignette_Priest;
 			case RessourceType.TokenStrongPower1:
+			case RessourceType.ManaBlue:
 			case RessourceType.TokenStrongPower2:
                 return RessourceVignette_Mana;
 			case RessourceType.ManaBurn:
