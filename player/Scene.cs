@@ -216,6 +216,7 @@ namespace Player
             Cults(hud);
             Map1Game(hud);
             Polish(hud, transitions);
+            FireIce(hud);
             foreach (PlayerInfo info in infos.GetComponentsInChildren<PlayerInfo>(true))
             {
                 info.gameObject.AddComponent<Button>().onClick.AddListener(info.Clicked);
