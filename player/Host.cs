@@ -104,13 +104,17 @@ namespace Player
         private static void Click(string path)
         {
             GameObject go = GameObject.Find(path);
-            if (go == null)
+            if (go == null || !Seen(go.transform))
             {
-                throw new ArgumentException("No active object at " + path);
+                throw new ArgumentException("Not on screen: " + path);
             }
             Button button = go.GetComponent<Button>();
             Toggle toggle = go.GetComponent<Toggle>();
             IPointerClickHandler handler = go.GetComponent<IPointerClickHandler>();
+            if (button != null && !button.interactable)
+            {
+                throw new ArgumentException("Not available now: " + path);
+            }
             if (button != null)
             {
                 button.onClick.Invoke();

@@ -35,6 +35,7 @@ namespace Tests.Player
         /// <summary>A local game of Ann and Bob, queued as the new-game screen's Start does; returns what its start showed.</summary>
         public static string NewGame(out Guid ann, out Guid bob, string map = "Map1")
         {
+            ToMenu();
             var pics = new[] { "Ann", "Bob" }.Select(n => new PlayerIdNamePic { Id = Guid.NewGuid(), Name = n }).ToList();
             ann = pics[0].Id;
             bob = pics[1].Id;
@@ -57,6 +58,15 @@ namespace Tests.Player
             Host.Run(() => Mm.RequestCompleteChooseInteger(0, b));
             Host.Step(End);
             Host.Run(() => Mm.RequestCompleteChooseInteger(1, a));
+        }
+
+        /// <summary>Leaves a game that an earlier test left running, as its menu's way back does, to the main menu.</summary>
+        public static void ToMenu()
+        {
+            if (GameHolder.Instance.CurrentGameGuid != Guid.Empty)
+            {
+                Host.Run(() => MainGameScreenManager.Instance.ToMainMenuClicked());
+            }
         }
 
         /// <summary>Runs the input lines; returns what the last one reported.</summary>

@@ -36,6 +36,7 @@ namespace Tests.Player
         [Fact]
         public void FireAndIceSetupAsksTheVolcanoFactionForItsTerrainAfterTheFactionChoice()
         {
+            Screens.ToMenu();
             Screens.Steps(Menu + "MainMenu/NewGame", Menu + "NewGame/MapDropdown/FireIce1", Menu + "NewGame/FireIceToggle",
                 Menu + "NewGame/PlayerContainer/Player(Clone)", Menu + "NewGame/StartButton");
             Assert.True(Screens.Game.FireAndIce);
@@ -83,7 +84,8 @@ namespace Tests.Player
                 Assert.Contains(S.Substring(6) + "Scores/Row" + i + "/Faction: " + new[] { "Witches", "Giants" }[i], report);
                 Assert.Contains(S.Substring(6) + "Scores/Row" + i + "/Score: " + player.Score, report);
             }
-            Assert.Contains("Canvas/Menu/MainMenu/Title: RENRATRO - main menu", Screens.Steps(S + "EndGameControls/endButton"));
+            Assert.Contains("Scores/Row0/Name: (gone)", Screens.Steps(S + "EndGameControls/endButton"));
+            Assert.Equal("RENRATRO - main menu", global::Player.Host.Visible()["Canvas/Menu/MainMenu/Title"]);
         }
     }
 }
