@@ -76,6 +76,11 @@ namespace Player
                 action();
                 RunUntilIdle();
             }
+            catch (ArgumentException e) when (e.TargetSite?.DeclaringType == typeof(Host))
+            {
+                // The input line asked for what cannot be done: said in one line.
+                log.WriteLine(e.Message);
+            }
             catch (Exception e)
             {
                 Debug.LogException(e.InnerException ?? e);
