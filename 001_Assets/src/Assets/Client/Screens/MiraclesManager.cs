@@ -11,39 +11,16 @@ using UnityEngine.UI;
 /// The favour tiles FAV1..FAV12 (ids 0..11; FAV1..FAV4 once, the others three times). It shows them (a click shows a tile's
 /// description and owners), lets the local player pick one (the pick, then Confirm) and pulses the one another player took.
 /// </summary>
-public class MiraclesManager : GameWindowManager<MiraclesManager>
+public class MiraclesManager : TilePickWindowManager<MiraclesManager>
 {
     private const int MiracleCount = 12;
 
     [SerializeField] private Transform miraclesContainer;
-    [SerializeField] private Button confirmButton;
-    [SerializeField] private Text descriptionText;
 
     private readonly Dictionary<int, GameObject> miracles = new Dictionary<int, GameObject>();
-    private Action<int> onSelect;
-    private string selectText;
-    private Action confirmAction;
 
-    protected override void Awake()
+    protected override void SpawnTiles()
     {
-        base.Awake();
-        confirmButton.onClick.AddListener(ConfirmClicked);
-    }
-
-    /// <summary>Shows the tiles to look at.</summary>
-    public void Init()
-    {
-        Init(null, string.Empty);
-    }
-
-    /// <summary>Shows the tiles; a click on a tile with a copy left calls onSelect with its id.</summary>
-    public void Init(Action<int> onSelect, string text)
-    {
-        this.onSelect = onSelect;
-        selectText = text;
-        confirmAction = null;
-        confirmButton.interactable = false;
-        descriptionText.text = text;
         Clear(miraclesContainer);
         miracles.Clear();
         for (int id = 0; id < MiracleCount; id++)
@@ -55,34 +32,17 @@ public class MiraclesManager : GameWindowManager<MiraclesManager>
             button.onClick.AddListener(() => MiracleClicked(miracleId));
             miracles[id] = tile;
         }
-        Show();
     }
 
-    /// <summary>The tile id is picked: its description, the tile raised and Confirm enabled unless the player has it already.</summary>
+    protected override IEnumerable<KeyValuePair<int, Transform>> Tiles()
+    {
+        return miracles.Select(m => new KeyValuePair<int, Transform>(m.Key, m.Value.transform));
+    }
+
+    /// <summary>The tile id is picked; Confirm stays off when the player has it already.</summary>
     public void ShowConfirm(Action confirm, int miracleId, Guid playerId)
     {
-        bool owned = GameHolder._.GetCurrentGameData().Data.Players[playerId].ClaimedMiracles.Contains(miracleId);
-        confirmAction = owned ? null : confirm;
-        SetDescription(miracleId);
-        foreach (KeyValuePair<int, GameObject> miracle in miracles)
-        {
-            miracle.Value.transform.localScale = miracle.Key == miracleId && !owned ? new Vector3(1.2f, 1.2f, 1.2f) : Vector3.one;
-        }
-        confirmButton.interactable = !owned;
-        Show();
-    }
-
-    public void ConfirmClicked()
-    {
-        if (confirmAction == null)
-        {
-            return;
-        }
-        Action confirm = confirmAction;
-        confirmAction = null;
-        onSelect = null;
-        confirmButton.interactable = false;
-        confirm();
+        ShowConfirm(confirm, miracleId, !GameHolder._.GetCurrentGameData().Data.Players[playerId].ClaimedMiracles.Contains(miracleId));
     }
 
     public Promise HighlightMiracle(int miracleId)
@@ -90,21 +50,9 @@ public class MiraclesManager : GameWindowManager<MiraclesManager>
         return Pulse(miracles[miracleId].transform);
     }
 
-    /// <summary>The tab: opens the tiles (with the pick still open, if any) or closes them.</summary>
     public void MiraclesClicked()
     {
-        if (!CanToggle())
-        {
-            return;
-        }
-        if (shown)
-        {
-            Hide();
-        }
-        else
-        {
-            Init(onSelect, onSelect == null ? string.Empty : selectText);
-        }
+        Toggle();
     }
 
     private void MiracleClicked(int miracleId)
@@ -123,7 +71,7 @@ public class MiraclesManager : GameWindowManager<MiraclesManager>
         }
     }
 
-    private void SetDescription(int miracleId)
+    public override void SetDescription(int miracleId)
     {
         descriptionText.text = ScriptLocalization.Get("MiracleDescription" + miracleId);
     }
