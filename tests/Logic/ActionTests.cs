@@ -1,15 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using garvoVo.BaseLogic.BaseModel;
-using garvoVo.BaseLogic.MatchMaking;
-using garvoVo.BaseLogic.Social;
 using garvoVo.Logic.RENRATRO.Controller;
-using garvoVo.Logic.RENRATRO.EmbeddedMaps;
 using garvoVo.Logic.RENRATRO.Model;
 using garvoVo.Logic.RENRATRO.Model.Actions;
-using Newtonsoft.Json;
 using Xunit;
 using F = garvoVo.Logic.RENRATRO.Model.FactionType;
 using G = garvoVo.Logic.RENRATRO.Controller.GameLogicController;
@@ -17,25 +11,20 @@ using R = garvoVo.Logic.RENRATRO.Model.RessourceType;
 
 namespace Tests.Logic
 {
-    public class ActionTests
+    public class ActionTests : LogicTest
     {
-        private static readonly string[] Decisions = { "PlayerTurn", "ActionEnded", "PlacePriestForCult", "SpendPriestForCult", "EarnChosenCult", "PlaceBridge" };
-        private readonly IRENRATROMessageManager mm = DispatchProxy.Create<IRENRATROMessageManager, Recorder>();
-        private readonly Guid[] ids = { Guid.NewGuid(), Guid.NewGuid() };
-        private Game game;
+        public ActionTests() : base(2, "PlayerTurn", "ActionEnded", "PlacePriestForCult", "SpendPriestForCult", "EarnChosenCult", "PlaceBridge")
+        {
+        }
 
-        private List<(string Name, object[] Args)> Calls => ((Recorder)(object)mm).Calls;
-        // The decision asked last and the seat it is asked of, e.g. "PlayerTurn1".
-        private string Asked => Calls.Where(c => Decisions.Contains(c.Name)).Select(c => c.Name + Array.IndexOf(ids, (Guid)c.Args[0])).Last();
-        private const int P = (int)R.Priest, I = (int)R.ManaBlack, II = (int)R.ManaBlue, III = (int)R.ManaRed;
+        private const int Priest = (int)R.Priest, I = (int)R.ManaBlack, II = (int)R.ManaBlue, III = (int)R.ManaRed;
         // The resources of seat 0 and 1.
         private int[] a, b;
 
         // Two factions on Map1, set up through the requests into round 1: seat 0's turn.
         private void Start(F first, F second = F.Nomads)
         {
-            game = G.CreateNewGame(GameType.Local, Guid.Empty, 5, ids.Select(id => new PlayerIdNamePic { Id = id }).ToList(), CustomGameTimeoutMode.None,
-                RankedGameTimeMode.NotRanked, false, SelectionMode.Free, MapReader.ReadMap(typeof(MapReader).Assembly, JsonConvert.DeserializeObject<Dictionary<F, int>>, "Map1"), false, false, 5);
+            game = New("Map1", 2);
             G.RequestCompleteChooseFaction(game, first, ids[0], mm);
             G.RequestCompleteChooseFaction(game, second, ids[1], mm);
             while (game.GamePhase != GamePhases.PlayGame)
@@ -55,30 +44,15 @@ namespace Tests.Logic
             (a, b) = (game.Players[ids[0]].Ressources, game.Players[ids[1]].Ressources);
         }
 
-        private void Do(string expected, Action request)
-        {
-            request();
-            Assert.Equal(expected, Asked);
-        }
-
-        // Refused: the game unchanged, the same decision asked again.
-        private void Refused(Action request)
-        {
-            string json = JsonConvert.SerializeObject(game), asked = Asked;
-            int count = Calls.Count;
-            request();
-            Assert.Equal((json, asked, count + 1), (JsonConvert.SerializeObject(game), Asked, Calls.Count));
-        }
-
         [Fact]
         public void PriestOnASlotOrSpentAndTheNextTurn()
         {
             Start(F.Witches);
-            (a[P], b[P]) = (2, 1);
+            (a[Priest], b[Priest]) = (2, 1);
             int black = a[I];
             Do("PlacePriestForCult0", () => G.RequestPlacePriest(game, ids[0], mm));
             Do("ActionEnded0", () => G.RequestCompleteChooseRessource(game, R.Water, ids[0], mm));
-            Assert.Equal((3, 1, 6, black - 1, ids[0]), (a[(int)R.Water], a[P], a[(int)R.PriestsOwned], a[I], game.WaterPriestSlots[0].Owner));
+            Assert.Equal((3, 1, 6, black - 1, ids[0]), (a[(int)R.Water], a[Priest], a[(int)R.PriestsOwned], a[I], game.WaterPriestSlots[0].Owner));
             Refused(() => G.RequestSpendPriest(game, ids[0], mm));
             Do("PlayerTurn1", () => G.RequestEndTurn(game, ids[0], mm));
             Refused(() => G.RequestPlacePriest(game, ids[0], mm));
@@ -88,7 +62,7 @@ namespace Tests.Logic
             Do("PlayerTurn0", () => G.RequestEndTurn(game, ids[1], mm));
             Do("SpendPriestForCult0", () => G.RequestSpendPriest(game, ids[0], mm));
             Do("ActionEnded0", () => G.RequestCompleteChooseRessource(game, R.Water, ids[0], mm));
-            Assert.Equal((4, 0, 6), (a[(int)R.Water], a[P], a[(int)R.PriestsOwned]));
+            Assert.Equal((4, 0, 6), (a[(int)R.Water], a[Priest], a[(int)R.PriestsOwned]));
         }
 
         [Fact]
@@ -121,9 +95,9 @@ namespace Tests.Logic
             Refused(() => G.RequestBlockPowerAction(game, ids[1], 3, mm));
             Refused(() => G.RequestPowerAction(game, ids[1], 1, mm));
             b[II] = 4;
-            int priests = b[P], black = b[I];
+            int priests = b[Priest], black = b[I];
             Do("ActionEnded1", () => G.RequestPowerAction(game, ids[1], 1, mm));
-            Assert.Equal((priests + 1, black + 3, 0, 0), (b[P], b[I], b[II], b[III]));
+            Assert.Equal((priests + 1, black + 3, 0, 0), (b[Priest], b[I], b[II], b[III]));
             Assert.Equal(new Dictionary<R, int> { { R.ManaRed, 1 }, { R.ManaBurn, 4 } }, Calls.Last(c => c.Name == "PayedRessources").Args[1]);
             Do("PlayerTurn0", () => G.RequestEndTurn(game, ids[1], mm));
             (a[III], a[(int)R.Worker]) = (4, 0);
@@ -135,9 +109,9 @@ namespace Tests.Logic
         public void ExchangesAroundTheAction()
         {
             Start(F.Witches);
-            (a[III], a[P]) = (5, 0);
+            (a[III], a[Priest]) = (5, 0);
             Do("PlayerTurn0", () => G.RequestExchangeAction(game, ids[0], 1, mm));
-            Assert.Equal((1, 0, false), (a[P], a[III], game.RoundDescription.WaitingForEndTurn));
+            Assert.Equal((1, 0, false), (a[Priest], a[III], game.RoundDescription.WaitingForEndTurn));
             Refused(() => G.RequestExchangeAction(game, ids[0], 3, mm));
             Refused(() => G.RequestExchangeAction(game, ids[0], 6, mm));
             Start(F.Alchemists);
@@ -171,7 +145,7 @@ namespace Tests.Logic
         {
             Start(F.Engineers);
             int bridge = game.Players[ids[0]].AdditionalActions.FindIndex(x => x.Type == ActionType.PlaceBridge);
-            (a[(int)R.Worker], a[P], a[III], a[(int)R.BuiltBridges]) = (2, 0, 0, 3);
+            (a[(int)R.Worker], a[Priest], a[III], a[(int)R.BuiltBridges]) = (2, 0, 0, 3);
             Refused(() => G.RequestSpecialAction(game, ids[0], bridge, mm));
             a[(int)R.BuiltBridges] = 2;
             Do("PlaceBridge0", () => G.RequestSpecialAction(game, ids[0], bridge, mm));

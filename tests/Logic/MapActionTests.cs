@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using garvoVo.BaseLogic.BaseModel;
-using garvoVo.BaseLogic.MatchMaking;
-using garvoVo.BaseLogic.Social;
 using garvoVo.Logic.RENRATRO.Controller;
 using garvoVo.Logic.RENRATRO.Controller.FactionCreators;
-using garvoVo.Logic.RENRATRO.EmbeddedMaps;
 using garvoVo.Logic.RENRATRO.Model;
 using garvoVo.Logic.RENRATRO.Model.Map;
 using garvoVo.Logic.RENRATRO.Model.Preconditions;
@@ -21,44 +16,22 @@ using R = garvoVo.Logic.RENRATRO.Model.RessourceType;
 
 namespace Tests.Logic
 {
-    public class MapActionTests
+    public class MapActionTests : LogicTest
     {
-        private static readonly string[] Decisions = { "ChooseTerraformField", "ChooseTerraformColor", "ChoseBuildingToUpgrade", "ChoseMiracle", "Optional", "PlaceBridge", "Teleport", "ActionEnded" };
-        private readonly IRENRATROMessageManager mm = DispatchProxy.Create<IRENRATROMessageManager, Recorder>();
-        private readonly Guid[] ids = { Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid() };
-        private Game game;
-
-        private (string Name, object[] Args) Last => ((Recorder)(object)mm).Calls.Last(c => Decisions.Contains(c.Name));
-        // The decision asked last and the seat asked, e.g. "ChooseTerraformField0".
-        private string Asked => Last.Name + Array.IndexOf(ids, (Guid)Last.Args[0]);
-        private garvoVo.Logic.RENRATRO.Model.Player P(int seat) => game.Players[ids[seat]];
-        private int[] Res(int seat) => P(seat).Ressources;
-        private List<MapField> Fields => game.Map.FieldsAsList;
+        public MapActionTests() : base(3, "ChooseTerraformField", "ChooseTerraformColor", "ChoseBuildingToUpgrade", "ChoseMiracle", "Optional", "PlaceBridge", "Teleport", "ActionEnded")
+        {
+        }
 
         // The factions on Map1 in round 1 (SCORE3: 2 VP per dwelling), seat 0 to act, no buildings.
         private void Start(params F[] factions)
         {
-            game = G.CreateNewGame(GameType.Local, Guid.Empty, 5, ids.Take(factions.Length).Select(id => new PlayerIdNamePic { Id = id }).ToList(), CustomGameTimeoutMode.None,
-                RankedGameTimeMode.NotRanked, false, SelectionMode.Free, MapReader.ReadMap(typeof(MapReader).Assembly, JsonConvert.DeserializeObject<Dictionary<F, int>>, "Map1"), false, false, 5);
+            game = New("Map1", factions.Length);
             Enumerable.Range(0, factions.Length).ToList().ForEach(seat => FactionCreator.Create(P(seat), factions[seat], true));
             (game.GamePhase, game.RoundIndex, game.RoundBonuses[0], game.CurrentPlayer) = (GamePhases.PlayGame, 0, 2, ids[0]);
         }
 
-        private void Put(int seat, int field, B building)
-        {
-            (Fields[field].Owner, Fields[field].Building) = (ids[seat], building);
-            P(seat).OwnedFields.Add(field);
-            Res(seat)[(int)R.HouseCounter + (int)building]++;
-        }
-
         // A field of colour at and a neighbour of colour next.
         private (int At, int Next) Pair(C at, C next) => Fields.Where(f => f.Color == at).SelectMany(f => f.NeighborIds.Select(n => (f.Id, n))).First(p => Fields[p.n].Color == next);
-
-        private void Do(string expected, Action request)
-        {
-            request();
-            Assert.Equal(expected, Asked);
-        }
 
         // Refused: the game unchanged, the pending decision asked again.
         private void Refused(string expected, Action request)
@@ -155,7 +128,7 @@ namespace Tests.Logic
             Do("ChoseBuildingToUpgrade0", () => G.RequestUpgradeBuilding(game, ids[0], B.Temple, mm));
             Do("ChoseMiracle0", () => G.RequestCompleteChooseInteger(game, 0, ids[0], mm));
             Do("ActionEnded0", () => G.RequestCompleteChooseInteger(game, 10, ids[0], mm));
-            var added = ((Recorder)(object)mm).Calls.Single(c => c.Name == "AddActionTypeTrigger");
+            var added = Calls.Single(c => c.Name == "AddActionTypeTrigger");
             Assert.Equal((ids[0], garvoVo.Logic.RENRATRO.Model.Actions.ActionType.PlaceHouse, 2),
                 ((Guid)added.Args[0], (garvoVo.Logic.RENRATRO.Model.Actions.ActionType)added.Args[1], ((garvoVo.Logic.RENRATRO.Model.Actions.EarnScoreAction)added.Args[2]).Amount));
         }

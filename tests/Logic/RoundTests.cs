@@ -1,16 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using garvoVo.BaseLogic.BaseModel;
-using garvoVo.BaseLogic.MatchMaking;
-using garvoVo.BaseLogic.Social;
 using garvoVo.Logic.RENRATRO.Controller;
-using garvoVo.Logic.RENRATRO.EmbeddedMaps;
 using garvoVo.Logic.RENRATRO.Model;
 using garvoVo.Logic.RENRATRO.Model.Actions;
 using garvoVo.Logic.RENRATRO.Model.Map;
-using Newtonsoft.Json;
 using Xunit;
 using F = garvoVo.Logic.RENRATRO.Model.FactionType;
 using G = garvoVo.Logic.RENRATRO.Controller.GameLogicController;
@@ -18,27 +12,18 @@ using R = garvoVo.Logic.RENRATRO.Model.RessourceType;
 
 namespace Tests.Logic
 {
-    public class RoundTests
+    public class RoundTests : LogicTest
     {
-        private static readonly string[] Decisions = { "ChooseFaction", "PlaceHouseFreely", "ExchangeScroll", "PlayerTurn", "ActionEnded", "SpendPriestForCult", "ChooseTerraformField", "ChooseTerraformColor" };
-        private readonly IRENRATROMessageManager mm = DispatchProxy.Create<IRENRATROMessageManager, Recorder>();
-        private readonly Guid[] ids = { Guid.NewGuid(), Guid.NewGuid() };
-        private Game game;
+        public RoundTests() : base(2, "ChooseFaction", "PlaceHouseFreely", "ExchangeScroll", "PlayerTurn", "ActionEnded", "SpendPriestForCult", "ChooseTerraformField", "ChooseTerraformColor")
+        {
+        }
 
-        private List<(string Name, object[] Args)> Calls => ((Recorder)(object)mm).Calls;
-        private (string Name, object[] Args) Last => Calls.Last(c => Decisions.Contains(c.Name));
-        // The decision asked last and the seat it is asked of, e.g. "PlayerTurn1".
-        private string Asked => Last.Name + Array.IndexOf(ids, (Guid)Last.Args[0]);
-        private garvoVo.Logic.RENRATRO.Model.Player P(int seat) => game.Players[ids[seat]];
-        private int[] Res(int seat) => P(seat).Ressources;
-        private List<MapField> Fields => game.Map.FieldsAsList;
         private int FreeScroll => game.RoundScrolls.FindIndex(s => s.CurrentOwner == Guid.Empty);
 
         // Witches and Nomads on Map1 from creation, answered by Answer until round 1 (or, wholeGame, the victory).
         private void Start(bool wholeGame = false)
         {
-            game = G.CreateNewGame(GameType.Local, Guid.Empty, 5, ids.Select(id => new PlayerIdNamePic { Id = id }).ToList(), CustomGameTimeoutMode.None,
-                RankedGameTimeMode.NotRanked, false, SelectionMode.Free, MapReader.ReadMap(typeof(MapReader).Assembly, JsonConvert.DeserializeObject<Dictionary<F, int>>, "Map1"), false, false, 3);
+            game = New("Map1", 2, seed: 3);
             new G().StartGame(game, mm);
             while (wholeGame ? !Calls.Any(c => c.Name == "Victory") : Last.Name != "PlayerTurn")
             {
@@ -76,12 +61,6 @@ namespace Tests.Logic
                     }
                     break;
             }
-        }
-
-        private void Do(string expected, Action request)
-        {
-            request();
-            Assert.Equal(expected, Asked);
         }
 
         // The current player passes, then the next: each takes the first free scroll (rounds 1-5) and ends the turn.

@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using garvoVo.BaseLogic.BaseModel;
-using garvoVo.BaseLogic.MatchMaking;
-using garvoVo.BaseLogic.Social;
 using garvoVo.Logic.RENRATRO.Controller;
-using garvoVo.Logic.RENRATRO.EmbeddedMaps;
 using garvoVo.Logic.RENRATRO.Model;
 using garvoVo.Logic.RENRATRO.Model.Map;
 using Newtonsoft.Json;
@@ -18,53 +13,15 @@ using R = garvoVo.Logic.RENRATRO.Model.RessourceType;
 
 namespace Tests.Logic
 {
-    /// <summary>A message manager recording each call: method name (without Interaction/Display) and arguments.</summary>
-    public class Recorder : DispatchProxy
+    public class SetupTests : LogicTest
     {
-        public readonly List<(string Name, object[] Args)> Calls = new List<(string, object[])>();
-
-        protected override object Invoke(MethodInfo method, object[] args)
+        public SetupTests() : base(3, n => n.StartsWith("Choose") || n.EndsWith("Freely") || n == "ExchangeScroll" || n == "PlayerTurn" || n == "ActionEnded")
         {
-            Calls.Add((method.Name.Replace("Interaction", "").Replace("Display", ""), args));
-            return null;
         }
-    }
-
-    public class SetupTests
-    {
-        private readonly IRENRATROMessageManager mm = DispatchProxy.Create<IRENRATROMessageManager, Recorder>();
-        private readonly Guid[] ids = { Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid() };
-        private Game game;
-
-        private List<(string Name, object[] Args)> Calls => ((Recorder)(object)mm).Calls;
-        private (string Name, object[] Args) Last => Calls.Last(c => c.Name.StartsWith("Choose") || c.Name.EndsWith("Freely")
-            || c.Name == "ExchangeScroll" || c.Name == "PlayerTurn" || c.Name == "ActionEnded");
-        // The decision asked last and the seat it is asked of, e.g. "ExchangeScroll1".
-        private string Asked => Last.Name + Array.IndexOf(ids, (Guid)Last.Args[0]);
-        private int[] Res(int seat) => game.Players[ids[seat]].Ressources;
-
-        private Game New(string map, int players, bool fireAndIce, int seed = 5) => G.CreateNewGame(GameType.Local, Guid.Empty, 5,
-            ids.Take(players).Select(id => new PlayerIdNamePic { Id = id }).ToList(), CustomGameTimeoutMode.None, RankedGameTimeMode.NotRanked,
-            fireAndIce, SelectionMode.Free, MapReader.ReadMap(typeof(MapReader).Assembly, JsonConvert.DeserializeObject<Dictionary<F, int>>, map), false, true, seed);
 
         private Action Fac(int seat, F faction) => () => G.RequestCompleteChooseFaction(game, faction, ids[seat], mm);
         private Action Col(int seat, C color) => () => G.RequestCompleteChooseColor(game, color, ids[seat], mm);
         private Action Int(int seat, int value) => () => G.RequestCompleteChooseInteger(game, value, ids[seat], mm);
-
-        private void Do(string expected, Action request)
-        {
-            request();
-            Assert.Equal(expected, Asked);
-        }
-
-        // Refused: the game unchanged, the same decision asked again.
-        private void Refused(Action request)
-        {
-            string json = JsonConvert.SerializeObject(game), asked = Asked;
-            int count = Calls.Count;
-            request();
-            Assert.Equal((json, asked, count + 1), (JsonConvert.SerializeObject(game), Asked, Calls.Count));
-        }
 
         private int FreeField(int seat, bool? river)
         {
@@ -96,7 +53,7 @@ namespace Tests.Logic
         [Fact]
         public void TwoPlayersOnMap1()
         {
-            game = New("Map1", 2, false);
+            game = New("Map1", 2, false, true);
             Do("ChooseFaction0", () => new G().StartGame(game, mm));
             Refused(Fac(1, F.Witches));
             Do("ChooseFaction1", Fac(0, F.Witches));
@@ -116,7 +73,7 @@ namespace Tests.Logic
         [Fact]
         public void ThreePlayersFireAndIce()
         {
-            game = New("FireIce1", 3, true);
+            game = New("FireIce1", 3, true, true);
             Do("ChooseFaction0", () => new G().StartGame(game, mm));
             Do("ChooseNewHomeColor0", Fac(0, F.IceMaidens));
             Col(0, C.Lake)();
@@ -144,10 +101,10 @@ namespace Tests.Logic
         [Fact]
         public void SameSeedSameGame()
         {
-            string Json(int seed) => JsonConvert.SerializeObject(New("FireIce2", 3, true, seed));
+            string Json(int seed) => JsonConvert.SerializeObject(New("FireIce2", 3, true, true, seed));
             Assert.Equal(Json(9), Json(9));
             Assert.NotEqual(Json(9), Json(10));
-            game = New("Map1", 2, false, 9);
+            game = New("Map1", 2, false, true, 9);
             Assert.Equal((6, 5), (game.RoundBonuses.Distinct().Count(), game.RoundScrolls.Count));
             Assert.DoesNotContain(0, game.RoundBonuses.Skip(4));
         }
