@@ -8,12 +8,11 @@ using UnityEngine.UI;
 /// The side bar with the terrain wheel: the seven terrains from the current player's home on, each with the spades
 /// it takes to turn it into home, and the player's workers per spade.
 /// </summary>
-public class LeftSideTerraformManager : zfMonoBehaviourSingleton<LeftSideTerraformManager>
+public class LeftSideTerraformManager : SideBarManager<LeftSideTerraformManager>
 {
     public Image[] ColorImages;
     public Text[] SpadeTexts;
     public Text ShovelCostText;
-    public bool shown;
 
     public void Init(Player player)
     {
@@ -27,23 +26,5 @@ public class LeftSideTerraformManager : zfMonoBehaviourSingleton<LeftSideTerrafo
             SpadeTexts[i].text = steps == MapController.NotTransformable ? "-" : steps.ToString();
         }
         ShovelCostText.text = player.ShovelWorkerCost.ToString();
-    }
-
-    public void Show()
-    {
-        shown = true;
-        GetComponent<zfUGUITweener>().StartTransition("Enter");
-    }
-
-    public void Hide()
-    {
-        shown = false;
-        GetComponent<zfUGUITweener>().StartTransition("Exit");
-    }
-
-    /// <summary>Moves out while a full-screen window covers it, keeping shown.</summary>
-    public void Exit()
-    {
-        GetComponent<zfUGUITweener>().StartTransition("Exit");
     }
 }

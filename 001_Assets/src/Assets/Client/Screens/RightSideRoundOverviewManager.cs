@@ -4,12 +4,11 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>The side bar with the six rounds' scoring tiles, the current round and the Fire &amp; Ice final scoring.</summary>
-public class RightSideRoundOverviewManager : zfMonoBehaviourSingleton<RightSideRoundOverviewManager>
+public class RightSideRoundOverviewManager : SideBarManager<RightSideRoundOverviewManager>
 {
     public Transform[] RoundSlots;
     public Text RoundText;
     public Image FireIceScoringImage;
-    public bool shown;
 
     public void Init()
     {
@@ -31,23 +30,5 @@ public class RightSideRoundOverviewManager : zfMonoBehaviourSingleton<RightSideR
         {
             FireIceScoringImage.sprite = PrefabHolder.Instance.GetFireIceScoring(game.FireIceScoring);
         }
-    }
-
-    public void Show()
-    {
-        shown = true;
-        GetComponent<zfUGUITweener>().StartTransition("Enter");
-    }
-
-    public void Hide()
-    {
-        shown = false;
-        GetComponent<zfUGUITweener>().StartTransition("Exit");
-    }
-
-    /// <summary>Moves out while a full-screen window covers it, keeping shown.</summary>
-    public void Exit()
-    {
-        GetComponent<zfUGUITweener>().StartTransition("Exit");
     }
 }
