@@ -38,6 +38,7 @@ namespace Assets.Scripts.Commands
             return def.Promise();
         }
 
+        // A screen being loaded writes no line in the game log.
         public string MessageAsString()
         {
             return "";

@@ -54,6 +54,7 @@ public abstract class DisplayReloadGameCommandBase<TGame, TPlayer, TStatistics> 
         return def.Promise();
     }
 
+    // A screen being loaded writes no line in the game log.
     public string MessageAsString()
     {
         return "";

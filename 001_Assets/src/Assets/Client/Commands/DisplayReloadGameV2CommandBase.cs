@@ -97,6 +97,7 @@ public abstract class DisplayReloadGameV2CommandBase<TGame, TPlayer, TStatistics
         return def.Promise();
     }
 
+    // A screen being loaded writes no line in the game log.
     public string MessageAsString()
     {
         return "";

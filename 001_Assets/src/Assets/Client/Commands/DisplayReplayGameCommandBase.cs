@@ -78,6 +78,7 @@ public abstract class DisplayReplayGameCommandBase<TGame, TPlayer, TStatistics> 
         return true;
     }
 
+    // A screen being loaded writes no line in the game log.
     public string MessageAsString()
     {
         return "";

@@ -70,6 +70,7 @@ public abstract class DisplayStartGameCommandBase<TGame, TPlayer, TStatistics> :
         return def.Promise();
     }
 
+    // A screen being loaded writes no line in the game log.
     public string MessageAsString()
     {
         return "";

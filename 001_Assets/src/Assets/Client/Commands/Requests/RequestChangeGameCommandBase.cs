@@ -47,6 +47,7 @@ namespace Assets.Scripts.Commands.Requests
             return def.Promise();
         }
 
+        // A screen being loaded writes no line in the game log.
         public string MessageAsString()
         {
             return "";
