@@ -32,6 +32,10 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
     private ICommand running;
     private Func<bool> advanceReplay;
 
+    /// <summary>A request command executing on the frame loop: the move it hands on keeps the request's place (the queue's head).</summary>
+    [ThreadStatic] private static bool requesting;
+    private LinkedListNode<ICommand> requested;
+
     /// <summary>The game server's game hub (chat, archive); stubs/Server's in-process stand-in.</summary>
     public static GameHub GameHub { get; } = new GameHub();
 
@@ -48,7 +52,14 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
     {
         lock (queue)
         {
-            queue.AddLast(command);
+            if (requesting)
+            {
+                requested = requested == null ? queue.AddFirst(command) : queue.AddAfter(requested, command);
+            }
+            else
+            {
+                queue.AddLast(command);
+            }
         }
     }
 
@@ -125,7 +136,11 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
             {
                 Db.Log(line);
             }
-            command.Execute().Done(e => Finished(command)).Fail(e =>
+            requesting = command.GetType().Name.StartsWith("Request");
+            requested = null;
+            Promise<Exception> executed = command.Execute();
+            requesting = false;
+            executed.Done(e => Finished(command)).Fail(e =>
             {
                 Db.LogException(command.GetType().Name + " failed", e);
                 Finished(command);
@@ -133,6 +148,7 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
         }
         catch (Exception e)
         {
+            requesting = false;
             Db.LogException(command.GetType().Name + " failed", e);
             Finished(command);
         }
@@ -296,8 +312,8 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
 
     /// <summary>
     /// Starts tutorial n (MainGameScreenManager.AdvanceTutorial's steps n*100 on): the previous game is dropped, the
-    /// tutorial's game (TutorialGames) is held as a local game with your seat local and the opponent's played by the
-    /// tutorial script, the screen is shown in tutorial mode, the game asks your turn (from tutorial 2 on; tutorial 1
+    /// tutorial's game (TutorialGames) is held as a local game with your seat local and the opponent's an AI seat once the game
+    /// runs (tutorial 1's steps play its faction, dwellings and scroll themselves), the screen is shown in tutorial mode, the game asks your turn (from tutorial 2 on; tutorial 1
     /// asks the faction itself), and the first step is shown.
     /// </summary>
     public void DisplayStartTutorial(int tutorial)
@@ -314,9 +330,10 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
             Data = game,
             IsLocal = true,
             LocalPlayers = new List<Guid> { game.PlayerGuidsSorted[0] },
-            AiPlayers = new List<Guid>()
+            AiPlayers = game.PlayerGuidsSorted.Skip(tutorial >= 2 ? 1 : 2).ToList()
         };
         GameHolder.Instance.CurrentGameGuid = game.Id;
+        AIHolder._.InitAI(1, game, true);
         GameScreenStarter.Show(game.Id, false, true).Done(() =>
         {
             MainGameScreenManager._.TutorialStep = tutorial * 100;

@@ -47,10 +47,22 @@ public abstract class GameWindowManager<T> : zfMonoBehaviourSingleton<T>, IGameW
         GetComponent<zfUGUITweener>().StartTransition("Exit", () => moving = false);
     }
 
-    /// <summary>A click on the window's tab (or its key) counts while no command runs, outside the tutorial and not while it moves.</summary>
-    protected bool CanToggle()
+    /// <summary>
+    /// A click on the window's tab (or its key) counts while no command runs and not while it moves; in the tutorial only
+    /// at the steps given (the step waiting for it), which it then advances.
+    /// </summary>
+    protected bool CanToggle(params int[] tutorialSteps)
     {
-        return MessageManager._.AreQueuesEmpty() && !MainGameScreenManager._.InTutorial && !moving;
+        MainGameScreenManager main = MainGameScreenManager._;
+        if (!MessageManager._.AreQueuesEmpty() || moving || main.InTutorial && !main.TutorialStep.Is(tutorialSteps))
+        {
+            return false;
+        }
+        if (main.InTutorial)
+        {
+            main.AdvanceTutorial();
+        }
+        return true;
     }
 
     /// <summary>Puts a tile spawned from a prefab into the window.</summary>

@@ -7,7 +7,8 @@ using UnityEngine.UI;
 /// <summary>
 /// The faction view of a player screen: faction image and name, the player, shipping level and workers per spade.
 /// In faction-choice mode it previews a faction with Accept/Reject (PlayersManager's handlers); otherwise the faction
-/// image closes the player screens. The action screen shows its faction image too.
+/// image closes the player screens. The action screen shows its faction image too. The card turns to its back side
+/// (BackSide: the faction's shipping and spade cost) and back.
 /// </summary>
 public class RaceViewManager : zfMonoBehaviourSingleton<RaceViewManager>
 {
@@ -22,6 +23,7 @@ public class RaceViewManager : zfMonoBehaviourSingleton<RaceViewManager>
     public Button CloseButton;
     public Button AcceptButton;
     public Button RejectButton;
+    public GameObject BackSide;
     public bool shown;
 
     private Player player;
@@ -30,8 +32,24 @@ public class RaceViewManager : zfMonoBehaviourSingleton<RaceViewManager>
     {
         base.Awake();
         CloseButton.onClick.AddListener(HideClicked);
-        AcceptButton.onClick.AddListener(() => { shown = false; PlayersManager._.SelectedFaction(); });
-        RejectButton.onClick.AddListener(() => { shown = false; PlayersManager._.RejectedFaction(); });
+        AcceptButton.onClick.AddListener(() => Choice(PlayersManager._.SelectedFaction, 108));
+        RejectButton.onClick.AddListener(() => Choice(PlayersManager._.RejectedFaction, -1));
+    }
+
+    /// <summary>Accept or Reject of the faction choice; in the tutorial only Accept, at the step that asks for it, going on then.</summary>
+    private void Choice(System.Action chosen, int tutorialStep)
+    {
+        MainGameScreenManager main = MainGameScreenManager.Instance;
+        if (main.InTutorial && main.TutorialStep != tutorialStep)
+        {
+            return;
+        }
+        shown = false;
+        chosen();
+        if (main.InTutorial)
+        {
+            main.AdvanceTutorial();
+        }
     }
 
     public void Init(Player player, bool factionChoice, bool playSound)
@@ -81,6 +99,21 @@ public class RaceViewManager : zfMonoBehaviourSingleton<RaceViewManager>
         ActionViewManager.Instance.shown = false;
         StopSound();
         Hide();
+        if (main.InTutorial)
+        {
+            main.AdvanceTutorial();
+        }
+    }
+
+    /// <summary>Turns the card over; in the tutorial only where it tells the player to turn it (105) and to read it (106).</summary>
+    public void SideClicked()
+    {
+        MainGameScreenManager main = MainGameScreenManager.Instance;
+        if (main.InTutorial && !main.TutorialStep.Is(105, 106))
+        {
+            return;
+        }
+        BackSide.SetActive(!BackSide.activeSelf);
         if (main.InTutorial)
         {
             main.AdvanceTutorial();

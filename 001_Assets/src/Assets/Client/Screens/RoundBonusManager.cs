@@ -14,7 +14,7 @@ public class RoundBonusManager : GameWindowManager<RoundBonusManager>
     /// <summary>The tab: opens or closes the window.</summary>
     public void RoundBonusClicked()
     {
-        if (!CanToggle())
+        if (!CanToggle(122, 125))
         {
             return;
         }

@@ -33,7 +33,7 @@ public class ScoresManager : GameWindowManager<ScoresManager>
 
     public void ScoresManagerClicked()
     {
-        if (!CanToggle())
+        if (!CanToggle(8, 12))
         {
             return;
         }

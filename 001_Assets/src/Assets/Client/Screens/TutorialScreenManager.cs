@@ -20,6 +20,8 @@ public class TutorialScreenManager : zfMonoBehaviourSingleton<TutorialScreenMana
     public Transform Anchors;
     public Transform Animations;
 
+    private float shownAt = -1;
+
     protected override void Awake()
     {
         base.Awake();
@@ -39,15 +41,26 @@ public class TutorialScreenManager : zfMonoBehaviourSingleton<TutorialScreenMana
         {
             Panel.position = target.position;
         }
+        shownAt = Time.time;
         GetComponent<zfUGUITweener>().StartTransition("Enter");
     }
 
+    /// <summary>Moves the panel out; not in the frame of a Show (that hide was for the step the Show replaced).</summary>
     public void Hide()
     {
         zfUGUITweener tweener = GetComponent<zfUGUITweener>();
-        if (tweener.Shown)
+        if (tweener.Shown && shownAt != Time.time)
         {
             tweener.StartTransition("Exit");
+        }
+    }
+
+    /// <summary>A tap on a pointer goes on where the step waits for the tap on what it points at and for nothing else.</summary>
+    public void PointerClicked()
+    {
+        if (MainGameScreenManager.Instance.TutorialStep.Is(111))
+        {
+            MainGameScreenManager.Instance.AdvanceTutorial();
         }
     }
 

@@ -102,11 +102,17 @@ public class MapFieldGO : MonoBehaviour, IPointerClickHandler
         Refresh();
     }
 
+    /// <summary>Runs the hex's action; in the tutorial only on the hex the step shows, going on where the step asks for the tap.</summary>
     public void OnPointerClick(PointerEventData eventData)
     {
-        if (onClick != null && data != null)
+        MainGameScreenManager main = MainGameScreenManager.Instance;
+        if (onClick != null && data != null && (!main.InTutorial || data.Id == main.TutorialAcceptedId))
         {
             onClick(data.Id);
+            if (main.InTutorial && main.TutorialStep.Is(112, 137, 212, 320))
+            {
+                main.AdvanceTutorial();
+            }
         }
     }
 

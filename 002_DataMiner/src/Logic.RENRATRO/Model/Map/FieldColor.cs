@@ -19,8 +19,6 @@ namespace garvoVo.Logic.RENRATRO.Model.Map
         GREEN = Lake,
         CBlue = Lake,
         Lake = 2,
-        // Tutorial terraform target (Mountain (6,4) and Forest (6,2) both turned into it).
-        DarkBlue = Lake,
         Forest,
         WHITE = Forest,
         CGreen = Forest,
@@ -30,8 +28,8 @@ namespace garvoVo.Logic.RENRATRO.Model.Map
         BLUE = Wasteland,
         CRed = Wasteland,
         Wasteland = 5,
-        BLACK = Desert,
         Desert = 6,
+        BLACK = Desert,
         CYellow = Desert,
         // Home "colour" of Shapeshifters and Riverwalkers.
         Colorless,
@@ -51,6 +49,8 @@ namespace garvoVo.Logic.RENRATRO.Model.Map
         Red = River,
         None,
         CNONE = None,
+        // Tutorial terraform target: the tutorial's Witches build on it (Mountain (6,4) turned into it, Forest (6,2) kept).
+        DarkBlue = Forest,
         NoField = None
     }
 }
