@@ -8,7 +8,7 @@ namespace Player
     {
         /// <summary>
         /// The tutorials: the main menu's Tutorial button moves the menu out and starts tutorial 0 on the game screen; the tabs
-        /// of the score table and the round scorings (keys H, M); the faction card's back side (a click
+        /// of the score table and the round scorings (keys H, M); the cult board's Close; the faction card's back side (a click
         /// on it turns it back); the tutorial's speech panel (text, progress, Next) and its pointers (one under Animations per Start...Animation, its
         /// text naming what it points at, shown while the step switches it on; a tap on it is a tap on what it points at).
         /// </summary>
@@ -19,6 +19,8 @@ namespace Player
             GameObject hud = Object.FindObjectOfType<MainGameScreenManager>().gameObject;
             Button(hud, "ScoresButton", Object.FindObjectOfType<ScoresManager>().ScoresManagerClicked, "Scores");
             Button(hud, "RoundBonusButton", Object.FindObjectOfType<RoundBonusManager>().RoundBonusClicked, "Round scorings");
+            var cults = hud.GetComponentInChildren<CultsManager>();
+            Button(cults.gameObject, "Close", cults.Hide);
             var race = hud.GetComponentInChildren<RaceViewManager>();
             race.ShippingText.transform.SetParent(race.BackSide.transform);
             race.ShovelCostText.transform.SetParent(race.BackSide.transform);
