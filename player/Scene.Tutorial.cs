@@ -20,7 +20,7 @@ namespace Player
             Button(hud, "ScoresButton", Object.FindObjectOfType<ScoresManager>().ScoresManagerClicked, "Scores");
             Button(hud, "RoundBonusButton", Object.FindObjectOfType<RoundBonusManager>().RoundBonusClicked, "Round scorings");
             var cults = hud.GetComponentInChildren<CultsManager>();
-            Button(cults.gameObject, "Close", cults.Hide);
+            Button(cults.gameObject, "Close", cults.CloseClicked);
             var race = hud.GetComponentInChildren<RaceViewManager>();
             race.ShippingText.transform.SetParent(race.BackSide.transform);
             race.ShovelCostText.transform.SetParent(race.BackSide.transform);

@@ -58,7 +58,7 @@ public class TutorialScreenManager : zfMonoBehaviourSingleton<TutorialScreenMana
     /// <summary>A tap on a pointer goes on where the step waits for the tap on what it points at and for nothing else.</summary>
     public void PointerClicked()
     {
-        if (MainGameScreenManager.Instance.TutorialStep.Is(111))
+        if (MainGameScreenManager.Instance.TutorialStep.Is(111, 406))
         {
             MainGameScreenManager.Instance.AdvanceTutorial();
         }

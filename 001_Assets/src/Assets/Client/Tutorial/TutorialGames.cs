@@ -10,6 +10,7 @@ using garvoVo.Logic.RENRATRO.Controller;
 using garvoVo.Logic.RENRATRO.EmbeddedMaps;
 using garvoVo.Logic.RENRATRO.Model;
 using garvoVo.Logic.RENRATRO.Model.Map;
+using garvoVo.Logic.RENRATRO.Model.Rounds;
 
 /// <summary>
 /// The games of the tutorials (MainGameScreenManager.AdvanceTutorial: 0 basics, 1 factions and initial dwellings,
@@ -19,7 +20,9 @@ using garvoVo.Logic.RENRATRO.Model.Map;
 /// on the hexes the tutorial shows (the opponent's at 10/5 and 10/2; in tutorial 0, which turns 10/2 into plains, at
 /// the next free mountain; yours at 5/5 and 10/4 as tutorial 1 places them). Tutorials 2-4 go on from a later turn:
 /// yours at 8/2 (6/2, the hex to build on, lies a river away) and 0/3, each side has upgraded a dwelling to a trading
-/// house (yours at 0/3, the temple step's), and your power is in bowl III (the power action step).
+/// house (yours at 0/3, the temple step's), and your power is in bowl III (the power action step); from tutorial 3 on
+/// you have shipping 1 and two priests more, 7/4 (the hex your spade turns into desert) is wasteland, and the opponent
+/// is to move.
 /// </summary>
 public static class TutorialGames
 {
@@ -51,6 +54,14 @@ public static class TutorialGames
             power[(int)RessourceType.ManaRed] += power[(int)RessourceType.ManaBlue];
             power[(int)RessourceType.ManaBlue] = 0;
         }
+        if (tutorial >= 3)
+        {
+            var silent = new RENRATRODummyMessageManager();
+            game.Players[players[0].Id].Ressources[(int)RessourceType.Priest] += 2;
+            GameLogicController.RequestUpgradeShip(game, players[0].Id, silent);
+            GameLogicController.RequestEndTurn(game, players[0].Id, silent);
+            game.Map.FieldsAsList.First(f => f.XCoordinate == 7 && f.YCoordinate == 4).Color = FieldColor.Wasteland;
+        }
         return game;
     }
 
@@ -74,7 +85,9 @@ public static class TutorialGames
             }
             else if (game.GamePhase == GamePhases.ExchangeScroll)
             {
-                GameLogicController.RequestCompleteChooseInteger(game, game.RoundScrolls.FindIndex(s => s.CurrentOwner == Guid.Empty), current, silent);
+                // You take the spade scroll (type 4, the special action of tutorial 3) when the supply has it.
+                RoundScroll scroll = game.RoundScrolls.Where(s => s.CurrentOwner == Guid.Empty).OrderBy(s => (s.Type == 4) != (current == you)).First();
+                GameLogicController.RequestCompleteChooseInteger(game, game.RoundScrolls.IndexOf(scroll), current, silent);
             }
         }
     }

@@ -109,7 +109,7 @@ public class MapFieldGO : MonoBehaviour, IPointerClickHandler
         if (onClick != null && data != null && (!main.InTutorial || data.Id == main.TutorialAcceptedId))
         {
             onClick(data.Id);
-            if (main.InTutorial && main.TutorialStep.Is(112, 137, 212, 320))
+            if (main.InTutorial && main.TutorialStep.Is(112, 137, 212))
             {
                 main.AdvanceTutorial();
             }

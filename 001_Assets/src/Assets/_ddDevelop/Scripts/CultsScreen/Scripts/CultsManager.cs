@@ -177,6 +177,15 @@ public class CultsManager : zfMonoBehaviourSingleton<CultsManager>
         }
     }
 
+    /// <summary>The board's Close button; in the tutorial only where the step asks to close it (218).</summary>
+    public void CloseClicked()
+    {
+        if (!zfMonoBehaviourSingleton<MainGameScreenManager>._.InTutorial || zfMonoBehaviourSingleton<MainGameScreenManager>._.TutorialStep == 218)
+        {
+            Hide();
+        }
+    }
+
     private void InitWithAction()
     {
         Action<RessourceType> onclickAction = culttype =>

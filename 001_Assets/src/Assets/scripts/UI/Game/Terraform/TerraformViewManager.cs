@@ -333,6 +333,12 @@ public class TerraformViewManager : zfMonoBehaviourSingleton<TerraformViewManage
         }
         confirmClickedAction(selectedColor);
         EyeButton.SetActive(false);
+        // Tutorial 3 asks for the hex and the terrain in step 319: on to "Well done" (321).
+        if (MainGameScreenManager.@_.InTutorial && MainGameScreenManager.@_.TutorialStep == 320)
+        {
+            MainGameScreenManager.@_.TutorialStep++;
+            MainGameScreenManager.@_.AdvanceTutorial();
+        }
     }
 
     public void RejectClicked()
