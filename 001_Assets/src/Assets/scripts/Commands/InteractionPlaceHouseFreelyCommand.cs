@@ -187,7 +187,7 @@ namespace Assets.Scripts.Commands
                 {
                     color = gameData.Data.ColorToColorless;
                 }
-				zfMonoBehaviourSingleton<MapGOManager>.Instance.FocusAllEmptyOfColor(new List<FieldColor> { color }, focusaction, player.Faction == FactionType.Witches);
+				zfMonoBehaviourSingleton<MapGOManager>.Instance.FocusAllEmptyOfColor(new List<FieldColor> { color }, focusaction, player.Faction == FactionType.Riverwalkers);
 				def.Resolve();
 			}
 			else
