@@ -69,7 +69,7 @@ namespace garvoVo.Logic.RENRATRO.Controller
             return null;
         }
 
-        private static bool CityBonusLeft(Game game, int tile)
+        public static bool CityBonusLeft(Game game, int tile)
         {
             return tile >= 0 && tile < CityBonuses.Length && game.Players.Values.Sum(p => p.ClaimedCityBonuses.Count(c => c == tile)) < CityBonuses[tile].Copies;
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using garvoVo.Logic.RENRATRO.Controller;
 using garvoVo.Logic.RENRATRO.Model;
 using I2.Loc;
 using Promises;
@@ -30,6 +31,8 @@ public class CitiesManager : TilePickWindowManager<CitiesManager>
         {
             var holder = SpawnTile(PrefabHolder._.GetCity(id), citiesContainer).GetComponent<CityDataHolder>();
             holder.Init(id, game.PlayerGuidsSorted.SelectMany(p => game.Players[p].ClaimedCityBonuses.Where(c => c == id).Select(c => p)).ToList(), onSelect);
+            // A pick lists only the tiles with a copy left.
+            holder.gameObject.SetActive(onSelect == null || GameLogicController.CityBonusLeft(game, id));
             cities[id] = holder;
         }
         UpdateValues();

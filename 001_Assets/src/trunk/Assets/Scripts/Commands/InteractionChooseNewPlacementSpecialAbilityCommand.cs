@@ -65,6 +65,11 @@ namespace Assets.Scripts.Commands
                 zfTransitionQueueManager._.Play("EnterPlayerScreenTerraform");
                 var disabledTitleColors = new List<FieldColor>();
                 disabledTitleColors.Add(gameData.Data.ColorToColorless); 
+                if (gameData.Data.ColorToColorless == FieldColor.None)
+                {
+                    // The first terrain (setup): one that no faction holds.
+                    disabledTitleColors.AddRange(gameData.Data.ReservedColors);
+                }
                 foreach (var ability in player.SpecialAbilities)
                 {
                     switch (ability)
