@@ -160,7 +160,12 @@ namespace Player
 
         private static object Parse(string text, Type type)
         {
-            return type.IsEnum ? Enum.Parse(type, text, true) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+            object value = null;
+            if (type.IsEnum && !Enum.TryParse(type, text, true, out value))
+            {
+                throw new ArgumentException("Unknown " + type.Name + ": " + text);
+            }
+            return value ?? Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
 
         private static string PathOf(Transform t)
