@@ -119,9 +119,11 @@ public class RoundScrollsManager : zfMonoBehaviourSingleton<RoundScrollsManager>
 
         moving = true;
         Camera.main.GetComponent<BitBenderGames.MobileTouchCamera>().enabled = true;
+        // A pick opened while the window moves out keeps its action.
+        Action<int> hidden = onclickAction;
         GetComponent<zfUGUITweener>().StartTransition("Exit", () =>
         {
-            if (removeactions)
+            if (removeactions && onclickAction == hidden)
             {
                 onclickAction = null;
             }
