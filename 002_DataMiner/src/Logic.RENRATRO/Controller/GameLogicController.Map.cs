@@ -785,7 +785,7 @@ namespace garvoVo.Logic.RENRATRO.Controller
             return building == BuildingType.TradeHouse ? BuildingType.House : building == BuildingType.Sanctuary ? BuildingType.Temple : BuildingType.TradeHouse;
         }
 
-        private static bool CanHold(Player player, BuildingType building)
+        internal static bool CanHold(Player player, BuildingType building)
         {
             return player.Ressources[(int)RessourceType.HouseCounter + (int)building] < MaxBuildings[(int)building];
         }

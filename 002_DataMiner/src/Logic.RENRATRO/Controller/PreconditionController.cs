@@ -14,8 +14,8 @@ namespace garvoVo.Logic.RENRATRO.Controller
         private const int AdditionalCostLength = 20;
 
         /// <summary>
-        /// All preconditions hold and the payment is affordable; the conversions the payment needs are left in
-        /// RoundDescription.AdditionalActionCostAsArray. Exhausted is not checked (callers weigh IgnoreExhausted).
+        /// All preconditions hold, an upgrade's building is below its limit and the payment is affordable; the conversions
+        /// the payment needs are left in RoundDescription.AdditionalActionCostAsArray. Exhausted is not checked (callers weigh IgnoreExhausted).
         /// </summary>
         public static bool CheckAllPreconditions(RENRATROActionBase action, Game game, Player player)
         {
@@ -26,6 +26,7 @@ namespace garvoVo.Logic.RENRATRO.Controller
             var preconditions = action.Preconditions ?? new List<RENRATROPreconditionBase>();
             // Power actions (the only ones with MinRessources) may burn from bowl II what bowl III lacks: see that case.
             return preconditions.All(p => EvaluatePrecondition(p, game, player, true))
+                && !(action is UpgradeBuildingAction upgrade && !GameLogicController.CanHold(player, upgrade.ToBuilding))
                 && (preconditions.Any(p => p.Type == PreconditionType.MinRessources) || CheckRessourceAndPowerCosts(game, player, action.PaymentDict, true));
         }
 
