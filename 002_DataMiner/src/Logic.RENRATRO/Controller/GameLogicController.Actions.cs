@@ -25,10 +25,11 @@ namespace garvoVo.Logic.RENRATRO.Controller
 
         private static readonly Dictionary<RessourceType, int> OnePriest = new Dictionary<RessourceType, int> { { RessourceType.Priest, 1 } };
 
-        // The exchanges in the client's order (Exchange0..7); 6 and 7, the Alchemists', trade coins and VP.
+        // The exchanges in the client's order (Exchange0..7): 0 burns power (2 tokens out of bowl II, 1 of them into bowl
+        // III); 6 and 7, the Alchemists', trade coins and VP.
         private static readonly (EnumerableActions Number, RessourceType Pay, int Paid, RessourceType Gain, int Gained)[] Exchanges =
         {
-            (0, RessourceType.Priest, 1, RessourceType.Coin, 1),
+            (0, RessourceType.ManaBlue, 2, RessourceType.ManaRed, 1),
             (EnumerableActions.PowerForPriest, RessourceType.ManaRed, 5, RessourceType.Priest, 1),
             (EnumerableActions.PowerForWorker, RessourceType.ManaRed, 3, RessourceType.Worker, 1),
             (EnumerableActions.PowerForCoin, RessourceType.ManaRed, 1, RessourceType.Coin, 1),
