@@ -146,7 +146,6 @@ namespace Tests.Logic
             Do("ChooseTerraformField0", () => G.RequestTerraform(game, ids[0], mm));
             Assert.Contains(far, P(0).FieldsInTeleportRange);
             Do("Teleport0", () => G.RequestCompleteChooseInteger(game, far, ids[0], mm));
-            Refused("Teleport0", () => G.RequestCompleteChooseColor(game, home, ids[0], mm));
             Do("ChooseTerraformColor0", () => G.RequestCompleteChooseInteger(game, far, ids[0], mm));
             Do("ActionEnded0", () => G.RequestCompleteChooseColor(game, home, ids[0], mm));
             // 2 workers to tunnel and the dwelling's 1 worker; 4 VP for tunnelling, 2 of the round's tile.

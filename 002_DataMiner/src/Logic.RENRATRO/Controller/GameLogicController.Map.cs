@@ -265,6 +265,13 @@ namespace garvoVo.Logic.RENRATRO.Controller
                         mm.InteractionTeleport(playerId);
                         return true;
                     }
+                    if (terraform.Teleport && terraform.TargetColor != FieldColor.None)
+                    {
+                        // The colour came with the first field (a person's terraform screen): the field reached takes it.
+                        terraform.Teleport = false;
+                        terraform.Teleport = !TryTransform(game, player, terraform, field, terraform.TargetColor, mm);
+                        return !terraform.Teleport;
+                    }
                     (terraform.TargetField, terraform.Teleport) = (field.Id, false);
                     mm.InteractionChooseTerraformColor(playerId, field.Id, terraform.FreeAmount, terraform.EndOfRound);
                     return true;
@@ -288,6 +295,12 @@ namespace garvoVo.Logic.RENRATRO.Controller
         private static bool TryCompleteMapColor(Game game, FieldColor color, Guid playerId, IRENRATROMessageManager mm)
         {
             TerraformAction pending = Pending<TerraformAction>(game, playerId);
+            if (pending != null && pending.Teleport && pending.TargetField < 0)
+            {
+                // Sent with the field out of plain reach: kept for the field that tunnelling / carpet flight reaches.
+                pending.TargetColor = color;
+                return true;
+            }
             return pending == null ? TryFireIceColor(game, color, playerId, mm) : pending.TargetField >= 0
                 && TryTransform(game, game.Players[playerId], pending, game.Map.FieldsAsList[pending.TargetField], color, mm);
         }

@@ -97,8 +97,8 @@ namespace Assets.Scripts.Commands
                 {
                     if (alreadyselected) return;
                     alreadyselected = true;
-                    MapGOManager.Instance.AnimateField(selectedFieldId);
                     selectedFieldId = fieldId;
+                    MapGOManager.Instance.AnimateField(selectedFieldId);
                     MapGOManager.Instance.GoToField(selectedFieldId).Done(() => 
                     {
                         camcomponent.enabled = false;

@@ -1,4 +1,5 @@
 using System;
+using garvoVo.Logic.RENRATRO.Model.Map;
 
 namespace garvoVo.Logic.RENRATRO.Model.Actions
 {
@@ -10,6 +11,7 @@ namespace garvoVo.Logic.RENRATRO.Model.Actions
         {
             Type = ActionType.Terraform;
             TargetField = -1;
+            TargetColor = FieldColor.None;
         }
 
         public int FreeAmount { get; set; }
@@ -25,9 +27,12 @@ namespace garvoVo.Logic.RENRATRO.Model.Actions
 
         /// <summary>
         /// A field reachable only by tunnelling / carpet flight was chosen: InteractionTeleport is asked, answered with
-        /// such a field (RequestCompleteChooseInteger); its colour is asked next.
+        /// such a field (RequestCompleteChooseInteger); its colour is asked next, unless TargetColor was sent before.
         /// </summary>
         public bool Teleport { get; set; }
+
+        /// <summary>The colour sent with the field out of plain reach (a person's terraform screen); None before.</summary>
+        public FieldColor TargetColor { get; set; }
 
         public override bool SameData(RENRATROActionBase other)
         {
