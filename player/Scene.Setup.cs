@@ -1,4 +1,5 @@
 using System.Linq;
+using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -36,7 +37,8 @@ namespace Player
             screen.SuffleToggle.onValueChanged.AddListener(on => PlayerPrefs.SetInt("Shuffle", on ? 1 : 0));
             var players = Object.FindObjectOfType<PlayersManager>();
             players.MapCover = Add<zfCanvasGroupTweener>(players.gameObject, "MapCover");
-            Object.FindObjectOfType<PrefabHolder>().FireIceScoring = Enumerable.Range(0, 4).Select(i => new Sprite { name = "FireIceScoring" + i }).ToArray();
+            Object.FindObjectOfType<PrefabHolder>().FireIceScoring = Enumerable.Range(0, 4).Select(i => new Sprite { name = ScriptLocalization.Get("FireIceScoring" + i) }).ToArray();
+            SpriteText((Image)Get(Object.FindObjectOfType<RoundBonusManager>(), "fireIceScoringImage"));
 
             var scores = Object.FindObjectOfType<ScoresManager>();
             scores.Rows = Enumerable.Range(0, 5).Select(i => Child(scores.gameObject, "Row" + i)).ToArray();

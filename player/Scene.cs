@@ -128,6 +128,12 @@ namespace Player
                     prefab = Add<Animator>(prefabs, f.Name).gameObject;
                     Text(prefab, "Label", ScriptLocalization.Get("FactionName" + f.Name.Substring(16)));
                 }
+                if (f.Name.StartsWith("Roundbonus_"))
+                {
+                    // The round scoring tile: its name and what it scores.
+                    prefab = Child(prefabs, f.Name);
+                    Text(prefab, "Label", ScriptLocalization.Get(f.Name));
+                }
                 if (f.Name.StartsWith("RoundScroll_"))
                 {
                     // One per bonus scroll type, named after it, with what it gives.
