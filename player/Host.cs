@@ -62,7 +62,7 @@ namespace Player
                     return string.Join("\n", Visible().Select(t => t.Key + ": " + t.Value));
                 case "quit":
                     Quit = true;
-                    return "";
+                    return Run(Engine.Quit);
                 default:
                     return "Unknown input. Use: click <object path>, key <KeyCode>, call <Component>.<Method> [args], show, wait <seconds>, quit";
             }

@@ -12,8 +12,15 @@ namespace UnityEngine
         [NonSerialized]
         internal bool destroyed;
 
-        [field: NonSerialized]
-        public string name { get; set; }
+        [NonSerialized]
+        private string ownName;
+
+        /// <summary>A component's name is its GameObject's, as in Unity (a renamed object renames its components).</summary>
+        public string name
+        {
+            get { return this is Component c && c.gameObject != null ? c.gameObject.name : ownName; }
+            set { ownName = value; if (this is Component c && c.gameObject != null) c.gameObject.name = value; }
+        }
 
         public static void Destroy(Object obj)
         {
@@ -667,7 +674,16 @@ namespace UnityEngine
             Time.time = 0f;
         }
 
-        internal static void Call(object target, string method)
+        /// <summary>The application quits: each active behaviour gets OnApplicationFocus(false), then OnApplicationQuit, as Unity sends them.</summary>
+        public static void Quit()
+        {
+            List<MonoBehaviour> behaviours = GameObject.all.Where(go => go.activeInHierarchy)
+                .SelectMany(go => go.components.OfType<MonoBehaviour>()).Where(b => b.isActiveAndEnabled).ToList();
+            behaviours.ForEach(b => Call(b, "OnApplicationFocus", false));
+            behaviours.ForEach(b => Call(b, "OnApplicationQuit"));
+        }
+
+        internal static void Call(object target, string method, params object[] args)
         {
             Type type = target.GetType();
             MethodInfo m;
@@ -675,11 +691,11 @@ namespace UnityEngine
             {
                 for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 {
-                    m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                    m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, args.Select(a => a.GetType()).ToArray(), null);
                 }
                 methods[(type, method)] = m;
             }
-            m?.Invoke(target, null);
+            m?.Invoke(target, args.Length == 0 ? null : args);
         }
 
         internal static void Wake(Component c)

@@ -15,9 +15,10 @@ public class MenuScreenManagerBase<TGame, TPlayer, TStatistics> : zfMonoBehaviou
         }
     }
 
-    /// <summary>Shows the list of running games.</summary>
+    /// <summary>Shows the list of running games, filled anew.</summary>
     public void RunningClicked()
     {
+        RunningGamesManager._.Fill();
         zfTransitionQueueManager._.Play("MenuRunning");
     }
 }

@@ -1,9 +1,10 @@
+using System.Linq;
 using garvoVo.Logic.RENRATRO.Model;
 using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>The score table: one row per player in seat order (name, faction, VP); at the end of the game the winner above.</summary>
+/// <summary>The score table: one row per player in seat order (name, faction, VP); at the end of the game the winner above (or who gave up).</summary>
 public class ScoresManager : GameWindowManager<ScoresManager>
 {
     public GameObject[] Rows;
@@ -25,8 +26,9 @@ public class ScoresManager : GameWindowManager<ScoresManager>
                 ScoreTexts[i].text = player.Score.ToString();
             }
         }
-        Player winner;
-        TitleText.text = endOfGame && game.Players.TryGetValue(game.MetaGameInfos.WinnerId, out winner)
+        Player winner, surrendered = game.Players.Values.FirstOrDefault(p => p.DroppedOut);
+        TitleText.text = endOfGame && surrendered != null ? string.Format(ScriptLocalization.Get("Game Over Surrender"), surrendered.Name)
+            : endOfGame && game.Players.TryGetValue(game.MetaGameInfos.WinnerId, out winner)
             ? string.Format(ScriptLocalization.Get("Game Over Local"), winner.Name, winner.Score) : string.Empty;
         Show();
     }
