@@ -22,7 +22,10 @@ namespace Player
                 Button(panel, name, () => main.MenuClicked(true), label).onClick.AddListener(() => clicked());
             }
             GameObject rate = panel.transform.Find("Rate").gameObject;
-            rate.GetComponent<Button>().onClick.AddListener(() => rate.SetActive(false));
+            foreach (Button rated in new[] { rate.GetComponent<Button>(), main.RateMeButton.GetComponent<Button>() })
+            {
+                rated.onClick.AddListener(() => rate.SetActive(false));
+            }
             rate.SetActive(PlayerPrefs.GetInt("ShowRate", 1) != 3);
             Text(LeftSideConsoleManager._.RevertButton.gameObject, "Label", "Back to the turn's start");
 

@@ -9,8 +9,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The main menu's list of running games: Fill lists this device's saved local games (the data folder's /games/*.gam,
-/// newest first), each a row (GamePrefab, a button with a label) saying its players and factions, round and whose turn;
-/// a click resumes the game. Other sources of games add their rows through Add.
+/// newest first), each a row (GamePrefab, a button with a label) saying its players and factions, round and whose turn
+/// (or that it is over); a click resumes the game (an ended one on its end screen). Other sources of games add their rows through Add.
 /// </summary>
 public class RunningGamesManager : zfMonoBehaviourSingleton<RunningGamesManager>
 {
@@ -30,10 +30,7 @@ public class RunningGamesManager : zfMonoBehaviourSingleton<RunningGamesManager>
         foreach (FileInfo file in folder.Exists ? folder.GetFiles("*.gam").OrderByDescending(f => f.LastWriteTimeUtc).ToArray() : new FileInfo[0])
         {
             Game game = JsonHelper.Deserialize<Game>(File.ReadAllText(file.FullName));
-            if (!game.MetaGameInfos.GameEnded)
-            {
-                Add(game, () => ResumeLocal(game));
-            }
+            Add(game, () => ResumeLocal(game));
         }
     }
 
@@ -45,8 +42,9 @@ public class RunningGamesManager : zfMonoBehaviourSingleton<RunningGamesManager>
         row.name = "Game" + rows++;
         string players = string.Join(", ", game.PlayerGuidsSorted.Select(id => game.Players[id])
             .Select(p => p.Faction == FactionType.None ? p.Name : p.Name + " (" + ScriptLocalization.Get("FactionName" + p.Faction) + ")"));
-        string round = game.RoundIndex < 0 ? "setup" : "round " + (game.RoundIndex + 1);
-        row.GetComponentInChildren<Text>().text = players + ": " + round + ", " + game.Players[game.CurrentPlayer].Name + " to play";
+        string state = game.MetaGameInfos.GameEnded ? "game over" : (game.RoundIndex < 0 ? "setup" : "round " + (game.RoundIndex + 1))
+            + ", " + game.Players[game.CurrentPlayer].Name + " to play";
+        row.GetComponentInChildren<Text>().text = players + ": " + state;
         row.GetComponent<Button>().onClick.AddListener(() => resume());
     }
 
