@@ -769,6 +769,8 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 			return;
 		}
 		zfTransitionQueueManager._.Play("ExitAllPlayerScreens");
+		YesNoActionPanelManager._.Hide();
+		ExchangesManager._.Hide();
 		zfTransitionQueueManager._.Play("ToLoadingScreen", () => {      
 			MessageManager._.QueuedServerMessages.Clear();
 			MessageManager._.ClearQueues();
