@@ -54,6 +54,7 @@ namespace Player
             Switch(mainMenu.gameObject, "Quality", quality.QualitySetting, on => quality.QualitySetting = on);
             NewGame(menu.gameObject, mainMenu, transitions);
             Tutorial(mainMenu, transitions);
+            GameMenu(menu.gameObject, mainMenu, transitions);
             zfUGUITweener sideBars = Panel(canvas, "SideBars", true);
             Transition(transitions, "MenuStart", mainMenu, "Enter");
             Transition(transitions, "ExitSideBars", sideBars, "Exit");
@@ -128,6 +129,12 @@ namespace Player
                     // The faction's figure (e.g. on the bonus scroll it holds): its name.
                     prefab = Add<Animator>(prefabs, f.Name).gameObject;
                     Text(prefab, "Label", ScriptLocalization.Get("FactionName" + f.Name.Substring(16)));
+                }
+                if (f.Name.StartsWith("Roundbonus_"))
+                {
+                    // The round scoring tile: its name and what it scores.
+                    prefab = Child(prefabs, f.Name);
+                    Text(prefab, "Label", ScriptLocalization.Get(f.Name));
                 }
                 if (f.Name.StartsWith("RoundScroll_"))
                 {
