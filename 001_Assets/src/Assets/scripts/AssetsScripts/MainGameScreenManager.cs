@@ -765,7 +765,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 	[ContextMenu("RevertToLastStadium")]
 	public void RevertToLastStadium()
 	{
-		if (LastStadium == null) {
+		if (LastStadium == null || InTutorial) {
 			return;
 		}
 		zfTransitionQueueManager._.Play("ExitAllPlayerScreens");
