@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -97,27 +96,14 @@ namespace Player
             }
         }
 
-        /// <summary>
-        /// Runs frames until no coroutine runs, the message manager has no command queued or running and no AI decision
-        /// (a worker-thread item) is waiting or about to queue its answer.
-        /// </summary>
+        /// <summary>Runs frames until no coroutine runs and the message manager has no command queued or running.</summary>
         private static void RunUntilIdle()
         {
             Engine.Frame(FrameTime);
-            for (int i = 0; i < MaxFrames && (Engine.Busy || !MessageManager.Instance.AreQueuesEmpty() || Deciding()); i++)
+            for (int i = 0; i < MaxFrames && (Engine.Busy || !MessageManager.Instance.AreQueuesEmpty()); i++)
             {
                 Engine.Frame(FrameTime);
             }
-        }
-
-        private static bool Deciding()
-        {
-            for (int ms = 0; ms < 2000 && ThreadPool.PendingWorkItemCount > 0; ms += 5)
-            {
-                Thread.Sleep(5);
-            }
-            Thread.Sleep(10);
-            return !MessageManager.Instance.AreQueuesEmpty();
         }
 
         private static void Click(string path)
