@@ -40,9 +40,11 @@ public class LeftSideConsoleManager : zfMonoBehaviourSingleton<LeftSideConsoleMa
         }
     }
 
+    /// <summary>Ends the turn; in the tutorial only at the steps that wait for it (MainGameScreenManager.EndTurn's, and 115).</summary>
     public void EndTurn()
     {
-        if (!EndTurnButton.interactable)
+        MainGameScreenManager main = MainGameScreenManager._;
+        if (!EndTurnButton.interactable || main.InTutorial && !main.TutorialStep.Is(115, 116, 203, 205, 211, 215, 221, 307))
         {
             return;
         }

@@ -343,6 +343,11 @@ public class TerraformViewManager : zfMonoBehaviourSingleton<TerraformViewManage
 
     public void RejectClicked()
     {
+        // As the confirm view's Reject: the tutorial's steps go on only with the terrain they ask for.
+        if (MainGameScreenManager.@_.InTutorial)
+        {
+            return;
+        }
         rejectClickedAction();
         EyeButton.SetActive(false);
     }
