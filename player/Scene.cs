@@ -74,6 +74,7 @@ namespace Player
             screen.MenuPlayerDragPrefab = Add<MenuPlayer>(prefabs, "Player").gameObject;
             screen.MenuPlayerDragPrefab.AddComponent<Button>();
             screen.MenuPlayerDragPrefab.AddComponent<PlayerDragHandler>();
+            AI(screen, prefabs);
             screen.DropHandlers = Enumerable.Range(1, 5).Select(i => Add<PlayerDropHandler>(panel.gameObject, "Seat" + i)).ToArray()
                 .Select(seat =>
                 {

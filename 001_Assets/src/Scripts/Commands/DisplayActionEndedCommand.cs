@@ -17,6 +17,11 @@ namespace Assets.Scripts.Commands
             {
                 MainGameScreenManager._.ActionEnded();
             }
+            else if (GameHolderBase<Game, Player, Statistics>._.GetCurrentGameData().AiPlayers.Contains(this.PlayerId))
+            {
+                Game game = GameHolderBase<Game, Player, Statistics>._.GetCurrentGameData().Data;
+                AIHolder.Instance.SelectedAI(game.PlayerGuidsSorted.IndexOf(this.PlayerId)).AI.PlayerTurn(game, game.Players[this.PlayerId], MessageManager.Instance);
+            }
             def.Resolve();
         }
 

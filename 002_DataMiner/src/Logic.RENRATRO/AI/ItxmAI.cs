@@ -19,6 +19,9 @@ namespace garvoVo.Logic.RENRATRO.AI
     {
         private static readonly RessourceType[] Cults = { RessourceType.Fire, RessourceType.Water, RessourceType.Earth, RessourceType.Air };
 
+        /// <summary>The seat's level, an index into the client's AI difficulties (MenuPlayer.AILevel).</summary>
+        public int Level { get; set; }
+
         public void ChooseFaction(Game game, Player player, IRENRATROMessageManager mm)
         {
             FactionType faction = Enumerable.Range((int)FactionType.Witches, FactionType.Riverwalkers - FactionType.Witches + 1).Select(i => (FactionType)i)

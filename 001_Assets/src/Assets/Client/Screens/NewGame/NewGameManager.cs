@@ -48,7 +48,7 @@ namespace Assets.Scripts.RENRATROScreens
 
         private MenuPlayer[] seats = new MenuPlayer[0];
 
-        /// <summary>A game of this device's players: Player 1 and 2 seated, Players 3 to 5 in the list.</summary>
+        /// <summary>A game of this device's players: Player 1 and 2 seated, Players 3 to 5 and the AI tiles in the list.</summary>
         public virtual void InitLocalGame()
         {
             Clear();
@@ -72,6 +72,22 @@ namespace Assets.Scripts.RENRATROScreens
                 {
                     tile.GetComponent<Button>().onClick.AddListener(() => PlayerClicked(tile));
                 }
+            }
+            ListAI();
+        }
+
+        /// <summary>The AI tiles (as RENRATRONewGameManager lists them), one per level of ParameterHolder.AIDifficulties, the level in the name.</summary>
+        private void ListAI()
+        {
+            string[] levels = ParameterHolder._.AIDifficulties ?? new string[0];
+            for (int level = 0; level < Math.Max(1, levels.Length); level++)
+            {
+                GameObject ai = Instantiate(MenuPlayerCopyDragPrefab);
+                string name = levels.Length == 0 ? "AI" : "AI (" + levels[level] + ")";
+                ai.transform.name = "AI" + (levels.Length == 0 ? "" : levels[level]);
+                ai.GetComponent<MenuPlayer>().Init(false, true, level, name, new FriendInfo { DisplayName = name, IsAI = true, ProfilePicUrl = "AI_2" }, "AI_2");
+                Place(ai, PlayerContainer);
+                ai.GetComponent<Button>().onClick.AddListener(() => PlayerClicked(ai));
             }
         }
 
