@@ -5,6 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
+using garvoVo.Logic.RENRATRO.Model;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -100,10 +102,27 @@ namespace Player
         private static void RunUntilIdle()
         {
             Engine.Frame(FrameTime);
-            for (int i = 0; i < MaxFrames && (Engine.Busy || !MessageManager.Instance.AreQueuesEmpty()); i++)
+            for (int i = 0; i < MaxFrames && (Engine.Busy || !MessageManager.Instance.AreQueuesEmpty() || AIThinking()); i++)
             {
                 Engine.Frame(FrameTime);
             }
+        }
+
+        /// <summary>
+        /// While the game waits for an AI seat's decision (the seat of the pending action, else the current player's), waits
+        /// up to a minute for the AI's answer (it decides on a worker thread); true when it did.
+        /// </summary>
+        private static bool AIThinking()
+        {
+            var data = GameHolder.Instance.CurrentGameGuid == Guid.Empty ? null : GameHolder.Instance.GetCurrentGameData();
+            bool waited = false;
+            for (int i = 0; i < 6000 && data != null && data.Data.GamePhase != GamePhases.GameFinished && MessageManager.Instance.AreQueuesEmpty()
+                && data.AiPlayers.Contains(data.Data.RoundDescription.ActionToComplete != null ? data.Data.RoundDescription.CurrentPlayerID : data.Data.CurrentPlayer); i++)
+            {
+                Thread.Sleep(10);
+                waited = true;
+            }
+            return waited;
         }
 
         private static void Click(string path)

@@ -193,7 +193,7 @@ namespace garvoVo.Logic.RENRATRO.Controller
         /// (DisplayScoreForRessource); then the game ends: the score order to DisplayVictory (DisplayDraw before it when
         /// the best score is shared; the winner is then Guid.Empty).
         /// </summary>
-        private static void FinalScoring(Game game, IRENRATROMessageManager mm)
+        internal static void FinalScoring(Game game, IRENRATROMessageManager mm)
         {
             List<Player> players = game.PlayerGuidsSorted.Select(id => game.Players[id]).ToList();
             Dictionary<Guid, List<List<int>>> networks = players.ToDictionary(p => p.Id, p => MapController.GetBuildingNetworks(game, p, false));

@@ -1,4 +1,5 @@
 using System;
+using _GarvoVoLibs;
 using garvoVo.Logic.RENRATRO.AI;
 using garvoVo.Logic.RENRATRO.Model;
 using UnityEngine;
@@ -19,7 +20,7 @@ namespace Assets.Scripts.AIBehaveRuntime
                 // The seat's level: its name ends with "(" + ParameterHolder.AIDifficulties[level] + ")", as the new-game screen lists it.
                 string name = game.Players[game.PlayerGuidsSorted[playerIndex]].Name ?? string.Empty;
                 string[] levels = ParameterHolder._ == null ? null : ParameterHolder._.AIDifficulties;
-                AI = new ItxmAI { Level = levels == null ? 0 : Math.Max(0, Array.FindIndex(levels, l => name.EndsWith("(" + l + ")"))) };
+                AI = new ItxmAI { Level = levels == null ? 0 : Math.Max(0, Array.FindIndex(levels, l => name.EndsWith("(" + l + ")"))), Log = Db.LogWarning };
             }
             PlayerIndex = playerIndex;
         }
