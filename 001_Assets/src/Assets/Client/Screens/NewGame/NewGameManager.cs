@@ -84,7 +84,7 @@ namespace Assets.Scripts.RENRATROScreens
             {
                 GameObject ai = Instantiate(MenuPlayerCopyDragPrefab);
                 string name = levels.Length == 0 ? "AI" : "AI (" + levels[level] + ")";
-                ai.transform.name = "AI" + (levels.Length == 0 ? "" : levels[level]);
+                ai.name = ai.transform.name = "AI" + (levels.Length == 0 ? "" : levels[level]);
                 ai.GetComponent<MenuPlayer>().Init(false, true, level, name, new FriendInfo { DisplayName = name, IsAI = true, ProfilePicUrl = "AI_2" }, "AI_2");
                 Place(ai, PlayerContainer);
                 ai.GetComponent<Button>().onClick.AddListener(() => PlayerClicked(ai));
