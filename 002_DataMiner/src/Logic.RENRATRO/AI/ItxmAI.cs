@@ -20,7 +20,6 @@ namespace garvoVo.Logic.RENRATRO.AI
 
         private readonly RENRATROAlphaAI search = new RENRATROAlphaAI(Environment.TickCount);
 
-
         /// <summary>The seat's level, an index into the client's AI difficulties (MenuPlayer.AILevel).</summary>
         public int Level { get; set; }
 
