@@ -9,8 +9,9 @@ namespace Player
         /// <summary>
         /// The tutorials: the main menu's Tutorial button moves the menu out and starts tutorial 0 on the game screen; the tabs
         /// of the score table and the round scorings (keys H, M); the cult board's Close; the faction card's back side (a click
-        /// on it turns it back); the tutorial's speech panel (text, progress, Next) and its pointers (one under Animations per Start...Animation, its
-        /// text naming what it points at, shown while the step switches it on; a tap on it is a tap on what it points at).
+        /// on it turns it back); the tutorial's speech panel (text, progress, Next) and its pointers (one under Animations per
+        /// Start...Animation, its text naming what it points at, shown while the step switches it on; a tap on it is a tap on
+        /// what it points at).
         /// </summary>
         private static void Tutorial(zfUGUITweener mainMenu, zfTransitionQueueManager transitions)
         {
