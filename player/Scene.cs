@@ -53,6 +53,7 @@ namespace Player
             Switch(mainMenu.gameObject, "Sound", sound.PlaySoundFX, sound.TogglePlaySoundFX);
             Switch(mainMenu.gameObject, "Quality", quality.QualitySetting, on => quality.QualitySetting = on);
             NewGame(menu.gameObject, mainMenu, transitions);
+            Online(menu.gameObject, mainMenu, transitions);
             zfUGUITweener sideBars = Panel(canvas, "SideBars", true);
             Transition(transitions, "MenuStart", mainMenu, "Enter");
             Transition(transitions, "ExitSideBars", sideBars, "Exit");

@@ -33,4 +33,13 @@ namespace I2.Loc
             return term != null && terms.TryGetValue(term, out text) ? text : term;
         }
     }
+
+    /// <summary>The plug-in's other way to a term's text: the same lookup.</summary>
+    public static class LocalizationManager
+    {
+        public static string GetTermTranslation(string term)
+        {
+            return ScriptLocalization.Get(term);
+        }
+    }
 }

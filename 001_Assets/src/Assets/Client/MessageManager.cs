@@ -17,7 +17,7 @@ using garvoVo.Logic.RENRATRO.Model.Actions;
 using garvoVo.Logic.RENRATRO.Model.Map;
 using garvoVo.Logic.RENRATRO.Messages.Signals;
 using Assets.Scripts.RENRATROSpecific;
-using Net.Net;
+using Assets.Scripts.RENRATROHubs;
 using Promises;
 
 /// <summary>
@@ -32,8 +32,8 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
     private ICommand running;
     private Func<bool> advanceReplay;
 
-    /// <summary>The game server's game hub (chat, archive); stubs/Server's in-process stand-in.</summary>
-    public static GameHub GameHub { get; } = new GameHub();
+    /// <summary>The game server's game hub (online games, chat, archive); stubs/Server's stand-in.</summary>
+    public static RENRATROGameHub GameHub { get; } = new RENRATROGameHub();
 
     /// <summary>Moves of this device's players waiting to be sent to the server (online games).</summary>
     public List<garvoVoMessageBase> QueuedServerMessages { get; } = new List<garvoVoMessageBase>();
@@ -111,7 +111,8 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
         }
         if (command == null)
         {
-            // Idle: a replay that is playing shows its next move.
+            // Idle: an online game's finished turn goes to the server; a replay that is playing shows its next move.
+            OnlinePlayManagerBase<Game, Player, Statistics>.SendTurn();
             if (advanceReplay != null && ReplayManager.Instance != null && ReplayManager.Instance.Playing)
             {
                 InteractionAdvanceReplay();
@@ -253,19 +254,42 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
     public void RequestFactionAction(Guid playerId, int actionIndex) => Enqueue(new RequestFactionActionCommand(playerId, actionIndex));
     public void RequestPass(Guid playerId) => Enqueue(new RequestPassCommand(playerId));
 
-    // The moves without a request command of their own: applied through the Display command of the same move.
-    public void RequestTerraform(Guid playerId) => DisplayTerraform(playerId);
-    public void RequestUpgradeShip(Guid playerId) => DisplayUpgradeShip(playerId);
-    public void RequestUpgradeShovel(Guid playerId) => DisplayUpgradeShovel(playerId);
-    public void RequestUpgradeBuilding(Guid playerId, BuildingType buildingType) => DisplayUpgradeBuilding(playerId, buildingType);
-    public void RequestSpecialAction(Guid playerId, int actionIndex, bool fromServer) => DisplaySpecialAction(playerId, actionIndex);
-    public void RequestPlacePriest(Guid playerId) => DisplayPlacePriest(playerId);
-    public void RequestSpendPriest(Guid playerId) => DisplaySpendPriest(playerId);
-    public void RequestPowerAction(Guid playerId, int actionIndex) => DisplayPowerAction(playerId, actionIndex);
-    public void RequestBlockPowerAction(Guid playerId, int actionIndex) => DisplayBlockPowerAction(playerId, actionIndex);
-    public void RequestEndTurn(Guid playerId) => DisplayEndTurn(playerId);
-    public void RequestSetPowerPreferences(Guid playerId, int maxpower, bool acolytes, bool cultists, bool manualpower, bool blockair, bool blockfire, bool blockearth, bool blockwater) => DisplaySetPowerPreferences(playerId, maxpower, acolytes, cultists, manualpower, blockair, blockfire, blockearth, blockwater);
+    // The moves without a request command of their own: sent as the command's moves are, then applied through the
+    // Display command of the same move.
+    public void RequestTerraform(Guid playerId) => Send(playerId, new RequestTerraformSignal(), () => DisplayTerraform(playerId));
+    public void RequestUpgradeShip(Guid playerId) => Send(playerId, new RequestUpgradeShipSignal(), () => DisplayUpgradeShip(playerId));
+    public void RequestUpgradeShovel(Guid playerId) => Send(playerId, new RequestUpgradeShovelSignal(), () => DisplayUpgradeShovel(playerId));
+    public void RequestUpgradeBuilding(Guid playerId, BuildingType buildingType) => Send(playerId, new RequestUpgradeBuildingSignal { BuildingType = buildingType }, () => DisplayUpgradeBuilding(playerId, buildingType));
+    public void RequestSpecialAction(Guid playerId, int actionIndex, bool fromServer) => Send(playerId, new RequestSpecialActionSignal { ActionIndex = actionIndex }, () => DisplaySpecialAction(playerId, actionIndex));
+    public void RequestPlacePriest(Guid playerId) => Send(playerId, new RequestPlacePriestSignal(), () => DisplayPlacePriest(playerId));
+    public void RequestSpendPriest(Guid playerId) => Send(playerId, new RequestSpendPriestSignal(), () => DisplaySpendPriest(playerId));
+    public void RequestPowerAction(Guid playerId, int actionIndex) => Send(playerId, new RequestPowerActionSignal { ActionIndex = actionIndex }, () => DisplayPowerAction(playerId, actionIndex));
+    public void RequestBlockPowerAction(Guid playerId, int actionIndex) => Send(playerId, new RequestBlockPowerActionSignal { ActionIndex = actionIndex }, () => DisplayBlockPowerAction(playerId, actionIndex));
+    public void RequestEndTurn(Guid playerId) => Send(playerId, new RequestEndTurnSignal(), () => DisplayEndTurn(playerId));
+    public void RequestSetPowerPreferences(Guid playerId, int maxpower, bool acolytes, bool cultists, bool manualpower, bool blockair, bool blockfire, bool blockearth, bool blockwater) =>
+        Send(playerId, new RequestSetPowerPreferencesSignal { MaxPower = maxpower, Switches = new[] { acolytes, cultists, manualpower, blockair, blockfire, blockearth, blockwater } },
+            () => DisplaySetPowerPreferences(playerId, maxpower, acolytes, cultists, manualpower, blockair, blockfire, blockearth, blockwater));
+
+    /// <summary>A move of one of this device's seats in an online game is queued for the server (sent when the turn ends); then it is applied.</summary>
+    private void Send(Guid playerId, GameSignal signal, Action apply)
+    {
+        GameData<Game, Player, Statistics> data = GameHolder.Instance.GetCurrentGameData();
+        if (data != null && !data.IsLocal && data.LocalPlayers.Contains(playerId))
+        {
+            signal.GameId = data.Data.Id;
+            QueuedServerMessages.Add(signal);
+        }
+        apply();
+    }
     public void RequestExchangeAction(Guid playerId, int actionIndex, bool fromServer) => RequestExchangeAction(playerId, actionIndex);
+
+    /// <summary>Starts the client anew from the main menu (the way out of a server call that does not come back).</summary>
+    public void RestartApp()
+    {
+        EmptyQueues();
+        GameHolder.Instance.CurrentGameGuid = Guid.Empty;
+        zfTransitionQueueManager._.Play("MenuStart");
+    }
 
     /// <summary>Leaves the game on screen for the main menu, or for the list of running games.</summary>
     public void RequestBackToMenu(bool toRunning = false) => MainGameScreenManager._.EndGame(toRunning);
@@ -386,6 +410,39 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
                 break;
             case NotifyAiTakeOverMessage m:
                 data.Data.Players[m.PlayerId].IsAI = true;
+                break;
+            case RequestTerraformSignal _:
+                DisplayTerraform(player);
+                break;
+            case RequestUpgradeShipSignal _:
+                DisplayUpgradeShip(player);
+                break;
+            case RequestUpgradeShovelSignal _:
+                DisplayUpgradeShovel(player);
+                break;
+            case RequestUpgradeBuildingSignal s:
+                DisplayUpgradeBuilding(player, s.BuildingType);
+                break;
+            case RequestSpecialActionSignal s:
+                DisplaySpecialAction(player, s.ActionIndex);
+                break;
+            case RequestPlacePriestSignal _:
+                DisplayPlacePriest(player);
+                break;
+            case RequestSpendPriestSignal _:
+                DisplaySpendPriest(player);
+                break;
+            case RequestPowerActionSignal s:
+                DisplayPowerAction(player, s.ActionIndex);
+                break;
+            case RequestBlockPowerActionSignal s:
+                DisplayBlockPowerAction(player, s.ActionIndex);
+                break;
+            case RequestEndTurnSignal _:
+                DisplayEndTurn(player);
+                break;
+            case RequestSetPowerPreferencesSignal s:
+                DisplaySetPowerPreferences(player, s.MaxPower, s.Switches[0], s.Switches[1], s.Switches[2], s.Switches[3], s.Switches[4], s.Switches[5], s.Switches[6]);
                 break;
             default:
                 Db.LogWarning("No move for " + message.GetType().Name);

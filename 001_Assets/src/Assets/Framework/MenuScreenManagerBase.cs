@@ -20,4 +20,11 @@ public class MenuScreenManagerBase<TGame, TPlayer, TStatistics> : zfMonoBehaviou
     {
         zfTransitionQueueManager._.Play("MenuRunning");
     }
+
+    /// <summary>Shows the list of running games with the account's online games fetched anew, and opens that game.</summary>
+    public void RunningClicked(System.Guid gameId)
+    {
+        RunningClicked();
+        OnlinePlayManagerBase<TGame, TPlayer, TStatistics>.Instance.MyGamesAPICall(gameId);
+    }
 }

@@ -10,6 +10,10 @@ namespace garvoVo.BaseLogic.Profile
         public Guid Sender { get; set; }
         public string ChatThreadId { get; set; }
         public string Message { get; set; }
+        public DateTime TimeUTC { get; set; }
+
+        /// <summary>Set when the line is a notification the server keeps for the account (e.g. a game invitation).</summary>
+        public garvoVo.BaseLogic.garvoVoMessaging.garvoVoNotification Notification { get; set; }
     }
 
     /// <summary>A chat thread's lines, oldest first.</summary>

@@ -60,6 +60,39 @@ namespace Assets.Scripts.RENRATROSpecific
                 case RequestCompleteChooseRessourceSignal s:
                     GameLogicController.RequestCompleteChooseRessource(Game, s.ChosenRessource, player, silent);
                     break;
+                case RequestTerraformSignal _:
+                    GameLogicController.RequestTerraform(Game, player, silent);
+                    break;
+                case RequestUpgradeShipSignal _:
+                    GameLogicController.RequestUpgradeShip(Game, player, silent);
+                    break;
+                case RequestUpgradeShovelSignal _:
+                    GameLogicController.RequestUpgradeShovel(Game, player, silent);
+                    break;
+                case RequestUpgradeBuildingSignal s:
+                    GameLogicController.RequestUpgradeBuilding(Game, player, s.BuildingType, silent);
+                    break;
+                case RequestSpecialActionSignal s:
+                    GameLogicController.RequestSpecialAction(Game, player, s.ActionIndex, silent);
+                    break;
+                case RequestPlacePriestSignal _:
+                    GameLogicController.RequestPlacePriest(Game, player, silent);
+                    break;
+                case RequestSpendPriestSignal _:
+                    GameLogicController.RequestSpendPriest(Game, player, silent);
+                    break;
+                case RequestPowerActionSignal s:
+                    GameLogicController.RequestPowerAction(Game, player, s.ActionIndex, silent);
+                    break;
+                case RequestBlockPowerActionSignal s:
+                    GameLogicController.RequestBlockPowerAction(Game, player, s.ActionIndex, silent);
+                    break;
+                case RequestEndTurnSignal _:
+                    GameLogicController.RequestEndTurn(Game, player, silent);
+                    break;
+                case RequestSetPowerPreferencesSignal s:
+                    GameLogicController.RequestSetPowerPreferences(Game, player, s.MaxPower, s.Switches[0], s.Switches[1], s.Switches[2], s.Switches[3], s.Switches[4], s.Switches[5], s.Switches[6], silent);
+                    break;
                 case NotifyAiTakeOverMessage m:
                     if (aiTakeOver)
                     {

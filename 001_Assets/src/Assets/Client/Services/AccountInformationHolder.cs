@@ -1,10 +1,13 @@
 using System;
 
-/// <summary>Stands in for the sign-in service's account holder: the signed-in account is this device's (LocalAccount).</summary>
+/// <summary>Stands in for the sign-in service's account holder: the signed-in account (this device's, LocalAccount, until the server names it).</summary>
 public class AccountInformationHolder : zfMonoBehaviourSingleton<AccountInformationHolder>
 {
+    private Guid id;
+
     public Guid Id
     {
-        get { return LocalAccount.Id; }
+        get { return id == Guid.Empty ? LocalAccount.Id : id; }
+        set { id = value; }
     }
 }

@@ -2,8 +2,8 @@ using System;
 using Promises;
 
 /// <summary>
-/// Stands in for the login provider's session (sign-in to the game server and the game it is about): without a server
-/// the login succeeds at once with the account id, and the session's game is the one on screen.
+/// Stands in for the login provider's session (sign-in to the game server and the game it is about): the login
+/// succeeds at once with the account id (the identity service registered it on the server stand-in), and the session's game is the one on screen.
 /// </summary>
 public class LPManager : zfMonoBehaviourSingleton<LPManager>
 {

@@ -2,13 +2,11 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Stands in for the sign-in service's account: there is no server, so this device's account is one id made on the
-/// first start and kept in PlayerPrefs ("AccountId"), with a fixed display name.
+/// Stands in for the sign-in service's account: this device's account is one id made on the first start and kept in
+/// PlayerPrefs ("AccountId"), its name "Player" and the id's first four digits (kept as "AccountName").
 /// </summary>
 public static class LocalAccount
 {
-    public const string DisplayName = "Player";
-
     public static Guid Id
     {
         get
@@ -21,5 +19,10 @@ public static class LocalAccount
             }
             return id;
         }
+    }
+
+    public static string DisplayName
+    {
+        get { return PlayerPrefs.GetString("AccountName", "Player " + Id.ToString().Substring(0, 4)); }
     }
 }

@@ -1,6 +1,8 @@
+using Net.Net;
+
 /// <summary>
-/// Stands in for the server connection's state (and its debug overlay switch): there is no server, so the client is
-/// never online; ShowDebugGui is kept for the bug-report command that turns it on.
+/// Stands in for the server connection's state (and its debug overlay switch): the client is online while the server
+/// stand-in's folder (GAME_SERVER_DIR) is there; ShowDebugGui is kept for the bug-report command that turns it on.
 /// </summary>
 public class SRManager : zfMonoBehaviourSingleton<SRManager>
 {
@@ -8,6 +10,6 @@ public class SRManager : zfMonoBehaviourSingleton<SRManager>
 
     public bool IsOnline
     {
-        get { return false; }
+        get { return ServerStore.Reachable; }
     }
 }

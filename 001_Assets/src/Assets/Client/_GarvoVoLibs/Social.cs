@@ -1,4 +1,5 @@
 using garvoVo.BaseLogic.garvoVoMessaging.Signals;
+using garvoVo.BaseLogic.garvoVoMessaging.Signals.Chat;
 using garvoVo.BaseLogic.garvoVoMessaging.Signals.Social;
 using Promises;
 
@@ -25,6 +26,11 @@ namespace Assets._GarvoVoLibs.Net.Net
         public static Promise<BoolSignal> RemoveReplayFromAccount(RemoveReplayFromAccountSignal signal)
         {
             return global::Net.Net.Social.RemoveReplayFromAccount(signal);
+        }
+
+        public static Promise<BoolSignal> RemovePersistedNotification(RemovePersistedNotificationSignal signal)
+        {
+            return global::Net.Net.Social.RemovePersistedNotification(signal);
         }
     }
 }

@@ -61,3 +61,69 @@ namespace garvoVo.Logic.RENRATRO.Messages.Signals
         public RessourceType ChosenRessource { get; set; }
     }
 }
+
+namespace garvoVo.Logic.RENRATRO.Messages.Signals
+{
+    // The moves the client requests without a command of their own (MessageManager.Request...), sent the same way.
+
+    [Serializable]
+    public class RequestTerraformSignal : GameSignal
+    {
+    }
+
+    [Serializable]
+    public class RequestUpgradeBuildingSignal : GameSignal
+    {
+        public BuildingType BuildingType { get; set; }
+    }
+
+    [Serializable]
+    public class RequestUpgradeShipSignal : GameSignal
+    {
+    }
+
+    [Serializable]
+    public class RequestUpgradeShovelSignal : GameSignal
+    {
+    }
+
+    [Serializable]
+    public class RequestSpecialActionSignal : GameSignal
+    {
+        public int ActionIndex { get; set; }
+    }
+
+    [Serializable]
+    public class RequestPowerActionSignal : GameSignal
+    {
+        public int ActionIndex { get; set; }
+    }
+
+    [Serializable]
+    public class RequestBlockPowerActionSignal : GameSignal
+    {
+        public int ActionIndex { get; set; }
+    }
+
+    [Serializable]
+    public class RequestPlacePriestSignal : GameSignal
+    {
+    }
+
+    [Serializable]
+    public class RequestSpendPriestSignal : GameSignal
+    {
+    }
+
+    [Serializable]
+    public class RequestEndTurnSignal : GameSignal
+    {
+    }
+
+    [Serializable]
+    public class RequestSetPowerPreferencesSignal : GameSignal
+    {
+        public int MaxPower { get; set; }
+        public bool[] Switches { get; set; }
+    }
+}

@@ -6,6 +6,7 @@ using Assets._GarvoVoLibs.Net;
 using Assets.Scripts.Managers;
 using Assets.Scripts.RENRATROControls;
 using garvoVo.BaseLogic.BaseModel;
+using garvoVo.BaseLogic.garvoVoMessaging.Signals.Matchmaking;
 using garvoVo.BaseLogic.MatchMaking;
 using garvoVo.BaseLogic.Profile;
 using garvoVo.BaseLogic.Social;
@@ -156,11 +157,6 @@ namespace Assets.Scripts.RENRATROScreens
                 return;
             }
             MonoBehaviourSingleton<SoundManager>.Instance.Play("Click");
-            if (mode == GameManagerMode.Online)
-            {
-                Db.LogWarning("An online game is created by the server, which is not part of this build.");
-                return;
-            }
             PlayerPrefs.SetInt("Shuffle", SuffleToggle.isOn ? 1 : 0);
             var random = new System.Random();
             if (SuffleToggle.isOn)
@@ -168,24 +164,48 @@ namespace Assets.Scripts.RENRATROScreens
                 players = players.OrderBy(p => random.Next()).ToList();
             }
             List<PlayerIdNamePic> pics = players.Select(p => new PlayerIdNamePic { Id = p.Id, Name = p.Name, ImageUrl = p.PicUrl }).ToList();
+            Guid[] ai = players.Where(p => p.IsAI).Select(p => p.Id).ToArray();
+            if (mode == GameManagerMode.Online)
+            {
+                // The server keeps the game; it starts here with the account's seat, and each invited account gets an invitation.
+                RENRATROAdditionalGameData online = Options(pics, GameType.OnlineGame);
+                MapDescriptor map = online.MapDescriptor;
+                online.MapDescriptor = null;
+                MessageManager.GameHub.CreateCustomGame(new CreateCustomGameSignal { AdditionalGameData = online, AiPlayers = ai.ToList() }).Done(id =>
+                {
+                    online.MapDescriptor = map;
+                    MessageManager._.DisplayStartGame(false, online.GameType, ai, pics, new[] { garvoVoIdentityManager.Instance.garvoVoId }, online.GameId, online.TurnTimeInMinutes, online);
+                });
+                return;
+            }
+            RENRATROAdditionalGameData data = Options(pics, GameType.LocalGame);
+            MessageManager._.DisplayStartGame(true, GameType.LocalGame, ai, pics,
+                players.Where(p => !p.IsAI).Select(p => p.Id).ToArray(), data.GameId, data.TurnTimeInMinutes, data);
+        }
+
+        /// <summary>
+        /// A new game's creation data from the options this screen saved: an online game (OnlineGame of friends, Casual of
+        /// matchmaking) gives a day for each turn, the matchmaking one counted from each turn's end (TurnTimeHelper).
+        /// </summary>
+        public static RENRATROAdditionalGameData Options(List<PlayerIdNamePic> pics, GameType type)
+        {
             string map = PlayerPrefs.GetString("Map", "Map1");
-            var data = new RENRATROAdditionalGameData
+            return new RENRATROAdditionalGameData
             {
                 GameId = Guid.NewGuid(),
-                GameType = GameType.LocalGame,
+                GameType = type,
+                TurnTimeInMinutes = type == GameType.LocalGame ? 0 : 24 * 60,
                 SortedPlayerNamePairs = pics,
                 CustomGameTimeoutMode = CustomGameTimeoutMode.None,
-                RankedGameTimeMode = RankedGameTimeMode.NotRanked,
+                RankedGameTimeMode = type == GameType.Casual ? RankedGameTimeMode.Linear : RankedGameTimeMode.NotRanked,
                 MapName = map,
                 MapDescriptor = MapReader.ReadMap(MessageManager._.GameAssembly, JsonHelper.Deserialize<Dictionary<FactionType, int>>, map),
                 FireAndIceExpansion = 1 == PlayerPrefs.GetInt("FireIce", 0),
                 KeepPassOrder = 1 == PlayerPrefs.GetInt("Expansion", 1),
                 UseMapScores = 1 == PlayerPrefs.GetInt("MapScore", 1),
                 SelectionMode = SelectionMode.Free,
-                RandomSeed = random.Next()
+                RandomSeed = new System.Random().Next()
             };
-            MessageManager._.DisplayStartGame(true, GameType.LocalGame, players.Where(p => p.IsAI).Select(p => p.Id).ToArray(), pics,
-                players.Where(p => !p.IsAI).Select(p => p.Id).ToArray(), data.GameId, data.TurnTimeInMinutes, data);
         }
 
         private void Seat(GameObject tile, int slot)

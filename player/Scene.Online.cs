@@ -1,0 +1,122 @@
+using System;
+using System.Linq;
+using Assets.Scripts.RENRATROControls;
+using Assets.Scripts.RENRATROScreens;
+using Assets.Scripts.RENRATROSpecific;
+using garvoVo.BaseLogic.garvoVoMessaging.Signals;
+using garvoVo.Logic.RENRATRO.Model;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public static partial class Scene
+    {
+        /// <summary>
+        /// Online games (GAME_SERVER_DIR): the main menu's Online button moves in the online panel, which signs in and shows
+        /// the account's name; from it a custom game (the new-game screen with you, your friends and the AI tile),
+        /// matchmaking (Search), my games (a row per game: opens it) with the invitations (Accept/Reject), the kept
+        /// replays (a row each: plays it). The game screen's replay controls and the menus' ways into the running games.
+        /// </summary>
+        private static void Online(GameObject menu, zfUGUITweener mainMenu, zfTransitionQueueManager transitions)
+        {
+            UnityEngine.Object.FindObjectOfType<ParameterHolder>().Prefix = "renratro";
+            var managers = GameObject.Find("Managers");
+            foreach (Type service in new[] { typeof(garvoVoIdentityManager), typeof(LPManager), typeof(ProfileRepo), typeof(ServerTimeHolder) })
+            {
+                Child(managers, service.Name).AddComponent(service);
+            }
+            var play = Add<RENRATROOnlinePlayManager>(managers, "OnlinePlay");
+            Add<RENRATROMatchMakingManager>(managers, "MatchMaking");
+            zfUGUITweener panel = Panel(menu, "Online", false);
+            Text account = Text(panel.gameObject, "Account", "");
+            var newGame = UnityEngine.Object.FindObjectOfType<RENRATRONewGameManager>();
+            GameObject copy = Add<MenuPlayer>(Child(menu, "OnlinePrefabs"), "AI").gameObject;
+            copy.transform.parent.gameObject.SetActive(false);
+            copy.AddComponent<Button>();
+            copy.AddComponent<PlayerCopyDragHandler>();
+            newGame.MenuPlayerCopyDragPrefab = copy;
+            Button(panel.gameObject, "CustomGame", () =>
+            {
+                transitions.Play("EnterNewGame");
+                newGame.InitCustomGame();
+            }, "Custom game");
+            // The RENRATRO screen is internal to the client's assembly.
+            var matchmaking = (MatchmakingSelectManager)Child(panel.gameObject, "Matchmaking").AddComponent(typeof(MatchmakingSelectManager).Assembly.GetType("Assets.Scripts.RENRATROSpecific.RENRATROMatchmakingSelectManager"));
+            Button(matchmaking.gameObject, "Search", matchmaking.SearchClicked, "Search");
+            GameObject games = Child(panel.gameObject, "Games"), invitations = Child(panel.gameObject, "Invitations"), replays = Child(panel.gameObject, "Replays");
+            GameObject invite = Add<GameInviteNotification>(Child(menu, "OnlinePrefabs"), "Invitation").gameObject;
+            var row = invite.GetComponent<GameInviteNotification>();
+            row.AcceptButton.onClick.AddListener(row.Accept);
+            row.RejectButton.onClick.AddListener(row.Reject);
+            play.Filled += () =>
+            {
+                Clear(games);
+                Clear(invitations);
+                Guid me = garvoVoIdentityManager.Instance.garvoVoId;
+                var online = GameHolder.Instance.Games.Values.Where(g => !g.IsLocal).OrderByDescending(g => g.Data.CurrentPlayer == me).ToList();
+                foreach (var (data, i) in online.Select((g, i) => (g, i)))
+                {
+                    Game game = data.Data;
+                    string state = game.MetaGameInfos.GameEnded ? "ended" : ReloadMessageManager.DecidingPlayer(game) == me ? "your turn" : "waiting";
+                    Button(games, "Game" + i, () => MessageManager.Instance.DisplayReloadGameV2(game, false),
+                        string.Join(" vs ", game.PlayerGuidsSorted.Select(id => game.Players[id].Name)) + " - " + state);
+                }
+                Net.Net.Social.RequestNotificationsThreadForUser(new StringSignal("renratro")).Done(thread =>
+                {
+                    var open = thread.ChatThread.ChatMessages.Where(m => m.Notification != null && play.Invitations.Any(n => n.MessageID == m.Notification.MessageID));
+                    foreach (var (message, i) in open.Select((m, i) => (m, i)))
+                    {
+                        GameObject shown = UnityEngine.Object.Instantiate(invite);
+                        shown.transform.SetParent(invitations.transform);
+                        shown.name = "Invitation" + i;
+                        shown.GetComponent<GameInviteNotification>().Init(message, true);
+                    }
+                });
+            };
+            Button(panel.gameObject, "MyGames", () => play.MyGamesAPICall(Guid.Empty), "My games");
+            Button(panel.gameObject, "ReplayList", () => MessageManager.GameHub.Replays(new EmptySignal()).Done(list =>
+            {
+                Clear(replays);
+                foreach (var (replay, i) in list.Select((r, i) => (r, i)))
+                {
+                    replay.Version = RENRATROOnlinePlayManager.RulesVersion;
+                    Button(replays, "Replay" + i, () => MessageManager.Instance.DisplayReplayGame(replay),
+                        string.Join(" vs ", replay.PlayerOrder.Select(id => replay.PlayerDict[id].Name)));
+                }
+            }), "Replays");
+            Button(panel.gameObject, "Back", () => transitions.Play("ExitOnline"), "Back");
+            Button(mainMenu.gameObject, "Online", () =>
+            {
+                transitions.Play("EnterOnline");
+                garvoVoIdentityManager.Instance.RegisterOrLogin().Done(() =>
+                {
+                    account.text = LocalAccount.DisplayName;
+                    matchmaking.Init(false);
+                    play.MyGamesAPICall(Guid.Empty);
+                });
+            }, "Online games");
+            Transition(transitions, "EnterOnline", mainMenu, "Exit");
+            Transition(transitions, "EnterOnline", panel, "Enter");
+            Transition(transitions, "ExitOnline", panel, "Exit");
+            Transition(transitions, "ExitOnline", mainMenu, "Enter");
+            Transition(transitions, "EnterNewGame", panel, "Exit");
+            Transition(transitions, "PlayStart", panel, "Exit");
+            Transition(transitions, "MenuRunning", mainMenu, "Exit");
+            Transition(transitions, "MenuRunning", panel, "Enter");
+
+            var replay = UnityEngine.Object.FindObjectOfType<ReplayManager>();
+            ((Button)Get(replay, "PauseButton")).onClick.AddListener(replay.Pause);
+            ((Button)Get(replay, "PlayButton")).onClick.AddListener(replay.Play);
+            ((Button)Get(replay, "StepButton")).onClick.AddListener(replay.Step);
+        }
+
+        private static void Clear(GameObject list)
+        {
+            foreach (Transform child in list.transform.Cast<Transform>().ToList())
+            {
+                UnityEngine.Object.Destroy(child.gameObject);
+            }
+        }
+    }
+}
