@@ -22,7 +22,7 @@ namespace Player
         {
             UnityEngine.Object.FindObjectOfType<ParameterHolder>().Prefix = "renratro";
             var managers = GameObject.Find("Managers");
-            foreach (Type service in new[] { typeof(garvoVoIdentityManager), typeof(LPManager), typeof(ProfileRepo), typeof(ServerTimeHolder) })
+            foreach (Type service in new[] { typeof(garvoVoIdentityManager), typeof(LPManager), typeof(ProfileRepo), typeof(ServerTimeHolder), typeof(ProfileManagerBase) })
             {
                 Child(managers, service.Name).AddComponent(service);
             }
@@ -105,6 +105,11 @@ namespace Player
             Transition(transitions, "MenuRunning", mainMenu, "Exit");
             Transition(transitions, "MenuRunning", panel, "Enter");
 
+            if (UnityEngine.Object.FindObjectOfType<GameChatManager>() == null)
+            {
+                // An online game's screen sets up its chat (the chat's own screens are wired with the chat).
+                Add<GameChatManager>(UnityEngine.Object.FindObjectOfType<MainGameScreenManager>().gameObject, "Chat");
+            }
             var replay = UnityEngine.Object.FindObjectOfType<ReplayManager>();
             ((Button)Get(replay, "PauseButton")).onClick.AddListener(replay.Pause);
             ((Button)Get(replay, "PlayButton")).onClick.AddListener(replay.Play);

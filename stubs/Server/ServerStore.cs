@@ -54,7 +54,10 @@ namespace Net.Net
 
         public static void Delete(string kind, Guid id)
         {
-            File.Delete(Path(kind, id));
+            if (File.Exists(Path(kind, id)))
+            {
+                File.Delete(Path(kind, id));
+            }
         }
 
         /// <summary>Reads the record (a new one when there is none), changes it and writes it back, one client at a time.</summary>

@@ -1,0 +1,109 @@
+using System;
+using System.IO;
+using System.Linq;
+using Assets.Scripts.RENRATROHubs;
+using garvoVo.BaseLogic.BaseModel;
+using garvoVo.BaseLogic.garvoVoMessaging.Signals;
+using garvoVo.BaseLogic.garvoVoMessaging.Signals.Matchmaking;
+using garvoVo.BaseLogic.garvoVoMessaging.Signals.Social;
+using garvoVo.BaseLogic.Profile;
+using garvoVo.Logic.RENRATRO.Messages.Signals;
+using garvoVo.Logic.RENRATRO.Model;
+using Net.Net;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace Tests.Player
+{
+    /// <summary>Online games between this scene's account (Ann's device) and Bob's account, on a server folder of the test's own.</summary>
+    [Collection("Screens")]
+    public class OnlineGameTests : IDisposable
+    {
+        private const string Menu = "click Canvas/Menu/";
+        private readonly Guid ann, bob = Guid.NewGuid();
+
+        public OnlineGameTests()
+        {
+            Screens.ToMenu();
+            // The options other tests may have left: Map1 without Fire & Ice, seats in the order chosen.
+            UnityEngine.PlayerPrefs.SetString("Map", "Map1");
+            UnityEngine.PlayerPrefs.SetInt("FireIce", 0);
+            UnityEngine.PlayerPrefs.SetInt("Shuffle", 0);
+            Environment.SetEnvironmentVariable("GAME_SERVER_DIR", Directory.CreateTempSubdirectory().FullName);
+            Social.Register(bob, "Bob", "renratro");
+            ann = LocalAccount.Id;
+            Social.Register(ann, "Ann", "renratro");
+            Social.PublishFriendRequest(new FriendInfoSignal(new FriendInfo { garvoVoAccountID = bob }));
+            As(bob, () => Social.AnswerFriendRequest(new AnswerFriendRequestSignal(true, false, ann)));
+        }
+
+        public void Dispose()
+        {
+            Screens.ToMenu();
+            // The options other tests may have left: Map1 without Fire & Ice, seats in the order chosen.
+            UnityEngine.PlayerPrefs.SetString("Map", "Map1");
+            UnityEngine.PlayerPrefs.SetInt("FireIce", 0);
+            UnityEngine.PlayerPrefs.SetInt("Shuffle", 0);
+            Environment.SetEnvironmentVariable("GAME_SERVER_DIR", null);
+        }
+
+        private static void As(Guid account, Action call)
+        {
+            Guid signedIn = ServerStore.SignedIn;
+            ServerStore.SignedIn = account;
+            call();
+            ServerStore.SignedIn = signedIn;
+        }
+
+        /// <summary>Ann creates a custom game with Bob through the menu; returns its id.</summary>
+        private static Guid CustomGame()
+        {
+            Screens.Host.Start();
+            Screens.Steps("click Canvas/Intro/ProductLogo/Continue", Menu + "MainMenu/Online", Menu + "Online/CustomGame", Menu + "NewGame/PlayerContainer/Player(Clone)", Menu + "NewGame/StartButton");
+            return GameHolder.Instance.CurrentGameGuid;
+        }
+
+        private static T Answer<T>(Promises.Promise<T> promise)
+        {
+            T value = default(T);
+            promise.Done(v => value = v);
+            return value;
+        }
+
+        private static string State(Game game) => JsonConvert.SerializeObject(new object[] { game.Players, game.Map.FieldsAsList, game.CurrentPlayer });
+
+        [Fact]
+        public void TurnStepsSentByOneAccountRebuildTheSameGameForTheOther()
+        {
+            Guid id = CustomGame();
+            Screens.Steps(Screens.S + "Players/factionSelection/Witches", Screens.S + "RaceView/AcceptButton");
+            Assert.Single(MessageManager.GameHub.Record(id).TurnSteps);
+            // Bob's turn, sent from his device: Ann's client fetches it and shows the game at its new state.
+            As(bob, () => MessageManager.GameHub.SendTurnStep(new TurnStepSignal { GameId = id, TurnStep = new TurnStep { Actions = { new RequestCompleteChooseFactionSignal { FactionType = FactionType.Giants } } } }));
+            Screens.Steps("wait 3");
+            Assert.Equal(FactionType.Giants, Screens.Game.Players[bob].Faction);
+            Screens.Steps("click Game/Map/Field31", Screens.S + "ConfirmView/Confirm", Screens.End);
+            Assert.Equal(3, MessageManager.GameHub.Record(id).TurnSteps.Count);
+            Assert.Equal(State(Screens.Game), State(RENRATROGameHub.Rebuild(MessageManager.GameHub.Record(id))));
+        }
+
+        [Fact]
+        public void AnInvitationRejectedRemovesTheGameFromBoth()
+        {
+            Guid id = CustomGame();
+            Screens.ToMenu();
+            As(bob, () =>
+            {
+                ChatThreadMessage invitation = Answer(Social.RequestNotificationsThreadForUser(new StringSignal("renratro"))).ChatThread.ChatMessages.Single();
+                var row = new UnityEngine.GameObject("Invitation").AddComponent<GameInviteNotification>();
+                row.Init(invitation, true);
+                row.Reject();
+                Assert.Empty(Social.Account(bob).Notifications.ChatMessages);
+                Assert.Empty(Answer(MessageManager.GameHub.MyGamesAsTurnSteps(new EmptySignal())).Games);
+            });
+            Screens.Steps(Menu + "MainMenu/Online");
+            Assert.False(GameHolder.Instance.Games.ContainsKey(id));
+            Assert.Empty(Answer(MessageManager.GameHub.MyGamesAsTurnSteps(new EmptySignal())).Games);
+        }
+    }
+}
