@@ -31,8 +31,9 @@ namespace Player
             zfUGUITweener panel = Panel(menu, "Online", false);
             Text account = Text(panel.gameObject, "Account", "");
             var newGame = UnityEngine.Object.FindObjectOfType<RENRATRONewGameManager>();
-            GameObject copy = Add<MenuPlayer>(Child(menu, "OnlinePrefabs"), "AI").gameObject;
-            copy.transform.parent.gameObject.SetActive(false);
+            GameObject prefabs = Child(menu, "OnlinePrefabs");
+            prefabs.SetActive(false);
+            GameObject copy = Add<MenuPlayer>(prefabs, "AI").gameObject;
             copy.AddComponent<Button>();
             copy.AddComponent<PlayerCopyDragHandler>();
             newGame.MenuPlayerCopyDragPrefab = copy;
@@ -45,10 +46,12 @@ namespace Player
             var matchmaking = (MatchmakingSelectManager)Child(panel.gameObject, "Matchmaking").AddComponent(typeof(MatchmakingSelectManager).Assembly.GetType("Assets.Scripts.RENRATROSpecific.RENRATROMatchmakingSelectManager"));
             Button(matchmaking.gameObject, "Search", matchmaking.SearchClicked, "Search");
             GameObject games = Child(panel.gameObject, "Games"), invitations = Child(panel.gameObject, "Invitations"), replays = Child(panel.gameObject, "Replays");
-            GameObject invite = Add<GameInviteNotification>(Child(menu, "OnlinePrefabs"), "Invitation").gameObject;
+            GameObject invite = Add<GameInviteNotification>(prefabs, "Invitation").gameObject;
             var row = invite.GetComponent<GameInviteNotification>();
             row.AcceptButton.onClick.AddListener(row.Accept);
             row.RejectButton.onClick.AddListener(row.Reject);
+            Text(row.AcceptButton.gameObject, "Label", "Accept");
+            Text(row.RejectButton.gameObject, "Label", "Reject");
             play.Filled += () =>
             {
                 Clear(games);
@@ -69,7 +72,7 @@ namespace Player
                     {
                         GameObject shown = UnityEngine.Object.Instantiate(invite);
                         shown.transform.SetParent(invitations.transform);
-                        shown.name = "Invitation" + i;
+                        shown.name = shown.transform.name = "Invitation" + i;
                         shown.GetComponent<GameInviteNotification>().Init(message, true);
                     }
                 });
