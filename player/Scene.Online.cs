@@ -114,9 +114,12 @@ namespace Player
                 Add<GameChatManager>(UnityEngine.Object.FindObjectOfType<MainGameScreenManager>().gameObject, "Chat");
             }
             var replay = UnityEngine.Object.FindObjectOfType<ReplayManager>();
-            ((Button)Get(replay, "PauseButton")).onClick.AddListener(replay.Pause);
-            ((Button)Get(replay, "PlayButton")).onClick.AddListener(replay.Play);
-            ((Button)Get(replay, "StepButton")).onClick.AddListener(replay.Step);
+            foreach (var (field, clicked) in new (string, Action)[] { ("PauseButton", replay.Pause), ("PlayButton", replay.Play), ("StepButton", replay.Step) })
+            {
+                var button = (Button)Get(replay, field);
+                button.onClick.AddListener(clicked);
+                Text(button.gameObject, "Label", field.Replace("Button", ""));
+            }
         }
 
         private static void Clear(GameObject list)

@@ -885,6 +885,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 		}
 		SaveReplayToggle.gameObject.SetActive(!game.IsLocal);
 		endButton.onClick.RemoveAllListeners();
+		endButton.onClick.AddListener(ExitGameClicked);
 		endButton.onClick.AddListener(() => {
 			if (game.Data.MetaGameInfos.GameType == GameType.OnlineGame
 				|| game.Data.MetaGameInfos.GameType == GameType.OnlineBet) {
@@ -893,7 +894,6 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 			}
 			MainGameScreenManager.Instance.ToMainMenuClicked();
 		});
-		endButton.onClick.AddListener(ExitGameClicked);
 		RateMeButton.gameObject.SetActive(PlayerPrefs.GetInt("ShowRate", 1) != 3);
 	}
 
