@@ -62,7 +62,7 @@ namespace Player
                     return string.Join("\n", Visible().Select(t => t.Key + ": " + t.Value));
                 case "quit":
                     Quit = true;
-                    return "";
+                    return Run(Engine.Quit);
                 default:
                     return "Unknown input. Use: click <object path>, key <KeyCode>, call <Component>.<Method> [args], show, wait <seconds>, quit";
             }
@@ -160,7 +160,12 @@ namespace Player
 
         private static object Parse(string text, Type type)
         {
-            return type.IsEnum ? Enum.Parse(type, text, true) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+            object value = null;
+            if (type.IsEnum && !Enum.TryParse(type, text, true, out value))
+            {
+                throw new ArgumentException("Unknown " + type.Name + ": " + text);
+            }
+            return value ?? Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
 
         private static string PathOf(Transform t)

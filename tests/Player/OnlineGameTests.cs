@@ -59,7 +59,9 @@ namespace Tests.Player
         private static Guid CustomGame()
         {
             Screens.Host.Start();
-            Screens.Steps("click Canvas/Intro/ProductLogo/Continue", Menu + "MainMenu/Online", Menu + "Online/CustomGame", Menu + "NewGame/PlayerContainer/Player(Clone)", Menu + "NewGame/StartButton");
+            Screens.Steps("click Canvas/Intro/ProductLogo/Continue");
+            Screens.Host.Run(() => zfTransitionQueueManager._.Play("MenuStart"));
+            Screens.Steps(Menu + "MainMenu/Online", Menu + "Online/CustomGame", Menu + "NewGame/PlayerContainer/Player(Clone)", Menu + "NewGame/StartButton");
             return GameHolder.Instance.CurrentGameGuid;
         }
 
@@ -101,7 +103,7 @@ namespace Tests.Player
                 Assert.Empty(Social.Account(bob).Notifications.ChatMessages);
                 Assert.Empty(Answer(MessageManager.GameHub.MyGamesAsTurnSteps(new EmptySignal())).Games);
             });
-            Screens.Steps(Menu + "MainMenu/Online");
+            Screens.Steps(Menu + "MainMenu/Online", Menu + "Online/MyGames");
             Assert.False(GameHolder.Instance.Games.ContainsKey(id));
             Assert.Empty(Answer(MessageManager.GameHub.MyGamesAsTurnSteps(new EmptySignal())).Games);
         }

@@ -15,16 +15,20 @@ public class MenuScreenManagerBase<TGame, TPlayer, TStatistics> : zfMonoBehaviou
         }
     }
 
-    /// <summary>Shows the list of running games.</summary>
+    /// <summary>Shows the list of running games, filled anew.</summary>
     public void RunningClicked()
     {
-        zfTransitionQueueManager._.Play("MenuRunning");
+        RunningClicked(System.Guid.Empty);
     }
 
-    /// <summary>Shows the list of running games with the account's online games fetched anew, and opens that game.</summary>
+    /// <summary>Shows the list of running games, filled anew (online: with the account's games fetched), and opens that game.</summary>
     public void RunningClicked(System.Guid gameId)
     {
-        RunningClicked();
-        OnlinePlayManagerBase<TGame, TPlayer, TStatistics>.Instance.MyGamesAPICall(gameId);
+        RunningGamesManager._.Fill();
+        zfTransitionQueueManager._.Play("MenuRunning");
+        if (SRManager.Instance.IsOnline)
+        {
+            OnlinePlayManagerBase<TGame, TPlayer, TStatistics>.Instance.MyGamesAPICall(gameId);
+        }
     }
 }
