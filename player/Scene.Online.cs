@@ -16,7 +16,7 @@ namespace Player
         /// Online games (GAME_SERVER_DIR): the main menu's Online button moves in the online panel, which signs in and shows
         /// the account's name; from it a custom game (the new-game screen with you, your friends and the AI tile),
         /// matchmaking (Search), my games (the running games, the account's online games among them, with the invitations:
-        /// Accept/Reject), the kept replays (a row each: plays it). The game screen's replay controls.
+        /// Accept/Reject), the kept replays (a row each: plays it). The game screen's replay controls and next-game button.
         /// </summary>
         private static void Online(GameObject menu, zfUGUITweener mainMenu, zfTransitionQueueManager transitions)
         {
@@ -105,6 +105,8 @@ namespace Player
                 // An online game's screen sets up its chat (the chat's own screens are wired with the chat).
                 Add<GameChatManager>(UnityEngine.Object.FindObjectOfType<MainGameScreenManager>().gameObject, "Chat");
             }
+            var next = UnityEngine.Object.FindObjectOfType<GoToNextGameManager>();
+            next.GetComponent<Button>().onClick.AddListener(next.Clicked);
             var replay = UnityEngine.Object.FindObjectOfType<ReplayManager>();
             foreach (var (field, clicked) in new (string, Action)[] { ("PauseButton", replay.Pause), ("PlayButton", replay.Play), ("StepButton", replay.Step) })
             {
