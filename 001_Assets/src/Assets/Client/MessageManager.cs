@@ -162,17 +162,17 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
     public void DisplayCityBonusSelected(Guid playerId, int selectedCityBonus) => Enqueue(new DisplayCityBonusSelectedCommand(playerId, selectedCityBonus));
     public void DisplayClaimedMiracle(Guid playerId, int miracleId) => Enqueue(new DisplayClaimedMiracleCommand(playerId, miracleId));
     public void DisplayCoinBonusScrolls(List<int> coinbonusscrolls) => Enqueue(new DisplayCoinBonusScrollsCommand(coinbonusscrolls));
-    public void DisplayCompleteChooseBoolean(bool boolean, Guid playerId) => Enqueue(new DisplayCompleteChooseBooleanCommand(boolean, playerId));
+    public void DisplayCompleteChooseBoolean(bool boolean, Guid playerId) => FromAi(playerId, new RequestCompleteChooseBooleanSignal { Boolean = boolean }, () => Enqueue(new DisplayCompleteChooseBooleanCommand(boolean, playerId)));
     public void DisplayCompleteChooseBoolean(bool boolean, Guid playerId, bool fromServer) => DisplayCompleteChooseBoolean(boolean, playerId);
-    public void DisplayCompleteChooseColor(FieldColor fieldColor, Guid playerId) => Enqueue(new DisplayCompleteChooseColorCommand(fieldColor, playerId));
+    public void DisplayCompleteChooseColor(FieldColor fieldColor, Guid playerId) => FromAi(playerId, new RequestCompleteChooseColorSignal { FieldColor = fieldColor }, () => Enqueue(new DisplayCompleteChooseColorCommand(fieldColor, playerId)));
     public void DisplayCompleteChooseColor(FieldColor fieldColor, Guid playerId, bool fromServer) => DisplayCompleteChooseColor(fieldColor, playerId);
-    public void DisplayCompleteChooseFaction(FactionType factionType, Guid playerId) => Enqueue(new DisplayCompleteChooseFactionCommand(factionType, playerId));
+    public void DisplayCompleteChooseFaction(FactionType factionType, Guid playerId) => FromAi(playerId, new RequestCompleteChooseFactionSignal { FactionType = factionType }, () => Enqueue(new DisplayCompleteChooseFactionCommand(factionType, playerId)));
     public void DisplayCompleteChooseFaction(FactionType factionType, Guid playerId, bool fromServer) => DisplayCompleteChooseFaction(factionType, playerId);
-    public void DisplayCompleteChooseInteger(int id, Guid playerId) => Enqueue(new DisplayCompleteChooseIntegerCommand(id, playerId));
+    public void DisplayCompleteChooseInteger(int id, Guid playerId) => FromAi(playerId, new RequestCompleteChooseIntegerSignal { Id = id }, () => Enqueue(new DisplayCompleteChooseIntegerCommand(id, playerId)));
     public void DisplayCompleteChooseInteger(int id, Guid playerId, bool fromServer) => DisplayCompleteChooseInteger(id, playerId);
-    public void DisplayCompleteChooseInteger2(int chosenInteger1, int chosenInteger2, Guid playerId) => Enqueue(new DisplayCompleteChooseInteger2Command(chosenInteger1, chosenInteger2, playerId));
+    public void DisplayCompleteChooseInteger2(int chosenInteger1, int chosenInteger2, Guid playerId) => FromAi(playerId, new RequestCompleteChooseInteger2Signal { ChosenInteger1 = chosenInteger1, ChosenInteger2 = chosenInteger2 }, () => Enqueue(new DisplayCompleteChooseInteger2Command(chosenInteger1, chosenInteger2, playerId)));
     public void DisplayCompleteChooseInteger2(int chosenInteger1, int chosenInteger2, Guid playerId, bool fromServer) => DisplayCompleteChooseInteger2(chosenInteger1, chosenInteger2, playerId);
-    public void DisplayCompleteChooseRessource(RessourceType chosenRessource, Guid playerId) => Enqueue(new DisplayCompleteChooseRessourceCommand(chosenRessource, playerId));
+    public void DisplayCompleteChooseRessource(RessourceType chosenRessource, Guid playerId) => FromAi(playerId, new RequestCompleteChooseRessourceSignal { ChosenRessource = chosenRessource }, () => Enqueue(new DisplayCompleteChooseRessourceCommand(chosenRessource, playerId)));
     public void DisplayCompleteChooseRessource(RessourceType chosenRessource, Guid playerId, bool fromServer) => DisplayCompleteChooseRessource(chosenRessource, playerId);
     public void DisplayDoubleAction(Guid playerId) => Enqueue(new DisplayDoubleActionCommand(playerId));
     public void DisplayDraw(List<Guid> scoreorder) => Enqueue(new DisplayDrawCommand(scoreorder));
@@ -181,8 +181,8 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
     public void DisplayEarnScore(Guid playerId, int amount, IncomeSource source) => Enqueue(new DisplayEarnScoreCommand(playerId, amount, source));
     public void DisplayEarnScorePerRessource(Guid playerId, RessourceType ressourceType, int earnedscore) => Enqueue(new DisplayEarnScorePerRessourceCommand(playerId, ressourceType, earnedscore));
     public void DisplayEarnStartPlayerToken(Guid playerId) => Enqueue(new DisplayEarnStartPlayerTokenCommand(playerId));
-    public void DisplayEndTurn(Guid playerId) => Enqueue(new DisplayEndTurnCommand(playerId));
-    public void DisplayExchangeAction(Guid playerId, int actionIndex) => Enqueue(new DisplayExchangeActionCommand(playerId, actionIndex));
+    public void DisplayEndTurn(Guid playerId) => FromAi(playerId, new RequestEndTurnSignal(), () => Enqueue(new DisplayEndTurnCommand(playerId)));
+    public void DisplayExchangeAction(Guid playerId, int actionIndex) => FromAi(playerId, new RequestExchangeActionSignal { ActionIndex = actionIndex }, () => Enqueue(new DisplayExchangeActionCommand(playerId, actionIndex)));
     public void DisplayExchangeAction(Guid playerId, int actionIndex, bool fromServer) => DisplayExchangeAction(playerId, actionIndex);
     public void DisplayFactionAction(Guid playerId, int actionIndex) => Enqueue(new DisplayFactionActionCommand(playerId, actionIndex));
     public void DisplayFactionAction(Guid playerId, int actionIndex, bool fromServer) => DisplayFactionAction(playerId, actionIndex);
@@ -192,14 +192,14 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
     public void DisplayNewRound() => Enqueue(new DisplayNewRoundCommand());
     public void DisplayNewTeleportCost(Guid playerId, Dictionary<RessourceType, int> teleportCost) => Enqueue(new DisplayNewTeleportCostCommand(playerId, teleportCost));
     public void DisplayNewTeleportRange(Guid playerId, int teleportRange) => Enqueue(new DisplayNewTeleportRangeCommand(playerId, teleportRange));
-    public void DisplayPass(Guid playerId) => Enqueue(new DisplayPassCommand(playerId));
+    public void DisplayPass(Guid playerId) => FromAi(playerId, new RequestPassSignal(), () => Enqueue(new DisplayPassCommand(playerId)));
     public void DisplayPass(Guid playerId, bool fromServer) => DisplayPass(playerId);
     public void DisplayPayedRessources(Guid playerId, Dictionary<RessourceType, int> paymentDict) => Enqueue(new DisplayPayedRessourcesCommand(playerId, paymentDict));
     public void DisplayPayedScore(Guid playerId, int scoreCost) => Enqueue(new DisplayPayedScoreCommand(playerId, scoreCost));
     public void DisplayPlaceBuilding(Guid playerId, int fieldId, BuildingType buildingType) => Enqueue(new DisplayPlaceBuildingCommand(playerId, fieldId, buildingType));
-    public void DisplayPlacePriest(Guid playerId) => Enqueue(new DisplayPlacePriestCommand(playerId));
+    public void DisplayPlacePriest(Guid playerId) => FromAi(playerId, new RequestPlacePriestSignal(), () => Enqueue(new DisplayPlacePriestCommand(playerId)));
     public void DisplayPlayerChoseFaction(Guid playerId, FactionType factionType) => Enqueue(new DisplayPlayerChoseFactionCommand(playerId, factionType));
-    public void DisplayPowerAction(Guid playerId, int actionIndex) => Enqueue(new DisplayPowerActionCommand(playerId, actionIndex));
+    public void DisplayPowerAction(Guid playerId, int actionIndex) => FromAi(playerId, new RequestPowerActionSignal { ActionIndex = actionIndex }, () => Enqueue(new DisplayPowerActionCommand(playerId, actionIndex)));
     public void DisplayPriestPlaced(Guid playerId, RessourceType cult, int cultIndex) => Enqueue(new DisplayPriestPlacedCommand(playerId, cult, cultIndex));
     public void DisplayReadyToPlay(Guid gameid) => Enqueue(new DisplayReadyToPlayCommand(gameid));
     public void DisplayReloadGame(object game, bool isLocal) => Enqueue(new DisplayReloadGameCommand(game, isLocal));
@@ -212,14 +212,14 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
     public void DisplayScrollTaken(Guid playerId, int scrollIndex) => Enqueue(new DisplayScrollTakenCommand(playerId, scrollIndex));
     public void DisplaySetPowerPreferences(Guid playerId, int maxpower, bool acolytes, bool cultists, bool manualpower, bool blockair, bool blockfire, bool blockearth, bool blockwater) => Enqueue(new DisplaySetPowerPreferencesCommand(playerId, maxpower, acolytes, cultists, manualpower, blockair, blockfire, blockearth, blockwater));
     public void DisplayShovelUpgraded(Guid playerId, int newShovelCost) => Enqueue(new DisplayShovelUpgradedCommand(playerId, newShovelCost));
-    public void DisplaySpecialAction(Guid playerId, int actionIndex) => Enqueue(new DisplaySpecialActionCommand(playerId, actionIndex));
-    public void DisplaySpendPriest(Guid playerId) => Enqueue(new DisplaySpendPriestCommand(playerId));
+    public void DisplaySpecialAction(Guid playerId, int actionIndex) => FromAi(playerId, new RequestSpecialActionSignal { ActionIndex = actionIndex }, () => Enqueue(new DisplaySpecialActionCommand(playerId, actionIndex)));
+    public void DisplaySpendPriest(Guid playerId) => FromAi(playerId, new RequestSpendPriestSignal(), () => Enqueue(new DisplaySpendPriestCommand(playerId)));
     public void DisplayStartGame(bool local, GameType gameType, Guid[] aiplayers, List<PlayerIdNamePic> playerIdNamePics, Guid[] localplayers, Guid gameid, int turntimeminutes, IAdditionalGameData additionalGameData) => Enqueue(new DisplayStartGameCommand(local, gameType, aiplayers, playerIdNamePics, localplayers, gameid, turntimeminutes, additionalGameData));
-    public void DisplayTerraform(Guid playerId) => Enqueue(new DisplayTerraformCommand(playerId));
+    public void DisplayTerraform(Guid playerId) => FromAi(playerId, new RequestTerraformSignal(), () => Enqueue(new DisplayTerraformCommand(playerId)));
     public void DisplayTerraformField(int fieldId, FieldColor newColor) => Enqueue(new DisplayTerraformFieldCommand(fieldId, newColor));
-    public void DisplayUpgradeBuilding(Guid playerId, BuildingType buildingType) => Enqueue(new DisplayUpgradeBuildingCommand(playerId, buildingType));
-    public void DisplayUpgradeShip(Guid playerId) => Enqueue(new DisplayUpgradeShipCommand(playerId));
-    public void DisplayUpgradeShovel(Guid playerId) => Enqueue(new DisplayUpgradeShovelCommand(playerId));
+    public void DisplayUpgradeBuilding(Guid playerId, BuildingType buildingType) => FromAi(playerId, new RequestUpgradeBuildingSignal { BuildingType = buildingType }, () => Enqueue(new DisplayUpgradeBuildingCommand(playerId, buildingType)));
+    public void DisplayUpgradeShip(Guid playerId) => FromAi(playerId, new RequestUpgradeShipSignal(), () => Enqueue(new DisplayUpgradeShipCommand(playerId)));
+    public void DisplayUpgradeShovel(Guid playerId) => FromAi(playerId, new RequestUpgradeShovelSignal(), () => Enqueue(new DisplayUpgradeShovelCommand(playerId)));
     public void DisplayVictory(List<Guid> scoreorder) => Enqueue(new DisplayVictoryCommand(scoreorder));
     public void DisplayVulcanColorChosen(FieldColor chosenColor) => Enqueue(new DisplayVulcanColorChosenCommand(chosenColor));
     public void InteractionChooseFaction(Guid playerId) => Enqueue(new InteractionChooseFactionCommand(playerId));
@@ -269,6 +269,24 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
     public void RequestSetPowerPreferences(Guid playerId, int maxpower, bool acolytes, bool cultists, bool manualpower, bool blockair, bool blockfire, bool blockearth, bool blockwater) =>
         Send(playerId, new RequestSetPowerPreferencesSignal { MaxPower = maxpower, Switches = new[] { acolytes, cultists, manualpower, blockair, blockfire, blockearth, blockwater } },
             () => DisplaySetPowerPreferences(playerId, maxpower, acolytes, cultists, manualpower, blockair, blockfire, blockearth, blockwater));
+
+    /// <summary>
+    /// A move the AI makes (it applies moves through the Display methods) for an AI seat of an online game that this
+    /// device plays (the game's creator) is queued for the server as a player's move is; then it is applied.
+    /// </summary>
+    private void FromAi(Guid playerId, GameSignal signal, Action apply)
+    {
+        GameData<Game, Player, Statistics> data = GameHolder.Instance.GetCurrentGameData();
+        if (data != null && !data.IsLocal && data.AiPlayers.Contains(playerId))
+        {
+            signal.GameId = data.Data.Id;
+            lock (QueuedServerMessages)
+            {
+                QueuedServerMessages.Add(signal);
+            }
+        }
+        apply();
+    }
 
     /// <summary>A move of one of this device's seats in an online game is queued for the server (sent when the turn ends); then it is applied.</summary>
     private void Send(Guid playerId, GameSignal signal, Action apply)

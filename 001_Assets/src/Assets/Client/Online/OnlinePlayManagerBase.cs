@@ -144,8 +144,12 @@ public class OnlinePlayManagerBase<TGame, TPlayer, TStatistics> : zfMonoBehaviou
         {
             return;
         }
-        var step = new TurnStep { Actions = new List<garvoVoMessageBase>(mm.QueuedServerMessages) };
-        mm.QueuedServerMessages.Clear();
+        var step = new TurnStep();
+        lock (mm.QueuedServerMessages)
+        {
+            step.Actions.AddRange(mm.QueuedServerMessages);
+            mm.QueuedServerMessages.Clear();
+        }
         game.TurnSteps.Add(step);
         TurnTimeHelper.SetNextTurnDueTime(game, data.LocalPlayers.FirstOrDefault(), next);
         MessageManager.GameHub.SendTurnStep(new TurnStepSignal

@@ -35,7 +35,7 @@ namespace Assets.Scripts.Commands
 		private void DoExecute(Deferred<Exception> def)
 		{
 			var game = GameHolder.Instance.GetCurrentGameData();
-			if (game.IsLocal && game.AiPlayers.Contains(PlayerId) || (AIHolder.Instance.AlwaysAI && game.LocalPlayers.Contains(PlayerId)))
+			if (game.AiPlayers.Contains(PlayerId) || (AIHolder.Instance.AlwaysAI && game.LocalPlayers.Contains(PlayerId)))
 			{
 				int playernumber = game.Data.PlayerGuidsSorted.IndexOf(PlayerId);
 

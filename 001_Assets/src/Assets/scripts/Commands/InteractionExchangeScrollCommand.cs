@@ -48,7 +48,7 @@ namespace Assets.Scripts.Commands
                 LeftSideConsoleManager.Instance.SetRevertInteractivity(false);
             }
 
-            if (gameData.IsLocal && gameData.AiPlayers.Contains(PlayerId) || AIHolder.Instance.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId))
+            if (gameData.AiPlayers.Contains(PlayerId) || AIHolder.Instance.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId))
             {
                 int playernumber = gameData.Data.PlayerGuidsSorted.IndexOf(PlayerId);
 

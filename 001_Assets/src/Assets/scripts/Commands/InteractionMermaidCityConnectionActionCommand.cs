@@ -54,7 +54,7 @@ namespace Assets.Scripts.Commands
 
             var camcomponent = Camera.main.GetComponent<BitBenderGames.MobileTouchCamera>();
 
-            if (gameData.IsLocal && gameData.AiPlayers.Contains(ActiveplayerId) || AIHolder.Instance.AlwaysAI && gameData.LocalPlayers.Contains(ActiveplayerId))
+            if (gameData.AiPlayers.Contains(ActiveplayerId) || AIHolder.Instance.AlwaysAI && gameData.LocalPlayers.Contains(ActiveplayerId))
             {
                 int playernumber = gameData.Data.PlayerGuidsSorted.IndexOf(ActiveplayerId);
 

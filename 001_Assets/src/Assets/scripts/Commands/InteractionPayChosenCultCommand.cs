@@ -39,7 +39,7 @@ namespace Assets.Scripts.Commands
         {
             GameData<Game, Player, Statistics> gameData = GameHolder.Instance.GetCurrentGameData();
 
-            if ((gameData.IsLocal && gameData.AiPlayers.Contains(PlayerId)) || (AIHolder.Instance.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId)))
+            if ((gameData.AiPlayers.Contains(PlayerId)) || (AIHolder.Instance.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId)))
             {
                 int playernumber = gameData.Data.PlayerGuidsSorted.IndexOf(PlayerId);
 

@@ -44,7 +44,7 @@ namespace Assets.Scripts.Commands
         {
 			GameData<Game, Player, Statistics> game = GameHolder.Instance.GetCurrentGameData();
 
-			if ((game.IsLocal && game.AiPlayers.Contains(PlayerId)) || (AIHolder.Instance.AlwaysAI && game.LocalPlayers.Contains(PlayerId)))
+			if ((game.AiPlayers.Contains(PlayerId)) || (AIHolder.Instance.AlwaysAI && game.LocalPlayers.Contains(PlayerId)))
             {
                 int playernumber = game.Data.PlayerGuidsSorted.IndexOf(PlayerId);
 

@@ -45,7 +45,7 @@ namespace Assets.Scripts.Commands
         void DoExecute(Deferred<Exception> def)
         {
             var gameData = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>.Instance.GetCurrentGameData();
-			if ((gameData.IsLocal && gameData.AiPlayers.Contains(PlayerId)) || (zfMonoBehaviourSingleton<AIHolderBase<IAIObject<garvoVo.Logic.RENRATRO.AI.ItxmAI, garvoVo.Logic.RENRATRO.Model.Game>, garvoVo.Logic.RENRATRO.AI.ItxmAI, garvoVo.Logic.RENRATRO.Model.Game>>.Instance.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId)))
+			if ((gameData.AiPlayers.Contains(PlayerId)) || (zfMonoBehaviourSingleton<AIHolderBase<IAIObject<garvoVo.Logic.RENRATRO.AI.ItxmAI, garvoVo.Logic.RENRATRO.Model.Game>, garvoVo.Logic.RENRATRO.AI.ItxmAI, garvoVo.Logic.RENRATRO.Model.Game>>.Instance.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId)))
 			{
 				int playernumber = gameData.Data.PlayerGuidsSorted.IndexOf(PlayerId);
 				ThreadPool.QueueUserWorkItem(o =>

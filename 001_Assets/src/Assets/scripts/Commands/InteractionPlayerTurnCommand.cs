@@ -62,7 +62,7 @@ namespace Assets.Scripts.Commands
             zfMonoBehaviourSingleton<ResourceMover>.Instance.Source.StartTransition("Exit", null);
 
             Action afteranim = new Action(() => {
-                if ((game.IsLocal && game.AiPlayers.Contains(PlayerId)) || (zfMonoBehaviourSingleton<AIHolderBase<IAIObject<garvoVo.Logic.RENRATRO.AI.ItxmAI, garvoVo.Logic.RENRATRO.Model.Game>, garvoVo.Logic.RENRATRO.AI.ItxmAI, garvoVo.Logic.RENRATRO.Model.Game>>.Instance.AlwaysAI && game.LocalPlayers.Contains(PlayerId)))
+                if ((game.AiPlayers.Contains(PlayerId)) || (zfMonoBehaviourSingleton<AIHolderBase<IAIObject<garvoVo.Logic.RENRATRO.AI.ItxmAI, garvoVo.Logic.RENRATRO.Model.Game>, garvoVo.Logic.RENRATRO.AI.ItxmAI, garvoVo.Logic.RENRATRO.Model.Game>>.Instance.AlwaysAI && game.LocalPlayers.Contains(PlayerId)))
                 {
                     int playernumber = game.Data.PlayerGuidsSorted.IndexOf(PlayerId);
                     ThreadPool.QueueUserWorkItem(o =>

@@ -24,7 +24,7 @@ namespace Assets.Scripts.Commands
         {
             var gameData = GameHolder.Instance.GetCurrentGameData();
             MapGOManager.@_.SetCityColors();
-            if ((gameData.IsLocal && gameData.AiPlayers.Contains(PlayerId)) || (AIHolder.@_.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId)))
+            if ((gameData.AiPlayers.Contains(PlayerId)) || (AIHolder.@_.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId)))
             {
                 int playernumber = gameData.Data.PlayerGuidsSorted.IndexOf(PlayerId);
                 System.Threading.ThreadPool.QueueUserWorkItem(o =>

@@ -25,7 +25,7 @@ namespace Assets.Scripts.Commands
             MainGameScreenManager._.LastStadium.Id = gameData.Data.Id;
 
             LeftSideConsoleManager._.SetRevertInteractivity(false);
-            if (gameData.IsLocal && gameData.AiPlayers.Contains(PlayerId) || AIHolder.Instance.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId))
+            if (gameData.AiPlayers.Contains(PlayerId) || AIHolder.Instance.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId))
             {
                 var playernumber = gameData.Data.PlayerGuidsSorted.IndexOf(PlayerId);
                 ThreadPool.QueueUserWorkItem(o =>

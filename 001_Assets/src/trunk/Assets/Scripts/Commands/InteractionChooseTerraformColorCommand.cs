@@ -24,7 +24,7 @@ namespace Assets.Scripts.Commands
         private void DoExecute(Deferred<Exception> def)
         {
             var gameData = GameHolder.Instance.GetCurrentGameData();
-            if (gameData.IsLocal && gameData.AiPlayers.Contains(PlayerId) || AIHolder.Instance.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId))
+            if (gameData.AiPlayers.Contains(PlayerId) || AIHolder.Instance.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId))
             {
                 var playernumber = gameData.Data.PlayerGuidsSorted.IndexOf(PlayerId);
                 System.Threading.ThreadPool.QueueUserWorkItem(o =>
