@@ -40,10 +40,7 @@ namespace Tests.Player
         public void Dispose()
         {
             Screens.ToMenu();
-            // The options other tests may have left: Map1 without Fire & Ice, seats in the order chosen.
-            UnityEngine.PlayerPrefs.SetString("Map", "Map1");
-            UnityEngine.PlayerPrefs.SetInt("FireIce", 0);
-            UnityEngine.PlayerPrefs.SetInt("Shuffle", 0);
+            Directory.Delete(ServerStore.Folder, true);
             Environment.SetEnvironmentVariable("GAME_SERVER_DIR", null);
         }
 
