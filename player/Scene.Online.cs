@@ -14,7 +14,7 @@ namespace Player
     {
         /// <summary>
         /// Online games (GAME_SERVER_DIR): the main menu's Online button moves in the online panel, which signs in and shows
-        /// the account's name; from it a custom game (the new-game screen with you, your friends and the AI tile),
+        /// the account's name; from it a custom game (the new-game screen with you, your friends and the AI tile of the AI seats),
         /// matchmaking (Search), my games (the running games, the account's online games among them, with the invitations:
         /// Accept/Reject), the kept replays (a row each: plays it). The game screen's replay controls and next-game button.
         /// </summary>
@@ -33,14 +33,6 @@ namespace Player
             var newGame = UnityEngine.Object.FindObjectOfType<RENRATRONewGameManager>();
             GameObject prefabs = Child(menu, "OnlinePrefabs");
             prefabs.SetActive(false);
-            if (newGame.MenuPlayerCopyDragPrefab.GetComponent<MenuPlayer>() == null)
-            {
-                // The custom game's AI tile, unless the AI seats brought it.
-                GameObject copy = Add<MenuPlayer>(prefabs, "AI").gameObject;
-                copy.AddComponent<Button>();
-                copy.AddComponent<PlayerCopyDragHandler>();
-                newGame.MenuPlayerCopyDragPrefab = copy;
-            }
             Button(panel.gameObject, "CustomGame", () =>
             {
                 transitions.Play("EnterNewGame");
