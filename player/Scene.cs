@@ -55,6 +55,7 @@ namespace Player
             NewGame(menu.gameObject, mainMenu, transitions);
             Tutorial(mainMenu, transitions);
             GameMenu(menu.gameObject, mainMenu, transitions);
+            Online(menu.gameObject, mainMenu, transitions);
             zfUGUITweener sideBars = Panel(canvas, "SideBars", true);
             Transition(transitions, "MenuStart", mainMenu, "Enter");
             Transition(transitions, "ExitSideBars", sideBars, "Exit");

@@ -18,7 +18,17 @@ public class MenuScreenManagerBase<TGame, TPlayer, TStatistics> : zfMonoBehaviou
     /// <summary>Shows the list of running games, filled anew.</summary>
     public void RunningClicked()
     {
+        RunningClicked(System.Guid.Empty);
+    }
+
+    /// <summary>Shows the list of running games, filled anew (online: with the account's games fetched), and opens that game.</summary>
+    public void RunningClicked(System.Guid gameId)
+    {
         RunningGamesManager._.Fill();
         zfTransitionQueueManager._.Play("MenuRunning");
+        if (SRManager.Instance.IsOnline)
+        {
+            OnlinePlayManagerBase<TGame, TPlayer, TStatistics>.Instance.MyGamesAPICall(gameId);
+        }
     }
 }
