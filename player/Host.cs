@@ -55,6 +55,8 @@ namespace Player
                     return result == null ? report : (words[1] + " = " + result + "\n" + report).TrimEnd('\n');
                 case "key":
                     return Run(() => Input.Press((KeyCode)Parse(words[1], typeof(KeyCode))));
+                case "type":
+                    return Run(() => Type(words[1], string.Join(" ", words.Skip(2))));
                 case "wait":
                     return Run(() => Frames((int)(float.Parse(words[1], CultureInfo.InvariantCulture) / FrameTime)));
                 case "show":
@@ -64,7 +66,7 @@ namespace Player
                     Quit = true;
                     return "";
                 default:
-                    return "Unknown input. Use: click <object path>, key <KeyCode>, call <Component>.<Method> [args], show, wait <seconds>, quit";
+                    return "Unknown input. Use: click <object path>, key <KeyCode>, type <input field path> <text>, call <Component>.<Method> [args], show, wait <seconds>, quit";
             }
         }
 
@@ -136,6 +138,19 @@ namespace Player
             {
                 throw new ArgumentException(path + " cannot be clicked");
             }
+        }
+
+        /// <summary>Types text into an input field on screen, as a person types and then leaves the field.</summary>
+        private static void Type(string path, string text)
+        {
+            GameObject go = GameObject.Find(path);
+            InputField field = go == null || !Seen(go.transform) ? null : go.GetComponent<InputField>();
+            if (field == null)
+            {
+                throw new ArgumentException("No input field on screen: " + path);
+            }
+            field.text = text;
+            field.onEndEdit.Invoke(text);
         }
 
         private static object Call(string target, string[] args)

@@ -28,10 +28,10 @@ namespace Player
             var sound = Add<SoundManager>(managers, "Sound");
             var sources = new List<AudioSource>();
             // The factions' themes under the names the code asks for (the faction's enum name + "_Full").
-            foreach (string name in new[] { "Theme", "Credits", "Game0", "Game1", "Click" }.Concat(Enumerable.Range(0, (int)FactionType.None).Select(i => (FactionType)i + "_Full")))
+            foreach (string name in new[] { "Theme", "Credits", "Game0", "Game1", "Click", "Error" }.Concat(Enumerable.Range(0, (int)FactionType.None).Select(i => (FactionType)i + "_Full")))
             {
                 AudioSource source = Child(sound.gameObject, name).AddComponent<AudioSource>();
-                source.loop = name != "Click";
+                source.loop = name != "Click" && name != "Error";
                 sources.Add(source);
             }
             SetField(sound, "sources", sources.ToArray());
@@ -53,6 +53,7 @@ namespace Player
             Switch(mainMenu.gameObject, "Sound", sound.PlaySoundFX, sound.TogglePlaySoundFX);
             Switch(mainMenu.gameObject, "Quality", quality.QualitySetting, on => quality.QualitySetting = on);
             NewGame(menu.gameObject, mainMenu, transitions);
+            Social(canvas, menu.gameObject, mainMenu, transitions);
             zfUGUITweener sideBars = Panel(canvas, "SideBars", true);
             Transition(transitions, "MenuStart", mainMenu, "Enter");
             Transition(transitions, "ExitSideBars", sideBars, "Exit");

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using _GarvoVoLibs;
+using Assets.Scripts.UIScripts;
 using garvoVo.BaseLogic.BaseController;
 using UnityEngine;
 
@@ -43,6 +44,16 @@ public class AchievementsManager : zfMonoBehaviourSingleton<AchievementsManager>
             }
             queued.Clear();
             PlayerPrefs.SetString(PrefsKey, string.Join("\n", unlocked));
+        }
+    }
+
+    /// <summary>The achievements screen: each achievement it lists, locked or unlocked.</summary>
+    public void ShowAchievements()
+    {
+        List<string> unlocked = Unlocked();
+        foreach (AchievementHolder holder in AchievementsDisplayManager._.AchievementIconsList)
+        {
+            AchievementsDisplayManager._.SetAchievementIcon(unlocked.Contains(holder.Name), holder.Name);
         }
     }
 
