@@ -18,7 +18,7 @@ namespace Player
             parameters.UseParentalLock = true;
             parameters.ParentalLockOn = true;
             Switch(mainMenu.gameObject, "ParentalLock", true, on => parameters.ParentalLockOn = on);
-            foreach (System.Type service in new[] { typeof(LPManager), typeof(garvoVoIdentityManager) }.Where(t => Object.FindObjectOfType(t) == null))
+            foreach (System.Type service in new[] { typeof(LPManager), typeof(garvoVoIdentityManager), typeof(ProfileRepo) }.Where(t => Object.FindObjectOfType(t) == null))
             {
                 Child(LoadingBlockerManager._.transform.parent.gameObject, service.Name).AddComponent(service);
             }
@@ -60,6 +60,51 @@ namespace Player
                 UnlockedImage = Text(achievementsPanel.gameObject, name + "Unlocked", name + " (unlocked)").gameObject
             }).ToArray();
             Button(mainMenu.gameObject, "Achievements", () => transitions.Play("EnterAchievements", AchievementsManager._.ShowAchievements));
+            Profile(menu, mainMenu, transitions);
+            Chat(MainGameScreenManager._);
+
+            zfUGUITweener popup = Panel(canvas, "Notification", false);
+            var notifications = popup.gameObject.AddComponent<NotificationsManager>();
+            notifications.Tweener = popup;
+            notifications.StayTime = 4;
+            Button(popup.gameObject, "Open", notifications.Clicked);
+        }
+
+        /// <summary>
+        /// The main menu's profile: the account's name, games played, won and lost (ranked and friendly), its ELO and the
+        /// statistics part (highest and current ELO); Back (the statistics' exit) moves it out.
+        /// </summary>
+        private static void Profile(GameObject menu, zfUGUITweener mainMenu, zfTransitionQueueManager transitions)
+        {
+            zfUGUITweener panel = Panel(menu, "Profile", false);
+            var profile = panel.gameObject.AddComponent<RENRATROProfileManager>();
+            var statistics = Add<RENRATROStatisticsManager>(panel.gameObject, "Statistics");
+            Button(panel.gameObject, "Back", statistics.ExitClicked);
+            Button(mainMenu.gameObject, "Profile", profile.ProfileClicked);
+            Transition(transitions, "EnterProfile", mainMenu, "Exit");
+            Transition(transitions, "EnterProfile", panel, "Enter");
+            Transition(transitions, "MenuToProfile", panel, "Exit");
+            Transition(transitions, "MenuToProfile", mainMenu, "Enter");
+        }
+
+        /// <summary>
+        /// The game's chat panel (its button and Close toggle it; the button's NewMessage marker shows a line come in while it
+        /// is closed): the thread's lines, one element prefab per seat, and the input field a line is typed into.
+        /// </summary>
+        private static void Chat(MainGameScreenManager main)
+        {
+            var chat = main.ChatTweener.gameObject.AddComponent<GameChatManager>();
+            GameObject prefabs = Child(chat.gameObject, "Prefabs");
+            prefabs.SetActive(false);
+            for (int i = 1; i <= 5; i++)
+            {
+                SetField(chat, "Player" + i + "ChatElement", Add<GameChatElement>(prefabs, "Player" + i + "ChatElement"));
+            }
+            chat.ChatButton = main.ChatButton.GetComponent<UnityEngine.UI.Button>();
+            chat.ChatButton.onClick.AddListener(main.ChatClicked);
+            chat.AvailableCharMessageImage = Add<UnityEngine.UI.Image>(main.ChatButton, "NewMessage");
+            Text(chat.AvailableCharMessageImage.gameObject, "Label", "new message");
+            Button(chat.gameObject, "Close", main.ChatClicked);
         }
 
         /// <summary>A screen of the main menu: Enter{name} moves it in instead of the menu, its Back button moves it out again.</summary>

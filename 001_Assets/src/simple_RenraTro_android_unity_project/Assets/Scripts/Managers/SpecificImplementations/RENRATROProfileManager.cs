@@ -22,7 +22,7 @@ public class RENRATROProfileManager : ProfileManagerBase
             ELOText.text = signal.GameStatistics.CurrentELOScore.ToString();
 
             zfMonoBehaviourSingleton<StatisticsManager<Statistics>>.Instance.Init((Statistics)(object)signal.GameStatistics);
-        }).Fail(delegate (StatisticsReplySignal reply)
+        }).Fail(delegate (System.Exception reply)
         {
             string message = "An error occured";
             zfMonoBehaviourSingleton<LoadingBlockerManager>.Instance.ShowBlock(message, "Ok", delegate ()
