@@ -143,6 +143,7 @@ namespace Net.Net
             });
             if (signal.GameEnded)
             {
+                Ratings.GameEnded(game, signal.Ranks);
                 foreach (Guid player in Humans(game))
                 {
                     ServerStore.Change<ServerAccount>(Social.Accounts, player, a => Social.AddOnce(a.Replays, signal.GameId));
@@ -198,12 +199,10 @@ namespace Net.Net
             return game.AdditionalGameData.SortedPlayerNamePairs.Select(p => p.Id).Where(id => !game.AiPlayers.Contains(id));
         }
 
-        /// <summary>An account's statistics: the server keeps them, and there is no server, so the request fails.</summary>
+        /// <summary>An account's statistics, from the ended games the server keeps.</summary>
         public Promise<StatisticsReplySignal> Statistics(GuidSignal account)
         {
-            var reply = new Deferred<StatisticsReplySignal>();
-            reply.Reject(new Exception("No server: the statistics of " + account.Id + " are kept online."));
-            return reply.Promise();
+            return Ratings.Statistics(account.Id);
         }
 
         private ChatThread Thread(Guid gameId)

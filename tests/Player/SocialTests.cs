@@ -1,5 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Assets.Scripts.ABVSpecific;
+using garvoVo.BaseLogic.BaseModel;
+using garvoVo.BaseLogic.garvoVoMessaging.Signals.Matchmaking;
+using garvoVo.BaseLogic.MatchMaking;
+using garvoVo.BaseLogic.TurnSteps;
+using garvoVo.Logic.RENRATRO.Model;
 using Net.Net;
 using Xunit;
 
@@ -38,6 +47,29 @@ namespace Tests.Player
             Screens.Host.Run(dlc.Init);
             Assert.Equal("Bought", dlc.DLCs[1].StateText.text);
             Assert.Equal("Locked", dlc.DLCs[0].StateText.text);
+        }
+    
+        [Fact]
+        public void TheProfileShowsGamesAndEloTheServerComputesFromTwoEndedRankedGames()
+        {
+            Screens.ToMenu();
+            Environment.SetEnvironmentVariable("GAME_SERVER_DIR", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName);
+            Guid ann = Guid.NewGuid(), bob = Guid.NewGuid();
+            foreach (Guid winner in new[] { ann, bob })
+            {
+                Guid id = Guid.NewGuid();
+                var seats = new[] { ann, bob }.Select(p => new PlayerIdNamePic { Id = p, Name = p.ToString() }).ToList();
+                ServerStore.Write(GameHub.Games, id, new TurnStepAdditionalDataTuple { Accepted = seats.Select(p => p.Id).ToList(),
+                    AdditionalGameData = new RENRATROAdditionalGameData { GameId = id, GameType = GameType.Ranked, SortedPlayerNamePairs = seats } });
+                MessageManager.GameHub.SendTurnStep(new TurnStepSignal { GameId = id, TurnStep = new TurnStep(), GameEnded = true,
+                    Ranks = new Dictionary<Guid, int> { { winner, 1 }, { winner == ann ? bob : ann, 2 } } });
+            }
+            var profile = RENRATROProfileManager._;
+            profile.myID = ann;
+            Screens.Host.Run(profile.ProfileClicked);
+            Assert.Equal(new[] { "2", "1", "1", "999", "1016" }, new[] { profile.GamesPlayedText, profile.GamesWonText, profile.GamesLostText, profile.ELOText,
+                RENRATROStatisticsManager._.HighestELOText }.Select(t => t.text));
+            Screens.Host.Run(profile.ProfileClicked);
         }
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using System.IO;
+using Net.Net;
 using Promises;
 using UnityEngine;
 
@@ -28,26 +28,10 @@ namespace _GarvoVoLibs
             Debug.LogError(message + " " + e);
         }
 
-        /// <summary>
-        /// Files a bug report with the game it is about; there is no log server, so it is kept under the data folder
-        /// (bugreports/) and the promise gives the report's path.
-        /// </summary>
+        /// <summary>Uploads a bug report of this device's account with the game it is about to the company's log server (the server stand-in).</summary>
         public static Promise<string> TryUploadLog(Guid gameId, string text, string gamePrefix, bool silent)
         {
-            var def = new Deferred<string>();
-            try
-            {
-                string dir = Path.Combine(Application.persistentDataPath, "bugreports");
-                Directory.CreateDirectory(dir);
-                string path = Path.Combine(dir, gamePrefix + "_" + DateTime.UtcNow.Ticks + ".txt");
-                File.WriteAllText(path, "Game: " + gameId + Environment.NewLine + text);
-                def.Resolve(path);
-            }
-            catch (Exception e)
-            {
-                def.Reject(e);
-            }
-            return def.Promise();
+            return BugReports.Upload(LocalAccount.Id, gameId, text, gamePrefix);
         }
     }
 }

@@ -153,6 +153,7 @@ public class OnlinePlayManagerBase<TGame, TPlayer, TStatistics> : zfMonoBehaviou
             GameId = game.Id,
             TurnStep = step,
             GameEnded = game.MetaGameInfos.GameEnded,
+            Ranks = game.MetaGameInfos.PlayerIdRankDictionary,
             NextTurnDueTime = game.MetaGameInfos.NextTurnDueTime.Ticks
         });
     }

@@ -7,8 +7,8 @@ using garvoVo.BaseLogic.BaseController;
 using UnityEngine;
 
 /// <summary>
-/// Achievements of this device's players. There is no platform or online achievement service here: an unlocked
-/// achievement is queued, then UnlockQueuedAchievements keeps it in PlayerPrefs ("Achievements") and logs it.
+/// Achievements of this device's account: an unlocked achievement is queued, then UnlockQueuedAchievements keeps it in
+/// PlayerPrefs ("Achievements"), sends it to the achievement service (the server stand-in) for the account, and logs it.
 /// </summary>
 public class AchievementsManager : zfMonoBehaviourSingleton<AchievementsManager>, IClientAchievmentManagerBase
 {
@@ -40,7 +40,11 @@ public class AchievementsManager : zfMonoBehaviourSingleton<AchievementsManager>
             foreach (string name in queued)
             {
                 unlocked.Add(name);
-                Db.Log("Achievement unlocked: " + name + (sendtoservice ? " (kept on this device: no achievement service)" : string.Empty));
+                Db.Log("Achievement unlocked: " + name);
+            }
+            if (sendtoservice)
+            {
+                Net.Net.Achievements.Unlock(LocalAccount.Id, queued);
             }
             queued.Clear();
             PlayerPrefs.SetString(PrefsKey, string.Join("\n", unlocked));
@@ -59,6 +63,7 @@ public class AchievementsManager : zfMonoBehaviourSingleton<AchievementsManager>
 
     private static List<string> Unlocked()
     {
-        return PlayerPrefs.GetString(PrefsKey, string.Empty).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+        return PlayerPrefs.GetString(PrefsKey, string.Empty).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries)
+            .Union(Net.Net.Achievements.Of(LocalAccount.Id)).ToList();
     }
 }

@@ -101,6 +101,9 @@ namespace garvoVo.BaseLogic.garvoVoMessaging.Signals.Matchmaking
         public TurnStep TurnStep { get; set; }
         public bool GameEnded { get; set; }
         public long NextTurnDueTime { get; set; }
+
+        /// <summary>With the last step: each seat's rank (1 = first), for the server's statistics.</summary>
+        public Dictionary<Guid, int> Ranks { get; set; }
     }
 }
 
