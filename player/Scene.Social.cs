@@ -68,6 +68,7 @@ namespace Player
             notifications.Tweener = popup;
             notifications.StayTime = 4;
             Button(popup.gameObject, "Open", notifications.Clicked);
+            Add<ServerUpdates>(LoadingBlockerManager._.transform.parent.gameObject, "ServerUpdates");
         }
 
         /// <summary>

@@ -1,7 +1,7 @@
 // Stand-in for the game server's game hub (namespace Net.Net): what a client asks the server about its online games.
 // No network: games (creation data, seats, turn steps) are the server's records (ServerStore, kind "games"), kept for
-// the signed-in account; the server never plays a game, clients rebuild it from its turn steps. Chat lines stay in
-// this process.
+// the signed-in account; the server never plays a game, clients rebuild it from its turn steps. A game's chat
+// lines are a record too (kind "chats").
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,28 +20,23 @@ namespace Net.Net
 {
     public class GameHub
     {
-        public const string Games = "games", Waiting = "matchmaking", Matches = "matches";
-
-        private readonly Dictionary<Guid, ChatThread> chats = new Dictionary<Guid, ChatThread>();
+        public const string Games = "games", Waiting = "matchmaking", Matches = "matches", Chats = "chats";
 
         /// <summary>The game's chat lines so far.</summary>
         public Promise<ChatThreadSignal> RequestChatThreadForGame(GuidSignal game)
         {
-            lock (chats)
-            {
-                ChatThread thread = Thread(game.Id);
-                var copy = new ChatThread { Id = thread.Id, ChatMessages = new List<ChatThreadMessage>(thread.ChatMessages) };
-                return Social.Answer(new ChatThreadSignal { ChatThread = copy });
-            }
+            return Social.Answer(new ChatThreadSignal { ChatThread = ServerStore.Read<ChatThread>(Chats, game.Id) ?? new ChatThread { Id = game.Id.ToString() } });
         }
 
-        /// <summary>A chat line written in a game.</summary>
+        /// <summary>A chat line written in a game, kept in the game's thread.</summary>
         public Promise<BoolSignal> ChatInGame(ChatInGameSignal signal)
         {
-            lock (chats)
+            signal.ChatThreadMessage.TimeUTC = DateTime.UtcNow;
+            ServerStore.Change<ChatThread>(Chats, signal.GameId, thread =>
             {
-                Thread(signal.GameId).ChatMessages.Add(signal.ChatThreadMessage);
-            }
+                thread.Id = signal.GameId.ToString();
+                thread.ChatMessages.Add(signal.ChatThreadMessage);
+            });
             return Social.Answer(new BoolSignal(true));
         }
 
@@ -203,17 +198,6 @@ namespace Net.Net
         public Promise<StatisticsReplySignal> Statistics(GuidSignal account)
         {
             return Ratings.Statistics(account.Id);
-        }
-
-        private ChatThread Thread(Guid gameId)
-        {
-            ChatThread thread;
-            if (!chats.TryGetValue(gameId, out thread))
-            {
-                thread = new ChatThread { Id = gameId.ToString() };
-                chats[gameId] = thread;
-            }
-            return thread;
         }
     }
 }
