@@ -9,8 +9,10 @@ namespace Player
     {
         /// <summary>
         /// The main menu's social screens: the bug report (on the canvas, so the menu and a game both show it) behind the
-        /// parental lock (its switch in the main menu) and the blocker's button its thank-you uses; the DLC screen with its
-        /// store items; the achievements screen, each achievement shown locked or unlocked.
+        /// parental lock (its switch in the main menu), the blocker's button its thank-you uses, and what its debug words
+        /// start (robinai: matchmaking; robinachievement: a test achievement); the DLC screen with its store items; the
+        /// achievements screen, each achievement shown locked or unlocked; the profile, the game's chat, the notification
+        /// popup and the looks at the server that feed them.
         /// </summary>
         private static void Social(GameObject canvas, GameObject menu, zfUGUITweener mainMenu, zfTransitionQueueManager transitions)
         {
@@ -31,6 +33,7 @@ namespace Player
             report.transform.SetParent(canvas.transform);
             Button(report.gameObject, "Send", report.Send);
             Button(report.gameObject, "Cancel", report.Hide);
+            report.AutoMatchMakeAction = () => Object.FindObjectOfType<Assets.Scripts.RENRATROScreens.MatchmakingSelectManager>().Init(true);
             report.AchievementTestAction = () =>
             {
                 AchievementsManager._.UnlockAchievement(LocalAccount.Id, "TestAchievement", false);

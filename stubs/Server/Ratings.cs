@@ -1,6 +1,7 @@
 // Stand-in for the game server's statistics: from the ended online games it holds (each seat's rank, kept when the last
-// turn step arrives) it counts an account's played, won and lost games, ranked and friendly, and rates its ranked games
-// by the usual Elo rule: expected score 1 / (1 + 10^((opponent - own) / 400)), K = 32, each opponent one pairing.
+// turn step arrives) it counts an account's played, won and lost games, ranked (matchmaking: a ranked time mode) and
+// friendly (custom games: NotRanked), and rates its ranked games by the usual Elo rule: expected score
+// 1 / (1 + 10^((opponent - own) / 400)), K = 32, each opponent one pairing.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,7 +18,7 @@ namespace Net.Net
     public class GameResult
     {
         public Guid GameId { get; set; }
-        public GameType GameType { get; set; }
+        public bool Ranked { get; set; }
         public DateTime Ended { get; set; }
         public Dictionary<Guid, int> Ranks { get; set; } = new Dictionary<Guid, int>();
         public List<Guid> AiPlayers { get; set; } = new List<Guid>();
@@ -33,7 +34,7 @@ namespace Net.Net
         {
             ServerStore.Write(Results, game.AdditionalGameData.GameId, new GameResult
             {
-                GameId = game.AdditionalGameData.GameId, GameType = game.AdditionalGameData.GameType, Ended = DateTime.UtcNow,
+                GameId = game.AdditionalGameData.GameId, Ranked = game.AdditionalGameData.RankedGameTimeMode != RankedGameTimeMode.NotRanked, Ended = DateTime.UtcNow,
                 Ranks = ranks ?? new Dictionary<Guid, int>(), AiPlayers = game.AiPlayers
             });
         }
@@ -66,8 +67,7 @@ namespace Net.Net
             var elo = new Dictionary<Guid, double>();
             foreach (GameResult game in results.OrderBy(r => r.Ended))
             {
-                bool ranked = game.GameType == GameType.Ranked;
-                if (ranked)
+                if (game.Ranked)
                 {
                     Rate(game, elo);
                 }
@@ -77,7 +77,7 @@ namespace Net.Net
                     continue;
                 }
                 bool won = rank == 1;
-                if (ranked)
+                if (game.Ranked)
                 {
                     statistics.PlayedMatches++;
                     statistics.WonMatches += won ? 1 : 0;

@@ -60,7 +60,7 @@ namespace Tests.Player
                 Guid id = Guid.NewGuid();
                 var seats = new[] { ann, bob }.Select(p => new PlayerIdNamePic { Id = p, Name = p.ToString() }).ToList();
                 ServerStore.Write(GameHub.Games, id, new TurnStepAdditionalDataTuple { Accepted = seats.Select(p => p.Id).ToList(),
-                    AdditionalGameData = new RENRATROAdditionalGameData { GameId = id, GameType = GameType.Ranked, SortedPlayerNamePairs = seats } });
+                    AdditionalGameData = new RENRATROAdditionalGameData { GameId = id, SortedPlayerNamePairs = seats } });
                 MessageManager.GameHub.SendTurnStep(new TurnStepSignal { GameId = id, TurnStep = new TurnStep(), GameEnded = true,
                     Ranks = new Dictionary<Guid, int> { { winner, 1 }, { winner == ann ? bob : ann, 2 } } });
             }
