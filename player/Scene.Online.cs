@@ -22,7 +22,7 @@ namespace Player
         {
             UnityEngine.Object.FindObjectOfType<ParameterHolder>().Prefix = "renratro";
             var managers = GameObject.Find("Managers");
-            foreach (Type service in new[] { typeof(garvoVoIdentityManager), typeof(LPManager), typeof(ProfileRepo), typeof(ServerTimeHolder), typeof(ProfileManagerBase) })
+            foreach (Type service in new[] { typeof(garvoVoIdentityManager), typeof(LPManager), typeof(ProfileRepo), typeof(ServerTimeHolder) })
             {
                 Child(managers, service.Name).AddComponent(service);
             }
