@@ -105,11 +105,6 @@ namespace Player
             Transition(transitions, "MenuRunning", mainMenu, "Exit");
             Transition(transitions, "MenuRunning", panel, "Enter");
 
-            if (UnityEngine.Object.FindObjectOfType<GameChatManager>() == null)
-            {
-                // An online game's screen sets up its chat (the chat's own screens are wired with the chat).
-                Add<GameChatManager>(UnityEngine.Object.FindObjectOfType<MainGameScreenManager>().gameObject, "Chat");
-            }
             var replay = UnityEngine.Object.FindObjectOfType<ReplayManager>();
             ((Button)Get(replay, "PauseButton")).onClick.AddListener(replay.Pause);
             ((Button)Get(replay, "PlayButton")).onClick.AddListener(replay.Play);
