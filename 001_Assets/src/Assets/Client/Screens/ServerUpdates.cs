@@ -16,7 +16,7 @@ using UnityEngine;
 /// What reaches the signed-in client from the server, which pushes nothing here, so the client looks every PollSeconds:
 /// a chat line of another account in the game on screen goes to its chat panel (with the new-message marker while the
 /// panel is closed); a chat line in another game, this account's turn in another game, an invitation, a friend request
-/// and a friendship accepted each queue a notification, whose click opens the game or the online games.
+/// and the acceptance of this account's friend request each queue a notification, whose click opens the game or the online games.
 /// </summary>
 public class ServerUpdates : zfMonoBehaviourSingleton<ServerUpdates>
 {
@@ -24,7 +24,8 @@ public class ServerUpdates : zfMonoBehaviourSingleton<ServerUpdates>
 
     private readonly HashSet<string> seen = new HashSet<string>();
     private readonly Dictionary<Guid, int> chatLines = new Dictionary<Guid, int>();
-    private HashSet<Guid> friends;
+    /// <summary>Friends and requests to this account at the last look (a friendship new since then was accepted by the other).</summary>
+    private HashSet<Guid> known;
     private float nextPoll;
 
     protected void Update()
@@ -80,12 +81,11 @@ public class ServerUpdates : zfMonoBehaviourSingleton<ServerUpdates>
             {
                 Notify(string.Format(ScriptLocalization.Get("Notification friend request"), request.DisplayName), null);
             }
-            var mutual = signal.Friends.Where(f => f.AcceptedOther && f.AcceptedSelf).ToList();
-            foreach (FriendInfo friend in mutual.Where(f => friends != null && !friends.Contains(f.garvoVoAccountID)))
+            foreach (FriendInfo friend in signal.Friends.Where(f => f.AcceptedOther && f.AcceptedSelf && known != null && !known.Contains(f.garvoVoAccountID)))
             {
                 Notify(string.Format(ScriptLocalization.Get("Notification friend"), friend.DisplayName), null);
             }
-            friends = new HashSet<Guid>(mutual.Select(f => f.garvoVoAccountID));
+            known = new HashSet<Guid>(signal.Friends.Where(f => f.AcceptedOther).Select(f => f.garvoVoAccountID));
         });
     }
 
