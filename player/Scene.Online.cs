@@ -15,8 +15,8 @@ namespace Player
         /// <summary>
         /// Online games (GAME_SERVER_DIR): the main menu's Online button moves in the online panel, which signs in and shows
         /// the account's name; from it a custom game (the new-game screen with you, your friends and the AI tile),
-        /// matchmaking (Search), my games (a row per game: opens it) with the invitations (Accept/Reject), the kept
-        /// replays (a row each: plays it). The game screen's replay controls and the menus' ways into the running games.
+        /// matchmaking (Search), my games (the running games, the account's online games among them, with the invitations:
+        /// Accept/Reject), the kept replays (a row each: plays it). The game screen's replay controls and next-game button.
         /// </summary>
         private static void Online(GameObject menu, zfUGUITweener mainMenu, zfTransitionQueueManager transitions)
         {
@@ -31,8 +31,9 @@ namespace Player
             zfUGUITweener panel = Panel(menu, "Online", false);
             Text account = Text(panel.gameObject, "Account", "");
             var newGame = UnityEngine.Object.FindObjectOfType<RENRATRONewGameManager>();
-            GameObject copy = Add<MenuPlayer>(Child(menu, "OnlinePrefabs"), "AI").gameObject;
-            copy.transform.parent.gameObject.SetActive(false);
+            GameObject prefabs = Child(menu, "OnlinePrefabs");
+            prefabs.SetActive(false);
+            GameObject copy = Add<MenuPlayer>(prefabs, "AI").gameObject;
             copy.AddComponent<Button>();
             copy.AddComponent<PlayerCopyDragHandler>();
             newGame.MenuPlayerCopyDragPrefab = copy;
@@ -44,23 +45,19 @@ namespace Player
             // The RENRATRO screen is internal to the client's assembly.
             var matchmaking = (MatchmakingSelectManager)Child(panel.gameObject, "Matchmaking").AddComponent(typeof(MatchmakingSelectManager).Assembly.GetType("Assets.Scripts.RENRATROSpecific.RENRATROMatchmakingSelectManager"));
             Button(matchmaking.gameObject, "Search", matchmaking.SearchClicked, "Search");
-            GameObject games = Child(panel.gameObject, "Games"), invitations = Child(panel.gameObject, "Invitations"), replays = Child(panel.gameObject, "Replays");
-            GameObject invite = Add<GameInviteNotification>(Child(menu, "OnlinePrefabs"), "Invitation").gameObject;
+            GameObject invitations = Child(GameObject.Find("Canvas/Menu/Running"), "Invitations"), replays = Child(panel.gameObject, "Replays");
+            GameObject invite = Add<GameInviteNotification>(prefabs, "Invitation").gameObject;
             var row = invite.GetComponent<GameInviteNotification>();
             row.AcceptButton.onClick.AddListener(row.Accept);
             row.RejectButton.onClick.AddListener(row.Reject);
+            Text(row.AcceptButton.gameObject, "Label", "Accept");
+            Text(row.RejectButton.gameObject, "Label", "Reject");
             play.Filled += () =>
             {
-                Clear(games);
                 Clear(invitations);
-                Guid me = garvoVoIdentityManager.Instance.garvoVoId;
-                var online = GameHolder.Instance.Games.Values.Where(g => !g.IsLocal).OrderByDescending(g => g.Data.CurrentPlayer == me).ToList();
-                foreach (var (data, i) in online.Select((g, i) => (g, i)))
+                foreach (Game game in GameHolder.Instance.Games.Values.Where(g => !g.IsLocal).Select(g => g.Data))
                 {
-                    Game game = data.Data;
-                    string state = game.MetaGameInfos.GameEnded ? "ended" : ReloadMessageManager.DecidingPlayer(game) == me ? "your turn" : "waiting";
-                    Button(games, "Game" + i, () => MessageManager.Instance.DisplayReloadGameV2(game, false),
-                        string.Join(" vs ", game.PlayerGuidsSorted.Select(id => game.Players[id].Name)) + " - " + state);
+                    RunningGamesManager._.Add(game, () => MessageManager.Instance.DisplayReloadGameV2(game, false));
                 }
                 Net.Net.Social.RequestNotificationsThreadForUser(new StringSignal("renratro")).Done(thread =>
                 {
@@ -69,12 +66,12 @@ namespace Player
                     {
                         GameObject shown = UnityEngine.Object.Instantiate(invite);
                         shown.transform.SetParent(invitations.transform);
-                        shown.name = "Invitation" + i;
+                        shown.name = shown.transform.name = "Invitation" + i;
                         shown.GetComponent<GameInviteNotification>().Init(message, true);
                     }
                 });
             };
-            Button(panel.gameObject, "MyGames", () => play.MyGamesAPICall(Guid.Empty), "My games");
+            Button(panel.gameObject, "MyGames", () => MenuScreenManager.Instance.RunningClicked(), "My games");
             Button(panel.gameObject, "ReplayList", () => MessageManager.GameHub.Replays(new EmptySignal()).Done(list =>
             {
                 Clear(replays);
@@ -93,7 +90,6 @@ namespace Player
                 {
                     account.text = LocalAccount.DisplayName;
                     matchmaking.Init(false);
-                    play.MyGamesAPICall(Guid.Empty);
                 });
             }, "Online games");
             Transition(transitions, "EnterOnline", mainMenu, "Exit");
@@ -102,13 +98,17 @@ namespace Player
             Transition(transitions, "ExitOnline", mainMenu, "Enter");
             Transition(transitions, "EnterNewGame", panel, "Exit");
             Transition(transitions, "PlayStart", panel, "Exit");
-            Transition(transitions, "MenuRunning", mainMenu, "Exit");
-            Transition(transitions, "MenuRunning", panel, "Enter");
+            Transition(transitions, "MenuRunning", panel, "Exit");
 
+            var next = UnityEngine.Object.FindObjectOfType<GoToNextGameManager>();
+            next.GetComponent<Button>().onClick.AddListener(next.Clicked);
             var replay = UnityEngine.Object.FindObjectOfType<ReplayManager>();
-            ((Button)Get(replay, "PauseButton")).onClick.AddListener(replay.Pause);
-            ((Button)Get(replay, "PlayButton")).onClick.AddListener(replay.Play);
-            ((Button)Get(replay, "StepButton")).onClick.AddListener(replay.Step);
+            foreach (var (field, clicked) in new (string, Action)[] { ("PauseButton", replay.Pause), ("PlayButton", replay.Play), ("StepButton", replay.Step) })
+            {
+                var button = (Button)Get(replay, field);
+                button.onClick.AddListener(clicked);
+                Text(button.gameObject, "Label", field.Replace("Button", ""));
+            }
         }
 
         private static void Clear(GameObject list)

@@ -40,10 +40,7 @@ namespace Tests.Player
         public void Dispose()
         {
             Screens.ToMenu();
-            // The options other tests may have left: Map1 without Fire & Ice, seats in the order chosen.
-            UnityEngine.PlayerPrefs.SetString("Map", "Map1");
-            UnityEngine.PlayerPrefs.SetInt("FireIce", 0);
-            UnityEngine.PlayerPrefs.SetInt("Shuffle", 0);
+            Directory.Delete(ServerStore.Folder, true);
             Environment.SetEnvironmentVariable("GAME_SERVER_DIR", null);
         }
 
@@ -59,7 +56,9 @@ namespace Tests.Player
         private static Guid CustomGame()
         {
             Screens.Host.Start();
-            Screens.Steps("click Canvas/Intro/ProductLogo/Continue", Menu + "MainMenu/Online", Menu + "Online/CustomGame", Menu + "NewGame/PlayerContainer/Player(Clone)", Menu + "NewGame/StartButton");
+            Screens.Steps("click Canvas/Intro/ProductLogo/Continue");
+            Screens.Host.Run(() => zfTransitionQueueManager._.Play("MenuStart"));
+            Screens.Steps(Menu + "MainMenu/Online", Menu + "Online/CustomGame", Menu + "NewGame/PlayerContainer/Player(Clone)", Menu + "NewGame/StartButton");
             return GameHolder.Instance.CurrentGameGuid;
         }
 
@@ -101,7 +100,7 @@ namespace Tests.Player
                 Assert.Empty(Social.Account(bob).Notifications.ChatMessages);
                 Assert.Empty(Answer(MessageManager.GameHub.MyGamesAsTurnSteps(new EmptySignal())).Games);
             });
-            Screens.Steps(Menu + "MainMenu/Online");
+            Screens.Steps(Menu + "MainMenu/Online", Menu + "Online/MyGames");
             Assert.False(GameHolder.Instance.Games.ContainsKey(id));
             Assert.Empty(Answer(MessageManager.GameHub.MyGamesAsTurnSteps(new EmptySignal())).Games);
         }

@@ -769,6 +769,8 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 			return;
 		}
 		zfTransitionQueueManager._.Play("ExitAllPlayerScreens");
+		YesNoActionPanelManager._.Hide();
+		ExchangesManager._.Hide();
 		zfTransitionQueueManager._.Play("ToLoadingScreen", () => {      
 			MessageManager._.QueuedServerMessages.Clear();
 			MessageManager._.ClearQueues();
@@ -885,6 +887,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 		}
 		SaveReplayToggle.gameObject.SetActive(!game.IsLocal);
 		endButton.onClick.RemoveAllListeners();
+		endButton.onClick.AddListener(ExitGameClicked);
 		endButton.onClick.AddListener(() => {
 			if (game.Data.MetaGameInfos.GameType == GameType.OnlineGame
 				|| game.Data.MetaGameInfos.GameType == GameType.OnlineBet) {
@@ -893,7 +896,6 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 			}
 			MainGameScreenManager.Instance.ToMainMenuClicked();
 		});
-		endButton.onClick.AddListener(ExitGameClicked);
 		RateMeButton.gameObject.SetActive(PlayerPrefs.GetInt("ShowRate", 1) != 3);
 	}
 
