@@ -33,10 +33,14 @@ namespace Player
             var newGame = UnityEngine.Object.FindObjectOfType<RENRATRONewGameManager>();
             GameObject prefabs = Child(menu, "OnlinePrefabs");
             prefabs.SetActive(false);
-            GameObject copy = Add<MenuPlayer>(prefabs, "AI").gameObject;
-            copy.AddComponent<Button>();
-            copy.AddComponent<PlayerCopyDragHandler>();
-            newGame.MenuPlayerCopyDragPrefab = copy;
+            if (newGame.MenuPlayerCopyDragPrefab.GetComponent<MenuPlayer>() == null)
+            {
+                // The custom game's AI tile, unless the AI seats brought it.
+                GameObject copy = Add<MenuPlayer>(prefabs, "AI").gameObject;
+                copy.AddComponent<Button>();
+                copy.AddComponent<PlayerCopyDragHandler>();
+                newGame.MenuPlayerCopyDragPrefab = copy;
+            }
             Button(panel.gameObject, "CustomGame", () =>
             {
                 transitions.Play("EnterNewGame");
