@@ -50,10 +50,10 @@ public class ServerUpdates : zfMonoBehaviourSingleton<ServerUpdates>
                 }
                 MessageManager.GameHub.RequestChatThreadForGame(new GuidSignal(id)).Done(signal =>
                 {
-                    int known;
-                    bool first = !chatLines.TryGetValue(id, out known);
+                    int shown;
+                    bool first = !chatLines.TryGetValue(id, out shown);
                     chatLines[id] = signal.ChatThread.ChatMessages.Count;
-                    foreach (ChatThreadMessage line in signal.ChatThread.ChatMessages.Skip(first ? int.MaxValue : known).Where(l => l.Sender != me))
+                    foreach (ChatThreadMessage line in signal.ChatThread.ChatMessages.Skip(first ? int.MaxValue : shown).Where(l => l.Sender != me))
                     {
                         string name = record.AdditionalGameData.SortedPlayerNamePairs.First(p => p.Id == line.Sender).Name;
                         if (onScreen)
