@@ -22,7 +22,7 @@ namespace Player
         {
             UnityEngine.Object.FindObjectOfType<ParameterHolder>().Prefix = "renratro";
             var managers = GameObject.Find("Managers");
-            foreach (Type service in new[] { typeof(garvoVoIdentityManager), typeof(LPManager), typeof(ProfileRepo), typeof(ServerTimeHolder), typeof(ProfileManagerBase) })
+            foreach (Type service in new[] { typeof(garvoVoIdentityManager), typeof(LPManager), typeof(ProfileRepo), typeof(ServerTimeHolder) })
             {
                 Child(managers, service.Name).AddComponent(service);
             }
@@ -96,11 +96,6 @@ namespace Player
             Transition(transitions, "PlayStart", panel, "Exit");
             Transition(transitions, "MenuRunning", panel, "Exit");
 
-            if (UnityEngine.Object.FindObjectOfType<GameChatManager>() == null)
-            {
-                // An online game's screen sets up its chat (the chat's own screens are wired with the chat).
-                Add<GameChatManager>(UnityEngine.Object.FindObjectOfType<MainGameScreenManager>().gameObject, "Chat");
-            }
             var next = UnityEngine.Object.FindObjectOfType<GoToNextGameManager>();
             next.GetComponent<Button>().onClick.AddListener(next.Clicked);
             var replay = UnityEngine.Object.FindObjectOfType<ReplayManager>();

@@ -28,10 +28,10 @@ namespace Player
             var sound = Add<SoundManager>(managers, "Sound");
             var sources = new List<AudioSource>();
             // The factions' themes under the names the code asks for (the faction's enum name + "_Full").
-            foreach (string name in new[] { "Theme", "Credits", "Game0", "Game1", "Click" }.Concat(Enumerable.Range(0, (int)FactionType.None).Select(i => (FactionType)i + "_Full")))
+            foreach (string name in new[] { "Theme", "Credits", "Game0", "Game1", "Click", "Error" }.Concat(Enumerable.Range(0, (int)FactionType.None).Select(i => (FactionType)i + "_Full")))
             {
                 AudioSource source = Child(sound.gameObject, name).AddComponent<AudioSource>();
-                source.loop = name != "Click";
+                source.loop = name != "Click" && name != "Error";
                 sources.Add(source);
             }
             SetField(sound, "sources", sources.ToArray());
@@ -56,6 +56,7 @@ namespace Player
             Tutorial(mainMenu, transitions);
             GameMenu(menu.gameObject, mainMenu, transitions);
             Online(menu.gameObject, mainMenu, transitions);
+            Social(canvas, menu.gameObject, mainMenu, transitions);
             zfUGUITweener sideBars = Panel(canvas, "SideBars", true);
             Transition(transitions, "MenuStart", mainMenu, "Enter");
             Transition(transitions, "ExitSideBars", sideBars, "Exit");

@@ -1,7 +1,7 @@
 // Stand-in for the game server's game hub (namespace Net.Net): what a client asks the server about its online games.
 // No network: games (creation data, seats, turn steps) are the server's records (ServerStore, kind "games"), kept for
-// the signed-in account; the server never plays a game, clients rebuild it from its turn steps. Chat lines stay in
-// this process.
+// the signed-in account; the server never plays a game, clients rebuild it from its turn steps. A game's chat
+// lines are a record too (kind "chats").
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,28 +20,23 @@ namespace Net.Net
 {
     public class GameHub
     {
-        public const string Games = "games", Waiting = "matchmaking", Matches = "matches";
-
-        private readonly Dictionary<Guid, ChatThread> chats = new Dictionary<Guid, ChatThread>();
+        public const string Games = "games", Waiting = "matchmaking", Matches = "matches", Chats = "chats";
 
         /// <summary>The game's chat lines so far.</summary>
         public Promise<ChatThreadSignal> RequestChatThreadForGame(GuidSignal game)
         {
-            lock (chats)
-            {
-                ChatThread thread = Thread(game.Id);
-                var copy = new ChatThread { Id = thread.Id, ChatMessages = new List<ChatThreadMessage>(thread.ChatMessages) };
-                return Social.Answer(new ChatThreadSignal { ChatThread = copy });
-            }
+            return Social.Answer(new ChatThreadSignal { ChatThread = ServerStore.Read<ChatThread>(Chats, game.Id) ?? new ChatThread { Id = game.Id.ToString() } });
         }
 
-        /// <summary>A chat line written in a game.</summary>
+        /// <summary>A chat line written in a game, kept in the game's thread.</summary>
         public Promise<BoolSignal> ChatInGame(ChatInGameSignal signal)
         {
-            lock (chats)
+            signal.ChatThreadMessage.TimeUTC = DateTime.UtcNow;
+            ServerStore.Change<ChatThread>(Chats, signal.GameId, thread =>
             {
-                Thread(signal.GameId).ChatMessages.Add(signal.ChatThreadMessage);
-            }
+                thread.Id = signal.GameId.ToString();
+                thread.ChatMessages.Add(signal.ChatThreadMessage);
+            });
             return Social.Answer(new BoolSignal(true));
         }
 
@@ -143,6 +138,7 @@ namespace Net.Net
             });
             if (signal.GameEnded)
             {
+                Ratings.GameEnded(game, signal.Ranks);
                 foreach (Guid player in Humans(game))
                 {
                     ServerStore.Change<ServerAccount>(Social.Accounts, player, a => Social.AddOnce(a.Replays, signal.GameId));
@@ -198,23 +194,10 @@ namespace Net.Net
             return game.AdditionalGameData.SortedPlayerNamePairs.Select(p => p.Id).Where(id => !game.AiPlayers.Contains(id));
         }
 
-        /// <summary>An account's statistics: the server keeps them, and there is no server, so the request fails.</summary>
+        /// <summary>An account's statistics, from the ended games the server keeps.</summary>
         public Promise<StatisticsReplySignal> Statistics(GuidSignal account)
         {
-            var reply = new Deferred<StatisticsReplySignal>();
-            reply.Reject(new Exception("No server: the statistics of " + account.Id + " are kept online."));
-            return reply.Promise();
-        }
-
-        private ChatThread Thread(Guid gameId)
-        {
-            ChatThread thread;
-            if (!chats.TryGetValue(gameId, out thread))
-            {
-                thread = new ChatThread { Id = gameId.ToString() };
-                chats[gameId] = thread;
-            }
-            return thread;
+            return Ratings.Statistics(account.Id);
         }
     }
 }
