@@ -52,6 +52,15 @@ namespace Tests.Logic
         }
 
         [Fact]
+        public void SendingAPriestPaidWithPowerIsAnOption()
+        {
+            Start();
+            int seat = Array.IndexOf(ids, game.CurrentPlayer);
+            (Res(seat)[(int)RessourceType.Priest], Res(seat)[(int)RessourceType.ManaRed]) = (0, 5);
+            Assert.Contains(ai.Options(game, aimm.Asked), o => o.Kind == RENRATROAlphaAI.Kind.PlacePriest && aimm.Apply(o));
+        }
+
+        [Fact]
         public void APlayoutMakesOnlyMovesTheLogicAccepts()
         {
             Start();

@@ -413,7 +413,7 @@ namespace garvoVo.Logic.RENRATRO.AI
             {
                 add(Kind.Upgrade, (int)upgrade.ToBuilding, -1, upgrade);
             }
-            if (player.Ressources[(int)RessourceType.Priest] > 0)
+            if (PreconditionController.CheckRessourceAndPowerCosts(game, player, GameLogicController.OnePriest, false))
             {
                 add(Kind.PlacePriest, -1, -1, new RENRATROActionBase { Type = ActionType.PlacePriestForCult });
                 add(Kind.SpendPriest, -1, -1, new RENRATROActionBase { Type = ActionType.SpendPriestForCult });

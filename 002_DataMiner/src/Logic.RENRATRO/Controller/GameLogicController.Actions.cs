@@ -23,7 +23,7 @@ namespace garvoVo.Logic.RENRATRO.Controller
             FactionType.Witches, FactionType.Auren, FactionType.Engineers, FactionType.Swarmlings, FactionType.ChaosMagicians, FactionType.Giants, FactionType.Nomads
         };
 
-        private static readonly Dictionary<RessourceType, int> OnePriest = new Dictionary<RessourceType, int> { { RessourceType.Priest, 1 } };
+        internal static readonly Dictionary<RessourceType, int> OnePriest = new Dictionary<RessourceType, int> { { RessourceType.Priest, 1 } };
 
         // The exchanges in the client's order (Exchange0..7): 0 burns power (2 tokens out of bowl II, 1 of them into bowl
         // III); 6 and 7, the Alchemists', trade coins and VP.
