@@ -908,7 +908,9 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 		Game game = GameHolder._.GetCurrentGameData().Data;
 		if (game.MetaGameInfos.GameType == GameType.LocalGame) {
 			string path = Application.persistentDataPath + "/games/";
-			File.Delete(path + game.Id + ".gam");
+			if (File.Exists(path + game.Id + ".gam")) {
+				File.Delete(path + game.Id + ".gam");
+			}
 			path = Application.persistentDataPath + "/notes/";
 			if (File.Exists(path + game.Id + ".note")) {
 				File.Delete(path + game.Id + ".note");
