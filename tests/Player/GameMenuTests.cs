@@ -52,6 +52,9 @@ namespace Tests.Player
             Assert.True(Screens.Game.MetaGameInfos.GameEnded);
             Assert.Equal(bob, Screens.Game.MetaGameInfos.WinnerId);
             Assert.Contains("Scores/TitleText: " + Screens.Line("Game Over Surrender", "Ann"), report);
+            string file = UnityEngine.Application.persistentDataPath + "/games/" + Screens.Game.Id + ".gam";
+            Screens.Steps(S + "EndGameControls/endButton");
+            Assert.False(System.IO.File.Exists(file));
         }
     }
 }

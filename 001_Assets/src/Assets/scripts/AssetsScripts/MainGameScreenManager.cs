@@ -911,6 +911,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 			if (File.Exists(path + game.Id + ".gam")) {
 				File.Delete(path + game.Id + ".gam");
 			}
+			LastStadium = null;
 			path = Application.persistentDataPath + "/notes/";
 			if (File.Exists(path + game.Id + ".note")) {
 				File.Delete(path + game.Id + ".note");
