@@ -55,11 +55,26 @@ namespace Tests.Player
         /// <summary>Ann creates a custom game with Bob through the menu; returns its id.</summary>
         private static Guid CustomGame()
         {
+            Start();
+            return AnotherCustomGame();
+        }
+
+        private static void Start()
+        {
             Screens.Host.Start();
             Screens.Steps("click Canvas/Intro/ProductLogo/Continue");
             Screens.Host.Run(() => zfTransitionQueueManager._.Play("MenuStart"));
+        }
+
+        private static Guid AnotherCustomGame()
+        {
             Screens.Steps(Menu + "MainMenu/Online", Menu + "Online/CustomGame", Menu + "NewGame/PlayerContainer/Player(Clone)", Menu + "NewGame/StartButton");
             return GameHolder.Instance.CurrentGameGuid;
+        }
+
+        private void Giants(Guid id)
+        {
+            As(bob, () => MessageManager.GameHub.SendTurnStep(new TurnStepSignal { GameId = id, TurnStep = new TurnStep { Actions = { new RequestCompleteChooseFactionSignal { FactionType = FactionType.Giants } } } }));
         }
 
         private static T Answer<T>(Promises.Promise<T> promise)
@@ -78,7 +93,7 @@ namespace Tests.Player
             Screens.Steps(Screens.S + "Players/factionSelection/Witches", Screens.S + "RaceView/AcceptButton");
             Assert.Single(MessageManager.GameHub.Record(id).TurnSteps);
             // Bob's turn, sent from his device: Ann's client fetches it and shows the game at its new state.
-            As(bob, () => MessageManager.GameHub.SendTurnStep(new TurnStepSignal { GameId = id, TurnStep = new TurnStep { Actions = { new RequestCompleteChooseFactionSignal { FactionType = FactionType.Giants } } } }));
+            Giants(id);
             Screens.Steps("wait 3");
             Assert.Equal(FactionType.Giants, Screens.Game.Players[bob].Faction);
             Screens.Steps("click Game/Map/Field31", Screens.S + "ConfirmView/Confirm", Screens.End);
@@ -103,6 +118,17 @@ namespace Tests.Player
             Screens.Steps(Menu + "MainMenu/Online", Menu + "Online/MyGames");
             Assert.False(GameHolder.Instance.Games.ContainsKey(id));
             Assert.Empty(Answer(MessageManager.GameHub.MyGamesAsTurnSteps(new EmptySignal())).Games);
+        }
+
+        [Fact]
+        public void AnotherAccountsTurnInAGameNotOnScreenLeadsTheNextGameButtonToIt()
+        {
+            Guid first = CustomGame();
+            Screens.Steps(Screens.S + "Players/factionSelection/Witches", Screens.S + "RaceView/AcceptButton", Screens.S + "MenuButton", Screens.S + "Menu/ToMainMenu");
+            AnotherCustomGame();
+            Giants(first);
+            Screens.Steps("wait 3", Screens.S + "GoToNextGame");
+            Assert.Equal(first, GameHolder.Instance.CurrentGameGuid);
         }
     }
 }

@@ -17,6 +17,7 @@ using UnityEngine;
 /// a chat line of another account in the game on screen goes to its chat panel (with the new-message marker while the
 /// panel is closed); a chat line in another game, this account's turn in another game, an invitation, a friend request
 /// and the acceptance of this account's friend request each queue a notification, whose click opens the game or the online games.
+/// A game in which this account's turn came is brought up to date here (UpdateGame), which refits the next-game button.
 /// </summary>
 public class ServerUpdates : zfMonoBehaviourSingleton<ServerUpdates>
 {
@@ -47,6 +48,10 @@ public class ServerUpdates : zfMonoBehaviourSingleton<ServerUpdates>
                     && ReloadMessageManager.DecidingPlayer(RENRATROGameHub.Rebuild(record)) == me)
                 {
                     Notify(string.Format(ScriptLocalization.Get("Notification turn"), others), () => Open(id));
+                    if (GameHolder._.Games.ContainsKey(id))
+                    {
+                        OnlinePlayManagerBase<Game, Player, Statistics>.Instance.UpdateGame(id);
+                    }
                 }
                 MessageManager.GameHub.RequestChatThreadForGame(new GuidSignal(id)).Done(signal =>
                 {
