@@ -1,11 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.RENRATROHubs;
+using Assets.Scripts.RENRATROScreens;
 using garvoVo.BaseLogic.BaseModel;
 using garvoVo.BaseLogic.garvoVoMessaging.Signals;
 using garvoVo.BaseLogic.garvoVoMessaging.Signals.Matchmaking;
 using garvoVo.BaseLogic.garvoVoMessaging.Signals.Social;
+using garvoVo.BaseLogic.MatchMaking;
 using garvoVo.BaseLogic.Profile;
 using garvoVo.Logic.RENRATRO.Messages.Signals;
 using garvoVo.Logic.RENRATRO.Model;
@@ -129,6 +132,21 @@ namespace Tests.Player
             Giants(first);
             Screens.Steps("wait 3", Screens.S + "GoToNextGame");
             Assert.Equal(first, GameHolder.Instance.CurrentGameGuid);
+        }
+
+        [Fact]
+        public void AnEndedMatchmakingGameLeftIsArchived()
+        {
+            RENRATROAdditionalGameData data = NewGameManager.Options(new List<PlayerIdNamePic> { new PlayerIdNamePic { Id = bob, Name = "Bob" } }, GameType.Casual);
+            data.MapDescriptor = null;
+            As(bob, () => MessageManager.GameHub.MatchMake(new CreateCustomGameSignal { AdditionalGameData = data, Settings = string.Join(",", data.MapName, data.FireAndIceExpansion, data.KeepPassOrder, data.UseMapScores) }));
+            Start();
+            Screens.Steps(Menu + "MainMenu/Online", Menu + "Online/Matchmaking/Search");
+            Guid id = GameHolder.Instance.CurrentGameGuid;
+            Screens.Game.MetaGameInfos.GameEnded = true;
+            Screens.Host.Run(() => MainGameScreenManager._.DisplayEndGame());
+            Screens.Steps(Screens.S + "EndGameControls/endButton");
+            Assert.Contains(id, Social.Account(ann).Archived);
         }
     }
 }

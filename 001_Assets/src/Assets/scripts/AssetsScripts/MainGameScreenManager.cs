@@ -890,6 +890,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 		endButton.onClick.AddListener(ExitGameClicked);
 		endButton.onClick.AddListener(() => {
 			if (game.Data.MetaGameInfos.GameType == GameType.OnlineGame
+				|| game.Data.MetaGameInfos.GameType == GameType.Casual
 				|| game.Data.MetaGameInfos.GameType == GameType.OnlineBet) {
 				MessageManager.GameHub.ArchiveGame(new GuidSignal(game.Data.Id));
 				GameHolder.Instance.Games.Remove(game.Data.Id);
