@@ -148,5 +148,19 @@ namespace Tests.Player
             Screens.Steps(Screens.S + "EndGameControls/endButton");
             Assert.Contains(id, Social.Account(ann).Archived);
         }
+
+        [Fact]
+        public void AFriendRequestAfterARejectedOneIsNotifiedAgain()
+        {
+            Start();
+            Action ask = () => As(bob, () => Social.PublishFriendRequest(new FriendInfoSignal(new FriendInfo { garvoVoAccountID = ann })));
+            As(bob, () => Social.RemoveFriend(new GuidSignal(ann)));
+            ask();
+            Screens.Steps("wait 5");
+            Social.AnswerFriendRequest(new AnswerFriendRequestSignal(false, false, bob));
+            Screens.Steps("wait 5");
+            ask();
+            Assert.Contains("Bob asks", Screens.Steps("wait 3"));
+        }
     }
 }

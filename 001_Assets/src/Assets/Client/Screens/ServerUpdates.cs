@@ -25,7 +25,7 @@ public class ServerUpdates : zfMonoBehaviourSingleton<ServerUpdates>
 
     private readonly HashSet<string> seen = new HashSet<string>();
     private readonly Dictionary<Guid, int> chatLines = new Dictionary<Guid, int>();
-    /// <summary>Friends and requests to this account at the last look (a friendship new since then was accepted by the other).</summary>
+    /// <summary>Friends and requests to this account at the last look (a request or friendship new since then is notified).</summary>
     private HashSet<Guid> known;
     private float nextPoll;
 
@@ -82,7 +82,7 @@ public class ServerUpdates : zfMonoBehaviourSingleton<ServerUpdates>
         });
         Social.Friends(new GuidSignal(me)).Done(signal =>
         {
-            foreach (FriendInfo request in signal.Friends.Where(f => f.AcceptedOther && !f.AcceptedSelf && seen.Add("request" + f.garvoVoAccountID)))
+            foreach (FriendInfo request in signal.Friends.Where(f => f.AcceptedOther && !f.AcceptedSelf && (known == null || !known.Contains(f.garvoVoAccountID))))
             {
                 Notify(string.Format(ScriptLocalization.Get("Notification friend request"), request.DisplayName), null);
             }
