@@ -16,7 +16,7 @@ namespace garvoVo.Logic.RENRATRO.AI
     /// The search AI: a Monte-Carlo tree search with UCT and RAVE. The options of a decision come from the logic's own
     /// rules and model (PreconditionController, MapController, the players' actions and fields); each iteration applies
     /// the tree's options to a copy of the game through GameLogicController (RENRATROAlphaAIMessageManager records the
-    /// decision asked next), then random options up to the end of the round or Depth decisions; the leaf is valued by
+    /// decision asked next), then random options to the end of the next round (so a building's income counts) or Depth decisions; the leaf is valued by
     /// each seat's VP as the final scoring counts them. RAVE keeps each seat's all-moves-as-first values under
     /// MasterAction's index, across the decisions of a game (halved at each new search). GameState names the decision.
     /// </summary>
@@ -109,7 +109,7 @@ namespace garvoVo.Logic.RENRATRO.AI
         private const double RaveBias = 0.01;
 
         /// <summary>Random decisions a playout makes at most (it also ends with the round).</summary>
-        public int Depth = 30;
+        public int Depth = 60;
         /// <summary>The longest a decision may take.</summary>
         public TimeSpan TimeLimit = TimeSpan.FromSeconds(2.5);
 
@@ -225,11 +225,11 @@ namespace garvoVo.Logic.RENRATRO.AI
             return seats.IndexOf(decision.PlayerId);
         }
 
-        /// <summary>Random options (rarely an exchange, mostly building on the field just transformed) until the round ends or Depth decisions.</summary>
+        /// <summary>Random options (rarely an exchange, mostly building on the field just transformed) to the end of the next round or Depth decisions.</summary>
         private void Playout(Game game, RENRATROAlphaAIMessageManager mm, List<(int Seat, int Master)> moves)
         {
             int round = game.RoundIndex;
-            for (int d = 0; d < Depth && !mm.Finished && mm.Asked != null && game.RoundIndex == round; d++)
+            for (int d = 0; d < Depth && !mm.Finished && mm.Asked != null && game.RoundIndex <= round + 1; d++)
             {
                 Decision decision = mm.Asked;
                 List<Option> options = Options(game, decision);
