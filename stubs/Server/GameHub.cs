@@ -14,6 +14,7 @@ using garvoVo.BaseLogic.garvoVoMessaging.Signals;
 using garvoVo.BaseLogic.garvoVoMessaging.Signals.Chat;
 using garvoVo.BaseLogic.garvoVoMessaging.Signals.Statistics;
 using garvoVo.BaseLogic.Profile;
+using garvoVo.Logic.Base.garvoVoMessaging;
 using Promises;
 
 namespace Net.Net
@@ -134,6 +135,7 @@ namespace Net.Net
             {
                 g.TurnSteps.Add(signal.TurnStep);
                 g.AdditionalGameData.NextTurnDueTime = signal.NextTurnDueTime;
+                g.NextPlayer = signal.NextPlayer;
                 g.GameEnded = signal.GameEnded;
             });
             if (signal.GameEnded)
@@ -147,16 +149,19 @@ namespace Net.Net
             return Social.Answer(new BoolSignal(true));
         }
 
-        /// <summary>The account's games it is in: running ones, ended ones it has not archived.</summary>
+        /// <summary>
+        /// The account's games it is in: running ones (apart: those where an AI took over its seat), ended ones it has
+        /// not archived. A running game whose turn is overdue first gets its take-over step.
+        /// </summary>
         public Promise<MyGamesAsTurnStepsReply> MyGamesAsTurnSteps(EmptySignal signal)
         {
             ServerAccount me = Social.Account(ServerStore.SignedIn);
             var reply = new MyGamesAsTurnStepsReply { ServerTime = DateTime.UtcNow, UserId = me.Id };
-            foreach (TurnStepAdditionalDataTuple game in ServerStore.All<TurnStepAdditionalDataTuple>(Games).Where(g => g.Accepted.Contains(me.Id)))
+            foreach (TurnStepAdditionalDataTuple game in ServerStore.All<TurnStepAdditionalDataTuple>(Games).Where(g => g.Accepted.Contains(me.Id)).Select(TakeOverOverdueTurn))
             {
                 if (!game.GameEnded)
                 {
-                    reply.Games.Add(game);
+                    (TakenOver(game).Contains(me.Id) ? reply.GamesWithPlayerIsAi : reply.Games).Add(game);
                 }
                 else if (!me.Archived.Contains(game.AdditionalGameData.GameId))
                 {
@@ -187,6 +192,32 @@ namespace Net.Net
         public TurnStepAdditionalDataTuple Record(Guid gameId)
         {
             return ServerStore.Read<TurnStepAdditionalDataTuple>(Games, gameId);
+        }
+
+        /// <summary>
+        /// A running game past its turn's due time: an AI plays the player to move from here on (a take-over step, unless
+        /// an AI plays that seat already); the game has no due time until its next turn sets one.
+        /// </summary>
+        private static TurnStepAdditionalDataTuple TakeOverOverdueTurn(TurnStepAdditionalDataTuple game)
+        {
+            long due = game.AdditionalGameData.NextTurnDueTime;
+            if (game.GameEnded || due <= 0 || due > DateTime.UtcNow.Ticks)
+            {
+                return game;
+            }
+            return ServerStore.Change<TurnStepAdditionalDataTuple>(Games, game.AdditionalGameData.GameId, g =>
+            {
+                if (Humans(g).Contains(g.NextPlayer) && !TakenOver(g).Contains(g.NextPlayer))
+                {
+                    g.TurnSteps.Add(new TurnStep { Actions = { new NotifyAiTakeOverMessage { GameId = g.AdditionalGameData.GameId, GamePrefix = "renratro", PlayerId = g.NextPlayer } } });
+                }
+                g.AdditionalGameData.NextTurnDueTime = 0;
+            });
+        }
+
+        private static IEnumerable<Guid> TakenOver(TurnStepAdditionalDataTuple game)
+        {
+            return game.TurnSteps.SelectMany(step => step.Actions).OfType<NotifyAiTakeOverMessage>().Select(m => m.PlayerId);
         }
 
         private static IEnumerable<Guid> Humans(TurnStepAdditionalDataTuple game)

@@ -10,6 +10,8 @@ using garvoVo.BaseLogic.garvoVoMessaging.Signals.Matchmaking;
 using garvoVo.BaseLogic.garvoVoMessaging.Signals.Social;
 using garvoVo.BaseLogic.MatchMaking;
 using garvoVo.BaseLogic.Profile;
+using garvoVo.BaseLogic.TurnSteps;
+using garvoVo.Logic.Base.garvoVoMessaging;
 using garvoVo.Logic.RENRATRO.Messages.Signals;
 using garvoVo.Logic.RENRATRO.Model;
 using Net.Net;
@@ -134,19 +136,40 @@ namespace Tests.Player
             Assert.Equal(first, GameHolder.Instance.CurrentGameGuid);
         }
 
-        [Fact]
-        public void AnEndedMatchmakingGameLeftIsArchived()
+        /// <summary>Bob waits in matchmaking, Ann searches through the menu: the game opens on her screen; returns its id.</summary>
+        private Guid Matchmade()
         {
             RENRATROAdditionalGameData data = NewGameManager.Options(new List<PlayerIdNamePic> { new PlayerIdNamePic { Id = bob, Name = "Bob" } }, GameType.Casual);
             data.MapDescriptor = null;
             As(bob, () => MessageManager.GameHub.MatchMake(new CreateCustomGameSignal { AdditionalGameData = data, Settings = string.Join(",", data.MapName, data.FireAndIceExpansion, data.KeepPassOrder, data.UseMapScores) }));
             Start();
             Screens.Steps(Menu + "MainMenu/Online", Menu + "Online/Matchmaking/Search");
-            Guid id = GameHolder.Instance.CurrentGameGuid;
+            return GameHolder.Instance.CurrentGameGuid;
+        }
+
+        [Fact]
+        public void AnEndedMatchmakingGameLeftIsArchived()
+        {
+            Guid id = Matchmade();
             Screens.Game.MetaGameInfos.GameEnded = true;
             Screens.Host.Run(() => MainGameScreenManager._.DisplayEndGame());
             Screens.Steps(Screens.S + "EndGameControls/endButton");
             Assert.Contains(id, Social.Account(ann).Archived);
+        }
+
+        [Fact]
+        public void AnOverdueTurnIsTakenOverByAnAiThatTheSeatsOwnDevicePlays()
+        {
+            Guid id = Matchmade();
+            Screens.ToMenu();
+            // Bob's faction; Ann's turn was due a minute ago.
+            As(bob, () => MessageManager.GameHub.SendTurnStep(new TurnStepSignal { GameId = id, NextPlayer = ann, NextTurnDueTime = DateTime.UtcNow.AddMinutes(-1).Ticks,
+                TurnStep = new TurnStep { Actions = { new RequestCompleteChooseFactionSignal { FactionType = FactionType.Giants } } } }));
+            Screens.Steps(Menu + "MainMenu/Online", Menu + "Online/MyGames");
+            Screens.Steps(Menu + "Running/Games/Game" + (UnityEngine.GameObject.Find("Canvas/Menu/Running/Games").transform.childCount - 1), "wait 5");
+            TurnStepAdditionalDataTuple record = MessageManager.GameHub.Record(id);
+            Assert.Equal(ann, record.TurnSteps[1].Actions.OfType<NotifyAiTakeOverMessage>().Single().PlayerId);
+            Assert.NotEqual(FactionType.None, RENRATROGameHub.Rebuild(record).Players[ann].Faction);
         }
 
         [Fact]

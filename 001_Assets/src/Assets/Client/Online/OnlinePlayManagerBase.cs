@@ -15,9 +15,10 @@ using UnityEngine;
 
 /// <summary>
 /// The account's online games ("my games"): MyGamesAPICall (the game's subclass) fetches them from the server as turn
-/// steps and rebuilds each; Fill holds them in the game holder (the account's seat local, the AI seats played here when
-/// the account created the game) and keeps the invitations to join. While an online game is on screen, a turn of this
-/// device's seats goes to the server when it ends (SendTurn), and the other accounts' turns are fetched as they come.
+/// steps and rebuilds each; Fill holds them in the game holder (the account's seat local, or played here by the AI that
+/// took it over; the AI seats played here when the account created the game) and keeps the invitations to join. While an
+/// online game is on screen, a turn of this device's seats goes to the server when it ends (SendTurn), and the other
+/// accounts' turns are fetched as they come.
 /// </summary>
 public class OnlinePlayManagerBase<TGame, TPlayer, TStatistics> : zfMonoBehaviourSingleton<OnlinePlayManagerBase<TGame, TPlayer, TStatistics>>
 {
@@ -92,6 +93,11 @@ public class OnlinePlayManagerBase<TGame, TPlayer, TStatistics> : zfMonoBehaviou
             holder.Games.Remove(gone);
             allgames.Remove(gone);
         }
+        // A game whose overdue turn an AI took over from the account is rebuilt with the take-over: that AI plays the seat here.
+        foreach (Game game in ai.Cast<object>().Cast<Game>())
+        {
+            RepopulateGameByTurnsteps(new GameLogicController(), game, new RENRATRODummyMessageManager(), MessageManager.GameHub.Record(game.Id), new ReloadMessageManager(true) { Game = game });
+        }
         foreach (Game game in games)
         {
             GameData<Game, Player, Statistics> data;
@@ -105,8 +111,8 @@ public class OnlinePlayManagerBase<TGame, TPlayer, TStatistics> : zfMonoBehaviou
             {
                 data.Data = game;
             }
-            data.LocalPlayers = game.PlayerGuidsSorted.Where(id => id == me).ToList();
-            data.AiPlayers = game.NetworkGameInfos.GameCreatorId == me ? game.NetworkGameInfos.PureAIPlayers : new List<Guid>();
+            data.AiPlayers = game.PlayerGuidsSorted.Where(id => id == me ? game.Players[id].IsAI : game.NetworkGameInfos.GameCreatorId == me && game.NetworkGameInfos.PureAIPlayers.Contains(id)).ToList();
+            data.LocalPlayers = game.PlayerGuidsSorted.Where(id => id == me && !data.AiPlayers.Contains(id)).ToList();
             if (game.Id == holder.CurrentGameGuid && newer)
             {
                 UpdateGame(game.Id);
@@ -158,7 +164,8 @@ public class OnlinePlayManagerBase<TGame, TPlayer, TStatistics> : zfMonoBehaviou
             TurnStep = step,
             GameEnded = game.MetaGameInfos.GameEnded,
             Ranks = game.MetaGameInfos.PlayerIdRankDictionary,
-            NextTurnDueTime = game.MetaGameInfos.NextTurnDueTime.Ticks
+            NextTurnDueTime = game.MetaGameInfos.NextTurnDueTime.Ticks,
+            NextPlayer = next
         });
     }
 

@@ -102,6 +102,9 @@ namespace garvoVo.BaseLogic.garvoVoMessaging.Signals.Matchmaking
         public bool GameEnded { get; set; }
         public long NextTurnDueTime { get; set; }
 
+        /// <summary>The seat to move next, whose turn is due then.</summary>
+        public Guid NextPlayer { get; set; }
+
         /// <summary>With the last step: each seat's rank (1 = first), for the server's statistics.</summary>
         public Dictionary<Guid, int> Ranks { get; set; }
     }
@@ -140,5 +143,6 @@ namespace garvoVo.BaseLogic.TurnSteps
         public List<Guid> Accepted { get; set; } = new List<Guid>();
         public List<TurnStep> TurnSteps { get; set; } = new List<TurnStep>();
         public bool GameEnded { get; set; }
+        public Guid NextPlayer { get; set; }
     }
 }
