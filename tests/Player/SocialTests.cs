@@ -70,6 +70,8 @@ namespace Tests.Player
             Assert.Equal(new[] { "2", "1", "1", "999", "1016" }, new[] { profile.GamesPlayedText, profile.GamesWonText, profile.GamesLostText, profile.ELOText,
                 RENRATROStatisticsManager._.HighestELOText }.Select(t => t.text));
             Screens.Host.Run(profile.ProfileClicked);
+            Directory.Delete(ServerStore.Folder, true);
+            Environment.SetEnvironmentVariable("GAME_SERVER_DIR", null);
         }
     }
 }

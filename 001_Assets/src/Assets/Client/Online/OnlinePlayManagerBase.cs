@@ -20,7 +20,7 @@ using UnityEngine;
 /// online game is on screen, a turn of this device's seats goes to the server when it ends (SendTurn), and the other
 /// accounts' turns are fetched as they come.
 /// </summary>
-public class OnlinePlayManagerBase<TGame, TPlayer, TStatistics> : zfMonoBehaviourSingleton<OnlinePlayManagerBase<TGame, TPlayer, TStatistics>>
+public abstract class OnlinePlayManagerBase<TGame, TPlayer, TStatistics> : zfMonoBehaviourSingleton<OnlinePlayManagerBase<TGame, TPlayer, TStatistics>>
 {
     /// <summary>The rules version online games are played by (the newer faction setup of FactionCreator).</summary>
     public const int RulesVersion = 40;
@@ -38,9 +38,7 @@ public class OnlinePlayManagerBase<TGame, TPlayer, TStatistics> : zfMonoBehaviou
 
     private float nextPoll;
 
-    public virtual void MyGamesAPICall(Guid focusid)
-    {
-    }
+    public abstract void MyGamesAPICall(Guid focusid);
 
     /// <summary>The held game was brought up to date: when it is on screen, it is shown at its new state.</summary>
     public virtual void UpdateGame(Guid gameid)
@@ -52,9 +50,7 @@ public class OnlinePlayManagerBase<TGame, TPlayer, TStatistics> : zfMonoBehaviou
         }
     }
 
-    protected virtual void RefitGame(TGame game)
-    {
-    }
+    protected abstract void RefitGame(TGame game);
 
     /// <summary>Starts a fetched game and applies its turn steps (through the reload message manager), keeping its server data.</summary>
     public static void RepopulateGameByTurnsteps(GameLogicController glc, Game game, RENRATRODummyMessageManager dummy, TurnStepAdditionalDataTuple tuple, ReloadMessageManager reload)
