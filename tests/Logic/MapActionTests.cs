@@ -77,6 +77,26 @@ namespace Tests.Logic
             Assert.Equal((0, 2, 22f, ids[0]), (Res(0)[(int)R.Worker], Res(0)[(int)R.HouseCounter], P(0).Score, Fields[next].Owner));
         }
 
+        [Fact]
+        public void TerraformIsOfferedOnlyWithASpadeOrAFreeHomeFieldInReach()
+        {
+            Start(F.Witches, F.Nomads);
+            MapField at = Fields.First(f => f.Color == C.Swamp && f.BridgesIds.Count == 0 && f.NeighborIds.All(n => Fields[n].Color != C.Forest));
+            Put(0, at.Id, B.House);
+            (Res(0)[(int)R.Worker], Res(0)[(int)R.Priest]) = (2, 0);
+            bool Offered()
+            {
+                garvoVo.Logic.RENRATRO.Model.Controllers.MapController.SetOpenFieldsInRange(game, P(0), false);
+                return PreconditionController.CheckAllPreconditions(P(0).TerraformAction, game, P(0));
+            }
+            Assert.False(Offered());
+            Fields[at.NeighborIds.First(n => Fields[n].Color != C.River)].Color = C.Forest;
+            Assert.True(Offered());
+            Fields.Where(f => f.Color == C.Forest).ToList().ForEach(f => f.Color = C.Desert);
+            Res(0)[(int)R.Worker] = 3;
+            Assert.True(Offered());
+        }
+
         [Theory]
         [InlineData(false, 6)]
         [InlineData(true, 3)]

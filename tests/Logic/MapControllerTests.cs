@@ -33,7 +33,7 @@ namespace Tests.Logic
         [Theory]
         [InlineData(FieldColor.Desert, FieldColor.Fields, FactionType.Witches, FieldColor.Forest, 1)]
         [InlineData(FieldColor.Forest, FieldColor.Fields, FactionType.Witches, FieldColor.Forest, 3)]
-        [InlineData(FieldColor.Lake, FieldColor.Fields, FactionType.Darklings, FieldColor.Swamp, 5)]
+        [InlineData(FieldColor.Lake, FieldColor.Fields, FactionType.Darklings, FieldColor.Swamp, 2)]
         [InlineData(FieldColor.Wasteland, FieldColor.Lake, FactionType.Giants, FieldColor.Wasteland, 2)]
         public void TerraformStepsFollowTheWheel(FieldColor to, FieldColor from, FactionType faction, FieldColor home, int steps)
         {

@@ -396,7 +396,7 @@ namespace garvoVo.Logic.RENRATRO.AI
             }
             bool Can(RENRATROActionBase action) => action != null && !action.Exhausted && PreconditionController.CheckAllPreconditions(action, game, player);
             MapController.SetOpenFieldsInRange(game, player, false);
-            if (Can(player.TerraformAction) && (CanDig(game, player) || player.OpenFieldsInRange.Any(id => game.Map.FieldsAsList[id].Color == HomeColor(game, player))))
+            if (Can(player.TerraformAction))
             {
                 add(Kind.Terraform, -1, -1, player.TerraformAction);
             }

@@ -783,7 +783,7 @@ namespace garvoVo.Logic.RENRATRO.Controller
             return player.Faction == FactionType.Nomads && action is TerraformToColorAction;
         }
 
-        private static FieldColor HomeColor(Game game, Player player)
+        internal static FieldColor HomeColor(Game game, Player player)
         {
             return player.Homefield == FieldColor.Colorless ? game.ColorToColorless : player.Homefield;
         }

@@ -94,7 +94,7 @@ namespace garvoVo.Logic.RENRATRO.Controller
 
         /// <summary>
         /// One precondition: MinRessources (as a cost, see CheckRessourceAndPowerCosts), MinScore (VP), CanAffordShovelOrHouse
-        /// (Amount spades, or a dwelling: fewer than 8 built and its cost), MermaidCityConnection (a river cell
+        /// (Amount spades, or a dwelling: fewer than 8 built, its cost and a free field of the home terrain in reach), MermaidCityConnection (a river cell
         /// founds a town), Conquest (a dwelling left and a reachable free field), ConquestOrTradehouse (that, or a
         /// dwelling to upgrade with fewer than 4 trading houses built).
         /// </summary>
@@ -115,7 +115,8 @@ namespace garvoVo.Logic.RENRATRO.Controller
                 case PreconditionType.CanAffordShovelOrHouse:
                     return EvaluateCanAffordShovelPrecondition((CanAffordShovelOrHousePrecondition)precondition, game, player)
                         || (have[(int)RessourceType.HouseCounter] < 8 && player.BuildHouseAction != null
-                            && CheckRessourceAndPowerCosts(game, player, player.BuildHouseAction.PaymentDict, false));
+                            && CheckRessourceAndPowerCosts(game, player, player.BuildHouseAction.PaymentDict, false)
+                            && player.OpenFieldsInRange.Any(id => game.Map.FieldsAsList[id].Color == GameLogicController.HomeColor(game, player)));
                 case PreconditionType.MermaidCityConnection:
                     return MapController.GetMermaidRiverConnectionFields(game, player, true).Count > 0;
                 case PreconditionType.Conquest:

@@ -180,7 +180,7 @@ namespace garvoVo.Logic.RENRATRO.Controller.FactionCreators
             switch (faction)
             {
                 case FactionType.Giants:
-                    player.TerraformAction = new TerraformToColorAction { TargetColor = FieldColor.Wasteland, ShovelCost = 2 };
+                    player.TerraformAction = new TerraformToColorAction { TargetColor = FieldColor.Wasteland, ShovelCost = 2, Preconditions = { new CanAffordShovelOrHousePrecondition { Amount = 2 } } };
                     break;
                 case FactionType.Acolytes:
                 case FactionType.Dragonlords:
@@ -191,7 +191,7 @@ namespace garvoVo.Logic.RENRATRO.Controller.FactionCreators
                     player.TerraformAction = new RENRATROActionBase { Type = ActionType.RiverwalkerPlaceHouse, PaymentDict = Cost(1, 2) };
                     break;
                 default:
-                    player.TerraformAction = new TerraformAction();
+                    player.TerraformAction = new TerraformAction { Preconditions = { new CanAffordShovelOrHousePrecondition { Amount = 1 } } };
                     break;
             }
             if (faction == FactionType.Dwarves || faction == FactionType.Fakirs)

@@ -86,9 +86,8 @@ namespace garvoVo.Logic.RENRATRO.Model.Controllers
         }
 
         /// <summary>
-        /// Spades the current player needs to turn a field of fieldColor into targetColor: the wheel distance, the
-        /// long arc when the player's home lies strictly inside the short arc (and isn't the target), Giants 2 (to
-        /// Wasteland only), Ice 1 from the ice faction's chosen terrain or else the distance to it.
+        /// Spades the current player needs to turn a field of fieldColor into targetColor: the shortest wheel distance,
+        /// Giants 2 (to Wasteland only), Ice 1 from the ice faction's chosen terrain or else the distance to it.
         /// </summary>
         public static int GetTerraformSteps(FieldColor targetColor, FieldColor fieldColor, Game game)
         {
@@ -113,18 +112,7 @@ namespace garvoVo.Logic.RENRATRO.Model.Controllers
             {
                 return targetColor == FieldColor.Wasteland ? 2 : NotTransformable;
             }
-            int distance = WheelDistance(fieldColor, targetColor);
-            FieldColor home = player == null ? FieldColor.None : player.Homefield == FieldColor.Colorless ? game.ColorToColorless : player.Homefield;
-            if (IsBaseColor(home) && home != targetColor)
-            {
-                int direction = ((int)targetColor - (int)fieldColor + WheelSize) % WheelSize <= 3 ? 1 : -1;
-                int homeStep = (((int)home - (int)fieldColor) * direction + WheelSize) % WheelSize;
-                if (homeStep > 0 && homeStep < distance)
-                {
-                    return WheelSize - distance;
-                }
-            }
-            return distance;
+            return WheelDistance(fieldColor, targetColor);
         }
 
         /// <summary>Fields next to fieldId (built bridges count) with a building of another owner than fieldId's.</summary>
