@@ -14,6 +14,7 @@ using garvoVo.BaseLogic.TurnSteps;
 using garvoVo.Logic.Base.garvoVoMessaging;
 using garvoVo.Logic.RENRATRO.Messages.Signals;
 using garvoVo.Logic.RENRATRO.Model;
+using garvoVo.Logic.RENRATRO.Model.Map;
 using Net.Net;
 using Newtonsoft.Json;
 using Xunit;
@@ -170,6 +171,25 @@ namespace Tests.Player
             TurnStepAdditionalDataTuple record = MessageManager.GameHub.Record(id);
             Assert.Equal(ann, record.TurnSteps[1].Actions.OfType<NotifyAiTakeOverMessage>().Single().PlayerId);
             Assert.NotEqual(FactionType.None, RENRATROGameHub.Rebuild(record).Players[ann].Faction);
+        }
+
+        /// <summary>Both accounts' moves stored on the server, as their clients send them: the README's setup (Ann Witches, Bob Giants), then more.</summary>
+        private static void Played(Guid id, params garvoVoMessageBase[] more)
+        {
+            var step = new TurnStep { Actions = { new RequestCompleteChooseFactionSignal { FactionType = FactionType.Witches }, new RequestCompleteChooseFactionSignal { FactionType = FactionType.Giants } } };
+            step.Actions.AddRange(new[] { 31, -1, 43, 80, -1, 68, -1, 0, -1, 1 }.Select(i => i < 0 ? (garvoVoMessageBase)new RequestEndTurnSignal() : new RequestCompleteChooseIntegerSignal { Id = i }));
+            step.Actions.AddRange(more);
+            MessageManager.GameHub.SendTurnStep(new TurnStepSignal { GameId = id, TurnStep = step });
+        }
+
+        [Fact]
+        public void APowerOfferToTheWaitingAccountIsAskedOnItsClientAndItsAnswerSent()
+        {
+            Guid id = CustomGame();
+            Played(id, new RequestTerraformSignal(), new RequestCompleteChooseIntegerSignal { Id = 44 }, new RequestCompleteChooseColorSignal { FieldColor = FieldColor.Forest },
+                new RequestCompleteChooseBooleanSignal { Boolean = true }, new RequestEndTurnSignal(), new RequestUpgradeBuildingSignal { BuildingType = BuildingType.TradeHouse }, new RequestCompleteChooseIntegerSignal { Id = 43 });
+            Screens.Steps("wait 3", Screens.S + "YesNoActionPanel/YesButton");
+            Assert.IsType<RequestCompleteChooseBooleanSignal>(MessageManager.GameHub.Record(id).TurnSteps.Last().Actions.Single());
         }
 
         [Fact]

@@ -67,9 +67,9 @@ namespace Assets.Scripts.Commands.Display
 				MessageManager._.InteractionPlaceHouseFreely(this.game.CurrentPlayer);
 			} else if (game.GamePhase == GamePhases.ExchangeScroll) {
 				MessageManager._.InteractionExchangeScroll(this.game.CurrentPlayer);
-			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.Optional && game.RoundDescription.CurrentPlayerID == game.CurrentPlayer) {
+			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.Optional) {
 				var currentAction = game.RoundDescription.ActionToComplete as OptionalAction;
-				if (currentAction.LocaString == "Optional_EarnNeighboringMana" && game.Map.FieldsAsList[(currentAction.Action as EarnNeighboringManaAction).TargetField].Owner == game.CurrentPlayer) {
+				if (currentAction.LocaString == "Optional_EarnNeighboringMana" && game.Map.FieldsAsList[(currentAction.Action as EarnNeighboringManaAction).TargetField].Owner == game.RoundDescription.CurrentPlayerID) {
 					if (game.RoundDescription.WaitingForEndTurn) {
 						LeftSideConsoleManager._.EnableEndTurn ();
 					} else {
@@ -77,7 +77,7 @@ namespace Assets.Scripts.Commands.Display
 					}
 					return;
 				}
-				MessageManager._.InteractionOptional (game.CurrentPlayer, currentAction.LocaString, currentAction.LocaValue);
+				MessageManager._.InteractionOptional (game.RoundDescription.CurrentPlayerID, currentAction.LocaString, currentAction.LocaValue);
 			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.Choose) {
 				var currentAction = game.RoundDescription.ActionToComplete as EarnChosenCultAction;
 				MessageManager._.InteractionEarnChosenCult (game.CurrentPlayer, currentAction.Amount);
