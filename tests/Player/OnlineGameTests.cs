@@ -193,6 +193,14 @@ namespace Tests.Player
         }
 
         [Fact]
+        public void EndTurnIsNotOfferedForTheOtherAccountsSeat()
+        {
+            Guid id = CustomGame();
+            Played(id, new RequestPassSignal(), new RequestCompleteChooseIntegerSignal { Id = 2 }, new RequestEndTurnSignal(), new RequestPassSignal(), new RequestCompleteChooseIntegerSignal { Id = 3 });
+            Assert.StartsWith("Not on screen", Screens.Steps("wait 3", Screens.End));
+        }
+
+        [Fact]
         public void AFriendRequestAfterARejectedOneIsNotifiedAgain()
         {
             Start();

@@ -71,7 +71,7 @@ namespace Assets.Scripts.Commands.Display
 				var currentAction = game.RoundDescription.ActionToComplete as OptionalAction;
 				if (currentAction.LocaString == "Optional_EarnNeighboringMana" && game.Map.FieldsAsList[(currentAction.Action as EarnNeighboringManaAction).TargetField].Owner == game.RoundDescription.CurrentPlayerID) {
 					if (game.RoundDescription.WaitingForEndTurn) {
-						LeftSideConsoleManager._.EnableEndTurn ();
+						MessageManager._.DisplayActionEnded (game.CurrentPlayer);
 					} else {
 						MessageManager._.InteractionPlayerTurn (game.CurrentPlayer);
 					}
@@ -97,7 +97,7 @@ namespace Assets.Scripts.Commands.Display
 				MessageManager._.InteractionRiverwalkerPlaceHouse (game.CurrentPlayer);
 			} else {
 				if (game.RoundDescription.WaitingForEndTurn) {
-					LeftSideConsoleManager._.EnableEndTurn ();
+					MessageManager._.DisplayActionEnded (game.CurrentPlayer);
 				} else {
 					MessageManager._.InteractionPlayerTurn (game.CurrentPlayer);
 				}
