@@ -193,6 +193,18 @@ namespace Tests.Player
         }
 
         [Fact]
+        public void AMapClickOnTheOtherAccountsTurnIsRefusedAndSendsNothing()
+        {
+            Guid id = CustomGame();
+            Played(id);
+            Screens.Steps("wait 3", Screens.S + "PlayerInfos/playerInfos0", Screens.S + "ActionView/Pass", Screens.S + "ActionView/confirmButton");
+            Screens.Host.Run(() => Screens.Mm.RequestCompleteChooseInteger(2, ann));
+            Screens.Steps(Screens.End, "click Game/Map/Field31", Screens.S + "ConfirmView/Confirm", "wait 1");
+            Assert.Equal(2, MessageManager.GameHub.Record(id).TurnSteps.Count);
+            Assert.Empty(Screens.Mm.QueuedServerMessages);
+        }
+
+        [Fact]
         public void EndTurnIsNotOfferedForTheOtherAccountsSeat()
         {
             Guid id = CustomGame();

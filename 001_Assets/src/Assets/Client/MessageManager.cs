@@ -260,15 +260,15 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
     public void InteractionSpendPriestForCult(Guid playerId) => Enqueue(new InteractionSpendPriestForCultCommand(playerId));
     public void InteractionTeleport(Guid playerId) => Enqueue(new InteractionTeleportCommand(playerId));
     public void RequestChangeGame(Guid gameid) => Enqueue(new RequestChangeGameCommand(gameid));
-    public void RequestCompleteChooseBoolean(bool boolean, Guid playerId) => Enqueue(new RequestCompleteChooseBooleanCommand(boolean, playerId));
-    public void RequestCompleteChooseColor(FieldColor fieldColor, Guid playerId) => Enqueue(new RequestCompleteChooseColorCommand(fieldColor, playerId));
-    public void RequestCompleteChooseFaction(FactionType factionType, Guid playerId) => Enqueue(new RequestCompleteChooseFactionCommand(factionType, playerId));
-    public void RequestCompleteChooseInteger(int id, Guid playerId) => Enqueue(new RequestCompleteChooseIntegerCommand(id, playerId));
-    public void RequestCompleteChooseInteger2(int chosenInteger1, int chosenInteger2, Guid playerId) => Enqueue(new RequestCompleteChooseInteger2Command(chosenInteger1, chosenInteger2, playerId));
-    public void RequestCompleteChooseRessource(RessourceType chosenRessource, Guid playerId) => Enqueue(new RequestCompleteChooseRessourceCommand(chosenRessource, playerId));
-    public void RequestExchangeAction(Guid playerId, int actionIndex) => Enqueue(new RequestExchangeActionCommand(playerId, actionIndex));
-    public void RequestFactionAction(Guid playerId, int actionIndex) => Enqueue(new RequestFactionActionCommand(playerId, actionIndex));
-    public void RequestPass(Guid playerId) => Enqueue(new RequestPassCommand(playerId));
+    public void RequestCompleteChooseBoolean(bool boolean, Guid playerId) => Move(playerId, new RequestCompleteChooseBooleanCommand(boolean, playerId));
+    public void RequestCompleteChooseColor(FieldColor fieldColor, Guid playerId) => Move(playerId, new RequestCompleteChooseColorCommand(fieldColor, playerId));
+    public void RequestCompleteChooseFaction(FactionType factionType, Guid playerId) => Move(playerId, new RequestCompleteChooseFactionCommand(factionType, playerId));
+    public void RequestCompleteChooseInteger(int id, Guid playerId) => Move(playerId, new RequestCompleteChooseIntegerCommand(id, playerId));
+    public void RequestCompleteChooseInteger2(int chosenInteger1, int chosenInteger2, Guid playerId) => Move(playerId, new RequestCompleteChooseInteger2Command(chosenInteger1, chosenInteger2, playerId));
+    public void RequestCompleteChooseRessource(RessourceType chosenRessource, Guid playerId) => Move(playerId, new RequestCompleteChooseRessourceCommand(chosenRessource, playerId));
+    public void RequestExchangeAction(Guid playerId, int actionIndex) => Move(playerId, new RequestExchangeActionCommand(playerId, actionIndex));
+    public void RequestFactionAction(Guid playerId, int actionIndex) => Move(playerId, new RequestFactionActionCommand(playerId, actionIndex));
+    public void RequestPass(Guid playerId) => Move(playerId, new RequestPassCommand(playerId));
 
     // The moves without a request command of their own: sent as the command's moves are, then applied through the
     // Display command of the same move.
@@ -304,9 +304,13 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
         apply();
     }
 
-    /// <summary>A move of one of this device's seats in an online game is queued for the server (sent when the turn ends); then it is applied.</summary>
+    /// <summary>A move of one of this device's seats in an online game is queued for the server (sent when the turn ends), unless refused (Refused); then it is applied.</summary>
     private void Send(Guid playerId, GameSignal signal, Action apply)
     {
+        if (Refused(playerId))
+        {
+            return;
+        }
         GameData<Game, Player, Statistics> data = GameHolder.Instance.GetCurrentGameData();
         if (data != null && !data.IsLocal && data.LocalPlayers.Contains(playerId))
         {
@@ -315,6 +319,22 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
         }
         apply();
     }
+
+    /// <summary>A move in an online game only for a seat that the game waits for and that this device plays; any other is refused (neither sent nor applied).</summary>
+    private bool Refused(Guid playerId)
+    {
+        GameData<Game, Player, Statistics> data = GameHolder.Instance.GetCurrentGameData();
+        return data != null && !data.IsLocal && (!data.LocalPlayers.Contains(playerId) || ReloadMessageManager.DecidingPlayer(data.Data) != playerId);
+    }
+
+    private void Move(Guid playerId, ICommand request)
+    {
+        if (!Refused(playerId))
+        {
+            Enqueue(request);
+        }
+    }
+
     public void RequestExchangeAction(Guid playerId, int actionIndex, bool fromServer) => RequestExchangeAction(playerId, actionIndex);
 
     /// <summary>Starts the client anew from the main menu (the way out of a server call that does not come back).</summary>

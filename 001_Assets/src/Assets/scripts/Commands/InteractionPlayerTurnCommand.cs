@@ -99,6 +99,7 @@ namespace Assets.Scripts.Commands
                 }
                 else
                 {
+                    zfMonoBehaviourSingleton<MapGOManager>.Instance.RemoveAllFocus();
                     zfMonoBehaviourSingleton<MainGameScreenManager>.Instance.UpdateHUDInfos();
                     def.Resolve();
                 }
