@@ -320,11 +320,12 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
         apply();
     }
 
-    /// <summary>A move in an online game only for a seat that the game waits for and that this device plays; any other is refused (neither sent nor applied).</summary>
+    /// <summary>No move once the game is over; in an online game only for a seat that the game waits for and that this device plays; any other is refused (neither sent nor applied).</summary>
     private bool Refused(Guid playerId)
     {
         GameData<Game, Player, Statistics> data = GameHolder.Instance.GetCurrentGameData();
-        return data != null && !data.IsLocal && (!data.LocalPlayers.Contains(playerId) || ReloadMessageManager.DecidingPlayer(data.Data) != playerId);
+        return data != null && (data.Data.MetaGameInfos.GameEnded
+            || !data.IsLocal && (!data.LocalPlayers.Contains(playerId) || ReloadMessageManager.DecidingPlayer(data.Data) != playerId));
     }
 
     private void Move(Guid playerId, ICommand request)

@@ -14,8 +14,15 @@ public interface IGameWindow
 /// </summary>
 public abstract class GameWindowManager<T> : zfMonoBehaviourSingleton<T>, IGameWindow where T : MonoBehaviour
 {
-    protected bool shown;
+    private bool entered;
     protected bool moving;
+
+    /// <summary>Whether the window is in: entered, and not moved out since by a transition of the screen (e.g. to the loading screen).</summary>
+    protected bool shown
+    {
+        get { return entered && GetComponent<zfUGUITweener>().Shown; }
+        set { entered = value; }
+    }
 
     protected void Show()
     {

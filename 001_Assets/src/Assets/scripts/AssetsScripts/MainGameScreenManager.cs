@@ -780,7 +780,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 			zfTransitionQueueManager._.Play("PlayStart");
 			Game game = GameHolder._.Games[LastStadium.Id].Data;
 			if (game.MetaGameInfos.GameEnded) {
-				ScoresManager._.Init(game);
+				ScoresManager._.Init(game, true);
 				MainGameScreenManager._.DisplayEndGame();
 				MainGameScreenManager._.MenuTweener.StartTransition("Exit");
 			} else if (game.GamePhase == GamePhases.CHOOSE_FACTION) {
@@ -880,6 +880,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 	public void DisplayEndGame() 
 	{
 		EndGameControls.SetActive(true);
+		zfMonoBehaviourSingleton<MapGOManager>.Instance.RemoveAllFocus();
 		GameData<Game, Player, Statistics> game = GameHolder._.GetCurrentGameData();
 		if (game.IsLocal) {
 			LastStadium = game.Data;
