@@ -158,6 +158,17 @@ namespace Tests.Player
         }
 
         [Fact]
+        public void GivingUpEndsTheGameOnTheServerWithTheOneWhoGaveUpLast()
+        {
+            Guid id = Matchmade();
+            Screens.Steps(Screens.S + "MenuButton", Screens.S + "Menu/Surrender", Screens.S + "YesNoActionPanel/YesButton");
+            TurnStepAdditionalDataTuple record = MessageManager.GameHub.Record(id);
+            Assert.True(record.GameEnded);
+            Assert.True(RENRATROGameHub.Rebuild(record).Players[ann].DroppedOut);
+            Assert.Equal(2, ServerStore.Read<GameResult>(Ratings.Results, id).Ranks[ann]);
+        }
+
+        [Fact]
         public void AnOverdueTurnIsTakenOverByAnAiThatTheSeatsOwnDevicePlays()
         {
             Guid id = Matchmade();

@@ -329,8 +329,8 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
     public void RequestBackToMenu(bool toRunning = false) => MainGameScreenManager._.EndGame(toRunning);
 
     /// <summary>
-    /// The player gives up: they drop out and the game ends at once, the others ranked by score before them (there is
-    /// no surrender move in the rules; an online game's server would be told the same).
+    /// The player gives up (GameLogicController.RequestSurrender); in an online game the surrender goes to the server as
+    /// the game's last move, with the ranks, so the other clients rebuild the ended game.
     /// </summary>
     public void RequestSurrenderAction(Guid playerId, Guid gameId)
     {
@@ -339,17 +339,7 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
         {
             return;
         }
-        Game game = data.Data;
-        game.Players[playerId].DroppedOut = true;
-        if (game.NetworkGameInfos != null)
-        {
-            game.NetworkGameInfos.EndedBySurrender = true;
-        }
-        game.GamePhase = GamePhases.GameFinished;
-        game.MetaGameInfos.GameEnded = true;
-        List<Guid> order = game.PlayerGuidsSorted.OrderBy(id => id == playerId).ThenByDescending(id => game.Players[id].Score).ToList();
-        game.MetaGameInfos.WinnerId = order[0];
-        DisplayVictory(order);
+        Send(playerId, new RequestSurrenderSignal { PlayerId = playerId }, () => GameLogicController.RequestSurrender(data.Data, playerId, this));
     }
 
     /// <summary>
@@ -475,6 +465,9 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
                 break;
             case RequestEndTurnSignal _:
                 DisplayEndTurn(player);
+                break;
+            case RequestSurrenderSignal s:
+                GameLogicController.RequestSurrender(data.Data, s.PlayerId, this);
                 break;
             case RequestSetPowerPreferencesSignal s:
                 DisplaySetPowerPreferences(player, s.MaxPower, s.Switches[0], s.Switches[1], s.Switches[2], s.Switches[3], s.Switches[4], s.Switches[5], s.Switches[6]);

@@ -228,6 +228,25 @@ namespace garvoVo.Logic.RENRATRO.Controller
         }
 
         /// <summary>
+        /// The player gives up: they drop out and the game ends at once, the others ranked by score before them (there is
+        /// no surrender move in the rules; online, it is the game's last turn step, so each client ends the game alike).
+        /// </summary>
+        public static void RequestSurrender(Game game, Guid playerId, IRENRATROMessageManager mm)
+        {
+            game.Players[playerId].DroppedOut = true;
+            if (game.NetworkGameInfos != null)
+            {
+                game.NetworkGameInfos.EndedBySurrender = true;
+            }
+            game.GamePhase = GamePhases.GameFinished;
+            game.MetaGameInfos.GameEnded = true;
+            List<Guid> order = game.PlayerGuidsSorted.OrderBy(id => id == playerId).ThenByDescending(id => game.Players[id].Score).ToList();
+            game.MetaGameInfos.WinnerId = order[0];
+            order.ForEach(id => game.MetaGameInfos.PlayerIdRankDictionary[id] = 1 + order.IndexOf(id));
+            mm.DisplayVictory(order);
+        }
+
+        /// <summary>
         /// The points of the places to the factions with the highest values (a value of 0 scores nothing); tied factions
         /// share the points of the places they take, rounded down.
         /// </summary>

@@ -90,6 +90,9 @@ namespace Assets.Scripts.RENRATROSpecific
                 case RequestEndTurnSignal _:
                     GameLogicController.RequestEndTurn(Game, player, silent);
                     break;
+                case RequestSurrenderSignal s:
+                    GameLogicController.RequestSurrender(Game, s.PlayerId, silent);
+                    break;
                 case RequestSetPowerPreferencesSignal s:
                     GameLogicController.RequestSetPowerPreferences(Game, player, s.MaxPower, s.Switches[0], s.Switches[1], s.Switches[2], s.Switches[3], s.Switches[4], s.Switches[5], s.Switches[6], silent);
                     break;

@@ -120,6 +120,13 @@ namespace garvoVo.Logic.RENRATRO.Messages.Signals
     {
     }
 
+    /// <summary>A player gives up (any time, also in another's turn): the game's last move.</summary>
+    [Serializable]
+    public class RequestSurrenderSignal : GameSignal
+    {
+        public Guid PlayerId { get; set; }
+    }
+
     [Serializable]
     public class RequestSetPowerPreferencesSignal : GameSignal
     {
