@@ -136,6 +136,19 @@ namespace Tests.Player
             Assert.Equal(first, GameHolder.Instance.CurrentGameGuid);
         }
 
+        [Fact]
+        public void AnInvitationsNotificationOpensTheOnlineGamesFromAGameOnScreen()
+        {
+            CustomGame();
+            Screens.Steps("wait 5");
+            RENRATROAdditionalGameData data = NewGameManager.Options(new[] { bob, ann }.Select(id => new PlayerIdNamePic { Id = id }).ToList(), GameType.OnlineGame);
+            data.MapDescriptor = null;
+            As(bob, () => MessageManager.GameHub.CreateCustomGame(new CreateCustomGameSignal { AdditionalGameData = data }));
+            Screens.Steps("wait 3", "click Canvas/Notification/Open");
+            Assert.Equal(Guid.Empty, GameHolder.Instance.CurrentGameGuid);
+            Assert.Equal(data.GameId, OnlinePlayManagerBase<Game, garvoVo.Logic.RENRATRO.Model.Player, Statistics>.Instance.Invitations.Single().GameId);
+        }
+
         /// <summary>Bob waits in matchmaking, Ann searches through the menu: the game opens on her screen; returns its id.</summary>
         private Guid Matchmade()
         {

@@ -99,7 +99,10 @@ public class ServerUpdates : zfMonoBehaviourSingleton<ServerUpdates>
         zfMonoBehaviourSingleton<NotificationsManager>.Instance.NewNotification(text, clicked);
     }
 
-    /// <summary>Changes to the game when one is on screen, else shows the online games (opening the game, when given).</summary>
+    /// <summary>
+    /// Changes to the game when one is on screen, else shows the online games (opening the game, when given); from a game
+    /// on screen, a game not held (an invitation) leaves it for the online games.
+    /// </summary>
     private static void Open(Guid gameId)
     {
         if (GameHolder._.CurrentGameGuid != Guid.Empty && GameHolder._.Games.ContainsKey(gameId))
@@ -109,6 +112,10 @@ public class ServerUpdates : zfMonoBehaviourSingleton<ServerUpdates>
         else if (GameHolder._.CurrentGameGuid == Guid.Empty)
         {
             MenuScreenManagerBase<Game, Player, Statistics>.Instance.RunningClicked(gameId);
+        }
+        else
+        {
+            MessageManager.Instance.RequestBackToMenu(true);
         }
     }
 }
