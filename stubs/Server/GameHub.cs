@@ -96,7 +96,10 @@ namespace Net.Net
             return Social.Answer(new BoolSignal(signal.Accept));
         }
 
-        /// <summary>Seats the account with one waiting for the same settings (the new game's id), or lets it wait (empty id).</summary>
+        /// <summary>
+        /// Seats the account with one waiting for the same settings (the new game's id), or lets it wait (empty id); both
+        /// seated accounts' searches end (the searcher's own earlier one with other settings too).
+        /// </summary>
         public Promise<GuidSignal> MatchMake(CreateCustomGameSignal signal)
         {
             using (ServerStore.Lock())
@@ -111,6 +114,7 @@ namespace Net.Net
                 }
                 Guid waiting = other.AdditionalGameData.SortedPlayerNamePairs[0].Id;
                 ServerStore.Delete(Waiting, waiting);
+                ServerStore.Delete(Waiting, ServerStore.SignedIn);
                 ServerStore.Write(Matches, waiting, new GuidSignal(signal.AdditionalGameData.GameId));
                 IAdditionalGameData data = signal.AdditionalGameData;
                 data.SortedPlayerNamePairs.Insert(0, other.AdditionalGameData.SortedPlayerNamePairs[0]);

@@ -161,6 +161,16 @@ namespace Tests.Player
         }
 
         [Fact]
+        public void SeatingAnAccountEndsItsOtherSearches()
+        {
+            RENRATROAdditionalGameData loonLakes = NewGameManager.Options(new List<PlayerIdNamePic> { new PlayerIdNamePic { Id = ann } }, GameType.Casual);
+            loonLakes.MapDescriptor = null;
+            As(ann, () => MessageManager.GameHub.MatchMake(new CreateCustomGameSignal { AdditionalGameData = loonLakes, Settings = "LoonLakes" }));
+            Matchmade();
+            Assert.Empty(ServerStore.All<CreateCustomGameSignal>(GameHub.Waiting));
+        }
+
+        [Fact]
         public void AnEndedMatchmakingGameLeftIsArchived()
         {
             Guid id = Matchmade();
