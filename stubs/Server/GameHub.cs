@@ -132,9 +132,16 @@ namespace Net.Net
             return match == null ? Guid.Empty : match.Id;
         }
 
-        /// <summary>The moves of a turn: added to the game's turn steps; a game that ended is kept as each player's replay.</summary>
+        /// <summary>
+        /// The moves of a turn: added to the game's turn steps (refused once the game has ended, e.g. given up meanwhile);
+        /// a game that ended is kept as each player's replay.
+        /// </summary>
         public Promise<BoolSignal> SendTurnStep(TurnStepSignal signal)
         {
+            if (Record(signal.GameId)?.GameEnded == true)
+            {
+                return Social.Answer(new BoolSignal(false));
+            }
             TurnStepAdditionalDataTuple game = ServerStore.Change<TurnStepAdditionalDataTuple>(Games, signal.GameId, g =>
             {
                 g.TurnSteps.Add(signal.TurnStep);

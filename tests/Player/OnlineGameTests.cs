@@ -107,6 +107,19 @@ namespace Tests.Player
         }
 
         [Fact]
+        public void ATurnEndedAfterTheOtherGaveUpIsRefusedAndTheGameShowsItsEnd()
+        {
+            Guid id = CustomGame();
+            Screens.Steps(Screens.S + "Players/factionSelection/Witches", Screens.S + "RaceView/AcceptButton");
+            Giants(id);
+            Screens.Steps("wait 3", "click Game/Map/Field31", Screens.S + "ConfirmView/Confirm");
+            As(bob, () => MessageManager.GameHub.SendTurnStep(new TurnStepSignal { GameId = id, GameEnded = true, TurnStep = new TurnStep { Actions = { new RequestSurrenderSignal { PlayerId = bob } } } }));
+            Screens.Steps(Screens.End);
+            Assert.True(MessageManager.GameHub.Record(id).GameEnded);
+            Assert.True(Screens.Game.Players[bob].DroppedOut);
+        }
+
+        [Fact]
         public void AnInvitationRejectedRemovesTheGameFromBoth()
         {
             Guid id = CustomGame();

@@ -130,7 +130,8 @@ public abstract class OnlinePlayManagerBase<TGame, TPlayer, TStatistics> : zfMon
 
     /// <summary>
     /// An online game on screen whose turn of this device's seats is over (the game waits for another seat, or ended):
-    /// its queued moves go to the server as the turn's step, with the next turn's due time (TurnTimeHelper).
+    /// its queued moves go to the server as the turn's step, with the next turn's due time (TurnTimeHelper). A step the
+    /// server refuses (the game ended meanwhile, e.g. given up) brings the game up to the server's state.
     /// </summary>
     public static void SendTurn()
     {
@@ -162,6 +163,12 @@ public abstract class OnlinePlayManagerBase<TGame, TPlayer, TStatistics> : zfMon
             Ranks = game.MetaGameInfos.PlayerIdRankDictionary,
             NextTurnDueTime = game.MetaGameInfos.NextTurnDueTime.Ticks,
             NextPlayer = next
+        }).Done(sent =>
+        {
+            if (!sent.Value)
+            {
+                Instance.UpdateGame(game.Id);
+            }
         });
     }
 
