@@ -96,7 +96,10 @@ namespace Net.Net
             return Social.Answer(new BoolSignal(signal.Accept));
         }
 
-        /// <summary>Seats the account with one waiting for the same settings (the new game's id), or lets it wait (empty id).</summary>
+        /// <summary>
+        /// Seats the account with one waiting for the same settings (the new game's id), or lets it wait (empty id); both
+        /// seated accounts' searches end (the searcher's own earlier one with other settings too).
+        /// </summary>
         public Promise<GuidSignal> MatchMake(CreateCustomGameSignal signal)
         {
             using (ServerStore.Lock())
@@ -111,6 +114,7 @@ namespace Net.Net
                 }
                 Guid waiting = other.AdditionalGameData.SortedPlayerNamePairs[0].Id;
                 ServerStore.Delete(Waiting, waiting);
+                ServerStore.Delete(Waiting, ServerStore.SignedIn);
                 ServerStore.Write(Matches, waiting, new GuidSignal(signal.AdditionalGameData.GameId));
                 IAdditionalGameData data = signal.AdditionalGameData;
                 data.SortedPlayerNamePairs.Insert(0, other.AdditionalGameData.SortedPlayerNamePairs[0]);
@@ -128,9 +132,16 @@ namespace Net.Net
             return match == null ? Guid.Empty : match.Id;
         }
 
-        /// <summary>The moves of a turn: added to the game's turn steps; a game that ended is kept as each player's replay.</summary>
+        /// <summary>
+        /// The moves of a turn: added to the game's turn steps (refused once the game has ended, e.g. given up meanwhile);
+        /// a game that ended is kept as each player's replay.
+        /// </summary>
         public Promise<BoolSignal> SendTurnStep(TurnStepSignal signal)
         {
+            if (Record(signal.GameId)?.GameEnded == true)
+            {
+                return Social.Answer(new BoolSignal(false));
+            }
             TurnStepAdditionalDataTuple game = ServerStore.Change<TurnStepAdditionalDataTuple>(Games, signal.GameId, g =>
             {
                 g.TurnSteps.Add(signal.TurnStep);

@@ -108,6 +108,19 @@ namespace Tests.Player
         }
 
         [Fact]
+        public void ATurnEndedAfterTheOtherGaveUpIsRefusedAndTheGameShowsItsEnd()
+        {
+            Guid id = CustomGame();
+            Screens.Steps(Screens.S + "Players/factionSelection/Witches", Screens.S + "RaceView/AcceptButton");
+            Giants(id);
+            Screens.Steps("wait 3", "click Game/Map/Field31", Screens.S + "ConfirmView/Confirm");
+            As(bob, () => MessageManager.GameHub.SendTurnStep(new TurnStepSignal { GameId = id, GameEnded = true, TurnStep = new TurnStep { Actions = { new RequestSurrenderSignal { PlayerId = bob } } } }));
+            Screens.Steps(Screens.End);
+            Assert.True(MessageManager.GameHub.Record(id).GameEnded);
+            Assert.True(Screens.Game.Players[bob].DroppedOut);
+        }
+
+        [Fact]
         public void AnInvitationRejectedRemovesTheGameFromBoth()
         {
             Guid id = CustomGame();
@@ -137,6 +150,19 @@ namespace Tests.Player
             Assert.Equal(first, GameHolder.Instance.CurrentGameGuid);
         }
 
+        [Fact]
+        public void AnInvitationsNotificationOpensTheOnlineGamesFromAGameOnScreen()
+        {
+            CustomGame();
+            Screens.Steps("wait 5");
+            RENRATROAdditionalGameData data = NewGameManager.Options(new[] { bob, ann }.Select(id => new PlayerIdNamePic { Id = id }).ToList(), GameType.OnlineGame);
+            data.MapDescriptor = null;
+            As(bob, () => MessageManager.GameHub.CreateCustomGame(new CreateCustomGameSignal { AdditionalGameData = data }));
+            Screens.Steps("wait 3", "click Canvas/Notification/Open");
+            Assert.Equal(Guid.Empty, GameHolder.Instance.CurrentGameGuid);
+            Assert.Equal(data.GameId, OnlinePlayManagerBase<Game, garvoVo.Logic.RENRATRO.Model.Player, Statistics>.Instance.Invitations.Single().GameId);
+        }
+
         /// <summary>Bob waits in matchmaking, Ann searches through the menu: the game opens on her screen; returns its id.</summary>
         private Guid Matchmade()
         {
@@ -149,6 +175,16 @@ namespace Tests.Player
         }
 
         [Fact]
+        public void SeatingAnAccountEndsItsOtherSearches()
+        {
+            RENRATROAdditionalGameData loonLakes = NewGameManager.Options(new List<PlayerIdNamePic> { new PlayerIdNamePic { Id = ann } }, GameType.Casual);
+            loonLakes.MapDescriptor = null;
+            As(ann, () => MessageManager.GameHub.MatchMake(new CreateCustomGameSignal { AdditionalGameData = loonLakes, Settings = "LoonLakes" }));
+            Matchmade();
+            Assert.Empty(ServerStore.All<CreateCustomGameSignal>(GameHub.Waiting));
+        }
+
+        [Fact]
         public void AnEndedMatchmakingGameLeftIsArchived()
         {
             Guid id = Matchmade();
@@ -156,6 +192,17 @@ namespace Tests.Player
             Screens.Host.Run(() => MainGameScreenManager._.DisplayEndGame());
             Screens.Steps(Screens.S + "EndGameControls/endButton");
             Assert.Contains(id, Social.Account(ann).Archived);
+        }
+
+        [Fact]
+        public void GivingUpEndsTheGameOnTheServerWithTheOneWhoGaveUpLast()
+        {
+            Guid id = Matchmade();
+            Screens.Steps(Screens.S + "MenuButton", Screens.S + "Menu/Surrender", Screens.S + "YesNoActionPanel/YesButton");
+            TurnStepAdditionalDataTuple record = MessageManager.GameHub.Record(id);
+            Assert.True(record.GameEnded);
+            Assert.True(RENRATROGameHub.Rebuild(record).Players[ann].DroppedOut);
+            Assert.Equal(2, ServerStore.Read<GameResult>(Ratings.Results, id).Ranks[ann]);
         }
 
         [Fact]
