@@ -39,6 +39,7 @@ namespace Player
             players.MapCover = Add<zfCanvasGroupTweener>(players.gameObject, "MapCover");
             Object.FindObjectOfType<PrefabHolder>().FireIceScoring = Enumerable.Range(0, 4).Select(i => new Sprite { name = ScriptLocalization.Get("FireIceScoring" + i) }).ToArray();
             SpriteText((Image)Get(Object.FindObjectOfType<RoundBonusManager>(), "fireIceScoringImage"));
+            SpriteText(Object.FindObjectOfType<RightSideRoundOverviewManager>().FireIceScoringImage);
 
             var scores = Object.FindObjectOfType<ScoresManager>();
             scores.Rows = Enumerable.Range(0, 5).Select(i => Child(scores.gameObject, "Row" + i)).ToArray();

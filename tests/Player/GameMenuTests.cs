@@ -52,6 +52,11 @@ namespace Tests.Player
             Assert.True(Screens.Game.MetaGameInfos.GameEnded);
             Assert.Equal(bob, Screens.Game.MetaGameInfos.WinnerId);
             Assert.Contains("Scores/TitleText: " + Screens.Line("Game Over Surrender", "Ann"), report);
+            // Over: no move starts from the map or the action menu; the end screen taken back keeps its score table.
+            Assert.DoesNotContain("TerraformView", Screens.Steps("click Game/Map/Field44"));
+            Assert.DoesNotContain(Screens.Line("DisplayTerraformCommand", "Witches"), Screens.Steps(S + "PlayerInfos/playerInfos0", S + "ActionView/Terraform", S + "ActionView/confirmButton"));
+            Assert.DoesNotContain("Scores/", Screens.Steps(S + "LeftSideConsole/RevertButton"));
+            Assert.Contains("Scores/Row0/Name: (gone)", Screens.Steps(S + "ScoresButton"));
             string file = UnityEngine.Application.persistentDataPath + "/games/" + Screens.Game.Id + ".gam";
             Screens.Steps(S + "EndGameControls/endButton");
             Assert.False(System.IO.File.Exists(file));

@@ -307,7 +307,7 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
     /// <summary>A move of one of this device's seats in an online game is queued for the server (sent when the turn ends), unless refused (Refused); then it is applied.</summary>
     private void Send(Guid playerId, GameSignal signal, Action apply)
     {
-        if (Refused(playerId))
+        if (Refused(playerId, signal is RequestSurrenderSignal))
         {
             return;
         }
@@ -320,12 +320,15 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
         apply();
     }
 
-    /// <summary>No move once the game is over; in an online game only for a seat that the game waits for and that this device plays; any other is refused (neither sent nor applied).</summary>
-    private bool Refused(Guid playerId)
+    /// <summary>
+    /// No move once the game is over; in an online game only for a seat that this device plays and that the game waits for
+    /// (a surrender at any turn); any other is refused (neither sent nor applied).
+    /// </summary>
+    private bool Refused(Guid playerId, bool anyTurn = false)
     {
         GameData<Game, Player, Statistics> data = GameHolder.Instance.GetCurrentGameData();
         return data != null && (data.Data.MetaGameInfos.GameEnded
-            || !data.IsLocal && (!data.LocalPlayers.Contains(playerId) || ReloadMessageManager.DecidingPlayer(data.Data) != playerId));
+            || !data.IsLocal && (!data.LocalPlayers.Contains(playerId) || !anyTurn && ReloadMessageManager.DecidingPlayer(data.Data) != playerId));
     }
 
     private void Move(Guid playerId, ICommand request)
