@@ -100,7 +100,10 @@ namespace Player
             }
         }
 
-        /// <summary>Runs frames until no coroutine runs and the message manager has no command queued or running.</summary>
+        /// <summary>
+        /// Runs frames until no coroutine runs and the message manager has no command queued or running, then one idle frame,
+        /// in which the message manager does its idle work (an online game's finished turn goes to the server).
+        /// </summary>
         private static void RunUntilIdle()
         {
             Engine.Frame(FrameTime);
@@ -108,6 +111,7 @@ namespace Player
             {
                 Engine.Frame(FrameTime);
             }
+            Engine.Frame(FrameTime);
         }
 
         /// <summary>

@@ -240,6 +240,18 @@ namespace Tests.Player
         }
 
         [Fact]
+        public void AMoveEndingInTheOtherAccountsPowerOfferIsSentWithinItsInputLine()
+        {
+            // Ann's trading house, Bob's beside it (Ann refuses his offer); Ann's temple and favour tile end in Bob's offer.
+            Guid id = CustomGame();
+            Played(id, new RequestUpgradeBuildingSignal { BuildingType = BuildingType.TradeHouse }, new RequestCompleteChooseIntegerSignal { Id = 31 }, new RequestEndTurnSignal(),
+                new RequestUpgradeBuildingSignal { BuildingType = BuildingType.TradeHouse }, new RequestCompleteChooseIntegerSignal { Id = 43 }, new RequestCompleteChooseBooleanSignal { Boolean = false }, new RequestEndTurnSignal());
+            Screens.Steps("wait 3", Screens.S + "PlayerInfos/playerInfos0", Screens.S + "ActionView/UpgradeBuilding", Screens.S + "ActionView/confirmButton", "click Game/Map/Field31",
+                Screens.S + "CastleTemplePanel/TempleButton", Screens.S + "ConfirmView/Confirm", Screens.S + "Miracles/miraclesContainer/Miracle_10(Clone)", Screens.S + "Miracles/confirmButton");
+            Assert.Equal(2, MessageManager.GameHub.Record(id).TurnSteps.Count);
+        }
+
+        [Fact]
         public void AMapClickOnTheOtherAccountsTurnIsRefusedAndSendsNothing()
         {
             Guid id = CustomGame();
