@@ -241,7 +241,7 @@ namespace Player
         {
             var report = new StringBuilder(log.ToString());
             log.GetStringBuilder().Clear();
-            Dictionary<string, bool> nowSounds = UnityEngine.Object.FindObjectsOfType<AudioSource>().ToDictionary(s => s.name, s => s.isPlaying);
+            Dictionary<string, bool> nowSounds = UnityEngine.Object.FindObjectsOfType<AudioSource>().GroupBy(s => s.name).ToDictionary(g => g.Key, g => g.Any(s => s.isPlaying));
             foreach (var s in nowSounds.Where(s => sounds.TryGetValue(s.Key, out bool was) ? was != s.Value : s.Value))
             {
                 report.AppendLine("sound: " + s.Key + (s.Value ? " plays" : " stops"));

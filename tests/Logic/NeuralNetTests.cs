@@ -42,6 +42,24 @@ namespace Tests.Logic
         }
 
         [Fact]
+        public void TrainingLeavesTheCallersTargetsAsTheyWere()
+        {
+            var net = Net(true, null, 1);
+            float[] targets = { 0.5f };
+            net.train(new[] { 0.3f, -0.6f }, targets);
+            net.softTrain(new[] { 0.3f, -0.6f }, targets);
+            Assert.Equal(0.5f, targets[0]);
+        }
+
+        [Fact]
+        public void AParallelNetWithOneOutputComputesIt()
+        {
+            var net = new NeuralNet(true, 1, new[] { 3, 5, 1 }, new[] { 0.05f, 0.05f },
+                new[] { NNNeuron.SQUASHING.LINEAR, NNNeuron.SQUASHING.TANH, NNNeuron.SQUASHING.LINEAR }, null, new CoreClrRandom(1), true);
+            Assert.Equal(Predict(Net(true, null, 1), new[] { 1f, 0f }), Predict(net, new[] { 1f, 0f }));
+        }
+
+        [Fact]
         public void SavedWeightsReproduceOutputsWhenLoaded()
         {
             string path = Path.GetTempFileName();

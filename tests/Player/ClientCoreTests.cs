@@ -123,5 +123,32 @@ namespace Tests.Player
             int[] r = Screens.Game.Players[ann].Ressources;
             Assert.Equal((before[(int)RessourceType.Worker] - 1, before[(int)RessourceType.Coin] + 1), (r[(int)RessourceType.Worker], r[(int)RessourceType.Coin]));
         }
+
+        // A block forced on top with a delayed Ok: another block asked meanwhile, with a button or without, is refused and the Ok comes.
+        [Fact]
+        public void ABlockForcedOnTopKeepsItsDelayedOk()
+        {
+            Screens.ToMenu();
+            LoadingBlockerManager blocker = LoadingBlockerManager.Instance;
+            foreach (Action other in new Action[] { () => blocker.ShowBlock("Other"), () => blocker.ShowBlock("Other", "Cancel", blocker.HideBlock) })
+            {
+                Screens.Host.Run(() =>
+                {
+                    blocker.ShowBlock("Forced", "Ok", blocker.HideBlock, 1f, true);
+                    other();
+                });
+                Assert.Equal(("Forced", true), (blocker.TextField.text, blocker.ActionButton.gameObject.activeSelf));
+                Screens.Host.Run(blocker.ButtonClicked);
+            }
+        }
+
+        // Two sounds of one name (copied sound objects): the start program still reports what changed.
+        [Fact]
+        public void TwoSoundsOfOneNameAreReported()
+        {
+            var twins = new[] { new UnityEngine.GameObject("Twin"), new UnityEngine.GameObject("Twin") };
+            Assert.Contains("sound: Twin plays", Screens.Host.Run(() => Array.ConvertAll(twins, t => t.AddComponent<UnityEngine.AudioSource>())[1].Play()));
+            Array.ForEach(twins, UnityEngine.Object.Destroy);
+        }
     }
 }

@@ -205,14 +205,35 @@ namespace Tests.Player
             Assert.Equal(2, ServerStore.Read<GameResult>(Ratings.Results, id).Ranks[ann]);
         }
 
-        [Fact]
-        public void AnOverdueTurnIsTakenOverByAnAiThatTheSeatsOwnDevicePlays()
+        /// <summary>A matchmade game in which Bob chose his faction and Ann's turn was due a minute ago; back at the menu.</summary>
+        private Guid Overdue()
         {
             Guid id = Matchmade();
             Screens.ToMenu();
-            // Bob's faction; Ann's turn was due a minute ago.
             As(bob, () => MessageManager.GameHub.SendTurnStep(new TurnStepSignal { GameId = id, NextPlayer = ann, NextTurnDueTime = DateTime.UtcNow.AddMinutes(-1).Ticks,
                 TurnStep = new TurnStep { Actions = { new RequestCompleteChooseFactionSignal { FactionType = FactionType.Giants } } } }));
+            return id;
+        }
+
+        // A taken-over game that cannot be rebuilt here (its map unreadable): the account's other games are listed all the same.
+        [Fact]
+        public void AnAiGameThatCannotBeReadLeavesTheOtherGamesListed()
+        {
+            Guid id = Overdue();
+            string file = Path.Combine(ServerStore.Folder, GameHub.Games, id + ".json");
+            File.WriteAllText(file, File.ReadAllText(file).Replace("\"Map1\"", "\"NoMap\""));
+            Guid custom = AnotherCustomGame();
+            Screens.ToMenu();
+            GameHolder.Instance.Games.Remove(custom);
+            Screens.Steps(Menu + "MainMenu/Online", Menu + "Online/MyGames");
+            Assert.True(GameHolder.Instance.Games.Remove(custom));
+            GameHolder.Instance.Games.Remove(id);
+        }
+
+        [Fact]
+        public void AnOverdueTurnIsTakenOverByAnAiThatTheSeatsOwnDevicePlays()
+        {
+            Guid id = Overdue();
             Screens.Steps(Menu + "MainMenu/Online", Menu + "Online/MyGames");
             Screens.Steps(Menu + "Running/Games/Game" + (UnityEngine.GameObject.Find("Canvas/Menu/Running/Games").transform.childCount - 1), "wait 5");
             TurnStepAdditionalDataTuple record = MessageManager.GameHub.Record(id);

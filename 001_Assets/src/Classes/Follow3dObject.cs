@@ -25,9 +25,10 @@ public class Follow3dObject : MonoBehaviour
             if (!Follow) 
                 return;
             ownTransform.anchoredPosition = GetScreenPosition(ObjectToFollow, ObjectCanvas, Camera.main);
-            // hide, when is outside screen
-            if (ownTransform.anchoredPosition.normalized.x < -1 || ownTransform.anchoredPosition.normalized.x > 1 ||
-                ownTransform.anchoredPosition.normalized.y < -1 || ownTransform.anchoredPosition.normalized.y > 1)
+            // hide, when is outside screen (the position is from the canvas' centre)
+            Vector2 size = ObjectCanvas.GetComponent<RectTransform>().sizeDelta;
+            if (ownTransform.anchoredPosition.x < -size.x / 2 || ownTransform.anchoredPosition.x > size.x / 2 ||
+                ownTransform.anchoredPosition.y < -size.y / 2 || ownTransform.anchoredPosition.y > size.y / 2)
             {
                 if (istactive)
                 {

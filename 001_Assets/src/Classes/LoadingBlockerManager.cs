@@ -30,6 +30,11 @@ public class LoadingBlockerManager : zfMonoBehaviourSingleton<LoadingBlockerMana
 	/// <Summary>Show Blocker without EscapeButton</Summary>
 	public void ShowBlock(string text)
 	{
+		if (forceStayOnTop)
+		{
+			Debug.LogError("Cannot show LoadingBlock, because " + TextField.text + " is set to forceStayOnTop");
+			return;
+		}
 		if (thread != null)
 		{
 			thread.Abort();
@@ -43,16 +48,16 @@ public class LoadingBlockerManager : zfMonoBehaviourSingleton<LoadingBlockerMana
 	/// <Summary>Show Blocker with EscapeButton after (delay) seconds.</Summary>
 	public void ShowBlock(string text, string buttontext, Action buttonAction, float delay = 0f, bool forceTop = false)
 	{
-		if (thread != null)
-		{
-			thread.Abort();
-			thread = null;
-		}
-
 		if (forceStayOnTop)
 		{
 			Debug.LogError("Cannot show LoadingBlock, because " + TextField.text + " is set to forceStayOnTop");
 			return;
+		}
+
+		if (thread != null)
+		{
+			thread.Abort();
+			thread = null;
 		}
 		forceStayOnTop = forceTop;
 		

@@ -200,7 +200,7 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IRENRATR
     public void DisplayEndTurn(Guid playerId) => FromAi(playerId, new RequestEndTurnSignal(), () => Enqueue(new DisplayEndTurnCommand(playerId)));
     public void DisplayExchangeAction(Guid playerId, int actionIndex) => FromAi(playerId, new RequestExchangeActionSignal { ActionIndex = actionIndex }, () => Enqueue(new DisplayExchangeActionCommand(playerId, actionIndex)));
     public void DisplayExchangeAction(Guid playerId, int actionIndex, bool fromServer) => DisplayExchangeAction(playerId, actionIndex);
-    public void DisplayFactionAction(Guid playerId, int actionIndex) => Enqueue(new DisplayFactionActionCommand(playerId, actionIndex));
+    public void DisplayFactionAction(Guid playerId, int actionIndex) => FromAi(playerId, new RequestFactionActionSignal { ActionIndex = actionIndex }, () => Enqueue(new DisplayFactionActionCommand(playerId, actionIndex)));
     public void DisplayFactionAction(Guid playerId, int actionIndex, bool fromServer) => DisplayFactionAction(playerId, actionIndex);
     public void DisplayFactionSelected(Guid playerId, FactionType factionType) => Enqueue(new DisplayFactionSelectedCommand(playerId, factionType));
     public void DisplayHomeColorChanged(Guid playerId, FieldColor newColor) => Enqueue(new DisplayHomeColorChangedCommand(playerId, newColor));

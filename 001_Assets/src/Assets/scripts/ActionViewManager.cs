@@ -232,9 +232,9 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
                     break;
                 case 1:
                     actionText.text = string.Format(I2.Loc.ScriptLocalization.Get("UpgradeBoatDescription"), player.CurrentBoat, player.CurrentBoat + 1).Replace("°n", System.Environment.NewLine);
-                    if (player.UpgradeBoatActions.Count > 0) {
-                        PreconditionController.CheckAllPreconditions(player.UpgradeBoatActions[0], game, player);
-                        descriptionText.text = CostStringCreator.Instance.CreateCompleteCostString(player.UpgradeBoatActions[0].PaymentDict, game.RoundDescription.AdditionalActionCostAsArray);
+                    if (player.CurrentBoat - player.MinBoat < player.UpgradeBoatActions.Count) {
+                        PreconditionController.CheckAllPreconditions(player.UpgradeBoatActions[player.CurrentBoat - player.MinBoat], game, player);
+                        descriptionText.text = CostStringCreator.Instance.CreateCompleteCostString(player.UpgradeBoatActions[player.CurrentBoat - player.MinBoat].PaymentDict, game.RoundDescription.AdditionalActionCostAsArray);
                     }
                     else {
                         descriptionText.text = I2.Loc.ScriptLocalization.Get("NoBoat");

@@ -26,7 +26,7 @@ public class ProfilePicsRepo : zfMonoBehaviourSingleton<ProfilePicsRepo>
             Texture texture;
             if (!pictures.TryGetValue(key, out texture))
             {
-                texture = new Texture { name = key };
+                texture = new Texture2D(1, 1) { name = key };
                 pictures[key] = texture;
             }
             return texture;

@@ -18,6 +18,9 @@ public class TerraformButton : MonoBehaviour
 
     private FieldColor color;
 
+    /// <summary>The terrain the button shows.</summary>
+    public FieldColor Color => color;
+
     void Awake()
     {
         if (GetComponent<Animator>() == null)

@@ -838,7 +838,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 				player.RejectAir10, player.RejectFire10, player.RejectEarth10, player.RejectWater10);
 		}
 		MessageManager._.RequestEndTurn(state.Data.CurrentPlayer);
-		if (InTutorial && TutorialStep == 116 || (TutorialStep == 203 || TutorialStep == 221 || TutorialStep == 205
+		if (InTutorial && (TutorialStep == 116 || TutorialStep == 203 || TutorialStep == 221 || TutorialStep == 205
 			|| TutorialStep == 211 || TutorialStep == 215 || TutorialStep == 307)) {
 			AdvanceTutorial();
 		}

@@ -125,20 +125,21 @@ namespace Assets.Scripts.Commands
                     ResourceMover.Instance.Bank.StartTransition("Enter", () =>
                     {
                         PlayerInfosManager.Instance.UpdateData(PlayerId, PaymentDict, true);
-                        if(PaymentDict.ContainsKey(RessourceType.LifeEssence))
+                        var moved = new Dictionary<RessourceType, int>(PaymentDict);
+                        if(moved.ContainsKey(RessourceType.LifeEssence))
                         {
-                            if(!PaymentDict.ContainsKey(RessourceType.WildMana))
+                            if(!moved.ContainsKey(RessourceType.WildMana))
                             {
-                                PaymentDict[RessourceType.WildMana] = 0;
+                                moved[RessourceType.WildMana] = 0;
                             }
-                            PaymentDict[RessourceType.LifeEssence] /= 2;
-                            PaymentDict[RessourceType.WildMana] += PaymentDict[RessourceType.LifeEssence];
+                            moved[RessourceType.LifeEssence] /= 2;
+                            moved[RessourceType.WildMana] += moved[RessourceType.LifeEssence];
                         }
-                        foreach(var kvp in PaymentDict)
+                        foreach(var kvp in moved)
                         {
                             GameObject ressourceObject = PrefabHolder.Instance.GetRessourceVignette(kvp.Key);
                             Transform origin = playerhud.GetRessourceTransform(kvp.Key);
-                            ResourceMover.Instance.MoveToBank(ressourceObject, kvp.Value, origin, currentcount, count, () =>
+                            ResourceMover.Instance.MoveToBank(ressourceObject, kvp.Value, origin, currentcount, moved.Count, () =>
                             {
                             });
                             currentcount++;

@@ -103,8 +103,8 @@ namespace Assets.Scripts.Commands
 						return;
 					}
 					alreadyselected = true;
-					zfMonoBehaviourSingleton<MapGOManager>.Instance.AnimateField(selectedFieldId);
 					selectedFieldId = fieldId;
+					zfMonoBehaviourSingleton<MapGOManager>.Instance.AnimateField(selectedFieldId);
                     zfMonoBehaviourSingleton<MapGOManager>.Instance.GoToField(selectedFieldId).Done (() => {
 						camcomponent.enabled = false;
 						zfMonoBehaviourSingleton<zfTransitionQueueManager>.Instance.Play("EnterPlayerScreenConfirm");

@@ -558,6 +558,7 @@ public class PlayerInfo : MonoBehaviour
 						manapool2 += manapool1;
 						value -= manapool1;
 						manapool1 = 0;
+						value = Math.Min(value, manapool2);
 						if (value > 0)
 						{
 							manapool2 -= value;

@@ -150,8 +150,9 @@ public class ExchangesManager : zfMonoBehaviourSingleton<ExchangesManager> {
 		}
 		confirmButton.interactable = false;
 		Run.After(zfMonoBehaviourSingleton<ParameterHolder>._.GUIMovementDuration * 6, delegate {
-			confirmButton.interactable = true;
-			this.Init(player, selectedAction);
+			if (shown) {
+				this.ClickAction(selectedAction);
+			}
 			if (game.RoundDescription.ActionToComplete == null) {
 				zfMonoBehaviourSingleton<MapGOManager>._.SetAllShortcuts(player, game);
 			}

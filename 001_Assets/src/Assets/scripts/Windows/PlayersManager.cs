@@ -293,7 +293,10 @@ public class PlayersManager : zfMonoBehaviourSingleton<PlayersManager>
     void ReadNotes()
     {
         if (!UnifiedIO.File.Exists("/notes/" + zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.CurrentGameGuid + ".note"))
+        {
+            InputField.text = string.Empty;
             return;
+        }
         var file = UnifiedIO.File.ReadText("/notes/" + zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.CurrentGameGuid + ".note");
         InputField.text = JsonHelper.Deserialize<string>(file);
     }

@@ -20,7 +20,7 @@ public class ExchangeActionData : MonoBehaviour
         bool flag = true;
         foreach (var payment in action.PaymentDict)
         {
-            if (currentPlayer.Ressources[(int)payment.Key] < payment.Value)
+            if (currentPlayer == null || currentPlayer.Ressources[(int)payment.Key] < payment.Value)
             {
                 flag = false;
             }

@@ -357,32 +357,13 @@ public class TerraformViewManager : zfMonoBehaviourSingleton<TerraformViewManage
         selectedColor = color;
         confirmButton.interactable = true;
 
-        var game = GameHolder.@_.GetCurrentGameData().Data;
-        var homeColor = game.Players[game.CurrentPlayer].Homefield;
-        if (homeColor == FieldColor.Ice)
-        {
-            homeColor = game.ColorToIce;
-        }
-        if (homeColor == FieldColor.Volcano)
-        {
-            homeColor = game.ColorToVolcano;
-        }
-        if (homeColor == FieldColor.Colorless)
-        {
-            homeColor = game.ColorToColorless;
-        }
-
-        var sortedColors = MapController.GetSortedColors(homeColor);
-
+        // Each button shows the terrain its screen laid it out with (the screens order the terrains by different home terrains).
         for (int i = 0; i < this.terraformButtons.Length; i++)
         {
-            this.terraformButtons[i].GetComponent<Animator>().SetBool("Animating", sortedColors[i] == color);
+            this.terraformButtons[i].GetComponent<Animator>().SetBool("Animating", this.terraformButtons[i].Color == color);
         }
 
-        if (color == FieldColor.Ice)
-        {
-            this.iceTerraformButton.GetComponent<Animator>().SetBool("Animating", true);
-        }
+        this.iceTerraformButton.GetComponent<Animator>().SetBool("Animating", color == FieldColor.Ice);
 
         if (currentcolor == FieldColor.None)
         {

@@ -128,12 +128,19 @@ public class RENRATROOnlinePlayManager : OnlinePlayManagerBase<Game, Player, Sta
 
                         foreach (TurnStepAdditionalDataTuple tupel in mygamessignal.GamesWithPlayerIsAi)
                         {
-                            RENRATROAdditionalGameData additionalGameData = (RENRATROAdditionalGameData)tupel.AdditionalGameData;
-                            //load Map
-                            additionalGameData.MapDescriptor = MapReader.ReadMap(zfMonoBehaviourSingleton<MessageManager>._.GameAssembly, JsonHelper.Deserialize<Dictionary<FactionType, int>>, additionalGameData.MapName);
-                            Game aigame = GameLogicController.CreateNewGame(additionalGameData.GameType, additionalGameData.GameId, additionalGameData.TurnTimeInMinutes, additionalGameData.SortedPlayerNamePairs, additionalGameData.CustomGameTimeoutMode, additionalGameData.RankedGameTimeMode, additionalGameData.FireAndIceExpansion, additionalGameData.SelectionMode, additionalGameData.MapDescriptor, additionalGameData.KeepPassOrder, additionalGameData.UseMapScores, additionalGameData.RandomSeed);
-                            aigame.MetaGameInfos.GameType = GameType.AI;
-                            newaigames.Add(aigame);
+                            try
+                            {
+                                RENRATROAdditionalGameData additionalGameData = (RENRATROAdditionalGameData)tupel.AdditionalGameData;
+                                //load Map
+                                additionalGameData.MapDescriptor = MapReader.ReadMap(zfMonoBehaviourSingleton<MessageManager>._.GameAssembly, JsonHelper.Deserialize<Dictionary<FactionType, int>>, additionalGameData.MapName);
+                                Game aigame = GameLogicController.CreateNewGame(additionalGameData.GameType, additionalGameData.GameId, additionalGameData.TurnTimeInMinutes, additionalGameData.SortedPlayerNamePairs, additionalGameData.CustomGameTimeoutMode, additionalGameData.RankedGameTimeMode, additionalGameData.FireAndIceExpansion, additionalGameData.SelectionMode, additionalGameData.MapDescriptor, additionalGameData.KeepPassOrder, additionalGameData.UseMapScores, additionalGameData.RandomSeed);
+                                aigame.MetaGameInfos.GameType = GameType.AI;
+                                newaigames.Add(aigame);
+                            }
+                            catch (Exception e)
+                            {
+                                _GarvoVoLibs.Db.LogException(e.Message, e);
+                            }
                         }
 
                         zfMonoBehaviourSingleton<ServerTimeHolder>.Instance.Time = mygamessignal.ServerTime.ToUniversalTime();

@@ -144,7 +144,7 @@ namespace garvoVo.Logic.RENRATRO.AI.Neural_Network
 
         private void refreshLayer(NNCell[] layer)
         {
-            if (makeParallel && layer[1].inputWeights.Length > 100)
+            if (makeParallel && layer[layer.Length - 1].inputWeights.Length > 100)
             {
                 //Make Parallel
                 MonoConcurrentQueue<System.Exception> exceptions = new MonoConcurrentQueue<System.Exception>();
@@ -382,7 +382,7 @@ namespace garvoVo.Logic.RENRATRO.AI.Neural_Network
             setInputs(inData);
             refreshAll();
 
-            float[] error = targets;
+            float[] error = (float[])targets.Clone();
             for (int i = 0; i < outputs.Length; i++)
             {
                 error[i] -= outputs[i].output;
@@ -400,7 +400,7 @@ namespace garvoVo.Logic.RENRATRO.AI.Neural_Network
             setInputs(inData);
             refreshAll();
 
-            float[] error = targets;
+            float[] error = (float[])targets.Clone();
             for (int i = 0; i < outputs.Length; i++)
             {
                 error[i] -= outputs[i].output;
@@ -417,11 +417,18 @@ namespace garvoVo.Logic.RENRATRO.AI.Neural_Network
         {
             float sum = 0f;
             float[] eX = new float[outputs.Length];
+            // the largest legal output is taken off each exponent, so that none overflows
+            float max = float.MinValue;
+            for (int i = 0; i < (outputs.Length); i++)
+            {
+                if (legal[i])
+                    max = Math.Max(max, outputs[i].output / temp);
+            }
 
             for (int i = 0; i < (outputs.Length); i++)
             {
                 if (legal[i])
-                    eX[i] = (float)Math.Exp(outputs[i].output / temp);
+                    eX[i] = (float)Math.Exp(outputs[i].output / temp - max);
 
                 sum += eX[i];
             }
