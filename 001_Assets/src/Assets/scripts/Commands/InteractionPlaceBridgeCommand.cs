@@ -136,7 +136,7 @@ namespace Assets.Scripts.Commands
         {
             var gameData = GameHolder.Instance.GetCurrentGameData().Data;
             return string.Format(I2.Loc.ScriptLocalization.Get("InteractionPlaceBridgeCommand"),
-                I2.Loc.ScriptLocalization.Get("FactionName" + gameData.Players[PlayerId].Faction));
+                I2.Loc.ScriptLocalization.Get(gameData.Players[PlayerId].Faction.ToString()));
         }
 
         #endregion
