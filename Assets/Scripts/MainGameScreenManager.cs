@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using Slc.Ddw.Framework.IO;
-using Key;
 using BitBenderGames;
 using I2.Loc;
 using garvoVo.Logic.RENRATRO.Model.Map;

@@ -1,7 +1,6 @@
 using garvoVo.Logic.RENRATRO.Model;
 using Promises;
 using System;
-using UnityDispatcher;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

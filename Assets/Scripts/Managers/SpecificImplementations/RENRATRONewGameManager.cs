@@ -10,7 +10,6 @@ using Assets.Scripts.RENRATROControls;
 using garvoVo.BaseLogic.garvoVoMessaging;
 using garvoVo.BaseLogic.BaseModel;
 using garvoVo.BaseLogic.garvoVoMessaging.Signals;
-using FullSerializer;
 using garvoVo.BaseLogic.Profile;
 using Promises;
 using Assets._GarvoVoLibs;

@@ -1,7 +1,0 @@
-// Stand-in for the FullSerializer plug-in: the files only import its namespace, so it holds just its serializer type.
-namespace FullSerializer
-{
-    internal class fsSerializer
-    {
-    }
-}

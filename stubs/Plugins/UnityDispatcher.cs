@@ -1,7 +1,0 @@
-// Stand-in for the UnityDispatcher plug-in: RoundScrollGO only imports its namespace, nothing of it is called.
-namespace UnityDispatcher
-{
-    internal static class Dispatcher
-    {
-    }
-}
