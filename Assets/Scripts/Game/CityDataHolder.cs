@@ -36,7 +36,7 @@ using UnityEngine.UI;
 				{
 					OwnerImages[i].sprite = zfMonoBehaviourSingleton<PrefabHolder>._.GetFactionImage(game.Players[owners[i]].Faction);
 				}else{
-					OwnerImages[i].sprite = zfMonoBehaviourSingleton<PrefabHolder>._.GetFactionImage((FactionType)20);
+					OwnerImages[i].sprite = zfMonoBehaviourSingleton<PrefabHolder>._.GetFactionImage(FactionType.None);
 				}
 			}
 			if (OwnerImages.Count == owners.Count)
