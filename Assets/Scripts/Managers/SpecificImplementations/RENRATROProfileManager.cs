@@ -21,11 +21,10 @@ public class RENRATROProfileManager : ProfileManagerBase
             //ELO
             ELOText.text = signal.GameStatistics.CurrentELOScore.ToString();
 
-            zfMonoBehaviourSingleton<StatisticsManager<Statistics>>.Instance.Init((Statistics)(object)signal.GameStatistics);
+            zfMonoBehaviourSingleton<StatisticsManager<Statistics>>.Instance.Init((Statistics)signal.GameStatistics);
         }).Fail(delegate (System.Exception reply)
         {
-            string message = "An error occured";
-            zfMonoBehaviourSingleton<LoadingBlockerManager>.Instance.ShowBlock(message, "Ok", delegate ()
+            zfMonoBehaviourSingleton<LoadingBlockerManager>.Instance.ShowBlock("An error occured", "Ok", delegate ()
             {
                 zfMonoBehaviourSingleton<LoadingBlockerManager>.Instance.HideBlock();
                 ProfileClicked();
