@@ -80,7 +80,7 @@ public class RENRATROOnlinePlayManager : OnlinePlayManagerBase<Game, Player, Sta
                         var newendedgames = new List<Game>();
                         List<Game> newlocalgames = new List<Game>();
                         var newaigames = new List<Game>();
-                        var mapReaderThing = new RENRATRODummyMessageManager();
+                        var dummyMessageManager = new RENRATRODummyMessageManager();
 
                         GameLogicController glc = new GameLogicController();
 
@@ -95,7 +95,7 @@ public class RENRATROOnlinePlayManager : OnlinePlayManagerBase<Game, Player, Sta
 
                                 ReloadMessageManager rmmanager = new ReloadMessageManager(false);
                                 rmmanager.Game = game;
-                                RepopulateGameByTurnsteps(glc, game, mapReaderThing, tupel, rmmanager);
+                                RepopulateGameByTurnsteps(glc, game, dummyMessageManager, tupel, rmmanager);
 
                                 newendedgames.Add(game);
                             }
@@ -115,7 +115,7 @@ public class RENRATROOnlinePlayManager : OnlinePlayManagerBase<Game, Player, Sta
 
                                 ReloadMessageManager rmmanager = new ReloadMessageManager(false);
                                 rmmanager.Game = game;
-                                RepopulateGameByTurnsteps(glc, game, mapReaderThing, tupel, rmmanager);
+                                RepopulateGameByTurnsteps(glc, game, dummyMessageManager, tupel, rmmanager);
 
                                 newlocalgames.Add(game);
                             }
