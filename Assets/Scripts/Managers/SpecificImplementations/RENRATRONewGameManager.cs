@@ -127,8 +127,8 @@ public class RENRATRONewGameManager : NewGameManager
                             if (signal.Friends.Count > 0)
                                 this.PlayerInfo.gameObject.SetActive(false);
 
-                            IEnumerable<FriendInfo> onlineBots = signal.Friends.Where(friendInfo => friendInfo.GamesInfo.Games.Contains(zfMonoBehaviourSingleton<garvoVoIdentityManager>.Instance.GamePrefix));
-                            foreach (FriendInfo friendInfo in onlineBots)
+                            IEnumerable<FriendInfo> friendsWithGame = signal.Friends.Where(friendInfo => friendInfo.GamesInfo.Games.Contains(zfMonoBehaviourSingleton<garvoVoIdentityManager>.Instance.GamePrefix));
+                            foreach (FriendInfo friendInfo in friendsWithGame)
                             {
                                 if (!(friendInfo.AcceptedOther && friendInfo.AcceptedSelf))
                                     continue;
