@@ -144,12 +144,12 @@ public class RoundScrollsManager : zfMonoBehaviourSingleton<RoundScrollsManager>
     private void Clear()
     {
         scrollDict.Clear();
-        List<GameObject> tospawn = new List<GameObject>();
+        List<GameObject> children = new List<GameObject>();
         foreach (Transform child in scrollsContainer)
         {
-            tospawn.Add(child.gameObject);
+            children.Add(child.gameObject);
         }
-        foreach (var child in tospawn)
+        foreach (var child in children)
         {
             TrashMan.despawn(child);
         }
