@@ -21,14 +21,14 @@ using UnityEngine.UI;
 		#region Members
 		
 		private System.Action<int> onClickAction;
-		private int iD;
+		private int id;
 		#endregion
 
 		#region Methods
 		public void Init(int id,List<Guid> owners, System.Action<int> action)
 		{
 			onClickAction = action;
-			iD = id;
+			this.id = id;
 			Game game = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data;
 			for (int i = 0; i < OwnerImages.Count; i++ )
 			{
@@ -49,10 +49,10 @@ using UnityEngine.UI;
 		{
 			if (onClickAction == null)
 			{
-				zfMonoBehaviourSingleton<CitiesManager>._.SetDescription(iD);
+				zfMonoBehaviourSingleton<CitiesManager>._.SetDescription(id);
 			}
 			else{
-				onClickAction(iD);
+				onClickAction(id);
 			}
 
 		}
