@@ -305,13 +305,13 @@ namespace garvoVo.Logic.RENRATRO.AI
                 {
                     case EnumerableActions.CoinForScore:
                     case EnumerableActions.ScoreForCoin:
-                        return (int)MasterActionNum.AlchemistAction + (int)action.enumerableNumber - 13;
+                        return (int)MasterActionNum.AlchemistAction + (int)action.enumerableNumber - (int)EnumerableActions.CoinForScore;
                     case EnumerableActions.PowerForPriest:
                     case EnumerableActions.PowerForWorker:
                     case EnumerableActions.PowerForCoin:
                     case EnumerableActions.PriestForWorker:
                     case EnumerableActions.WorkerForCoin:
-                        return (int)MasterActionNum.ExchangeAction + (int)action.enumerableNumber - 8;
+                        return (int)MasterActionNum.ExchangeAction + (int)action.enumerableNumber - (int)EnumerableActions.PowerForPriest;
                     default:
                         throw new Exception("Unknown exchange action");
                 }
@@ -400,14 +400,14 @@ namespace garvoVo.Logic.RENRATRO.AI
 
         public static int MasterPlacePriestForCult(RessourceType cult)
         {
-            int cultNumber = (int)cult - 3;
+            int cultNumber = (int)cult - (int)RessourceType.Fire;
             //PlaceSpendPriestCult
             return (int)MasterActionNum.PlaceSpendPriestCult + cultNumber;
         }
 
         public static int MasterSpendPriestForCult(RessourceType cult)
         {
-            int cultNumber = (int)cult - 3;
+            int cultNumber = (int)cult - (int)RessourceType.Fire;
             //PlaceSpendPriestCult
             return (int)MasterActionNum.PlaceSpendPriestCult + cultNumber;
         }
@@ -445,7 +445,7 @@ namespace garvoVo.Logic.RENRATRO.AI
             if (color == FieldColor.Ice)
             {
                 //Terracolor + Ice
-                return 227 + 7;
+                return (int)MasterActionNum.TerraColor + 7;
             }
 
             //TerraColor
@@ -454,7 +454,7 @@ namespace garvoVo.Logic.RENRATRO.AI
 
         public static int MasterEarnChosenCult(RessourceType cult)
         {
-            int cultNumber = (int)cult - 3;
+            int cultNumber = (int)cult - (int)RessourceType.Fire;
             //AdvanceCult
             return (int)MasterActionNum.AdvanceCult + cultNumber;
         }
@@ -503,7 +503,7 @@ namespace garvoVo.Logic.RENRATRO.AI
 
         public static int MasterPayChosenCult(RessourceType cult)
         {
-            int cultNumber = (int)cult - 3;
+            int cultNumber = (int)cult - (int)RessourceType.Fire;
             //AcolytePayCult
             return (int)MasterActionNum.AcolytePayCult + cultNumber;
         }
