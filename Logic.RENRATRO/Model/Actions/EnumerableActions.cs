@@ -5,7 +5,7 @@ namespace garvoVo.Logic.RENRATRO.Model.Actions
     [Serializable]
     public enum EnumerableActions
     {
-        // MasterActions maps these to its exchange slots as value - 8 and value - 13.
+        // MasterActions maps these to its exchange slots by their distance from PowerForPriest and from CoinForScore.
         PowerForPriest = 8,
         PowerForWorker,
         PowerForCoin,
