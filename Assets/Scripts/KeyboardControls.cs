@@ -110,23 +110,23 @@ public class KeyboardControls : MonoBehaviour
             Player player = m_game.Data.Players[playerId];
             if(m_game.Data.CurrentPlayer == player.Id && m_game.LocalPlayers.Contains(player.Id) && !LeftSideConsoleManager.Instance.EndTurnButton.interactable &&  m_game.Data.RoundDescription.ActionToComplete == null)
             {
-                if(MainGameScreenManager.Instance.InTutorial && MainGameScreenManager.Instance.TutorialStep != 133 && MainGameScreenManager.Instance.TutorialStep != 203 && MainGameScreenManager.Instance.TutorialStep != 221 && MainGameScreenManager.Instance.TutorialStep != 303 && MainGameScreenManager.Instance.TutorialStep != 316) return; 
+                if(MainGameScreenManager.Instance.InTutorial && MainGameScreenManager.Instance.TutorialStep != (int)TutorialStep.OwnPlayerClick && MainGameScreenManager.Instance.TutorialStep != (int)TutorialStep.OwnPlayerClickUpgradeShip && MainGameScreenManager.Instance.TutorialStep != (int)TutorialStep.OwnPlayerClickEndTurn && MainGameScreenManager.Instance.TutorialStep != (int)TutorialStep.OwnPlayerClickPlacePriest && MainGameScreenManager.Instance.TutorialStep != (int)TutorialStep.OwnPlayerClickForUpgradeSanctuary) return; 
                 if(MainGameScreenManager.Instance.InTutorial)
                 {
                     TutorialScreenManager.Instance.Hide();
-                    if(MainGameScreenManager.Instance.TutorialStep == 133 || MainGameScreenManager.Instance.TutorialStep == 316)
+                    if(MainGameScreenManager.Instance.TutorialStep == (int)TutorialStep.OwnPlayerClick || MainGameScreenManager.Instance.TutorialStep == (int)TutorialStep.OwnPlayerClickForUpgradeSanctuary)
                     {
                         MainGameScreenManager.Instance.AdvanceTutorial();
                     }
-                    if(MainGameScreenManager.Instance.TutorialStep == 203)
+                    if(MainGameScreenManager.Instance.TutorialStep == (int)TutorialStep.OwnPlayerClickUpgradeShip)
                     {
                         TutorialScreenManager.Instance.StartUpgradeBoatActionAnimation();
                     }
-                    if(MainGameScreenManager.Instance.TutorialStep == 221)
+                    if(MainGameScreenManager.Instance.TutorialStep == (int)TutorialStep.OwnPlayerClickEndTurn)
                     {
                         TutorialScreenManager.Instance.StartEndTurnActionAnimation();    
                     }
-                    if(MainGameScreenManager.Instance.TutorialStep == 303)
+                    if(MainGameScreenManager.Instance.TutorialStep == (int)TutorialStep.OwnPlayerClickPlacePriest)
                     {
                         TutorialScreenManager.Instance.StartPlacePriestAnimation();        
                     }
