@@ -656,7 +656,7 @@ public class PlayerInfo : MonoBehaviour
 						case IncomeSource.Exchange_6:
 						case IncomeSource.Exchange_7:
 						case IncomeSource.Exchange_8:
-							sourceObject = TrashMan.spawn(zfMonoBehaviourSingleton<PrefabHolder>._.GetExchange((int)source - 12));
+							sourceObject = TrashMan.spawn(zfMonoBehaviourSingleton<PrefabHolder>._.GetExchange(source - IncomeSource.Exchange_1));
 							break;
 						case IncomeSource.Feat_1:
 						case IncomeSource.Feat_2:
@@ -670,7 +670,7 @@ public class PlayerInfo : MonoBehaviour
 						case IncomeSource.Feat_10:
 						case IncomeSource.Feat_11:
 						case IncomeSource.Feat_12:
-							sourceObject = TrashMan.spawn(zfMonoBehaviourSingleton<PrefabHolder>._.GetMiracle((int)source - 20));
+							sourceObject = TrashMan.spawn(zfMonoBehaviourSingleton<PrefabHolder>._.GetMiracle(source - IncomeSource.Feat_1));
 							break;
 						case IncomeSource.Miracle_Coins_1:
 						case IncomeSource.Miracle_Coins_2:
@@ -710,7 +710,7 @@ public class PlayerInfo : MonoBehaviour
 						case IncomeSource.RoundPower_Water:
 						case IncomeSource.RoundPower_Earth:
 						case IncomeSource.RoundPower_Air:
-							sourceObject = TrashMan.spawn(zfMonoBehaviourSingleton<PrefabHolder>._.GetPowerAction((int)source - 52));
+							sourceObject = TrashMan.spawn(zfMonoBehaviourSingleton<PrefabHolder>._.GetPowerAction(source - IncomeSource.RoundPower_Fire));
 						    break;
 					    case IncomeSource.GroundGain:
 					        sourceObject = TrashMan.spawn(zfMonoBehaviourSingleton<PrefabHolder>._.GetFeatPrefab(player.Faction));
