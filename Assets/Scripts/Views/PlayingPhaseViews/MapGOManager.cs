@@ -147,7 +147,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 			go.transform.SetParent (transform);
 			float y = field.YCoordinate * -YSpacing;
 			float x;
-			x = x = XSpacing * field.XCoordinate;
+			x = XSpacing * field.XCoordinate;
 
 			if (field.YCoordinate % 2 == 0) {
 				if (map.MapType == garvoVo.Logic.RENRATRO.EmbeddedMaps.MapType.RenraTro) {
@@ -196,7 +196,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 				go.GetComponent<MapFieldGO>().AddBuilding(field.Building,game.Players[field.Owner].Faction, null);
 			}
 		}
-		startcoordinate = new Vector3 (((float)max_x / 2) * XSpacing, (-(float)max_y/1.4f) * YSpacing,Camera.main.transform.position.z);
+		startcoordinate = new Vector3 (((float)max_x / 2) * XSpacing, (-max_y/1.4f) * YSpacing,Camera.main.transform.position.z);
 		Camera.main.transform.position = startcoordinate;
 		SetCityColors ();
 	}
@@ -300,17 +300,17 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 
 		var fields = new List<int>(player.OpenFieldsInRange);
 
-		var foo = new CanAffordShovelOrHousePrecondition();
-		foo.Amount = 1;
-		bool normalShovelPay = PreconditionController.EvaluateCanAffordShovelPrecondition (foo, game, player);
+		var shovelPrecondition = new CanAffordShovelOrHousePrecondition();
+		shovelPrecondition.Amount = 1;
+		bool normalShovelPay = PreconditionController.EvaluateCanAffordShovelPrecondition (shovelPrecondition, game, player);
 		bool normalHousePay = true;
 		bool crystalshovel = false;
 
 		if (player.Faction == FactionType.Blackshrouded) {
-			foo = new CanAffordShovelOrHousePrecondition();
+			shovelPrecondition = new CanAffordShovelOrHousePrecondition();
 			//substract the shovel-action
-			foo.Amount = Math.Max(0, 2 - freeAmount);
-			normalShovelPay = PreconditionController.EvaluateCanAffordShovelPrecondition(foo, game,player);
+			shovelPrecondition.Amount = Math.Max(0, 2 - freeAmount);
+			normalShovelPay = PreconditionController.EvaluateCanAffordShovelPrecondition(shovelPrecondition, game,player);
 		}
 		if (player.Faction == FactionType.Crystal) {
 			int amountNeeded = 1;
@@ -533,16 +533,15 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 		RemoveAllFocus ();
 		SpriteBlocker.SetActive (true);
 		var game = GlobalGameManager.Instance.GetCurrentGameData ().Data;
-		var fields = player.FieldsInTeleportRange;
-		foreach (var fieldId in fields) {
+		foreach (var fieldId in player.FieldsInTeleportRange) {
 			MapFields [fieldId].SetFocus (true, onclickAction);
 		}
 	}
 
-	public void FocusFields(List<int> getMermaidRiverConnectionFields, Action<int> onclickAction){
+	public void FocusFields(List<int> fieldIds, Action<int> onclickAction){
 		RemoveAllFocus ();
 		SpriteBlocker.SetActive (true);
-		foreach (var fieldId in getMermaidRiverConnectionFields) {
+		foreach (var fieldId in fieldIds) {
 			MapFields [fieldId].SetFocus (true, onclickAction);
 		}
 	}
@@ -620,7 +619,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 					MinRessources = costDictionary
 				};
 
-				var success = PreconditionController.EvaluatePrecondition(pre,game,player, true);
+				PreconditionController.EvaluatePrecondition(pre,game,player, true);
 				CompleteExecuteUpgrade (player, selectedBuildingType, fieldId, costDictionary);
 			} else if (field.Building == BuildingType.Temple) {
 				selectedBuildingType = BuildingType.Sanctuary;
@@ -631,20 +630,20 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 			} else if (field.Building == BuildingType.TradeHouse) {
 				//Castle or Temple
 
-				var templepossible2 = PreconditionController.CheckAllPreconditions (player.BuildTempleAction, game, player);
-				var castlepossible2 = PreconditionController.CheckAllPreconditions (player.BuildCastleAction, game, player);
+				var templePossibleNow = PreconditionController.CheckAllPreconditions (player.BuildTempleAction, game, player);
+				var castlePossibleNow = PreconditionController.CheckAllPreconditions (player.BuildCastleAction, game, player);
 
-				if (castlepossible2 && (!templepossible2)) {
+				if (castlePossibleNow && (!templePossibleNow)) {
 					selectedBuildingType = BuildingType.Castle;
 					costDictionary = new Dictionary<RessourceType,int>(player.BuildCastleAction.PaymentDict);
 					PreconditionController.CheckAllPreconditions(player.BuildCastleAction, game,player);
 					CompleteExecuteUpgrade (player, selectedBuildingType, fieldId, costDictionary);
-				} else if (templepossible2 && (!castlepossible2)) {
+				} else if (templePossibleNow && (!castlePossibleNow)) {
 					selectedBuildingType = BuildingType.Temple;
 					costDictionary = new Dictionary<RessourceType,int>(player.BuildTempleAction.PaymentDict);
 					PreconditionController.CheckAllPreconditions(player.BuildTempleAction,game, player);
 					CompleteExecuteUpgrade (player, selectedBuildingType, fieldId, costDictionary);
-				} else if (castlepossible2 && templepossible2) {
+				} else if (castlePossibleNow && templePossibleNow) {
 					//select how to build
 					zfMonoBehaviourSingleton<CastleTemplePanelManager>.Instance.Init (delegate {
 						selectedBuildingType = BuildingType.Temple;
@@ -760,8 +759,8 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 		};
 		if (player.Faction == FactionType.Geome) {
 			//inrange+homecolor
-			var fields2 = MapController.GetOpenFieldsInRiverwalkerRange (game, player,false);
-			foreach (var fieldId in fields2) {
+			var riverwalkerFields = MapController.GetOpenFieldsInRiverwalkerRange (game, player,false);
+			foreach (var fieldId in riverwalkerFields) {
 				MapField field = game.Map.FieldsAsList [fieldId];
 				MapFields [field.Id].SetFocus (false, selectfieldAction);
 			}
