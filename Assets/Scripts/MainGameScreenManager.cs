@@ -68,7 +68,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 	{
 		TutorialScreenManager.Instance.DisableAnims();
 
-		Game Data = GameHolder.Instance.GetCurrentGameData().Data;
+		Game game = GameHolder.Instance.GetCurrentGameData().Data;
 
 		switch (TutorialStep)
 		{
@@ -76,7 +76,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 			#region first tut
 
 			case 0:
-				MapGOManager._.GoToField(Data.Players[Data.PlayerGuidsSorted[1]].OwnedFields[0]);
+				MapGOManager._.GoToField(game.Players[game.PlayerGuidsSorted[1]].OwnedFields[0]);
 				TutorialScreenManager.Instance.Show(TutorialStep++, 17, true);
 				((MobileTouchCamera)Camera.main.GetComponent(typeof(MobileTouchCamera))).enabled = false;
 				;
@@ -127,7 +127,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 				TutorialScreenManager.Instance.Show(TutorialStep++, 17, true, true, 0, "Hidden");
 				((MobileTouchCamera)Camera.main.GetComponent(typeof(MobileTouchCamera))).enabled = false;
 				int terraformFieldId = 0;
-				foreach (MapField f in Data.Map.FieldsAsList)
+				foreach (MapField f in game.Map.FieldsAsList)
 					if (f.XCoordinate == 10 && f.YCoordinate == 2)
 						terraformFieldId = f.Id;
 				MapGOManager._.GoToField(terraformFieldId);
@@ -158,7 +158,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 			#endregion
 			#region cult
 			case 100:
-				MessageManager._.InteractionChooseFaction(Data.CurrentPlayer);
+				MessageManager._.InteractionChooseFaction(game.CurrentPlayer);
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, true, true, 100, "TopRight");
 				break;
 			case 101:
@@ -194,7 +194,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 			case 111:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, false, false, 100, "Bottom");
 				((MobileTouchCamera)Camera.main.GetComponent(typeof(MobileTouchCamera))).enabled = false;
-				foreach (MapField f in Data.Map.FieldsAsList)
+				foreach (MapField f in game.Map.FieldsAsList)
 					if (f.XCoordinate == 5 && f.YCoordinate == 5) {
 						TutorialAcceptedId = f.Id;
 						break;
@@ -219,7 +219,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 			case 115:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, false, false, 100, "BottomLeft");LeftSideConsoleManager._.HideExit();
 				((MobileTouchCamera)Camera.main.GetComponent(typeof(MobileTouchCamera))).enabled = false;
-				foreach (MapField f in Data.Map.FieldsAsList)
+				foreach (MapField f in game.Map.FieldsAsList)
 					if (f.XCoordinate == 10 && f.YCoordinate == 4){
 						TutorialAcceptedId = f.Id;
 						break;
@@ -229,8 +229,8 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 				break;
 			case 116:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, true, true, 100, "TopRight");
-				MessageManager._.RequestCompleteChooseInteger(0, Data.PlayerOrder[1]);
-				MessageManager._.RequestEndTurn(Data.PlayerOrder[1]);
+				MessageManager._.RequestCompleteChooseInteger(0, game.PlayerOrder[1]);
+				MessageManager._.RequestEndTurn(game.PlayerOrder[1]);
 				LeftSideConsoleManager._.HideExit();
 				break;
 			case 117:
@@ -310,7 +310,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 			case 136:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, false, true, 100, "TopRight");
 
-				foreach (MapField f in Data.Map.FieldsAsList)
+				foreach (MapField f in game.Map.FieldsAsList)
 					if (f.XCoordinate == 6 && f.YCoordinate == 4){
 						TutorialAcceptedId = f.Id;
 						break;
@@ -352,7 +352,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 			case 203:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 223, false, true, 200, "TopRight");
 				((MobileTouchCamera)Camera.main.GetComponent(typeof(MobileTouchCamera))).enabled = false;
-				foreach (MapField f in Data.Map.FieldsAsList)
+				foreach (MapField f in game.Map.FieldsAsList)
 					if (f.XCoordinate == 6 && f.YCoordinate == 2){
 						TutorialAcceptedId = f.Id;
 						break;
@@ -383,7 +383,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 			case 211:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 223, false, false, 200, "BottomLeft");
 				((MobileTouchCamera)Camera.main.GetComponent(typeof(MobileTouchCamera))).enabled = false;
-				foreach (MapField f in Data.Map.FieldsAsList)
+				foreach (MapField f in game.Map.FieldsAsList)
 					if (f.XCoordinate == 0 && f.YCoordinate == 3){
 						TutorialAcceptedId = f.Id;
 						break;
@@ -493,7 +493,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 			case 319:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 322, false, false, 300, "BottomLeft");
 				((MobileTouchCamera)Camera.main.GetComponent(typeof(MobileTouchCamera))).enabled = false;
-				foreach (MapField f in Data.Map.FieldsAsList)
+				foreach (MapField f in game.Map.FieldsAsList)
 					if (f.XCoordinate == 7 && f.YCoordinate == 4){
 						TutorialAcceptedId = f.Id;
 						break;
@@ -968,7 +968,6 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 		GameData<Game, Player, Statistics> game = GameHolder.Instance.GetCurrentGameData();
 		Guid playerid = game.Data.PlayerGuidsSorted[index];
 		Player player = game.Data.Players[playerid];
-		bool isAi = game.IsLocal;
 		bool isown = game.LocalPlayers.Contains(playerid);
 		if (game.Data.MetaGameInfos.GameType != GameType.LocalGame) {
 			Guid id = AccountInformationHolder.Instance.Id;
