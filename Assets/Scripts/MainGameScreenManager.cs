@@ -598,11 +598,11 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 				SaveLocalGame();
 		}
 		YesNoActionPanelManager._.Hide();
-		var tochild = new List<GameObject>();
+		var toDestroy = new List<GameObject>();
 		foreach (Transform t in MovementLayerManager._.transform) {
-			tochild.Add(t.gameObject);
+			toDestroy.Add(t.gameObject);
 		}
-		foreach (var go in tochild) {
+		foreach (var go in toDestroy) {
 			Destroy(go);
 		}
 		zfTransitionQueueManager._.Play("ExitAllPlayerScreens");
