@@ -79,30 +79,24 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 				MapGOManager._.GoToField(game.Players[game.PlayerGuidsSorted[1]].OwnedFields[0]);
 				TutorialScreenManager.Instance.Show(TutorialStep++, 17, true);
 				((MobileTouchCamera)Camera.main.GetComponent(typeof(MobileTouchCamera))).enabled = false;
-				;
 				break;
 			case 1:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 17, true);
-				;
 				break;
 			case 2:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 17, true);
-				;
 				break;
 			case 3:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 17, true);
-				;
 				break;
 			case 4:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 17, true, true, 0, "TopRight");
 				break;
 			case 5:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 17, true, true, 0, "TopRight");
-				;
 				break;
 			case 6:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 17, true);
-				;
 				break;
 			case 7:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 17, false, true, 0, "TopRight"); TutorialScreenManager.Instance.StartScoreScreenTabAnimation();
@@ -135,15 +129,12 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 				break;
 			case 14:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 17, true, true, 0, "TopRight");
-				;
 				break;
 			case 15:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 17, true);
-				;
 				break;
 			case 16:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 17, true, true, 0, "TopRight");
-				;
 				break;
 			case 17:
 				TutorialScreenManager.Instance.Hide();
@@ -152,8 +143,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 					() => {
 						zfTransitionQueueManager._.Play("ExitAllPlayerScreens");
 						zfTransitionQueueManager.Instance.Play("ToLoadingScreen", () => {MessageManager.Instance.DisplayStartTutorial(1); });
-					}, () => { TutorialScreenManager._.DisableAnims(); ToMainMenuClicked();}, false, false, false, false); ;
-					;
+					}, () => { TutorialScreenManager._.DisableAnims(); ToMainMenuClicked();}, false, false, false, false);
 				break;
 			#endregion
 			#region cult
@@ -201,19 +191,15 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 					}
 				MapGOManager._.GoToField(TutorialAcceptedId);
 				((MobileTouchCamera)Camera.main.GetComponent(typeof(MobileTouchCamera))).enabled = false;
-				;
 				break;
 			case 112:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, false, true, 100, "TopRight");TutorialScreenManager._.StartAcceptActionAnimation();
-				;
 				break;
 			case 113:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, true, false, 100, "BottomLeft");
-				;
 				break;
 			case 114:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, false, true, 100, "TopRight");TutorialScreenManager._.StartEndTurnAnimation();
-				;
 				TutorialAcceptedId = -1;
 				break;
 			case 115:
@@ -242,70 +228,54 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 				break;
 			case 119:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, true, false, 100, "BottomLeft");
-				;
 				break;
 			case 120:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, true, true, 100, "TopRight");
-				;
 				break;
 			case 121:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, false, false, 100, "BottomLeft");TutorialScreenManager._.StartScoreTilesAnimation();
 				break;
 			case 122:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, true, false, 100, "BottomLeft");
-				;
 				break;
 			case 123:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, true, true, 100, "TopRight");
-				;
 				break;
 			case 124:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, false, false, 100, "BottomLeft");
-				;
 				break;
 			case 125:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, true, true, 100, "TopRight");
-				;
 				break;
 			case 126:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, false, false, 100, "BottomLeft");TutorialScreenManager._.StartOtherPlayerAnimation();
-				;
 				break;
 			case 127:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, true, true, 100, "TopRight");
-				;
 				break;
 			case 128:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, true, false, 100, "TopLeft");
-				;
 				break;
 			case 129:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, true, true, 100, "TopRight");
-				;
 				break;
 			case 130:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, false, true, 100, "TopRight");TutorialScreenManager._.StartInfoFactionImageAnimation();
-				;
 				break;
 			case 131:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, true, true, 100, "TopRight");TutorialScreenManager._.StartPlayerInfosShortAnimation();
-				;
 				break;
 			case 132:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, false, true, 100, "TopRight");TutorialScreenManager._.StartOwnPlayerAnimation();
-				;
 				break;
 			case 133:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, true, true, 100, "TopRight");
-				;
 				break;
 			case 134:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, false, true, 100, "BottomRight");TutorialScreenManager._.StartTerraformActionAnimation();
-				;
 				break;
 			case 135:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, true, false, 100, "BottomLeft");
-				;
 				break;
 			case 136:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, false, true, 100, "TopRight");
@@ -320,11 +290,9 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 				break;
 			case 137:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, false, false, 100, "BottomLeft");TutorialScreenManager._.StartTerraformFieldAnimation();
-				;
 				break;
 			case 138:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 139, true, true, 100, "TopRight");
-				;
 				break;
 			case 139:
 				TutorialScreenManager.Instance.Hide();
@@ -336,7 +304,6 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 							() => { MessageManager.Instance.DisplayStartTutorial(2); }
 						); 
 					},() => { TutorialScreenManager._.DisableAnims(); ToMainMenuClicked();}, false, false, false, false);
-				;
 				break;
 			#endregion
 			case 200:
@@ -515,41 +482,33 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 							, () => { MessageManager.Instance.DisplayStartTutorial(4); }); 
 					}
 					,
-					() => { TutorialScreenManager._.DisableAnims(); ToMainMenuClicked();}, false, false, false, false); ;
+					() => { TutorialScreenManager._.DisableAnims(); ToMainMenuClicked();}, false, false, false, false);
 				break;
 			case 400:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 410, true, true, 400, "TopRight");
-				;
 				break;
 			case 401:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 410, true, true, 400, "TopRight"); 
 				LeftSideTerraformManager._.Show();
-				;
 				break;
 			case 402:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 410, true, false, 400, "BottomLeft"); 
 				RightSideRoundOverviewManager._.Show();
-				;
 				break;
 			case 403:TutorialScreenManager.Instance.Show(TutorialStep++, 410, true, false, 400, "BottomLeft"); 
-				;
 				break;
 			case 404:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 410, true, true, 400, "TopRight");
-				;
 				break;
 			case 405:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 410, false, true, 400, "TopRight");
 				TutorialScreenManager._.StartPowerSettingAnimation();
-				;
 				break;
 			case 406:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 410, true, true, 400, "TopRight");
-				;
 				break;
 			case 407:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 410, true, true, 400, "TopRight");
-				;
 				break;
 			case 408:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 410, true, false, 400, "BottomLeft");
@@ -670,9 +629,6 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 
 		ChatButton.GetComponent<Button>().interactable = game.Data.MetaGameInfos.GameType != GameType.LocalGame;
 		ChatButton.transform.GetChild(0).gameObject.SetActive(game.Data.MetaGameInfos.GameType != GameType.LocalGame);
-		;
-		;
-		;
 
 		if (!game.IsLocal) {
 			if (game.LocalPlayers.Count > 0) {
@@ -956,7 +912,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 		},
 			() => {
 			return;
-		},  false, false, false, false); ;
+		},  false, false, false, false);
 	}
 
 		
