@@ -76,13 +76,13 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 
 	public bool shown=true;
 
-	public bool whyisshowninitializedastrue=false;
+	public bool initialized=false;
 
 
 	public void Init(Player player)
 	{
 		Scroll7Button.transform.parent.GetComponent<Animator> ().SetBool ("Animating", false);
-		whyisshowninitializedastrue = true;
+		initialized = true;
 		MiracleButton.GetComponent<Animator> ().SetBool ("Animating", false);
 		FeatButton.GetComponent<Animator> ().SetBool ("Animating", false);
         shown = true;
@@ -341,8 +341,8 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 						FeatButton.gameObject.SetActive(true);
 						var featGo = TrashMan.spawn(zfMonoBehaviourSingleton<PrefabHolder>.Instance.GetFeatSprite(player.Faction));
 						featGo.transform.SetParent(FeatButton.transform);
-						featGo.transform.localPosition=new Vector3(0,0,0);
-						featGo.transform.localScale=new Vector3(1,1,1);
+						featGo.transform.localPosition=Vector3.zero;
+						featGo.transform.localScale=Vector3.one;
 						FeatButton.interactable=PreconditionController.CheckAllPreconditions(action, game, player);
 						BlockedFeat.SetActive(action.Exhausted);
 					}

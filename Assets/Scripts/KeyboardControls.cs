@@ -141,7 +141,7 @@ public class KeyboardControls : MonoBehaviour
                     {
                         zfTransitionQueueManager.Instance.Play("EnterPlayerScreenAction");
                     }); 
-                } else if(ActionViewManager.Instance.whyisshowninitializedastrue && currentlyVisibleActionView) {
+                } else if(ActionViewManager.Instance.initialized && currentlyVisibleActionView) {
                     RaceViewManager.Instance.HideClicked();
                 } else {
                     zfTransitionQueueManager.Instance.Play("EnterPlayerScreenAction");
