@@ -259,8 +259,7 @@ public class EndGameScreenManager : zfMonoBehaviourSingleton<EndGameScreenManage
         {
             return;
         }
-        GameData<Game, Player, Statistics> game_Data = GameManager.Instance.GetCurrentGameData();
-        var game = game_Data.Data;
+        var game = GameManager.Instance.GetCurrentGameData().Data;
 
         //show ranking elements
         this.playerOneNewELO.gameObject.SetActive(true);
