@@ -28,11 +28,11 @@ public class CultsManager : zfMonoBehaviourSingleton<CultsManager>
     [SerializeField] Toggle ToggleWater;
     [SerializeField] Toggle ToggleEarth;
     [SerializeField] Toggle ToggleAir;
-    public bool hideanim;
+    public bool confirmed;
 
     public Promise Init(Action<RessourceType> onclickAction, string text, int minamount = 0)
     {
-        hideanim = false;
+        confirmed = false;
         zfMonoBehaviourSingleton<TutorialScreenManager>._.DisableAnims();
         zfMonoBehaviourSingleton<RoundScrollsManager>._.Hide(false);
         zfMonoBehaviourSingleton<MiraclesManager>._.Hide();
@@ -209,13 +209,13 @@ public class CultsManager : zfMonoBehaviourSingleton<CultsManager>
     public Promise HidePromise()
     {
         var def = new Deferred();
-        if (zfMonoBehaviourSingleton<MainGameScreenManager>._.InTutorial && !hideanim && zfMonoBehaviourSingleton<MainGameScreenManager>._.TutorialStep == 307)
+        if (zfMonoBehaviourSingleton<MainGameScreenManager>._.InTutorial && !confirmed && zfMonoBehaviourSingleton<MainGameScreenManager>._.TutorialStep == 307)
         {
             def.Resolve();
             return def.Promise();
         }
         var game = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData();
-        if (!hideanim && game.Data.RoundDescription.ActionToComplete != null && (game.Data.RoundDescription.ActionToComplete.Type == ActionType.ChooseRessource ||
+        if (!confirmed && game.Data.RoundDescription.ActionToComplete != null && (game.Data.RoundDescription.ActionToComplete.Type == ActionType.ChooseRessource ||
             game.Data.RoundDescription.ActionToComplete.Type == ActionType.PowerActionSimpleChooseRessource) && game.LocalPlayers.Contains(game.Data.CurrentPlayer))
         {
             zfMonoBehaviourSingleton<TutorialScreenManager>._.StartCultTabAnimation(false);
@@ -249,7 +249,7 @@ public class CultsManager : zfMonoBehaviourSingleton<CultsManager>
         if (confirmAction == null)
             return;
 
-        hideanim = true;
+        confirmed = true;
         confirmAction();
     }
 
