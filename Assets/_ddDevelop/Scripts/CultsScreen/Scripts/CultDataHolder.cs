@@ -19,19 +19,19 @@ public class CultDataHolder : MonoBehaviour
     [ContextMenu("SetComponents")]
     void SetComponents()
     {
-        var list = new List<CultFieldData>();
+        var fields = new List<CultFieldData>();
         for (int i = 0; i < transform.GetChild(2).childCount; i++)
         {
-            list.Add(transform.GetChild(2).GetChild(i).GetComponent<CultFieldData>());
+            fields.Add(transform.GetChild(2).GetChild(i).GetComponent<CultFieldData>());
         }
-        CultFields = list.ToArray();
+        CultFields = fields.ToArray();
 
-        var list2 = new List<Image>();
+        var priests = new List<Image>();
         for (int i = 0; i < transform.GetChild(3).childCount; i++)
         {
-            list2.Add(transform.GetChild(3).GetChild(i).GetChild(0).GetComponent<Image>());
+            priests.Add(transform.GetChild(3).GetChild(i).GetChild(0).GetComponent<Image>());
         }
-        PlacedPriests = list2.ToArray();
+        PlacedPriests = priests.ToArray();
     }
 
 
@@ -47,25 +47,25 @@ public class CultDataHolder : MonoBehaviour
         // set placed priests
         for (int i = 0; i < PlacedPriests.Length; i++)
         {
-            List<PriestSlot> slot = null;
+            List<PriestSlot> slots = null;
             switch (CultType)
             {
-                case RessourceType.Air: slot = game.AirPriestSlots; break;
-                case RessourceType.Water: slot = game.WaterPriestSlots; break;
-                case RessourceType.Earth: slot = game.EarthPriestSlots; break;
-                case RessourceType.Fire: slot = game.FirePriestSlots; break;
+                case RessourceType.Air: slots = game.AirPriestSlots; break;
+                case RessourceType.Water: slots = game.WaterPriestSlots; break;
+                case RessourceType.Earth: slots = game.EarthPriestSlots; break;
+                case RessourceType.Fire: slots = game.FirePriestSlots; break;
                 default: throw new Exception("Dont know the cult: " + CultType);
             }
 
-            if (slot[i].Owner == Guid.Empty)
+            if (slots[i].Owner == Guid.Empty)
             {
                 PlacedPriests[i].gameObject.SetActive(false);
             }
             else
             {
                 PlacedPriests[i].gameObject.SetActive(true);
-                FieldColor color = game.Players[slot[i].Owner].Homefield;
-                if (game.Players[slot[i].Owner].Faction == FactionType.Djnn || game.Players[slot[i].Owner].Faction == FactionType.AllPriests4CultsAndGainKeyCanConvertKey)
+                FieldColor color = game.Players[slots[i].Owner].Homefield;
+                if (game.Players[slots[i].Owner].Faction == FactionType.Djnn || game.Players[slots[i].Owner].Faction == FactionType.AllPriests4CultsAndGainKeyCanConvertKey)
                     color = game.FirstColorToColorless;
 
                 PlacedPriests[i].sprite = zfMonoBehaviourSingleton<PrefabHolder>._.GetPriestColor(color);
