@@ -65,7 +65,7 @@ public class CultFieldData : MonoBehaviour
         var up = new GoTween(MeepleSlots[nextslot - 1].transform, zfMonoBehaviourSingleton<ParameterHolder>._.GUIMovementDuration / 2f,
             new GoTweenConfig().scale(new Vector3(1.5f, 1.5f, 1.5f)));
         var down = new GoTween(MeepleSlots[nextslot - 1].transform, zfMonoBehaviourSingleton<ParameterHolder>._.GUIMovementDuration / 2f,
-            new GoTweenConfig().scale(new Vector3(1f, 1f, 1f)));
+            new GoTweenConfig().scale(Vector3.one));
         GoTweenChain chain = new GoTweenChain();
         chain.autoRemoveOnComplete = true;
         chain
