@@ -17,19 +17,19 @@ public class ExchangeActionData : MonoBehaviour
     public void Init(RENRATROActionBase action, Player currentPlayer, Action<int> onClickAction, int index, bool animate)
     {
         this.index = index;
-        bool flag = true;
+        bool canDo = true;
         foreach (var payment in action.PaymentDict)
         {
             if (currentPlayer == null || currentPlayer.Ressources[(int)payment.Key] < payment.Value)
             {
-                flag = false;
+                canDo = false;
             }
         }
-        if (flag)
+        if (canDo)
         {
-            flag = !zfMonoBehaviourSingleton<MainGameScreenManager>._.MiniTurn;
+            canDo = !zfMonoBehaviourSingleton<MainGameScreenManager>._.MiniTurn;
         }
-        cover.SetActive(!flag);
+        cover.SetActive(!canDo);
 
         if (onClickAction != null && currentPlayer != null)
         {
