@@ -50,13 +50,13 @@ public class ExchangesManager : zfMonoBehaviourSingleton<ExchangesManager> {
 		shown = true;
 		Game currentGame = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data;
 		if (selectedaction != -1) {
-			bool flag = true;
+			bool canPay = true;
 			foreach (KeyValuePair<RessourceType, int> keyValuePair in currentGame.ExchangeActions[selectedaction].PaymentDict) {
 				if (currentPlayer.Ressources[(int)keyValuePair.Key] < keyValuePair.Value) {
-					flag = false;
+					canPay = false;
 				}
 			}
-			if (!flag) {
+			if (!canPay) {
 				selectedaction = -1;
 			}
 		}
@@ -89,16 +89,16 @@ public class ExchangesManager : zfMonoBehaviourSingleton<ExchangesManager> {
 		GameData<Game, Player, Statistics> currentGameData = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData();
 		selectedAction = index;
 		descriptionText.text = ScriptLocalization.Get("Exchange" + selectedAction);
-		var selected = true;
+		var canDo = true;
 		foreach (KeyValuePair<RessourceType, int> keyValuePair in currentGameData.Data.ExchangeActions[index].PaymentDict) {
 			if (currentGameData.Data.Players[currentGameData.Data.CurrentPlayer].Ressources[(int)keyValuePair.Key] < keyValuePair.Value) {
-				selected = false;
+				canDo = false;
 			}
 		}
-		if (selected) {
-			selected = !zfMonoBehaviourSingleton<MainGameScreenManager>._.MiniTurn;
+		if (canDo) {
+			canDo = !zfMonoBehaviourSingleton<MainGameScreenManager>._.MiniTurn;
 		}
-		confirmButton.interactable = currentGameData.LocalPlayers.Contains(currentGameData.Data.CurrentPlayer) && selected && !zfMonoBehaviourSingleton<YesNoActionPanelManager>._.Active;
+		confirmButton.interactable = currentGameData.LocalPlayers.Contains(currentGameData.Data.CurrentPlayer) && canDo && !zfMonoBehaviourSingleton<YesNoActionPanelManager>._.Active;
 		this.Init(currentGameData.Data.Players[currentGameData.Data.CurrentPlayer], selectedAction);
 	}
 
