@@ -197,7 +197,7 @@ public class PlayersManager : zfMonoBehaviourSingleton<PlayersManager>
                 RiverwalkersCreator.Create(player, false);
                 if (zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data.NetworkGameInfos == null || zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data.NetworkGameInfos.Version > 39)
                 {
-                    player.Ressources[18] = 1;
+                    player.Ressources[(int)RessourceType.PriestsOwned] = 1;
                 }
                 break;
             case FactionType.DRAGONLORDS:
