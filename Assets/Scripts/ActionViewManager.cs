@@ -211,8 +211,7 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 		var game = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>.Instance.GetCurrentGameData ().Data;
 		selectedIndex = index;
 		for (var i = 0; i < currentActionImages.Length; i++) {
-			var go = currentActionImages[i];
-			go.SetActive(i == index);
+			currentActionImages[i].SetActive(i == index);
 		}
         confirmButton.interactable = candoAction [index];
         actionText.text = string.Empty;
