@@ -199,8 +199,8 @@ namespace Assets.Scripts.Commands
 
 		public string MessageAsString()
 		{
-			Game sdgame = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>.Instance.GetCurrentGameData().Data;
-			return String.Format(ScriptLocalization.Get("InteractionPlaceHouseFreelyCommand"), ScriptLocalization.Get("FactionName" + sdgame.Players[PlayerId].Faction.ToString()));
+			Game game = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>.Instance.GetCurrentGameData().Data;
+			return String.Format(ScriptLocalization.Get("InteractionPlaceHouseFreelyCommand"), ScriptLocalization.Get("FactionName" + game.Players[PlayerId].Faction.ToString()));
 		}
 	}
 }

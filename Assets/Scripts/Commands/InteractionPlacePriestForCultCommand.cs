@@ -131,8 +131,8 @@ namespace Assets.Scripts.Commands
 
 		public string MessageAsString()
 		{
-			Game sdgame = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>.Instance.GetCurrentGameData().Data;
-			return String.Format(ScriptLocalization.Get("InteractionPlacePriestForCultCommand"), ScriptLocalization.Get("FactionName" + sdgame.Players[PlayerId].Faction));
+			Game game = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>.Instance.GetCurrentGameData().Data;
+			return String.Format(ScriptLocalization.Get("InteractionPlacePriestForCultCommand"), ScriptLocalization.Get("FactionName" + game.Players[PlayerId].Faction));
 		}
 	}
 }

@@ -120,8 +120,8 @@ namespace Assets.Scripts.Commands
 
 		public string MessageAsString()
 		{
-			Game sdgame = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>.Instance.GetCurrentGameData().Data;
-			return "--- " + String.Format(ScriptLocalization.Get("InteractionPlayerTurnCommand"), ScriptLocalization.Get("FactionName" + sdgame.Players[PlayerId].Faction.ToString())) + " ---";
+			Game game = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>.Instance.GetCurrentGameData().Data;
+			return "--- " + String.Format(ScriptLocalization.Get("InteractionPlayerTurnCommand"), ScriptLocalization.Get("FactionName" + game.Players[PlayerId].Faction.ToString())) + " ---";
 		}
 	}
 }
