@@ -118,8 +118,8 @@ namespace Assets.Scripts.Commands
 
 					});
 				});
-				var fields5 = MapController.GetOpenFieldsInRiverwalkerRange(gameData.Data, player, false);
-                zfMonoBehaviourSingleton<MapGOManager>.Instance.FocusFields(fields5, focusaction);
+				var openFields = MapController.GetOpenFieldsInRiverwalkerRange(gameData.Data, player, false);
+                zfMonoBehaviourSingleton<MapGOManager>.Instance.FocusFields(openFields, focusaction);
 				def.Resolve();
 			}
 			else
