@@ -146,8 +146,8 @@ namespace Assets.Scripts.Commands
 
 						foreach(int fieldid in player.OwnedFields){
 							var field = game.Data.Map.FieldsAsList[fieldid];
-							foreach(int neighborids in field.NeighborIds){
-								var neighbor = game.Data.Map.FieldsAsList[neighborids];
+							foreach(int neighborId in field.NeighborIds){
+								var neighbor = game.Data.Map.FieldsAsList[neighborId];
 								if(neighbor.Color != FieldColor.Red && neighbor.Owner == System.Guid.Empty){
 									if(!fieldslist.Contains(neighbor.Id))
 										fieldslist.Add(neighbor.Id);
