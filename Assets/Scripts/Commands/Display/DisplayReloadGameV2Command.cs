@@ -35,8 +35,8 @@ namespace Assets.Scripts.Commands.Display
 	
 	    protected override void StartGame (Game game)
 	    {
-            var gle = new GameLogicController();
-            gle.StartGame(game, new RENRATRODummyMessageManager());
+            var controller = new GameLogicController();
+            controller.StartGame(game, new RENRATRODummyMessageManager());
 	    }
 	
 	    protected override void AdditonalSetup ()
