@@ -49,7 +49,7 @@ namespace Assets.Scripts.Commands
             var gameData = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>.Instance.GetCurrentGameData();
             if (gameData.Data.GamePhase == GamePhases.Setup)
             {
-                if (!(gameData.Data.PlayerGuidsSorted.Last() == gameData.Data.CurrentPlayer && gameData.Data.Players[gameData.Data.CurrentPlayer].Ressources[11] == 1))
+                if (!(gameData.Data.PlayerGuidsSorted.Last() == gameData.Data.CurrentPlayer && gameData.Data.Players[gameData.Data.CurrentPlayer].Ressources[(int)RessourceType.HouseCounter] == 1))
                 {
                     zfMonoBehaviourSingleton<MainGameScreenManager>.Instance.UpdateHUDInfos();
                     zfMonoBehaviourSingleton<MainGameScreenManager>.Instance.LastStadium = new Game(gameData.Data);
