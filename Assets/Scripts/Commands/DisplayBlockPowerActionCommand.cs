@@ -17,7 +17,7 @@ namespace Assets.Scripts.Commands
 
         private void DoExecute(Deferred<System.Exception> def)
         {
-            PlayerInfosManager._.GetPlayerInfo(this.PlayerId).ShowSource((IncomeSource) (IncomeSource.PowerAction1 + this.ActionIndex), this.PlayerId);
+            PlayerInfosManager._.GetPlayerInfo(this.PlayerId).ShowSource(IncomeSource.PowerAction1 + this.ActionIndex, this.PlayerId);
             GameLogicController.RequestBlockPowerAction(GameHolderBase<Game, Player, Statistics>.Instance.GetCurrentGameData().Data, this.PlayerId, this.ActionIndex, MessageManager.Instance);
             def.Resolve();
         }
