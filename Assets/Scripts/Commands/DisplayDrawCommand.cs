@@ -36,9 +36,7 @@ namespace Assets.Scripts.Commands
 
         public string MessageAsString()
         {
-            string message = string.Empty;
-
-            return message;
+            return string.Empty;
         }
     }
 }

@@ -44,9 +44,7 @@ namespace Assets.Scripts.Commands
 
         public string MessageAsString()
         {
-            string message = string.Empty;
-
-            return message;
+            return string.Empty;
         }
     }
 }

@@ -96,12 +96,10 @@ namespace Assets.Scripts.Commands
         {
             var game = GameHolder.Instance.GetCurrentGameData().Data;
 
-            string message = string.Format(
+            return string.Format(
                 ScriptLocalization.Get("DisplayEarnScoreCommand"),
                 ScriptLocalization.Get("FactionName" + game.Players[PlayerId].Faction),
                 Amount);
-
-            return message;
         }
     }
 }

@@ -39,9 +39,7 @@ namespace Assets.Scripts.Commands
         {
             var game = GameHolder.Instance.GetCurrentGameData().Data;
 
-            string message = string.Empty;
-
-            return message;
+            return string.Empty;
         }
     }
 }

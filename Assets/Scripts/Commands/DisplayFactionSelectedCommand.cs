@@ -43,12 +43,10 @@ namespace Assets.Scripts.Commands
         {
             var game = GameHolder.Instance.GetCurrentGameData().Data;
 
-            string message = string.Format(
+            return string.Format(
                 ScriptLocalization.Get("DisplayFactionSelectedCommand"),
                 ScriptLocalization.Get(game.Players[PlayerId].Name),
                 FactionType);
-
-            return message;
         }
     }
 }

@@ -44,11 +44,9 @@ namespace Assets.Scripts.Commands
         {
             var game = GameHolder.Instance.GetCurrentGameData().Data;
 
-            string message = string.Format(
+            return string.Format(
                 ScriptLocalization.Get("DisplayNewTeleportCostCommand"),
                 ScriptLocalization.Get("FactionName" + game.Players[PlayerId].Faction));
-
-            return message;
         }
     }
 }

@@ -41,11 +41,9 @@ namespace Assets.Scripts.Commands
         {
             var game = GameHolder.Instance.GetCurrentGameData().Data;
 
-            string message = string.Format(
+            return string.Format(
                 ScriptLocalization.Get("DisplayPassCommand"),
                 ScriptLocalization.Get("FactionName" + game.Players[PlayerId].Faction));
-
-            return message;
         }
     }
 }

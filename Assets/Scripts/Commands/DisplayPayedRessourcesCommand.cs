@@ -194,12 +194,10 @@ namespace Assets.Scripts.Commands
             {
                 ressourcesString += ScriptLocalization.Get("RessourceType_" + item.Key) + " : " + item.Value + "   ";
             }
-            string message = string.Format(
+            return string.Format(
                 ScriptLocalization.Get("DisplayPayedRessourcesCommand"),
                 ScriptLocalization.Get("FactionName" + game.Players[PlayerId].Faction),
                 ressourcesString);
-
-            return message;
         }
     }
 }

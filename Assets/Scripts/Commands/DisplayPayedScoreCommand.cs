@@ -90,12 +90,10 @@ namespace Assets.Scripts.Commands
         {
             var game = GameHolder.Instance.GetCurrentGameData().Data;
 
-            string message = string.Format(
+            return string.Format(
                 ScriptLocalization.Get("DisplayPayedScoreCommand"),
                 ScriptLocalization.Get("FactionName" + game.Players[PlayerId].Faction),
                 ScoreCost);
-
-            return message;
         }
     }
 }
