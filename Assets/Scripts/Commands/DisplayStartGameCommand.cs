@@ -43,14 +43,13 @@ public class DisplayStartGameCommand : DisplayStartGameCommandBase<Game, Player,
             useMapScores: additionalGameData.UseMapScores,
             randomSeed: additionalGameData.RandomSeed);
 
-        var gameData = new GameData<Game, Player, Statistics>
+        return new GameData<Game, Player, Statistics>
         {
             Data = gameState,
             IsLocal = local,
             AiPlayers = new List<Guid>(),
             LocalPlayers = new List<Guid>()
         };
-        return gameData;
     }
 
     protected override void InitAIs(Guid gameID)

@@ -29,8 +29,7 @@ namespace Assets.Scripts.Commands.Display
             var adata = (RENRATROAdditionalGameData)game.NetworkGameInfos.AdditionalGameData;
 	        adata.MapDescriptor = MapReader.ReadMap(MessageManager._.GameAssembly, Assets._GarvoVoLibs.Net.JsonHelper.Deserialize<Dictionary<FactionType, int>>, adata.MapName);
            global::_GarvoVoLibs.Db.LogError("RandomSeed: " + adata.RandomSeed);
-            var newGame = GameLogicController.CreateNewGame(adata.GameType, adata.GameId, adata.TurnTimeInMinutes, adata.SortedPlayerNamePairs, adata.CustomGameTimeoutMode, adata.RankedGameTimeMode, adata.FireAndIceExpansion, adata.SelectionMode, adata.MapDescriptor, adata.KeepPassOrder, adata.UseMapScores, adata.RandomSeed);
-	        return newGame;
+            return GameLogicController.CreateNewGame(adata.GameType, adata.GameId, adata.TurnTimeInMinutes, adata.SortedPlayerNamePairs, adata.CustomGameTimeoutMode, adata.RankedGameTimeMode, adata.FireAndIceExpansion, adata.SelectionMode, adata.MapDescriptor, adata.KeepPassOrder, adata.UseMapScores, adata.RandomSeed);
 	    }
 	
 	    protected override void StartGame (Game game)
