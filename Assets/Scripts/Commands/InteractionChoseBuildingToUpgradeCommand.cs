@@ -112,9 +112,9 @@ namespace Assets.Scripts.Commands
             MapGOManager.@_.FocusFieldsWithBuildings(player, FromBuilding, selectedFieldAction);           
         }
 
-        public static void ExecuteInOne(Guid playerId, bool reset, bool requestu)
+        public static void ExecuteInOne(Guid playerId, bool reset, bool requestUpgrade)
         {
-            requestupgrade = requestu;
+            requestupgrade = requestUpgrade;
             executingInOne = true;
             PrompterManager.Instance.Show(I2.Loc.ScriptLocalization.Get("InteractionChoseBuildingToUpgrade"));
             if (reset)
