@@ -36,14 +36,14 @@ namespace Assets.Scripts.Commands
         {
             var gameData = GameHolder.Instance.GetCurrentGameData();
 
-            if ((gameData.AiPlayers.Contains(PlayerId)) || (AIHolder.@_.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId)))
+            if ((gameData.AiPlayers.Contains(PlayerId)) || (AIHolder._.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId)))
             {
                 int playernumber = gameData.Data.PlayerGuidsSorted.IndexOf(PlayerId);
                 System.Threading.ThreadPool.QueueUserWorkItem(o =>
                 {
                     try
                     {
-                        AIHolder.@_.SelectedAI(playernumber).AI.ChoseBuildingToUpgrade(FromBuilding, ToBuilding, GameHolder.@_.GetCurrentGameData().Data, GameHolder.@_.GetCurrentGameData().Data.Players[PlayerId], MessageManager.Instance);
+                        AIHolder._.SelectedAI(playernumber).AI.ChoseBuildingToUpgrade(FromBuilding, ToBuilding, GameHolder._.GetCurrentGameData().Data, GameHolder._.GetCurrentGameData().Data.Players[PlayerId], MessageManager.Instance);
                     }
                     catch (Exception e)
                     {
@@ -73,7 +73,7 @@ namespace Assets.Scripts.Commands
 
         public static void ExecuteFreeBuilding(Guid PlayerId, BuildingType ToBuilding, BuildingType FromBuilding)
         {
-            var game = GameHolder.@_.GetCurrentGameData();
+            var game = GameHolder._.GetCurrentGameData();
             requestupgrade = false;
             alreadyselected = false;
             var player = game.Data.Players[PlayerId];  
@@ -86,7 +86,7 @@ namespace Assets.Scripts.Commands
                 }
                 alreadyselected = true;
                 selectedFieldId = fieldId;
-                MapGOManager.@_.AnimateField(selectedFieldId);
+                MapGOManager._.AnimateField(selectedFieldId);
                 var selectedField = game.Data.Map.FieldsAsList[fieldId];
                 if (selectedField.Building == BuildingType.House)
                 {
@@ -109,7 +109,7 @@ namespace Assets.Scripts.Commands
                     throw new Exception("Cant upgrade " + selectedField.Building); 
                 }
             };
-            MapGOManager.@_.FocusFieldsWithBuildings(player, FromBuilding, selectedFieldAction);           
+            MapGOManager._.FocusFieldsWithBuildings(player, FromBuilding, selectedFieldAction);           
         }
 
         public static void ExecuteInOne(Guid playerId, bool reset, bool requestUpgrade)
@@ -121,7 +121,7 @@ namespace Assets.Scripts.Commands
             {
                 alreadyselected = false;
             }
-            var game = GameHolder.@_.GetCurrentGameData().Data;
+            var game = GameHolder._.GetCurrentGameData().Data;
             var player = game.Players[playerId];
             System.Action<int> selectedFieldAction = delegate(int fieldId)
             {
@@ -131,7 +131,7 @@ namespace Assets.Scripts.Commands
                 }
                 alreadyselected = true;
                 selectedFieldId = fieldId;
-                MapGOManager.@_.AnimateField(selectedFieldId);
+                MapGOManager._.AnimateField(selectedFieldId);
                 var selectedField = game.Map.FieldsAsList[fieldId];
                 if (selectedField.Building == BuildingType.House)
                 {
@@ -171,7 +171,7 @@ namespace Assets.Scripts.Commands
                     }
                     else if (canBuildCastle && canBuildTemple)
                     {
-                        CastleTemplePanelManager.@_.Init(
+                        CastleTemplePanelManager._.Init(
                         delegate
                         {
                             selectedBuildingType = BuildingType.Temple;
@@ -197,27 +197,27 @@ namespace Assets.Scripts.Commands
                     throw new Exception("Cant upgrade " + selectedField.Building);
                 }
             };
-            MapGOManager.@_.FocusUpgradableBuildings(player, selectedFieldAction);           
+            MapGOManager._.FocusUpgradableBuildings(player, selectedFieldAction);           
         }
 
         private static void CompleteExecuteInOne(Player player)
         {
             var camcomponent = (UnityEngine.Camera.main.GetComponent(typeof(MobileTouchCamera)) as MobileTouchCamera);
-            var game = GameHolder.@_.GetCurrentGameData().Data;
+            var game = GameHolder._.GetCurrentGameData().Data;
 
             Action confirmAction = delegate
             {
-                zfTransitionQueueManager.@_.Play("ExitAllPlayerScreens", delegate
+                zfTransitionQueueManager._.Play("ExitAllPlayerScreens", delegate
                 {
-                    MapGOManager.@_.GoToOverview().Done(
+                    MapGOManager._.GoToOverview().Done(
                         delegate
                         {
                             camcomponent.enabled = true;
                             if (requestupgrade)
                             {
-                                MessageManager.@_.RequestUpgradeBuilding(player.Id, selectedBuildingType);
+                                MessageManager._.RequestUpgradeBuilding(player.Id, selectedBuildingType);
                             }
-                            MessageManager.@_.RequestCompleteChooseInteger(selectedFieldId, player.Id);
+                            MessageManager._.RequestCompleteChooseInteger(selectedFieldId, player.Id);
                         }
                     );
                 });
@@ -225,9 +225,9 @@ namespace Assets.Scripts.Commands
 
             Action rejectAction = delegate
             {
-                zfTransitionQueueManager.@_.Play("ExitAllPlayerScreens", delegate
+                zfTransitionQueueManager._.Play("ExitAllPlayerScreens", delegate
                 {
-                    MapGOManager.@_.GoToOverview().Done(
+                    MapGOManager._.GoToOverview().Done(
                         delegate
                         {
                             camcomponent.enabled = true;
@@ -244,21 +244,21 @@ namespace Assets.Scripts.Commands
                     );
                 });
             };
-            UnityEngine.Vector3 fieldPos = new UnityEngine.Vector3(MapGOManager.@_.MapFields[selectedFieldId].transform.position.x, MapGOManager.@_.MapFields[selectedFieldId].transform.position.y, UnityEngine.Camera.main.transform.position.z);
-            Go.to(UnityEngine.Camera.main.transform, ParameterHolder.@_.GUIMovementDuration, new GoTweenConfig().position(fieldPos));
-            Go.to(camcomponent, ParameterHolder.@_.GUIMovementDuration, new GoTweenConfig().floatProp("CamZoom", camcomponent.CamZoomMin + 0.5f).onComplete((tween) =>
+            UnityEngine.Vector3 fieldPos = new UnityEngine.Vector3(MapGOManager._.MapFields[selectedFieldId].transform.position.x, MapGOManager._.MapFields[selectedFieldId].transform.position.y, UnityEngine.Camera.main.transform.position.z);
+            Go.to(UnityEngine.Camera.main.transform, ParameterHolder._.GUIMovementDuration, new GoTweenConfig().position(fieldPos));
+            Go.to(camcomponent, ParameterHolder._.GUIMovementDuration, new GoTweenConfig().floatProp("CamZoom", camcomponent.CamZoomMin + 0.5f).onComplete((tween) =>
             {
                 camcomponent.enabled = false;
-                zfTransitionQueueManager.@_.Play("EnterPlayerScreenConfirm");
+                zfTransitionQueueManager._.Play("EnterPlayerScreenConfirm");
                 string upgradeString = string.Format(I2.Loc.ScriptLocalization.Get("UpgradeDescription"), I2.Loc.ScriptLocalization.Get(selectedBuildingType.ToString()));
                 string costString = CostStringCreator.Instance.CreateCompleteCostString(costDictionary, game.RoundDescription.AdditionalActionCostAsArray);
-                ConfirmViewManager.@_.Init(confirmAction, rejectAction, upgradeString, costString);
+                ConfirmViewManager._.Init(confirmAction, rejectAction, upgradeString, costString);
             }));
         }
 
         public string MessageAsString()
         {
-            var data = GameHolder.@_.GetCurrentGameData().Data;
+            var data = GameHolder._.GetCurrentGameData().Data;
             return string.Format(I2.Loc.ScriptLocalization.Get("InteractionChoseBuildingToUpgradeCommand"), I2.Loc.ScriptLocalization.Get("FactionName" + data.Players[PlayerId].Faction));
         }
 

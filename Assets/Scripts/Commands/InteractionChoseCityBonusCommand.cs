@@ -23,15 +23,15 @@ namespace Assets.Scripts.Commands
         private void DoExecute(Deferred<Exception> def)
         {
             var gameData = GameHolder.Instance.GetCurrentGameData();
-            MapGOManager.@_.SetCityColors();
-            if ((gameData.AiPlayers.Contains(PlayerId)) || (AIHolder.@_.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId)))
+            MapGOManager._.SetCityColors();
+            if ((gameData.AiPlayers.Contains(PlayerId)) || (AIHolder._.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId)))
             {
                 int playernumber = gameData.Data.PlayerGuidsSorted.IndexOf(PlayerId);
                 System.Threading.ThreadPool.QueueUserWorkItem(o =>
                 {
                     try
                     {
-                        AIHolder.@_.SelectedAI(playernumber).AI.ChoseCityBonus(GameHolder.@_.GetCurrentGameData().Data, GameHolder.@_.GetCurrentGameData().Data.Players[PlayerId], MessageManager.Instance);
+                        AIHolder._.SelectedAI(playernumber).AI.ChoseCityBonus(GameHolder._.GetCurrentGameData().Data, GameHolder._.GetCurrentGameData().Data.Players[PlayerId], MessageManager.Instance);
                     }
                     catch (Exception e)
                     {
@@ -48,16 +48,16 @@ namespace Assets.Scripts.Commands
 
                 Action confirmAction = delegate
                 {
-                    CitiesManager.@_.Hide();
-                    MessageManager.@_.RequestCompleteChooseInteger(selectedCityId, player.Id);
+                    CitiesManager._.Hide();
+                    MessageManager._.RequestCompleteChooseInteger(selectedCityId, player.Id);
                 };
 
                 Action<int> cityAction = delegate(int cityId)
                 {
                     selectedCityId = cityId;
-                    CitiesManager.@_.ShowConfirm(confirmAction, selectedCityId, PlayerId);
+                    CitiesManager._.ShowConfirm(confirmAction, selectedCityId, PlayerId);
                 };
-                CitiesManager.@_.Init(cityAction, I2.Loc.ScriptLocalization.Get("InteractionChoseCityDescription"));
+                CitiesManager._.Init(cityAction, I2.Loc.ScriptLocalization.Get("InteractionChoseCityDescription"));
                 def.Resolve();
             }
             else
@@ -68,7 +68,7 @@ namespace Assets.Scripts.Commands
 
         public string MessageAsString()
         {
-            var data = GameHolder.@_.GetCurrentGameData().Data;
+            var data = GameHolder._.GetCurrentGameData().Data;
             return string.Format(I2.Loc.ScriptLocalization.Get("InteractionChoseCityBonusCommand"), I2.Loc.ScriptLocalization.Get(data.Players[PlayerId].Faction.ToString()));
         }
 

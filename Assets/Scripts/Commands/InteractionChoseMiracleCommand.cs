@@ -22,14 +22,14 @@ namespace Assets.Scripts.Commands
         private void DoExecute(Deferred<Exception> def)
         {
             var gameData = GameHolder.Instance.GetCurrentGameData();
-            if ((gameData.AiPlayers.Contains(PlayerId)) || (AIHolder.@_.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId)))
+            if ((gameData.AiPlayers.Contains(PlayerId)) || (AIHolder._.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId)))
             {
                 int playernumber = gameData.Data.PlayerGuidsSorted.IndexOf(PlayerId);
                 System.Threading.ThreadPool.QueueUserWorkItem(o =>
                 {
                     try
                     {
-                        AIHolder.@_.SelectedAI(playernumber).AI.ChoseMiracle(GameHolder.@_.GetCurrentGameData().Data, GameHolder.@_.GetCurrentGameData().Data.Players[PlayerId], MessageManager.Instance);
+                        AIHolder._.SelectedAI(playernumber).AI.ChoseMiracle(GameHolder._.GetCurrentGameData().Data, GameHolder._.GetCurrentGameData().Data.Players[PlayerId], MessageManager.Instance);
                     }
                     catch (Exception e)
                     {
@@ -45,16 +45,16 @@ namespace Assets.Scripts.Commands
                 var player = data.Players[this.PlayerId];  
                 Action confirmAction = delegate
                 {
-                    MiraclesManager.@_.Hide();
-                    MessageManager.@_.RequestCompleteChooseInteger(selectedMiracleId, player.Id);
+                    MiraclesManager._.Hide();
+                    MessageManager._.RequestCompleteChooseInteger(selectedMiracleId, player.Id);
                 };
 
                 Action<int> miracleAction = delegate(int miracleId)
                 {
                     selectedMiracleId = miracleId;
-                    MiraclesManager.@_.ShowConfirm(confirmAction, selectedMiracleId, PlayerId);
+                    MiraclesManager._.ShowConfirm(confirmAction, selectedMiracleId, PlayerId);
                 };
-                MiraclesManager.@_.Init(miracleAction, I2.Loc.ScriptLocalization.Get("InteractionChoseMiracleDescription"));
+                MiraclesManager._.Init(miracleAction, I2.Loc.ScriptLocalization.Get("InteractionChoseMiracleDescription"));
                 def.Resolve();
             }
             else
@@ -65,7 +65,7 @@ namespace Assets.Scripts.Commands
 
         public string MessageAsString()
         {
-            var data = GameHolder.@_.GetCurrentGameData().Data;
+            var data = GameHolder._.GetCurrentGameData().Data;
             return string.Format(I2.Loc.ScriptLocalization.Get("InteractionChoseMiracleCommand"), I2.Loc.ScriptLocalization.Get("FactionName" + data.Players[PlayerId].Faction.ToString()));
         }    
 

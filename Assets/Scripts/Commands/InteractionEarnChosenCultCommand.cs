@@ -37,14 +37,14 @@ namespace Assets.Scripts.Commands
         private void DoExecute(Deferred<Exception> def)
         {
             var gameData = GameHolder.Instance.GetCurrentGameData();
-            if ((gameData.AiPlayers.Contains(PlayerId)) || (AIHolder.@_.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId)))
+            if ((gameData.AiPlayers.Contains(PlayerId)) || (AIHolder._.AlwaysAI && gameData.LocalPlayers.Contains(PlayerId)))
             {
                 int playernumber = gameData.Data.PlayerGuidsSorted.IndexOf(PlayerId);
                 System.Threading.ThreadPool.QueueUserWorkItem(o =>
                 {
                     try
                     {
-                        AIHolder.@_.SelectedAI(playernumber).AI.EarnChosenCult(GameHolder.@_.GetCurrentGameData().Data, GameHolder.@_.GetCurrentGameData().Data.Players[PlayerId], MessageManager.Instance, Amount);
+                        AIHolder._.SelectedAI(playernumber).AI.EarnChosenCult(GameHolder._.GetCurrentGameData().Data, GameHolder._.GetCurrentGameData().Data.Players[PlayerId], MessageManager.Instance, Amount);
                     }
                     catch (Exception e)
                     {
@@ -64,21 +64,21 @@ namespace Assets.Scripts.Commands
 
                         Action confirmAction = delegate
                         {
-                            CultsManager.@_.HidePromise().Done(delegate
+                            CultsManager._.HidePromise().Done(delegate
                             {
-                                MessageManager.@_.RequestCompleteChooseRessource(selectedCult, this.PlayerId);
+                                MessageManager._.RequestCompleteChooseRessource(selectedCult, this.PlayerId);
                             });
                         };
-                        CultsManager.@_.EnableAction(confirmAction);
+                        CultsManager._.EnableAction(confirmAction);
                     };
-                    CultsManager.@_.Init(cultAction, I2.Loc.ScriptLocalization.Get("InteractionEarnChosenCultDescription"), 0);
+                    CultsManager._.Init(cultAction, I2.Loc.ScriptLocalization.Get("InteractionEarnChosenCultDescription"), 0);
                     def.Resolve();
                 };
 
                 if (gameData.Data.RoundDescription.AlreadyGettingMana)
                 {
-                    MainGameScreenManager.@_.MiniTurn = false;
-                    RENRATROOverlayManager.@_.DoAnimation(gameData.Data.Players[PlayerId], true).Done(action);
+                    MainGameScreenManager._.MiniTurn = false;
+                    RENRATROOverlayManager._.DoAnimation(gameData.Data.Players[PlayerId], true).Done(action);
                 }
                 else
                 {
@@ -93,7 +93,7 @@ namespace Assets.Scripts.Commands
 
         public string MessageAsString()
         {
-            var data = GameHolder.@_.GetCurrentGameData().Data;
+            var data = GameHolder._.GetCurrentGameData().Data;
             return string.Format(I2.Loc.ScriptLocalization.Get("InteractionEarnChosenCultCommand"), I2.Loc.ScriptLocalization.Get("FactionName" + data.Players[PlayerId].Faction));
         }
     }

@@ -51,7 +51,7 @@ public class TerraformViewManager : zfMonoBehaviourSingleton<TerraformViewManage
         this.rejectClickedAction = rejectAction;
 
         var homecolor = player.Homefield;
-        var game = GameHolder.@_.GetCurrentGameData().Data;
+        var game = GameHolder._.GetCurrentGameData().Data;
         if (homecolor == FieldColor.Ice)
         {
             homecolor = game.ColorToIce;
@@ -203,7 +203,7 @@ public class TerraformViewManager : zfMonoBehaviourSingleton<TerraformViewManage
         }
 
         var homecolor = player.Homefield;
-        var game = GameHolder.@_.GetCurrentGameData().Data;
+        var game = GameHolder._.GetCurrentGameData().Data;
         if (homecolor == FieldColor.Ice)
         {
             homecolor = game.ColorToIce;
@@ -290,7 +290,7 @@ public class TerraformViewManager : zfMonoBehaviourSingleton<TerraformViewManage
         this.leftText.text = ScriptLocalization.Get("ChooseFactionColorDescription");
         this.rightText.text = String.Empty;
         this.currentcolor = FieldColor.None;
-        zfMonoBehaviourSingleton<TutorialScreenManager>.@_.Hide();
+        zfMonoBehaviourSingleton<TutorialScreenManager>._.Hide();
         this.selectedColor = FieldColor.None;
         this.confirmButton.interactable = false;
         this.confirmClickedAction = confirmAction;
@@ -303,7 +303,7 @@ public class TerraformViewManager : zfMonoBehaviourSingleton<TerraformViewManage
         }
         if (homecolor == FieldColor.Colorless)
         {
-            homecolor = GameHolder.@_.GetCurrentGameData().Data.ColorToColorless;
+            homecolor = GameHolder._.GetCurrentGameData().Data.ColorToColorless;
         }
 
         var sortedColors = MapController.GetSortedColors(homecolor);
@@ -318,13 +318,13 @@ public class TerraformViewManager : zfMonoBehaviourSingleton<TerraformViewManage
 
     public void ConfirmClicked()
     {
-        if (MainGameScreenManager.@_.InTutorial)
+        if (MainGameScreenManager._.InTutorial)
         {
-            if (MainGameScreenManager.@_.TutorialStep != 138 || selectedColor != FieldColor.DarkBlue)
+            if (MainGameScreenManager._.TutorialStep != 138 || selectedColor != FieldColor.DarkBlue)
             {
-                if (MainGameScreenManager.@_.TutorialStep != 204 || selectedColor != FieldColor.DarkBlue)
+                if (MainGameScreenManager._.TutorialStep != 204 || selectedColor != FieldColor.DarkBlue)
                 {
-                    if (MainGameScreenManager.@_.TutorialStep != 320 || selectedColor != FieldColor.Desert)
+                    if (MainGameScreenManager._.TutorialStep != 320 || selectedColor != FieldColor.Desert)
                     {
                         return;
                     }
@@ -334,17 +334,17 @@ public class TerraformViewManager : zfMonoBehaviourSingleton<TerraformViewManage
         confirmClickedAction(selectedColor);
         EyeButton.SetActive(false);
         // Tutorial 3 asks for the hex and the terrain in step 319: on to "Well done" (321).
-        if (MainGameScreenManager.@_.InTutorial && MainGameScreenManager.@_.TutorialStep == 320)
+        if (MainGameScreenManager._.InTutorial && MainGameScreenManager._.TutorialStep == 320)
         {
-            MainGameScreenManager.@_.TutorialStep++;
-            MainGameScreenManager.@_.AdvanceTutorial();
+            MainGameScreenManager._.TutorialStep++;
+            MainGameScreenManager._.AdvanceTutorial();
         }
     }
 
     public void RejectClicked()
     {
         // As the confirm view's Reject: the tutorial's steps go on only with the terrain they ask for.
-        if (MainGameScreenManager.@_.InTutorial)
+        if (MainGameScreenManager._.InTutorial)
         {
             return;
         }
@@ -402,7 +402,7 @@ public class TerraformViewManager : zfMonoBehaviourSingleton<TerraformViewManage
             }
             else
             {
-                var costs = MapController.GetTerraformSteps(selectedColor, currentcolor, GameHolder.@_.GetCurrentGameData().Data);
+                var costs = MapController.GetTerraformSteps(selectedColor, currentcolor, GameHolder._.GetCurrentGameData().Data);
                 var discountcosts = costs - action_specific.FreeAmount;
 
                 if (discountcosts <= 0)
