@@ -110,7 +110,7 @@ public class EndGameScreenManager : zfMonoBehaviourSingleton<EndGameScreenManage
 
         //update ui
         var game = GameManager.Instance.GetCurrentGameData();
-        this.ReplayToggle.gameObject.SetActive(game.Data.MetaGameInfos.GameType == garvoVo.BaseLogic.BaseModel.GameType.tournament || game.Data.MetaGameInfos.GameType == garvoVo.BaseLogic.BaseModel.GameType.ranked);
+        this.ReplayToggle.gameObject.SetActive(game.Data.MetaGameInfos.GameType == garvoVo.BaseLogic.BaseModel.GameType.tournament || game.Data.MetaGameInfos.GameType == garvoVo.BaseLogic.BaseModel.GameType.Ranked);
         this.ReplayToggle.isOn= false;
         this.gameid = game.Data.Id;
 
@@ -161,7 +161,7 @@ public class EndGameScreenManager : zfMonoBehaviourSingleton<EndGameScreenManage
                     playerTwoRank.gameObject.SetActive(false);
                     playerTwoRankLabel.gameObject.SetActive(false);
 
-                    if (game.Data.MetaGameInfos.GameType == garvoVo.BaseLogic.BaseModel.GameType.ranked)
+                    if (game.Data.MetaGameInfos.GameType == garvoVo.BaseLogic.BaseModel.GameType.Ranked)
                     {
                         this.titleText.text += ScriptLocalization.Get("Waiting for Ranking");
                     }
@@ -206,7 +206,7 @@ public class EndGameScreenManager : zfMonoBehaviourSingleton<EndGameScreenManage
         this.playerOneRankLabel.gameObject.SetActive(true);
         this.playerTwoRankLabel.gameObject.SetActive(true);
 
-        if (game.Data.MetaGameInfos.GameType != garvoVo.BaseLogic.BaseModel.GameType.ranked)
+        if (game.Data.MetaGameInfos.GameType != garvoVo.BaseLogic.BaseModel.GameType.Ranked)
         {
             this.playerTwoRank.text
                  = this.playerTwoNewELO.text
@@ -242,7 +242,7 @@ public class EndGameScreenManager : zfMonoBehaviourSingleton<EndGameScreenManage
         this.endButton.onClick.RemoveAllListeners();
         this.endButton.onClick.AddListener(() =>
         {
-            if (game.Data.MetaGameInfos.GameType == garvoVo.BaseLogic.BaseModel.GameType.ranked || game.Data.MetaGameInfos.GameType == garvoVo.BaseLogic.BaseModel.GameType.tournament)
+            if (game.Data.MetaGameInfos.GameType == garvoVo.BaseLogic.BaseModel.GameType.Ranked || game.Data.MetaGameInfos.GameType == garvoVo.BaseLogic.BaseModel.GameType.tournament)
             {
                 MessageManager.GameHub.ArchiveGame(new garvoVo.BaseLogic.garvoVoMessaging.Signals.GuidSignal(game.Data.Id));
                 GameManager.Instance.Games.Remove(game.Data.Id);                

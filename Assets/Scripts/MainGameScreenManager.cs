@@ -663,13 +663,13 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 			OnlinePowerButton.GetComponent<Button>().interactable = true;
 			OnlinePowerButton.transform.GetChild(0).gameObject.SetActive(true);
 		} else {
-			OnlinePowerButton.GetComponent<Button>().interactable = game.Data.MetaGameInfos.GameType != GameType.LocalGame;
-			OnlinePowerButton.transform.GetChild(0).gameObject.SetActive(game.Data.MetaGameInfos.GameType != GameType.LocalGame);
+			OnlinePowerButton.GetComponent<Button>().interactable = game.Data.MetaGameInfos.GameType != GameType.Local;
+			OnlinePowerButton.transform.GetChild(0).gameObject.SetActive(game.Data.MetaGameInfos.GameType != GameType.Local);
 
 		}
 
-		ChatButton.GetComponent<Button>().interactable = game.Data.MetaGameInfos.GameType != GameType.LocalGame;
-		ChatButton.transform.GetChild(0).gameObject.SetActive(game.Data.MetaGameInfos.GameType != GameType.LocalGame);
+		ChatButton.GetComponent<Button>().interactable = game.Data.MetaGameInfos.GameType != GameType.Local;
+		ChatButton.transform.GetChild(0).gameObject.SetActive(game.Data.MetaGameInfos.GameType != GameType.Local);
 		;
 		;
 		;
@@ -907,7 +907,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 		}
 
 		Game game = GameHolder._.GetCurrentGameData().Data;
-		if (game.MetaGameInfos.GameType == GameType.LocalGame) {
+		if (game.MetaGameInfos.GameType == GameType.Local) {
 			string path = Application.persistentDataPath + "/games/";
 			if (File.Exists(path + game.Id + ".gam")) {
 				File.Delete(path + game.Id + ".gam");
@@ -970,7 +970,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 		Player player = game.Data.Players[playerid];
 		bool isAi = game.IsLocal;
 		bool isown = game.LocalPlayers.Contains(playerid);
-		if (game.Data.MetaGameInfos.GameType != GameType.LocalGame) {
+		if (game.Data.MetaGameInfos.GameType != GameType.Local) {
 			Guid id = AccountInformationHolder.Instance.Id;
 			ProfileRepo.Instance.Friends(id).Done((Dictionary<Guid, FriendInfo> infos) => {
 				FriendInfo info;

@@ -41,7 +41,7 @@ namespace Tests.Player
             bob = pics[1].Id;
             var data = new RENRATROAdditionalGameData { KeepPassOrder = true, MapName = map,
                 MapDescriptor = MapReader.ReadMap(Mm.GameAssembly, JsonConvert.DeserializeObject<Dictionary<FactionType, int>>, map) };
-            return Host.Run(() => Mm.DisplayStartGame(true, GameType.LocalGame, new Guid[0], pics, pics.Select(p => p.Id).ToArray(), Guid.NewGuid(), 0, data));
+            return Host.Run(() => Mm.DisplayStartGame(true, GameType.Local, new Guid[0], pics, pics.Select(p => p.Id).ToArray(), Guid.NewGuid(), 0, data));
         }
 
         /// <summary>Ann (Witches) and Bob (Giants) on Map1 through setup (dwellings 31, 43, 80, 68; scrolls 0 and 1): Ann's first turn of round 1.</summary>

@@ -34,7 +34,7 @@ public static class TutorialGames
             new PlayerIdNamePic { Id = Guid.NewGuid(), Name = "Opponent", ImageUrl = "AI_2" }
         };
         MapDescriptor map = MapReader.ReadMap(maps, JsonHelper.Deserialize<Dictionary<FactionType, int>>, "Map1");
-        Game game = GameLogicController.CreateNewGame(GameType.LocalGame, Guid.NewGuid(), 30, players, CustomGameTimeoutMode.None,
+        Game game = GameLogicController.CreateNewGame(GameType.Local, Guid.NewGuid(), 30, players, CustomGameTimeoutMode.None,
             RankedGameTimeMode.NotRanked, false, SelectionMode.Free, map, false, false, tutorial);
         if (tutorial != 1)
         {

@@ -55,7 +55,7 @@ public class DisplayReplayGameCommand : DisplayReplayGameCommandBase<Game, Playe
 
         var gameData = new GameData<Game, Player, Statistics>
         {
-            Data = GameLogicController.CreateNewGame(GameType.ReplayGame, data.GameId, 30, playerIdNamePics, CustomGameTimeoutMode.None, RankedGameTimeMode.NotRanked, additionalGameData.FireAndIceExpansion, additionalGameData.SelectionMode, additionalGameData.MapDescriptor, additionalGameData.KeepPassOrder, additionalGameData.UseMapScores, additionalGameData.RandomSeed),
+            Data = GameLogicController.CreateNewGame(GameType.Replay, data.GameId, 30, playerIdNamePics, CustomGameTimeoutMode.None, RankedGameTimeMode.NotRanked, additionalGameData.FireAndIceExpansion, additionalGameData.SelectionMode, additionalGameData.MapDescriptor, additionalGameData.KeepPassOrder, additionalGameData.UseMapScores, additionalGameData.RandomSeed),
             IsLocal = true,
             AiPlayers = new List<Guid>(),
             LocalPlayers = new List<Guid>()

@@ -194,8 +194,8 @@ namespace Assets.Scripts.RENRATROScreens
                 });
                 return;
             }
-            RENRATROAdditionalGameData data = Options(pics, GameType.LocalGame);
-            MessageManager._.DisplayStartGame(true, GameType.LocalGame, ai, pics,
+            RENRATROAdditionalGameData data = Options(pics, GameType.Local);
+            MessageManager._.DisplayStartGame(true, GameType.Local, ai, pics,
                 players.Where(p => !p.IsAI).Select(p => p.Id).ToArray(), data.GameId, data.TurnTimeInMinutes, data);
         }
 
@@ -210,7 +210,7 @@ namespace Assets.Scripts.RENRATROScreens
             {
                 GameId = Guid.NewGuid(),
                 GameType = type,
-                TurnTimeInMinutes = type == GameType.LocalGame ? 0 : 24 * 60,
+                TurnTimeInMinutes = type == GameType.Local ? 0 : 24 * 60,
                 SortedPlayerNamePairs = pics,
                 CustomGameTimeoutMode = CustomGameTimeoutMode.None,
                 RankedGameTimeMode = type == GameType.Casual ? RankedGameTimeMode.Linear : RankedGameTimeMode.NotRanked,
