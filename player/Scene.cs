@@ -202,7 +202,7 @@ namespace Player
             ((GameObject)Get(players, "visibilityButton")).AddComponent<zfUGUITweener>();
             GameObject factions = (GameObject)Get(players, "factionSelection");
             var buttons = new List<FactionButton>();
-            // The twenty factions under their own names (ToString; the enum's other names are aliases).
+            // The twenty factions under their own names.
             foreach (FactionType faction in Enumerable.Range(0, (int)FactionType.None).Select(i => (FactionType)i))
             {
                 var button = Button(factions, faction.ToString(), () => players.FactionClicked(faction.ToString()), ScriptLocalization.Get("FactionName" + faction));

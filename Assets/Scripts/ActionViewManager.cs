@@ -222,7 +222,7 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
                 case 0:
                     actionText.text = I2.Loc.ScriptLocalization.Get("TerraformDescription");
                     var cost = new Dictionary<RessourceType, int>();
-                    if (player.Faction == FactionType.Dwarfs)
+                    if (player.Faction == FactionType.Darklings)
                         cost[RessourceType.Priest] = 1;
                     else
                         cost[RessourceType.Worker] = player.ShovelWorkerCost;

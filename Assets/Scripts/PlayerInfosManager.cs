@@ -15,7 +15,7 @@ public class PlayerInfosManager : zfMonoBehaviourSingleton<PlayerInfosManager>
 
         for (int i = 0; i < playerInfos.Length; i++)
         {
-            if (i < game.Players.Count && game.Players[game.PlayerOrder[i]].Faction != FactionType.Default)
+            if (i < game.Players.Count && game.Players[game.PlayerOrder[i]].Faction != FactionType.None)
             {
                 playerInfos[i].gameObject.SetActive(true);
                 playerInfos[i].SetData(game.Players[game.PlayerOrder[i]], game.CurrentPlayer == game.PlayerOrder[i], skipscore);

@@ -26,7 +26,7 @@ public class RoundScrollGO : MonoBehaviour, IPointerClickHandler
             TrashMan.despawn(AnimationTransform.GetChild(0).gameObject);
         }
 
-        if (faction != FactionType.Default)
+        if (faction != FactionType.None)
         {
             var animobject = TrashMan.spawn(PrefabHolder.Instance.GetFactionAnimationPrefab(faction), Vector3.zero, default(Quaternion));
             animobject.GetComponent<Animator>().enabled = QualityManager.Instance.QualitySetting;
@@ -35,7 +35,7 @@ public class RoundScrollGO : MonoBehaviour, IPointerClickHandler
             animobject.transform.localScale = Vector3.one;
         }
 
-        if (faction != FactionType.Default || onclickAction == null)
+        if (faction != FactionType.None || onclickAction == null)
         {
             this.onclickAction = infoClickAction;
         }

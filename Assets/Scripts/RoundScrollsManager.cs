@@ -53,7 +53,7 @@ public class RoundScrollsManager : zfMonoBehaviourSingleton<RoundScrollsManager>
         foreach (var scroll in game.RoundScrolls)
         {
             var roundscroll = TrashMan.spawn(PrefabHolder.Instance.GetRoundScroll(scroll.Type), Vector3.zero, default(Quaternion));
-            FactionType currentOwner = FactionType.Default;
+            FactionType currentOwner = FactionType.None;
             if(scroll.CurrentOwner != Guid.Empty)
             {
                 currentOwner = game.Players[scroll.CurrentOwner].Faction;
@@ -185,12 +185,12 @@ public class RoundScrollsManager : zfMonoBehaviourSingleton<RoundScrollsManager>
         var game = GameHolderNew.Instance.GetCurrentGameData().Data;
         for (int i = 1; i < scrollIndexes.Count; i++)
         {
-            scrollDict[scrollIndexes[i]].Init(FactionType.Default, game.RoundScrolls[scrollIndexes[i]].BonusCoins,
+            scrollDict[scrollIndexes[i]].Init(FactionType.None, game.RoundScrolls[scrollIndexes[i]].BonusCoins,
                                               null, null, scrollIndexes[i], false, false);
             scrollDict[scrollIndexes[i]].HighlightCoin();
         }
 
-        scrollDict[scrollIndexes[0]].Init(FactionType.Default, game.RoundScrolls[scrollIndexes[0]].BonusCoins,
+        scrollDict[scrollIndexes[0]].Init(FactionType.None, game.RoundScrolls[scrollIndexes[0]].BonusCoins,
                                               null, null, scrollIndexes[0], false, false);
         return scrollDict[scrollIndexes[0]].HighlightCoin();
     }

@@ -12,7 +12,7 @@ namespace garvoVo.Logic.RENRATRO.Model
     {
         public Player()
         {
-            Faction = FactionType.NotAsignedYet;
+            Faction = FactionType.None;
             Homefield = FieldColor.None;
             Ressources = new int[(int)RessourceType.NUM_RESOURCE_TYPES];
             UpgradeBoatActions = new List<RENRATROActionBase>();

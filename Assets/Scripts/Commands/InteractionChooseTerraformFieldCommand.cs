@@ -141,7 +141,7 @@ namespace Assets.Scripts.Commands
 				}
 				else
 				{
-					if(player.Faction == FactionType.Generic){
+					if(player.Faction == FactionType.Nomads){
 						var fieldslist = new List<int>();
 
 						foreach(int fieldid in player.OwnedFields){
@@ -158,7 +158,7 @@ namespace Assets.Scripts.Commands
 						MapGOManager.Instance.FocusFields(fieldslist, chooseField);
 					}else{
 						var actionToComplete = (TerraformToColorAction)game.Data.RoundDescription.ActionToComplete;
-						if(player.Faction == FactionType.Vulcans && !PreconditionController.EvaluateCanAffordShovelPrecondition(new garvoVo.Logic.RENRATRO.Model.Preconditions.CanAffordShovelOrHousePrecondition(){Amount = Math.Max(0,2 - actionToComplete.FreeShovels)},game.Data,player)){
+						if(player.Faction == FactionType.Giants && !PreconditionController.EvaluateCanAffordShovelPrecondition(new garvoVo.Logic.RENRATRO.Model.Preconditions.CanAffordShovelOrHousePrecondition(){Amount = Math.Max(0,2 - actionToComplete.FreeShovels)},game.Data,player)){
 							MapGOManager.Instance.FocusTerraformableFields(player, chooseField, actionToComplete.FreeShovels, EndOfRound);
 						}else{
 							MapGOManager.Instance.FocusTerraformableFields(player, chooseField, int.MaxValue, EndOfRound);

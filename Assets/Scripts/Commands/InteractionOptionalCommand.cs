@@ -81,7 +81,7 @@ namespace Assets.Scripts.Commands
                     {
                         yesnotext += " " + I2.Loc.ScriptLocalization.Get("AcolyteAbility");
                     }
-                    if (gameData.Data.Players[gameData.Data.Map.FieldsAsList[LocaValue].Owner].Faction == FactionType.Hutters
+                    if (gameData.Data.Players[gameData.Data.Map.FieldsAsList[LocaValue].Owner].Faction == FactionType.Cultists
                         && !gameData.Data.RoundDescription.AlreadyGettingMana)
 
                     {

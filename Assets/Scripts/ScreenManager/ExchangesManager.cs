@@ -66,16 +66,16 @@ public class ExchangesManager : zfMonoBehaviourSingleton<ExchangesManager> {
 		for (int i = 0; i < this.exchangeActionDatas.Length; i++) {
 			if (i < 6) {
 				this.exchangeActionDatas[i].Init(currentGame.ExchangeActions[i], currentPlayer, this.ClickAction, i, selectedaction == i);
-			} else if (currentPlayer.Faction == FactionType.ALCHEMIST) {
+			} else if (currentPlayer.Faction == FactionType.Alchemists) {
 				this.exchangeActionDatas[i].gameObject.SetActive(true);
 				this.exchangeActionDatas[i].Init(currentGame.ExchangeActions[i], currentPlayer, this.ClickAction, i, selectedaction == i);
 			} else {
 				this.exchangeActionDatas[i].gameObject.SetActive(false);
 			}
 		}
-		alchemistHolder.SetActive(currentPlayer.Faction == FactionType.ALCHEMIST);
-		mermaidHolder.SetActive(currentPlayer.Faction == FactionType.MERMAID);
-		if (currentPlayer.Faction == FactionType.MERMAID) {
+		alchemistHolder.SetActive(currentPlayer.Faction == FactionType.Alchemists);
+		mermaidHolder.SetActive(currentPlayer.Faction == FactionType.Mermaids);
+		if (currentPlayer.Faction == FactionType.Mermaids) {
 			bool precondition = PreconditionController.EvaluatePrecondition(new MermaidCityConnectionPrecondition(), currentGame, currentPlayer, true);
 			mermaidButton.interactable = precondition;
 			this.mermaidBlocker.gameObject.SetActive(!precondition);

@@ -78,53 +78,53 @@ public class PlayersManager : zfMonoBehaviourSingleton<PlayersManager>
             {
                 switch (pair.Key)
                 {
-                    case(FactionType.CHAOS_MAGICIANS):
-                    case (FactionType.GIANTS):
+                    case(FactionType.ChaosMagicians):
+                    case (FactionType.Giants):
                         pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.BLUE));
                         break;
-                    case(FactionType.WITCHES):
-                    case (FactionType.AUREN):
+                    case(FactionType.Witches):
+                    case (FactionType.Auren):
                         pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.WHITE));
                         break;
-                    case (FactionType.FAKIRS):
-                    case (FactionType.NOMADS):
+                    case (FactionType.Fakirs):
+                    case (FactionType.Nomads):
                         pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.BLACK));
                         break;
-                    case (FactionType.CULTISTS):
-                    case (FactionType.HALFLINGS):
+                    case (FactionType.Cultists):
+                    case (FactionType.Halflings):
                         pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.BROWN));
                         break;
-                    case (FactionType.MERMAIDS):
-                    case (FactionType.SWARMLINGS):
+                    case (FactionType.Mermaids):
+                    case (FactionType.Swarmlings):
                         pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.GREEN));
                         break;
-                    case (FactionType.YETIS):
-                    case (FactionType.ICE_MAIDENS):
+                    case (FactionType.Yetis):
+                    case (FactionType.IceMaidens):
                         if(game.FireAndIce)
                             pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.ICE));
                         else
                             pair.Value.SetActive(false);
                         break;
-                    case (FactionType.SHAPESHIFTERS):
-                    case (FactionType.RIVERWALKERS):
+                    case (FactionType.Shapeshifters):
+                    case (FactionType.Riverwalkers):
                         if (game.FireAndIce)
                             pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.RIVER));
                         else
                             pair.Value.SetActive(false);
                         break;
-                    case (FactionType.ACOLYTES):
-                    case (FactionType.DRAGONLORDS):
+                    case (FactionType.Acolytes):
+                    case (FactionType.Dragonlords):
                         if (game.FireAndIce)
                             pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.LAVA));
                         else
                             pair.Value.SetActive(false);
                         break;
-                    case (FactionType.ALCHEMISTS):
-                    case (FactionType.DARKLINGS):
+                    case (FactionType.Alchemists):
+                    case (FactionType.Darklings):
                         pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.RED));
                         break;
-                    case (FactionType.ENGINEERS):
-                    case (FactionType.DWARVES):
+                    case (FactionType.Engineers):
+                    case (FactionType.Dwarves):
                         pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.GREY));
                         break;
                 }
@@ -154,68 +154,68 @@ public class PlayersManager : zfMonoBehaviourSingleton<PlayersManager>
         selectedFaction = (FactionType)Enum.Parse(typeof(FactionType), faction);
         switch (selectedFaction)
         {
-            case FactionType.GIANTS:
+            case FactionType.Giants:
                 GiantsCreator.Create(player, false);
                 break;
-            case FactionType.CHAOS_MAGICIANS:
+            case FactionType.ChaosMagicians:
                 ChaosMagiciansCreator.Create(player, false);
                 break;
-            case FactionType.WITCHES:
+            case FactionType.Witches:
                 WitchesCreator.Create(player, false);
                 break;
-            case FactionType.AUREN:
+            case FactionType.Auren:
                 AurenCreator.Create(player, false);
                 break;
-            case FactionType.NOMADS:
+            case FactionType.Nomads:
                 NomadsCreator.Create(player, false);
                 break;
-            case FactionType.FAKIRS:
+            case FactionType.Fakirs:
                 FakirsCreator.Create(player, false);
                 break;
-            case FactionType.HALFLINGS:
+            case FactionType.Halflings:
                 HalflingsCreator.Create(player, false);
                 break;
-            case FactionType.CULTISTS:
+            case FactionType.Cultists:
                 CultistsCreator.Create(player, false);
                 break;
-            case FactionType.SWARMLINGS:
+            case FactionType.Swarmlings:
                 SwarmlingsCreator.Create(player, false);
                 break;
-            case FactionType.MERMAIDS:
+            case FactionType.Mermaids:
                 MermaidsCreator.Create(player, false);
                 break;
-            case FactionType.ICE_MAIDENS:
+            case FactionType.IceMaidens:
                 IceMaidensCreator.Create(player, false);
                 break;
-            case FactionType.YETIS:
+            case FactionType.Yetis:
                 YetisCreator.Create(player, false);
                 break;
-            case FactionType.SHAPESHIFTERS:
+            case FactionType.Shapeshifters:
                 ShapeshiftersCreator.Create(player, false);
                 break;
-            case FactionType.RIVERWALKERS:
+            case FactionType.Riverwalkers:
                 RiverwalkersCreator.Create(player, false);
                 if (zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data.NetworkGameInfos == null || zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data.NetworkGameInfos.Version > 39)
                 {
                     player.Ressources[18] = 1;
                 }
                 break;
-            case FactionType.DRAGONLORDS:
+            case FactionType.Dragonlords:
                 DragonlordsCreator.Create(player, false);
                 break;
-            case FactionType.ACOLYTES:
+            case FactionType.Acolytes:
                 AcolytesCreator.Create(player, false);
                 break;
-            case FactionType.DARKLINGS:
+            case FactionType.Darklings:
                 DarklingsCreator.Create(player, false);
                 break;
-            case FactionType.ALCHEMISTS:
+            case FactionType.Alchemists:
                 AlchemistsCreator.Create(player, false);
                 break;
-            case FactionType.DWARVES:
+            case FactionType.Dwarves:
                 DwarvesCreator.Create(player, false);
                 break;
-            case FactionType.ENGINEERS:
+            case FactionType.Engineers:
                 EngineersCreator.Create(player, false);
                 break;
         }
@@ -232,7 +232,7 @@ public class PlayersManager : zfMonoBehaviourSingleton<PlayersManager>
         if(zfMonoBehaviourSingleton<MainGameScreenManager>._.InTutorial)
         {
             Game game = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data;
-            zfMonoBehaviourSingleton<MessageManager>._.RequestCompleteChooseFaction(FactionType.ENGINEERS, game.PlayerOrder[1]);
+            zfMonoBehaviourSingleton<MessageManager>._.RequestCompleteChooseFaction(FactionType.Engineers, game.PlayerOrder[1]);
         }
     }
 

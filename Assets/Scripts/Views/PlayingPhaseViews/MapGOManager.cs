@@ -187,7 +187,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 					}
 					bridge.ShowCenterPiece (true, game.Players [selectedOwner].Faction);
 				} else {
-					bridge.ShowCenterPiece (false, FactionType.NotAsignedYet);
+					bridge.ShowCenterPiece (false, FactionType.None);
 				}
 				bridgeGo.transform.SetParent (transform);
 			}
@@ -306,13 +306,13 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 		bool normalHousePay = true;
 		bool crystalshovel = false;
 
-		if (player.Faction == FactionType.Blackshrouded) {
+		if (player.Faction == FactionType.Giants) {
 			foo = new CanAffordShovelOrHousePrecondition();
 			//substract the shovel-action
 			foo.Amount = Math.Max(0, 2 - freeAmount);
 			normalShovelPay = PreconditionController.EvaluateCanAffordShovelPrecondition(foo, game,player);
 		}
-		if (player.Faction == FactionType.Crystal) {
+		if (player.Faction == FactionType.Dragonlords) {
 			int amountNeeded = 1;
 			if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref crystalshovel)) {
 				amountNeeded = 2;
@@ -323,7 +323,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 			//shovel
 			freeAmount = 0;
 		}
-		if (player.Faction == FactionType.Metalmen) {
+		if (player.Faction == FactionType.Acolytes) {
 			int amountNeeded = 3;
 			if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref crystalshovel)) {
 				amountNeeded = 4;
@@ -369,7 +369,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 
 
 
-		if (player.Faction == FactionType.Mermaid || player.Faction == FactionType.RedFlagged) {
+		if (player.Faction == FactionType.Dwarves || player.Faction == FactionType.Fakirs) {
 			//add with coinpayment afforded fields
 			if (!endOfRound) {
 				bool goldpayment = false;
@@ -552,7 +552,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 		RemoveAllFocus ();
 		//set all normal shortcuts---------------------------------------------------------------
 		//build Dragon Son
-		if (player.Faction == FactionType.Forester) {
+		if (player.Faction == FactionType.Mermaids) {
 			for (int i = 0; i < player.AdditionalActions.Count; i++) {
 				var action = player.AdditionalActions [i];
 				if (action.Marker == MarkerType.DiamondD) {
@@ -692,7 +692,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 				}
 				break;
 			case BuildingType.Castle:
-				if (player.Faction == FactionType.BlueFlagged ||player.Faction == FactionType.Rascals || player.Faction == FactionType.Beastwagon || player.Faction == FactionType.Northmen || player.Faction == FactionType.Blackshrouded || player.Faction == FactionType.Eriador) {
+				if (player.Faction == FactionType.Witches ||player.Faction == FactionType.Swarmlings || player.Faction == FactionType.Nomads || player.Faction == FactionType.ChaosMagicians || player.Faction == FactionType.Giants || player.Faction == FactionType.Auren) {
 					//check if any free action usable
 					for (int i = 0; i < player.AdditionalActions.Count; i++) {
 						if (player.AdditionalActions [i].Marker == MarkerType.DiamondD) {
@@ -714,7 +714,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 		Action<FieldColor> confirmAction = delegate(FieldColor color) {
 			zfMonoBehaviourSingleton<zfTransitionQueueManager>.Instance.Play ("ExitAllPlayerScreens", () => {
 				zfMonoBehaviourSingleton<MapGOManager>.Instance.GoToOverview ().Done (() => {
-					if (player.Faction == FactionType.Geome) {
+					if (player.Faction == FactionType.Riverwalkers) {
 						InteractionRiverwalkerPlaceHouseCommand.doInOne = true;
 					} else {
 						InteractionChooseTerraformFieldCommand.doInOne = true;
@@ -758,7 +758,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 
 			}));
 		};
-		if (player.Faction == FactionType.Geome) {
+		if (player.Faction == FactionType.Riverwalkers) {
 			//inrange+homecolor
 			var fields2 = MapController.GetOpenFieldsInRiverwalkerRange (game, player,false);
 			foreach (var fieldId in fields2) {
@@ -770,7 +770,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 			var fields = new List<int> (player.OpenFieldsInRange);
 
 			int normalShovelAmount = 1;
-			if (player.Faction == FactionType.Blackshrouded) {
+			if (player.Faction == FactionType.Giants) {
 				normalShovelAmount = 2;
 				//free action
 			}
@@ -779,7 +779,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 			bool normalHousePay = player.Ressources [(int)RessourceType.City] < 8 ? PreconditionController.CheckRessourceAndPowerCosts (game, player, player.BuildHouseAction.PaymentDict, true) : false;
 
 			bool crystalshovel = false;
-			if (player.Faction == FactionType.Crystal) {
+			if (player.Faction == FactionType.Dragonlords) {
 				int amountNeeded = 1;
 				if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref crystalshovel)) {
 					amountNeeded = 2;
@@ -788,7 +788,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 				//house
 				reservedColorPay =  player.Ressources [(int)RessourceType.Chest2] + player.Ressources [(int)RessourceType.Chest1] + player.Ressources [(int)RessourceType.Chest3] >= 2;
 			}
-			if (player.Faction == FactionType.Metalmen) {
+			if (player.Faction == FactionType.Acolytes) {
 				int amountNeeded = 3;
 				if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref crystalshovel)) {
 					amountNeeded = 4;
@@ -845,7 +845,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 
 
 
-			if (player.Faction == FactionType.Mermaid || player.Faction == FactionType.RedFlagged) {
+			if (player.Faction == FactionType.Dwarves || player.Faction == FactionType.Fakirs) {
 
 				bool goldpayment = false;
 				bool freeshovelpayment = false;

@@ -65,7 +65,7 @@ public class CultDataHolder : MonoBehaviour
             {
                 PlacedPriests[i].gameObject.SetActive(true);
                 FieldColor color = game.Players[slot[i].Owner].Homefield;
-                if (game.Players[slot[i].Owner].Faction == FactionType.Djnn || game.Players[slot[i].Owner].Faction == FactionType.AllPriests4CultsAndGainKeyCanConvertKey)
+                if (game.Players[slot[i].Owner].Faction == FactionType.Shapeshifters || game.Players[slot[i].Owner].Faction == FactionType.Riverwalkers)
                     color = game.FirstColorToColorless;
 
                 PlacedPriests[i].sprite = zfMonoBehaviourSingleton<PrefabHolder>._.GetPriestColor(color);

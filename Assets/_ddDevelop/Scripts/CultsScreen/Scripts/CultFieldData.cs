@@ -36,7 +36,7 @@ public class CultFieldData : MonoBehaviour
     {
         MeepleSlots[nextslot].SetActive(true);
         FieldColor color = player.Homefield;
-        if (player.Faction == FactionType.Djnn || player.Faction == FactionType.AllPriests4CultsAndGainKeyCanConvertKey)
+        if (player.Faction == FactionType.Shapeshifters || player.Faction == FactionType.Riverwalkers)
             color = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data.FirstColorToColorless;
 
         MeepleSlots[nextslot].GetComponentInChildren<Image>().sprite = zfMonoBehaviourSingleton<PrefabHolder>._.GetMeepleColor(color);
@@ -47,7 +47,7 @@ public class CultFieldData : MonoBehaviour
     {
         MeepleSlots[nextslot].SetActive(true);
         FieldColor color = player.Homefield;
-        if (player.Faction == FactionType.Djnn || player.Faction == FactionType.AllPriests4CultsAndGainKeyCanConvertKey)
+        if (player.Faction == FactionType.Shapeshifters || player.Faction == FactionType.Riverwalkers)
             color = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data.FirstColorToColorless;
 
         MeepleSlots[nextslot].GetComponentInChildren<Image>().sprite = zfMonoBehaviourSingleton<PrefabHolder>._.GetMeepleColor(color);
