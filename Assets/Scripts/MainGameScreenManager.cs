@@ -131,7 +131,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 					if (f.XCoordinate == 10 && f.YCoordinate == 2)
 						terraformFieldId = f.Id;
 				MapGOManager._.GoToField(terraformFieldId);
-				MessageManager._.DisplayTerraformField(terraformFieldId, FieldColor.BROWN);
+				MessageManager._.DisplayTerraformField(terraformFieldId, FieldColor.Fields);
 				break;
 			case 14:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 17, true, true, 0, "TopRight");

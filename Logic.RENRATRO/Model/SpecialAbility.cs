@@ -5,7 +5,7 @@ namespace garvoVo.Logic.RENRATRO.Model
     [Serializable]
     public enum SpecialAbility
     {
-        // Riverwalkers' unlocked terrains, in FieldColor order (same colour names as FieldColor.C<colour>).
+        // Riverwalkers' unlocked terrains, in FieldColor order (Brown: Fields ... Yellow: Desert).
         CanExtractBrown,
         CanExtractPurple,
         CanExtractBlue,

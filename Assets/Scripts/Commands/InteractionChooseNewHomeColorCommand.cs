@@ -65,7 +65,7 @@ namespace Assets.Scripts.Commands
                 var disabledTitleColors = new List<FieldColor>();
                 foreach (var opponentPlayer in gameData.Data.Players.Values)
                 {
-                    if (player.Id == opponentPlayer.Id || opponentPlayer.Homefield == FieldColor.C8 || opponentPlayer.Homefield == FieldColor.CNONE) continue;
+                    if (player.Id == opponentPlayer.Id || opponentPlayer.Homefield == FieldColor.Colorless || opponentPlayer.Homefield == FieldColor.None) continue;
                     disabledTitleColors.Add(opponentPlayer.Homefield);
                 }
                 disabledTitleColors.Add(gameData.Data.ColorToColorless); 

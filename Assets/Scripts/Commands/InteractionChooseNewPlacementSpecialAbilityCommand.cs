@@ -74,19 +74,19 @@ namespace Assets.Scripts.Commands
                 {
                     switch (ability)
                     {
-                        case SpecialAbility.CanExtractRed: disabledTitleColors.Add(FieldColor.CRed); break; 
+                        case SpecialAbility.CanExtractRed: disabledTitleColors.Add(FieldColor.Wasteland); break; 
                     
-                        case SpecialAbility.CanExtractBrown: disabledTitleColors.Add(FieldColor.CBrown); break;
+                        case SpecialAbility.CanExtractBrown: disabledTitleColors.Add(FieldColor.Fields); break;
 
-                        case SpecialAbility.CanExtractYellow: disabledTitleColors.Add(FieldColor.CYellow); break;
+                        case SpecialAbility.CanExtractYellow: disabledTitleColors.Add(FieldColor.Desert); break;
 
-                        case SpecialAbility.CanExtractGreen: disabledTitleColors.Add(FieldColor.CGreen); break;
+                        case SpecialAbility.CanExtractGreen: disabledTitleColors.Add(FieldColor.Forest); break;
 
-                        case SpecialAbility.CanExtractBlue: disabledTitleColors.Add(FieldColor.CBlue); break;
+                        case SpecialAbility.CanExtractBlue: disabledTitleColors.Add(FieldColor.Lake); break;
 
-                        case SpecialAbility.CanExtractOrange: disabledTitleColors.Add(FieldColor.COrange); break;
+                        case SpecialAbility.CanExtractOrange: disabledTitleColors.Add(FieldColor.Mountain); break;
 
-                        case SpecialAbility.CanExtractPurple: disabledTitleColors.Add(FieldColor.CPurple); break;
+                        case SpecialAbility.CanExtractPurple: disabledTitleColors.Add(FieldColor.Swamp); break;
                     }
 
                 }

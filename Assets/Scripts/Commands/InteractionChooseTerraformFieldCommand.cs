@@ -148,7 +148,7 @@ namespace Assets.Scripts.Commands
 							var field = game.Data.Map.FieldsAsList[fieldid];
 							foreach(int neighborids in field.NeighborIds){
 								var neighbor = game.Data.Map.FieldsAsList[neighborids];
-								if(neighbor.Color != FieldColor.Red && neighbor.Owner == System.Guid.Empty){
+								if(neighbor.Color != FieldColor.River && neighbor.Owner == System.Guid.Empty){
 									if(!fieldslist.Contains(neighbor.Id))
 										fieldslist.Add(neighbor.Id);
 								}

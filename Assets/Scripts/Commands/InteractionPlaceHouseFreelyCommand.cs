@@ -175,15 +175,15 @@ namespace Assets.Scripts.Commands
 				});
 
 				var color = player.Homefield;
-                if (color == FieldColor.IceHex)
+                if (color == FieldColor.Ice)
                 {
                     color = gameData.Data.ColorToIce;
                 }
-                if (color == FieldColor.VolcanoHex)
+                if (color == FieldColor.Volcano)
                 {
                     color = gameData.Data.ColorToVolcano;
                 }
-                if (color == FieldColor.ColorlessHex)
+                if (color == FieldColor.Colorless)
                 {
                     color = gameData.Data.ColorToColorless;
                 }

@@ -80,52 +80,52 @@ public class PlayersManager : zfMonoBehaviourSingleton<PlayersManager>
                 {
                     case(FactionType.ChaosMagicians):
                     case (FactionType.Giants):
-                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.BLUE));
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Wasteland));
                         break;
                     case(FactionType.Witches):
                     case (FactionType.Auren):
-                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.WHITE));
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Forest));
                         break;
                     case (FactionType.Fakirs):
                     case (FactionType.Nomads):
-                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.BLACK));
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Desert));
                         break;
                     case (FactionType.Cultists):
                     case (FactionType.Halflings):
-                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.BROWN));
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Fields));
                         break;
                     case (FactionType.Mermaids):
                     case (FactionType.Swarmlings):
-                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.GREEN));
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Lake));
                         break;
                     case (FactionType.Yetis):
                     case (FactionType.IceMaidens):
                         if(game.FireAndIce)
-                            pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.ICE));
+                            pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Ice));
                         else
                             pair.Value.SetActive(false);
                         break;
                     case (FactionType.Shapeshifters):
                     case (FactionType.Riverwalkers):
                         if (game.FireAndIce)
-                            pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.RIVER));
+                            pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Colorless));
                         else
                             pair.Value.SetActive(false);
                         break;
                     case (FactionType.Acolytes):
                     case (FactionType.Dragonlords):
                         if (game.FireAndIce)
-                            pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.LAVA));
+                            pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Volcano));
                         else
                             pair.Value.SetActive(false);
                         break;
                     case (FactionType.Alchemists):
                     case (FactionType.Darklings):
-                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.RED));
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Swamp));
                         break;
                     case (FactionType.Engineers):
                     case (FactionType.Dwarves):
-                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.GREY));
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Mountain));
                         break;
                 }
             }

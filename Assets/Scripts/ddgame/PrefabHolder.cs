@@ -1344,7 +1344,7 @@ public class PrefabHolder : zfMonoBehaviourSingleton<PrefabHolder>
 		switch(color)
 		{
             case Map.FieldColor.Colorless:
-            case Map.FieldColor.NoField:
+            case Map.FieldColor.None:
                 return Priest_Colorless;
 
             case Map.FieldColor.Desert:
@@ -1389,7 +1389,7 @@ public class PrefabHolder : zfMonoBehaviourSingleton<PrefabHolder>
 		switch(color)
 		{
             case Map.FieldColor.Colorless:
-            case Map.FieldColor.NoField:
+            case Map.FieldColor.None:
                 return Meeple_Colorless;
 
             case Map.FieldColor.Desert:

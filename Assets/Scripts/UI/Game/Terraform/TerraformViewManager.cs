@@ -320,9 +320,9 @@ public class TerraformViewManager : zfMonoBehaviourSingleton<TerraformViewManage
     {
         if (MainGameScreenManager.@_.InTutorial)
         {
-            if (MainGameScreenManager.@_.TutorialStep != 138 || selectedColor != FieldColor.DarkBlue)
+            if (MainGameScreenManager.@_.TutorialStep != 138 || selectedColor != FieldColor.Forest)
             {
-                if (MainGameScreenManager.@_.TutorialStep != 204 || selectedColor != FieldColor.DarkBlue)
+                if (MainGameScreenManager.@_.TutorialStep != 204 || selectedColor != FieldColor.Forest)
                 {
                     if (MainGameScreenManager.@_.TutorialStep != 320 || selectedColor != FieldColor.Desert)
                     {
