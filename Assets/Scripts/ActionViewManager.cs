@@ -126,12 +126,12 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 			}
 			var copy = RENRATROActionBase.CopyAction(action);
 			if (player.SpecialAbilities.Contains (SpecialAbility.ExtraCubeOnMagicAction)) {
-				copy.PaymentDict[RessourceType.GrayCube]--;
+				copy.PaymentDict[RessourceType.ManaRed]--;
 				var precondition = new MinRessourcesPrecondition ();
 				precondition.MinRessources = new Dictionary<RessourceType, int> ();
 				foreach (var ressource in (copy.Preconditions [0] as MinRessourcesPrecondition).MinRessources) {
 					precondition.MinRessources [ressource.Key] = ressource.Value;
-					if (ressource.Key == RessourceType.GrayCube)
+					if (ressource.Key == RessourceType.ManaRed)
 						precondition.MinRessources [ressource.Key]--;
 				}
 				copy.Preconditions [0] = precondition;
@@ -166,10 +166,10 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 			actionButtons [i].interactable = true;
 		}
 		candoAction [7] = true;
-		magicValue3a.text = player.Ressources [(int)RessourceType.GrayCube].ToString ();
+		magicValue3a.text = player.Ressources [(int)RessourceType.ManaRed].ToString ();
 		priestValue.text = player.Ressources [(int)RessourceType.Priest].ToString ();
 		workerValue.text = player.Ressources [(int)RessourceType.Worker].ToString ();
-		goldValue.text = player.Ressources [(int)RessourceType.Gold].ToString ();
+		goldValue.text = player.Ressources [(int)RessourceType.Coin].ToString ();
 		List<EarnRessourceAction> incomes = new List<EarnRessourceAction>();
 		incomes.Add (player.HouseIncomeActions[player.Ressources[(int)RessourceType.HouseCounter]]);
 		incomes.Add (player.TradeHouseIncomeActions[player.Ressources[(int)RessourceType.TradeHouseCounter]]);
@@ -178,8 +178,8 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 		incomes.Add (player.SanctuaryIncomeActions[player.Ressources[(int)RessourceType.SanctuaryCounter]]);
 		incomes.AddRange (player.AdditionalIncomeActions);
 		var inc = ActionController.MergeIncomeActions (game, player, incomes, IncomeSource.All);
-		if (inc.RessourceDict.ContainsKey (RessourceType.Magic))
-			magicIncomeValue.text = inc.RessourceDict [RessourceType.Magic].ToString ();
+		if (inc.RessourceDict.ContainsKey (RessourceType.ManaBlack))
+			magicIncomeValue.text = inc.RessourceDict [RessourceType.ManaBlack].ToString ();
 		else
 			magicIncomeValue.text = "0";
 		if (inc.RessourceDict.ContainsKey (RessourceType.Priest))
@@ -190,8 +190,8 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 			workerIncomeValue.text = inc.RessourceDict [RessourceType.Worker].ToString ();
 		else
 			workerIncomeValue.text = "0";
-		if (inc.RessourceDict.ContainsKey (RessourceType.Gold))
-			goldIncomeValue.text = inc.RessourceDict [RessourceType.Gold].ToString ();
+		if (inc.RessourceDict.ContainsKey (RessourceType.Coin))
+			goldIncomeValue.text = inc.RessourceDict [RessourceType.Coin].ToString ();
 		else
 			goldIncomeValue.text = "0";
 	}

@@ -48,26 +48,26 @@ public class ConfirmViewManager : zfMonoBehaviourSingleton<ConfirmViewManager>
         var player = game.Players[game.CurrentPlayer];
 
         //current stats
-        magicValue3a[0].text = player.Ressources[(int)RessourceType.Level3Magic].ToString();
+        magicValue3a[0].text = player.Ressources[(int)RessourceType.ManaRed].ToString();
         priestValue[0].text = player.Ressources[(int)RessourceType.Priest].ToString();
         workerValue[0].text = player.Ressources[(int)RessourceType.Worker].ToString();
-        goldValue[0].text = player.Ressources[(int)RessourceType.Gold].ToString();
+        goldValue[0].text = player.Ressources[(int)RessourceType.Coin].ToString();
 
         //current income
         var incomeActions = new List<EarnRessourceAction>();
 
-        incomeActions.Add(player.HouseIncomeActions[player.Ressources[(int)RessourceType.House]]);
-        incomeActions.Add(player.TradeHouseIncomeActions[player.Ressources[(int)RessourceType.TradeHouse]]);
-        incomeActions.Add(player.TempleIncomeActions[player.Ressources[(int)RessourceType.Temple]]);
-        incomeActions.Add(player.CastleIncomeActions[player.Ressources[(int)RessourceType.Castle]]);
-        incomeActions.Add(player.SanctuaryIncomeActions[player.Ressources[(int)RessourceType.Sanctuary]]);
+        incomeActions.Add(player.HouseIncomeActions[player.Ressources[(int)RessourceType.HouseCounter]]);
+        incomeActions.Add(player.TradeHouseIncomeActions[player.Ressources[(int)RessourceType.TradeHouseCounter]]);
+        incomeActions.Add(player.TempleIncomeActions[player.Ressources[(int)RessourceType.TempleCounter]]);
+        incomeActions.Add(player.CastleIncomeActions[player.Ressources[(int)RessourceType.CastleCounter]]);
+        incomeActions.Add(player.SanctuaryIncomeActions[player.Ressources[(int)RessourceType.SanctuaryCounter]]);
         incomeActions.AddRange (player.AdditionalIncomeActions);
 
         var income = ActionController.MergeIncomeActions(game, player, incomeActions, IncomeSource.BeginMove);
 
-        if (income.RessourceDict.ContainsKey(RessourceType.Level1Magic))
+        if (income.RessourceDict.ContainsKey(RessourceType.ManaBlack))
         {
-            magicIncomeValue[0].text = income.RessourceDict[RessourceType.Level1Magic].ToString();
+            magicIncomeValue[0].text = income.RessourceDict[RessourceType.ManaBlack].ToString();
         }
         else
         {
@@ -89,9 +89,9 @@ public class ConfirmViewManager : zfMonoBehaviourSingleton<ConfirmViewManager>
         {
             workerIncomeValue[0].text = "0";
         }
-        if (income.RessourceDict.ContainsKey(RessourceType.Gold))
+        if (income.RessourceDict.ContainsKey(RessourceType.Coin))
         {
-            goldIncomeValue[0].text = income.RessourceDict[RessourceType.Gold].ToString();
+            goldIncomeValue[0].text = income.RessourceDict[RessourceType.Coin].ToString();
         }
         else
         {

@@ -126,14 +126,14 @@ namespace Assets.Scripts.Commands
                     {
                         PlayerInfosManager.Instance.UpdateData(PlayerId, PaymentDict, true);
                         var moved = new Dictionary<RessourceType, int>(PaymentDict);
-                        if(moved.ContainsKey(RessourceType.LifeEssence))
+                        if(moved.ContainsKey(RessourceType.ManaBurn))
                         {
-                            if(!moved.ContainsKey(RessourceType.WildMana))
+                            if(!moved.ContainsKey(RessourceType.ManaRed))
                             {
-                                moved[RessourceType.WildMana] = 0;
+                                moved[RessourceType.ManaRed] = 0;
                             }
-                            moved[RessourceType.LifeEssence] /= 2;
-                            moved[RessourceType.WildMana] += moved[RessourceType.LifeEssence];
+                            moved[RessourceType.ManaBurn] /= 2;
+                            moved[RessourceType.ManaRed] += moved[RessourceType.ManaBurn];
                         }
                         foreach(var kvp in moved)
                         {

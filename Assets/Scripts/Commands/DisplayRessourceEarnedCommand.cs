@@ -55,10 +55,10 @@ namespace Assets.Scripts.Commands
                 RoundScrollsManager._.Hide(true);
 
                 if (this.EarnedRessources.Count == 1
-                    && (this.EarnedRessources.ContainsKey(RessourceType.FirbolgCultPosition)
-                        || this.EarnedRessources.ContainsKey(RessourceType.HalflingsCultPosition)
-                        || this.EarnedRessources.ContainsKey(RessourceType.DarklingsCultPosition)
-                        || this.EarnedRessources.ContainsKey(RessourceType.AcolyteCultPosition)))
+                    && (this.EarnedRessources.ContainsKey(RessourceType.Fire)
+                        || this.EarnedRessources.ContainsKey(RessourceType.Water)
+                        || this.EarnedRessources.ContainsKey(RessourceType.Earth)
+                        || this.EarnedRessources.ContainsKey(RessourceType.Air)))
                 {
 
                     CultsManager._.Init(null, string.Empty, 0).Done(() => 

@@ -139,7 +139,7 @@ namespace Assets.Scripts.Commands
                     costDictionary = new Dictionary<RessourceType, int>(player.BuildTradeHouseAction.PaymentDict);
                     if (MapController.GetForeignNeighbors(game, selectedFieldId, true).Count() == 0)
                     {
-                        costDictionary[RessourceType.Gold] += (player.BuildTradeHouseAction as UpgradeBuildingAction).NoNeighborCoinCost;
+                        costDictionary[RessourceType.Coin] += (player.BuildTradeHouseAction as UpgradeBuildingAction).NoNeighborCoinCost;
                     }
                     PreconditionController.CheckRessourceAndPowerCosts(game, player, costDictionary, true);
                     CompleteExecuteInOne(player);

@@ -240,11 +240,11 @@ public class PlayerInfo : MonoBehaviour
 		Game game = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data;
 		List<EarnRessourceAction> incomeActions = new List<EarnRessourceAction>();
 
-		incomeActions.Add(player.HouseIncomeActions[player.Ressources[(int)RessourceType.CurrentHouseLevel]]);
-		incomeActions.Add(player.TradeHouseIncomeActions[player.Ressources[(int)RessourceType.CurrentTradehouseLevel]]);
-		incomeActions.Add(player.TempleIncomeActions[player.Ressources[(int)RessourceType.CurrentTempelLevel]]);
-		incomeActions.Add(player.CastleIncomeActions[player.Ressources[(int)RessourceType.CurrentCastleLevel]]);
-		incomeActions.Add(player.SanctuaryIncomeActions[player.Ressources[(int)RessourceType.CurrentSanctuaryLevel]]);
+		incomeActions.Add(player.HouseIncomeActions[player.Ressources[(int)RessourceType.HouseCounter]]);
+		incomeActions.Add(player.TradeHouseIncomeActions[player.Ressources[(int)RessourceType.TradeHouseCounter]]);
+		incomeActions.Add(player.TempleIncomeActions[player.Ressources[(int)RessourceType.TempleCounter]]);
+		incomeActions.Add(player.CastleIncomeActions[player.Ressources[(int)RessourceType.CastleCounter]]);
+		incomeActions.Add(player.SanctuaryIncomeActions[player.Ressources[(int)RessourceType.SanctuaryCounter]]);
 		incomeActions.AddRange(player.AdditionalIncomeActions);
 		if (player.CurrentRoundScrollIndex > -1 && ((player.HasPassed || game.RoundIndex == -1)))
 		{

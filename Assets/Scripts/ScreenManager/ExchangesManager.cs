@@ -40,12 +40,12 @@ public class ExchangesManager : zfMonoBehaviourSingleton<ExchangesManager> {
 		zfMonoBehaviourSingleton<ScoresManager>._.Hide();
 		zfMonoBehaviourSingleton<PowerActionsManager>._.Hide();
 		Camera.main.GetComponent<BitBenderGames.MobileTouchCamera>().enabled = false;
-		mana1Text.text = currentPlayer.Ressources[(int)RessourceType.MANA1].ToString();
-		mana2Text.text = currentPlayer.Ressources[(int)RessourceType.MANA2].ToString();
-		mana3Text.text = currentPlayer.Ressources[(int)RessourceType.MANA3].ToString();
-		priestText.text = currentPlayer.Ressources[(int)RessourceType.PRIEST].ToString();
-		workerText.text = currentPlayer.Ressources[(int)RessourceType.WORKER].ToString();
-		coinText.text = currentPlayer.Ressources[(int)RessourceType.GOLD].ToString();
+		mana1Text.text = currentPlayer.Ressources[(int)RessourceType.ManaBlack].ToString();
+		mana2Text.text = currentPlayer.Ressources[(int)RessourceType.ManaBlue].ToString();
+		mana3Text.text = currentPlayer.Ressources[(int)RessourceType.ManaRed].ToString();
+		priestText.text = currentPlayer.Ressources[(int)RessourceType.Priest].ToString();
+		workerText.text = currentPlayer.Ressources[(int)RessourceType.Worker].ToString();
+		coinText.text = currentPlayer.Ressources[(int)RessourceType.Coin].ToString();
 		moving = true;
 		shown = true;
 		Game currentGame = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data;
@@ -161,17 +161,17 @@ public class ExchangesManager : zfMonoBehaviourSingleton<ExchangesManager> {
 
 	public Transform GetRessourceTransform(RessourceType ressourceKey) {
 		switch (ressourceKey) {
-			case RessourceType.GOLD:
+			case RessourceType.Coin:
 				return coinText.transform;
-			case RessourceType.WORKER:
+			case RessourceType.Worker:
 				return workerText.transform;
-			case RessourceType.PRIEST:
+			case RessourceType.Priest:
 				return priestText.transform;
-			case RessourceType.MANA1:
+			case RessourceType.ManaBlack:
 				return mana1Text.transform;
-			case RessourceType.MANA2:
+			case RessourceType.ManaBlue:
 				return mana2Text.transform;
-			case RessourceType.MANA3:
+			case RessourceType.ManaRed:
 				return mana3Text.transform;
 		}
 		return coinText.transform;
@@ -183,39 +183,39 @@ public class ExchangesManager : zfMonoBehaviourSingleton<ExchangesManager> {
 		Player player = currentGame.Players[currentGame.CurrentPlayer];
 		foreach (KeyValuePair<RessourceType, int> keyValuePair in earnedRessources) {
 			switch (keyValuePair.Key) {
-				case RessourceType.GOLD:
+				case RessourceType.Coin:
 					Go.to(coinText.transform, zfMonoBehaviourSingleton<ParameterHolder>._.GUIMovementDuration / 6, new GoTweenConfig().scale(new Vector3(1.5f, 1.5f, 1.5f)).onComplete(tween => {
-						coinText.text = player.Ressources[(int)RessourceType.GOLD].ToString();
+						coinText.text = player.Ressources[(int)RessourceType.Coin].ToString();
 						Go.to(coinText.transform, zfMonoBehaviourSingleton<ParameterHolder>._.GUIMovementDuration / 6, new GoTweenConfig().scale(Vector3.one));
 					}));
 					break;
-				case RessourceType.WORKER:
+				case RessourceType.Worker:
 					Go.to(workerText.transform, zfMonoBehaviourSingleton<ParameterHolder>._.GUIMovementDuration / 6, new GoTweenConfig().scale(new Vector3(1.5f, 1.5f, 1.5f)).onComplete(tween => {
-						workerText.text = player.Ressources[(int)RessourceType.WORKER].ToString();
+						workerText.text = player.Ressources[(int)RessourceType.Worker].ToString();
 						Go.to(workerText.transform, zfMonoBehaviourSingleton<ParameterHolder>._.GUIMovementDuration / 6, new GoTweenConfig().scale(Vector3.one));
 					}));
 					break;
-				case RessourceType.PRIEST:
+				case RessourceType.Priest:
 					Go.to(priestText.transform, zfMonoBehaviourSingleton<ParameterHolder>._.GUIMovementDuration / 6, new GoTweenConfig().scale(new Vector3(1.5f, 1.5f, 1.5f)).onComplete(tween => {
-						priestText.text = player.Ressources[(int)RessourceType.PRIEST].ToString();
+						priestText.text = player.Ressources[(int)RessourceType.Priest].ToString();
 						Go.to(priestText.transform, zfMonoBehaviourSingleton<ParameterHolder>._.GUIMovementDuration / 6, new GoTweenConfig().scale(Vector3.one));
 					}));
 					break;
-				case RessourceType.MANA1:
+				case RessourceType.ManaBlack:
 					Go.to(mana1Text.transform, zfMonoBehaviourSingleton<ParameterHolder>._.GUIMovementDuration / 6, new GoTweenConfig().scale(new Vector3(1.5f, 1.5f, 1.5f)).onComplete(tween => {
-						mana1Text.text = player.Ressources[(int)RessourceType.MANA1].ToString();
+						mana1Text.text = player.Ressources[(int)RessourceType.ManaBlack].ToString();
 						Go.to(mana1Text.transform, zfMonoBehaviourSingleton<ParameterHolder>._.GUIMovementDuration / 6, new GoTweenConfig().scale(Vector3.one));
 					}));
 					break;
-				case RessourceType.MANA2:
+				case RessourceType.ManaBlue:
 					Go.to(mana2Text.transform, zfMonoBehaviourSingleton<ParameterHolder>._.GUIMovementDuration / 6, new GoTweenConfig().scale(new Vector3(1.5f, 1.5f, 1.5f)).onComplete(tween => {
-						mana2Text.text = player.Ressources[(int)RessourceType.MANA2].ToString();
+						mana2Text.text = player.Ressources[(int)RessourceType.ManaBlue].ToString();
 						Go.to(mana2Text.transform, zfMonoBehaviourSingleton<ParameterHolder>._.GUIMovementDuration / 6, new GoTweenConfig().scale(Vector3.one));
 					}));
 					break;
-				case RessourceType.MANA3:
+				case RessourceType.ManaRed:
 					Go.to(mana3Text.transform, zfMonoBehaviourSingleton<ParameterHolder>._.GUIMovementDuration / 6, new GoTweenConfig().scale(new Vector3(1.5f, 1.5f, 1.5f)).onComplete(tween => {
-						mana3Text.text = player.Ressources[(int)RessourceType.MANA3].ToString();
+						mana3Text.text = player.Ressources[(int)RessourceType.ManaRed].ToString();
 						Go.to(mana3Text.transform, zfMonoBehaviourSingleton<ParameterHolder>._.GUIMovementDuration / 6, new GoTweenConfig().scale(Vector3.one));
 					}));
 					break;

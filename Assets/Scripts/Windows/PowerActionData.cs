@@ -28,7 +28,7 @@ public class PowerActionData : MonoBehaviour
         var testAction = RENRATROActionBase.CopyAction(action);
         if(currentPlayer != null && currentPlayer.SpecialAbilities.Contains(SpecialAbility.PowerActionDiscount))
         {
-            testAction.PaymentDict[RessourceType.COIN]--;
+            testAction.PaymentDict[RessourceType.ManaRed]--;
             var precondition = new MinRessourcesPrecondition()
             {
                 MinRessources = new Dictionary<RessourceType, int>()
@@ -36,14 +36,14 @@ public class PowerActionData : MonoBehaviour
             foreach(var pair in (testAction.Preconditions[0] as MinRessourcesPrecondition).MinRessources)
             {
                 precondition.MinRessources[pair.Key] = pair.Value;
-                if(pair.Key == RessourceType.COIN)
+                if(pair.Key == RessourceType.ManaRed)
                     precondition.MinRessources[pair.Key] -= 1;
             }
             testAction.Preconditions[0] = precondition;
         }
         if(onlyblock)
         {
-            ((MinRessourcesPrecondition)testAction.Preconditions[0]).MinRessources.Remove(RessourceType.PRIEST);
+            ((MinRessourcesPrecondition)testAction.Preconditions[0]).MinRessources.Remove(RessourceType.Priest);
             ((MinRessourcesPrecondition)testAction.Preconditions[0]).MinRessources.Remove(RessourceType.BONUSCARD);
         }
         if (onlyblock && testAction.Preconditions.Count > 1)

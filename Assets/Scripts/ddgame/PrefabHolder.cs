@@ -1702,23 +1702,23 @@ public class PrefabHolder : zfMonoBehaviourSingleton<PrefabHolder>
                 return RessourceVignette_Worker;
 			case RessourceType.Priest:
                 return RessourceVignette_Priest;
-			case RessourceType.TokenStrongPower1:
+			case RessourceType.ManaBlack:
 			case RessourceType.ManaBlue:
-			case RessourceType.TokenStrongPower2:
+			case RessourceType.ManaRed:
                 return RessourceVignette_Mana;
 			case RessourceType.ManaBurn:
                 return RessourceVignette_ManaBurn;
-			case RessourceType.CultAir:
+			case RessourceType.Air:
                 return RessourceVignette_CultAir;
-			case RessourceType.CultEarth:
+			case RessourceType.Earth:
                 return RessourceVignette_CultEarth;
-			case RessourceType.CultWater:
+			case RessourceType.Water:
                 return RessourceVignette_CultWater;
-			case RessourceType.CultFire:
+			case RessourceType.Fire:
                 return RessourceVignette_CultFire;
-			case RessourceType.Bridge:
+			case RessourceType.BuiltBridges:
                 return RessourceVignette_Bridge;
-			case RessourceType.Key:
+			case RessourceType.PriestKey:
                 return RessourceVignette_Key;
 			case RessourceType.Shovel:
                 return RessourceVignette_Shovel;

@@ -317,9 +317,9 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 			if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref crystalshovel)) {
 				amountNeeded = 2;
 			} 
-			normalShovelPay = player.Ressources [(int)RessourceType.Chest2] + player.Ressources [(int)RessourceType.Chest1] + player.Ressources [(int)RessourceType.Chest3] >= amountNeeded;
+			normalShovelPay = player.Ressources [(int)RessourceType.ManaBlue] + player.Ressources [(int)RessourceType.ManaBlack] + player.Ressources [(int)RessourceType.ManaRed] >= amountNeeded;
 			//house
-			normalHousePay = player.Ressources [(int)RessourceType.Chest2] + player.Ressources [(int)RessourceType.Chest1] + player.Ressources [(int)RessourceType.Chest3] >= 2;
+			normalHousePay = player.Ressources [(int)RessourceType.ManaBlue] + player.Ressources [(int)RessourceType.ManaBlack] + player.Ressources [(int)RessourceType.ManaRed] >= 2;
 			//shovel
 			freeAmount = 0;
 		}
@@ -328,9 +328,9 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 			if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref crystalshovel)) {
 				amountNeeded = 4;
 			} 
-			normalShovelPay = player.Ressources [(int)RessourceType.Cog4] >= amountNeeded || player.Ressources [(int)RessourceType.Cog3] >= amountNeeded || player.Ressources [(int)RessourceType.Cog1] >= amountNeeded || !(player.Ressources [(int)RessourceType.Cog2] < amountNeeded);
+			normalShovelPay = player.Ressources [(int)RessourceType.Air] >= amountNeeded || player.Ressources [(int)RessourceType.Earth] >= amountNeeded || player.Ressources [(int)RessourceType.Fire] >= amountNeeded || !(player.Ressources [(int)RessourceType.Water] < amountNeeded);
 			//house
-			normalHousePay = player.Ressources [(int)RessourceType.Cog4] >= 4 || player.Ressources [(int)RessourceType.Cog3] >= 4 || player.Ressources [(int)RessourceType.Cog1] >= 4 || !(player.Ressources [(int)RessourceType.Cog2] < 4);
+			normalHousePay = player.Ressources [(int)RessourceType.Air] >= 4 || player.Ressources [(int)RessourceType.Earth] >= 4 || player.Ressources [(int)RessourceType.Fire] >= 4 || !(player.Ressources [(int)RessourceType.Water] < 4);
 			//shovel
 			freeAmount = 0;
 		}
@@ -375,24 +375,24 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 				bool goldpayment = false;
 				bool freeshovelpayment = false;
 				Dictionary<RessourceType, int> cost = new Dictionary<RessourceType, int> (player.TeleportCost);
-				if (!cost.ContainsKey (RessourceType.Skullcoin)) {
-					cost [RessourceType.Skullcoin] = 0;
+				if (!cost.ContainsKey (RessourceType.Worker)) {
+					cost [RessourceType.Worker] = 0;
 				}
-				cost [RessourceType.Skullcoin]++;
-				if (!cost.ContainsKey (RessourceType.Gold)) {
-					cost [RessourceType.Gold] = 0;
+				cost [RessourceType.Worker]++;
+				if (!cost.ContainsKey (RessourceType.Coin)) {
+					cost [RessourceType.Coin] = 0;
 				}
-				cost [RessourceType.Gold] += 2;
+				cost [RessourceType.Coin] += 2;
 				
 				if (PreconditionController.CheckRessourceAndPowerCosts (game, player, cost, true)) {
 					goldpayment = true;
 				}
 				cost = new Dictionary<RessourceType, int> (player.TeleportCost);
 				if (freeAmount == 0) {
-					if (!cost.ContainsKey (RessourceType.Skullcoin)) {
-						cost [RessourceType.Skullcoin] = 0;
+					if (!cost.ContainsKey (RessourceType.Worker)) {
+						cost [RessourceType.Worker] = 0;
 					}
-					cost [RessourceType.Skullcoin] += player.ShovelWorkerCost;
+					cost [RessourceType.Worker] += player.ShovelWorkerCost;
 
 				}
 				if (PreconditionController.CheckRessourceAndPowerCosts (game, player, cost, true)) {
@@ -432,7 +432,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 				if (canBuildTradehouse) {
 					var goldneeded = new Dictionary<RessourceType, int> (player.BuildTradeHouseAction.PaymentDict);
 					if (MapController.GetForeignNeighbors (game, field.Id, true).Count == 0) {
-						goldneeded [RessourceType.Gold] += ((garvoVo.Logic.RENRATRO.Model.Actions.UpgradeBuildingAction)player.BuildTradeHouseAction).NoNeighborCoinCost;
+						goldneeded [RessourceType.Coin] += ((garvoVo.Logic.RENRATRO.Model.Actions.UpgradeBuildingAction)player.BuildTradeHouseAction).NoNeighborCoinCost;
 					}
 					if (PreconditionController.CheckRessourceAndPowerCosts (game, player, goldneeded, true)) {
 						MapFields [fieldId].SetFocus (true, onclickAction);
@@ -613,7 +613,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 				selectedBuildingType = BuildingType.TradeHouse;
 				costDictionary = new Dictionary<RessourceType,int>(player.BuildTradeHouseAction.PaymentDict);
 				if (MapController.GetForeignNeighbors (game, fieldId, true).Count == 0) {
-					costDictionary[RessourceType.Gold] += ((garvoVo.Logic.RENRATRO.Model.Actions.UpgradeBuildingAction)player.BuildTradeHouseAction).NoNeighborCoinCost;
+					costDictionary[RessourceType.Coin] += ((garvoVo.Logic.RENRATRO.Model.Actions.UpgradeBuildingAction)player.BuildTradeHouseAction).NoNeighborCoinCost;
 				}
 				//substract ressoruces
 				var pre = new MinRessourcesPrecondition {
@@ -673,7 +673,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 				if (tradepossible) {
 					var goldneeded = new Dictionary<RessourceType, int> (player.BuildTradeHouseAction.PaymentDict);
 					if (MapController.GetForeignNeighbors (game, field.Id, true).Count == 0) {
-						goldneeded [RessourceType.Gold] += ((garvoVo.Logic.RENRATRO.Model.Actions.UpgradeBuildingAction)player.BuildTradeHouseAction).NoNeighborCoinCost;
+						goldneeded [RessourceType.Coin] += ((garvoVo.Logic.RENRATRO.Model.Actions.UpgradeBuildingAction)player.BuildTradeHouseAction).NoNeighborCoinCost;
 					}
 					if (PreconditionController.CheckRessourceAndPowerCosts(game,player,goldneeded, true)){
 						MapFields[fieldId].SetFocus(false, normalUpgrade);
@@ -776,7 +776,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 			}
 			var normalShovelPay = PreconditionController.EvaluateCanAffordShovelPrecondition (new CanAffordShovelOrHousePrecondition{Amount = normalShovelAmount}, game, player);
 			bool reservedColorPay = true;
-			bool normalHousePay = player.Ressources [(int)RessourceType.City] < 8 ? PreconditionController.CheckRessourceAndPowerCosts (game, player, player.BuildHouseAction.PaymentDict, true) : false;
+			bool normalHousePay = player.Ressources [(int)RessourceType.HouseCounter] < 8 ? PreconditionController.CheckRessourceAndPowerCosts (game, player, player.BuildHouseAction.PaymentDict, true) : false;
 
 			bool crystalshovel = false;
 			if (player.Faction == FactionType.Dragonlords) {
@@ -784,18 +784,18 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 				if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref crystalshovel)) {
 					amountNeeded = 2;
 				} 
-				normalShovelPay = player.Ressources [(int)RessourceType.Chest2] + player.Ressources [(int)RessourceType.Chest1] + player.Ressources [(int)RessourceType.Chest3] >= amountNeeded;
+				normalShovelPay = player.Ressources [(int)RessourceType.ManaBlue] + player.Ressources [(int)RessourceType.ManaBlack] + player.Ressources [(int)RessourceType.ManaRed] >= amountNeeded;
 				//house
-				reservedColorPay =  player.Ressources [(int)RessourceType.Chest2] + player.Ressources [(int)RessourceType.Chest1] + player.Ressources [(int)RessourceType.Chest3] >= 2;
+				reservedColorPay =  player.Ressources [(int)RessourceType.ManaBlue] + player.Ressources [(int)RessourceType.ManaBlack] + player.Ressources [(int)RessourceType.ManaRed] >= 2;
 			}
 			if (player.Faction == FactionType.Acolytes) {
 				int amountNeeded = 3;
 				if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref crystalshovel)) {
 					amountNeeded = 4;
 				} 
-				normalShovelPay = player.Ressources [(int)RessourceType.Cog4] >= amountNeeded || player.Ressources [(int)RessourceType.Cog3] >= amountNeeded || player.Ressources [(int)RessourceType.Cog1] >= amountNeeded || !(player.Ressources [(int)RessourceType.Cog2] < amountNeeded);
+				normalShovelPay = player.Ressources [(int)RessourceType.Air] >= amountNeeded || player.Ressources [(int)RessourceType.Earth] >= amountNeeded || player.Ressources [(int)RessourceType.Fire] >= amountNeeded || !(player.Ressources [(int)RessourceType.Water] < amountNeeded);
 				//house
-				reservedColorPay = player.Ressources [(int)RessourceType.Cog4] >= 4 || player.Ressources [(int)RessourceType.Cog3] >= 4 || player.Ressources [(int)RessourceType.Cog1] >= 4 || !(player.Ressources [(int)RessourceType.Cog2] < 4);
+				reservedColorPay = player.Ressources [(int)RessourceType.Air] >= 4 || player.Ressources [(int)RessourceType.Earth] >= 4 || player.Ressources [(int)RessourceType.Fire] >= 4 || !(player.Ressources [(int)RessourceType.Water] < 4);
 			}
 			var freecolor = player.Homefield;
 			if (freecolor == FieldColor.Colorless) {
@@ -850,23 +850,23 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 				bool goldpayment = false;
 				bool freeshovelpayment = false;
 				Dictionary<RessourceType, int> cost = new Dictionary<RessourceType, int> (player.TeleportCost);
-				if (!cost.ContainsKey (RessourceType.Skullcoin)) {
-					cost [RessourceType.Skullcoin] = 0;
+				if (!cost.ContainsKey (RessourceType.Worker)) {
+					cost [RessourceType.Worker] = 0;
 				}
-				cost [RessourceType.Skullcoin]++;
-				if (!cost.ContainsKey (RessourceType.Gold)) {
-					cost [RessourceType.Gold] = 0;
+				cost [RessourceType.Worker]++;
+				if (!cost.ContainsKey (RessourceType.Coin)) {
+					cost [RessourceType.Coin] = 0;
 				}
-				cost [RessourceType.Gold] += 2;
+				cost [RessourceType.Coin] += 2;
 
 				if (PreconditionController.CheckRessourceAndPowerCosts (game, player, cost, true) && normalHousePay){
 					goldpayment = true;
 				}
 				cost = new Dictionary<RessourceType, int> (player.TeleportCost);
-				if (!cost.ContainsKey (RessourceType.Skullcoin)) {
-					cost [RessourceType.Skullcoin] = 0;
+				if (!cost.ContainsKey (RessourceType.Worker)) {
+					cost [RessourceType.Worker] = 0;
 				}
-				cost [RessourceType.Skullcoin] += player.ShovelWorkerCost;
+				cost [RessourceType.Worker] += player.ShovelWorkerCost;
 				if (PreconditionController.CheckRessourceAndPowerCosts (game, player, cost, true)) {
 					freeshovelpayment = true;
 				}

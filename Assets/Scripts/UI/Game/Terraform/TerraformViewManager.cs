@@ -127,25 +127,25 @@ public class TerraformViewManager : zfMonoBehaviourSingleton<TerraformViewManage
 
         }
 
-        magicValue3a[0].text = player.Ressources[(int)RessourceType.Magic3].ToString();
+        magicValue3a[0].text = player.Ressources[(int)RessourceType.ManaRed].ToString();
         priestValue[0].text = player.Ressources[(int)RessourceType.Priest].ToString();
         workerValue[0].text = player.Ressources[(int)RessourceType.Worker].ToString();
-        goldValue[0].text = player.Ressources[(int)RessourceType.Gold].ToString();
+        goldValue[0].text = player.Ressources[(int)RessourceType.Coin].ToString();
 
         var income = new List<EarnRessourceAction>();
 
-        income.Add(player.HouseIncomeActions[player.Ressources[(int)RessourceType.Houselevel]]);
-        income.Add(player.TradeHouseIncomeActions[player.Ressources[(int)RessourceType.TraderHouseLevel]]);
-        income.Add(player.TempleIncomeActions[player.Ressources[(int)RessourceType.TempleLevel]]);
-        income.Add(player.CastleIncomeActions[player.Ressources[(int)RessourceType.CastleLevel]]);
-        income.Add(player.SanctuaryIncomeActions[player.Ressources[(int)RessourceType.SanctuaryLevel]]);
+        income.Add(player.HouseIncomeActions[player.Ressources[(int)RessourceType.HouseCounter]]);
+        income.Add(player.TradeHouseIncomeActions[player.Ressources[(int)RessourceType.TradeHouseCounter]]);
+        income.Add(player.TempleIncomeActions[player.Ressources[(int)RessourceType.TempleCounter]]);
+        income.Add(player.CastleIncomeActions[player.Ressources[(int)RessourceType.CastleCounter]]);
+        income.Add(player.SanctuaryIncomeActions[player.Ressources[(int)RessourceType.SanctuaryCounter]]);
 
         income.AddRange(player.AdditionalIncomeActions);
 
         var i_income = ActionController.MergeIncomeActions(game, player, income, IncomeSource.Turn);
-        if (i_income.RessourceDict.ContainsKey(RessourceType.Magic))
+        if (i_income.RessourceDict.ContainsKey(RessourceType.ManaBlack))
         {
-            magicIncomeValue[0].text = i_income.RessourceDict[RessourceType.Magic].ToString();
+            magicIncomeValue[0].text = i_income.RessourceDict[RessourceType.ManaBlack].ToString();
         }
         else
         {
@@ -166,9 +166,9 @@ public class TerraformViewManager : zfMonoBehaviourSingleton<TerraformViewManage
         {
             workerIncomeValue[0].text = "0";
         }
-        if (i_income.RessourceDict.ContainsKey(RessourceType.Gold))
+        if (i_income.RessourceDict.ContainsKey(RessourceType.Coin))
         {
-            goldIncomeValue[0].text = i_income.RessourceDict[RessourceType.Gold].ToString();
+            goldIncomeValue[0].text = i_income.RessourceDict[RessourceType.Coin].ToString();
         }
         else
         {
@@ -232,25 +232,25 @@ public class TerraformViewManager : zfMonoBehaviourSingleton<TerraformViewManage
 
         }
 
-        magicValue3a[0].text = player.Ressources[(int)RessourceType.Magic3].ToString();
+        magicValue3a[0].text = player.Ressources[(int)RessourceType.ManaRed].ToString();
         priestValue[0].text = player.Ressources[(int)RessourceType.Priest].ToString();
         workerValue[0].text = player.Ressources[(int)RessourceType.Worker].ToString();
-        goldValue[0].text = player.Ressources[(int)RessourceType.Gold].ToString();
+        goldValue[0].text = player.Ressources[(int)RessourceType.Coin].ToString();
 
         var income = new List<EarnRessourceAction>();
 
-        income.Add(player.HouseIncomeActions[player.Ressources[(int)RessourceType.Houselevel]]);
-        income.Add(player.TradeHouseIncomeActions[player.Ressources[(int)RessourceType.TraderHouseLevel]]);
-        income.Add(player.TempleIncomeActions[player.Ressources[(int)RessourceType.TempleLevel]]);
-        income.Add(player.CastleIncomeActions[player.Ressources[(int)RessourceType.CastleLevel]]);
-        income.Add(player.SanctuaryIncomeActions[player.Ressources[(int)RessourceType.SanctuaryLevel]]);
+        income.Add(player.HouseIncomeActions[player.Ressources[(int)RessourceType.HouseCounter]]);
+        income.Add(player.TradeHouseIncomeActions[player.Ressources[(int)RessourceType.TradeHouseCounter]]);
+        income.Add(player.TempleIncomeActions[player.Ressources[(int)RessourceType.TempleCounter]]);
+        income.Add(player.CastleIncomeActions[player.Ressources[(int)RessourceType.CastleCounter]]);
+        income.Add(player.SanctuaryIncomeActions[player.Ressources[(int)RessourceType.SanctuaryCounter]]);
 
         income.AddRange(player.AdditionalIncomeActions);
 
         var i_income = ActionController.MergeIncomeActions(game, player, income, IncomeSource.Turn);
-        if (i_income.RessourceDict.ContainsKey(RessourceType.Magic))
+        if (i_income.RessourceDict.ContainsKey(RessourceType.ManaBlack))
         {
-            magicIncomeValue[0].text = i_income.RessourceDict[RessourceType.Magic].ToString();
+            magicIncomeValue[0].text = i_income.RessourceDict[RessourceType.ManaBlack].ToString();
         }
         else
         {
@@ -272,9 +272,9 @@ public class TerraformViewManager : zfMonoBehaviourSingleton<TerraformViewManage
         {
             workerIncomeValue[0].text = "0";
         }
-        if (i_income.RessourceDict.ContainsKey(RessourceType.Gold))
+        if (i_income.RessourceDict.ContainsKey(RessourceType.Coin))
         {
-            goldIncomeValue[0].text = i_income.RessourceDict[RessourceType.Gold].ToString();
+            goldIncomeValue[0].text = i_income.RessourceDict[RessourceType.Coin].ToString();
         }
         else
         {

@@ -59,7 +59,7 @@ public class CultsManager : zfMonoBehaviourSingleton<CultsManager>
             moving = false;
             def.Resolve();
         });
-        EnableAnimation(RessourceType.Workers);
+        EnableAnimation(RessourceType.Worker);
         scrollRect.verticalNormalizedPosition = 0;
 
         if (data.LocalPlayers.Contains(data.Data.CurrentPlayer))
@@ -119,7 +119,7 @@ public class CultsManager : zfMonoBehaviourSingleton<CultsManager>
             {
                 InitWithAction();
             }
-            else if (!game.Data.RoundDescription.WaitingForEndTurn && game.LocalPlayers.Contains(game.Data.CurrentPlayer) && game.Data.RoundDescription.ActionToComplete == null && game.Data.Players[game.Data.CurrentPlayer].Ressources[(int)RessourceType.ActionPriests] > 0)
+            else if (!game.Data.RoundDescription.WaitingForEndTurn && game.LocalPlayers.Contains(game.Data.CurrentPlayer) && game.Data.RoundDescription.ActionToComplete == null && game.Data.Players[game.Data.CurrentPlayer].Ressources[(int)RessourceType.Priest] > 0)
             {
                 Action<RessourceType> onclickAction = culttype =>
                 {
