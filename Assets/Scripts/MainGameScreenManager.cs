@@ -790,7 +790,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 				MessageManager._.InteractionPlaceHouseFreely(game.CurrentPlayer);
 			} else if (game.GamePhase == GamePhases.EXCHANGE_ROUND_SCROLL) {
 				MessageManager._.InteractionExchangeScroll(game.CurrentPlayer);
-			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.OPTIONAL_ACTION
+			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.Optional
 			           && (game.RoundDescription.CurrentPlayerID == game.CurrentPlayer)) {
 				OptionalAction action = (OptionalAction) game.RoundDescription.ActionToComplete;
 				if (action.LocaString == "Optional_EarnNeighboringMana" && game.Map.FieldsAsList[((EarnNeighboringManaAction)action.Action).TargetField].Owner == game.CurrentPlayer) {
@@ -802,22 +802,22 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 				} else {
 					MessageManager._.InteractionOptional(game.CurrentPlayer, action.LocaString, action.LocaValue);
 				}
-			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.EARN_CHOSEN_CULT) {
+			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.EarnChosenCult) {
 				EarnChosenCultAction action = (EarnChosenCultAction) game.RoundDescription.ActionToComplete;
 				MessageManager._.InteractionEarnChosenCult(game.CurrentPlayer, action.Amount);
-			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.TERRAFORM) {
+			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.Terraform) {
 				TerraformAction action = (TerraformAction) game.RoundDescription.ActionToComplete;
 				if (!action.EndOfRound) {
 					MapController.SetOpenFieldsInRange(game, game.Players[game.CurrentPlayer]);
 				}
 				MessageManager._.InteractionChooseTerraformField(game.CurrentPlayer, action.EndOfRound);
-			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.TERRAFORM_TO_COLOR) {
+			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.TerraformToColor) {
 				TerraformToColorAction action = (TerraformToColorAction) game.RoundDescription.ActionToComplete;
 				if (!action.EndOfRound) {
 					MapController.SetOpenFieldsInRange(game, game.Players[game.CurrentPlayer]);
 				}
 				MessageManager._.InteractionChooseTerraformField(game.CurrentPlayer, action.EndOfRound);
-			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.BUILD_RIVERWALKER_HOUSE) {
+			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.RiverwalkerPlaceHouse) {
 				MessageManager._.InteractionRiverwalkerPlaceHouse(game.CurrentPlayer);
 			} else if (game.RoundDescription.WaitingForEndTurn) {
 				LeftSideConsoleManager._.EnableEndTurn();

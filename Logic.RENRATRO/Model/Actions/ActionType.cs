@@ -5,30 +5,19 @@ namespace garvoVo.Logic.RENRATRO.Model.Actions
     [Serializable]
     public enum ActionType
     {
-        // Listed in value order, so Enum.ToString gives the first name of each value (tests: EnumNameTests).
         Pass,
         Terraform,
-        TERRAFORM = Terraform,
         TerraformToColor,
-        TERRAFORM_TO_COLOR = TerraformToColor,
         PlaceHouse,
         RiverwalkerPlaceHouse,
-        BUILD_RIVERWALKER_HOUSE = RiverwalkerPlaceHouse,
-        RiverWalkerPlaceHouse = RiverwalkerPlaceHouse,
         UpgradeBuilding,
         UpgradeBoat,
         UpgradeShovel,
         PlacePriestForCult,
         SpendPriestForCult,
+        // The pending action is read as an EarnChosenCultAction; the cult board then asks for the cult to advance on.
         EarnChosenCult,
-        EARN_CHOSEN_CULT = EarnChosenCult,
-        // The pending action is read as an EarnChosenCultAction.
-        Choose = EarnChosenCult,
-        // The cult board then asks for the cult to advance on.
-        ChooseRessource = EarnChosenCult,
-        PowerActionSimpleChooseRessource = EarnChosenCult,
         Optional,
-        OPTIONAL_ACTION = Optional,
         PayChosenCult,
         EarnNeighboringMana,
         // Gains RessourceDict: ACT2..ACT4 and the exchanges (an EarnRessourceAction).

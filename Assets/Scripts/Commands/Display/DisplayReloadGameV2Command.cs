@@ -78,7 +78,7 @@ namespace Assets.Scripts.Commands.Display
 					return;
 				}
 				MessageManager._.InteractionOptional (game.RoundDescription.CurrentPlayerID, currentAction.LocaString, currentAction.LocaValue);
-			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.Choose) {
+			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.EarnChosenCult) {
 				var currentAction = game.RoundDescription.ActionToComplete as EarnChosenCultAction;
 				MessageManager._.InteractionEarnChosenCult (game.CurrentPlayer, currentAction.Amount);
 			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.Terraform) {
@@ -93,7 +93,7 @@ namespace Assets.Scripts.Commands.Display
 					MapController.SetOpenFieldsInRange(game, game.Players[game.CurrentPlayer], showDigablesIndicators : false);
 				}
 				MessageManager._.InteractionChooseTerraformField(game.CurrentPlayer, currentAction.EndOfRound);
-			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.RiverWalkerPlaceHouse) {
+			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.RiverwalkerPlaceHouse) {
 				MessageManager._.InteractionRiverwalkerPlaceHouse (game.CurrentPlayer);
 			} else {
 				if (game.RoundDescription.WaitingForEndTurn) {

@@ -113,8 +113,7 @@ public class CultsManager : zfMonoBehaviourSingleton<CultsManager>
         {
             var game = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData();
             if (!zfMonoBehaviourSingleton<LeftSideConsoleManager>._.EndTurnButton.interactable && game.Data.RoundDescription.ActionToComplete != null
-                && (game.Data.RoundDescription.ActionToComplete.Type == ActionType.ChooseRessource ||
-                    game.Data.RoundDescription.ActionToComplete.Type == ActionType.PowerActionSimpleChooseRessource)
+                && game.Data.RoundDescription.ActionToComplete.Type == ActionType.EarnChosenCult
                 && game.LocalPlayers.Contains(game.Data.CurrentPlayer))
             {
                 InitWithAction();
@@ -215,8 +214,8 @@ public class CultsManager : zfMonoBehaviourSingleton<CultsManager>
             return def.Promise();
         }
         var game = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData();
-        if (!hideanim && game.Data.RoundDescription.ActionToComplete != null && (game.Data.RoundDescription.ActionToComplete.Type == ActionType.ChooseRessource ||
-            game.Data.RoundDescription.ActionToComplete.Type == ActionType.PowerActionSimpleChooseRessource) && game.LocalPlayers.Contains(game.Data.CurrentPlayer))
+        if (!hideanim && game.Data.RoundDescription.ActionToComplete != null && game.Data.RoundDescription.ActionToComplete.Type == ActionType.EarnChosenCult
+            && game.LocalPlayers.Contains(game.Data.CurrentPlayer))
         {
             zfMonoBehaviourSingleton<TutorialScreenManager>._.StartCultTabAnimation(false);
         }
