@@ -782,13 +782,13 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 				ScoresManager._.Init(game, true);
 				MainGameScreenManager._.DisplayEndGame();
 				MainGameScreenManager._.MenuTweener.StartTransition("Exit");
-			} else if (game.GamePhase == GamePhases.CHOOSE_FACTION) {
+			} else if (game.GamePhase == GamePhases.ChooseFaction) {
 				MessageManager._.InteractionChooseFaction(game.CurrentPlayer);
-			} else if (game.GamePhase == GamePhases.CHOOSE_VULCAN_COLOR) {
+			} else if (game.GamePhase == GamePhases.ChooseVulcanColor) {
 				MessageManager._.InteractionChooseVulcanColor(game.CurrentPlayer);
-			} else if (game.GamePhase == GamePhases.PLACE_INITIAL_WORKER) {
+			} else if (game.GamePhase == GamePhases.PlaceHouseFreely) {
 				MessageManager._.InteractionPlaceHouseFreely(game.CurrentPlayer);
-			} else if (game.GamePhase == GamePhases.EXCHANGE_ROUND_SCROLL) {
+			} else if (game.GamePhase == GamePhases.ExchangeScroll) {
 				MessageManager._.InteractionExchangeScroll(game.CurrentPlayer);
 			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.Optional
 			           && (game.RoundDescription.CurrentPlayerID == game.CurrentPlayer)) {

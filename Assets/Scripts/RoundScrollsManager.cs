@@ -110,7 +110,7 @@ public class RoundScrollsManager : zfMonoBehaviourSingleton<RoundScrollsManager>
 
     public void Hide(bool removeactions)
     {
-        if (!MainGameScreenManager.Instance.InTutorial && onclickAction != null && GameHolderNew.Instance.GetCurrentGameData().Data.GamePhase == GamePhases.Idle)
+        if (!MainGameScreenManager.Instance.InTutorial && onclickAction != null && GameHolderNew.Instance.GetCurrentGameData().Data.GamePhase == GamePhases.PlayGame)
         {
             onclickAction = null;
             MainGameScreenManager.Instance.RevertToLastStadium();

@@ -40,7 +40,7 @@ namespace Assets.Scripts.Commands
         {
             GameData<Game, Player, Statistics> gameData = GameHolder.Instance.GetCurrentGameData();
 
-            if (gameData.Data.GamePhase == GamePhases.Scoring)
+            if (gameData.Data.GamePhase == GamePhases.ExchangeScroll)
             {
                 MainGameScreenManager.Instance.UpdateHUDInfos();
                 MainGameScreenManager.Instance.LastStadium = new Game(gameData.Data);

@@ -47,7 +47,7 @@ namespace Assets.Scripts.Commands
         {
 
             var gameData = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>.Instance.GetCurrentGameData();
-            if (gameData.Data.GamePhase == GamePhases.Setup)
+            if (gameData.Data.GamePhase == GamePhases.PlaceHouseFreely)
             {
                 if (!(gameData.Data.PlayerGuidsSorted.Last() == gameData.Data.CurrentPlayer && gameData.Data.Players[gameData.Data.CurrentPlayer].Ressources[11] == 1))
                 {
