@@ -336,7 +336,7 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 				if(FeatButton.transform.childCount>0)
 					TrashMan.despawn(FeatButton.transform.GetChild(0).gameObject);
 				foreach (var action in player.AdditionalActions) {
-					if(action.Marker==MarkerType.Feat)
+					if(action.Marker==MarkerType.FactionAction)
 					{
 						FeatButton.gameObject.SetActive(true);
 						var featGo = TrashMan.spawn(zfMonoBehaviourSingleton<PrefabHolder>.Instance.GetFeatSprite(player.Faction));
@@ -352,7 +352,7 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 					MiracleButton.gameObject.SetActive(true);
 					for(int i=0;i<player.AdditionalActions.Count;i++)
 					{
-						if(player.AdditionalActions[i].Marker==MarkerType.Miracle)
+						if(player.AdditionalActions[i].Marker==MarkerType.MiracleAction)
 						{
 							BlockedMiracle.SetActive(player.AdditionalActions[i].Exhausted);
 							MiracleButton.interactable=!player.AdditionalActions[i].Exhausted;
@@ -371,7 +371,7 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 				{
 					for(int i=0;i<player.AdditionalActions.Count;i++)
 					{
-						if(player.AdditionalActions[i].Marker==MarkerType.Scroll)
+						if(player.AdditionalActions[i].Marker==MarkerType.ScrollAction)
 						{
 							BlockedScroll.SetActive(player.AdditionalActions[i].Exhausted);
 							Scroll4Button.interactable=!player.AdditionalActions[i].Exhausted;
@@ -394,7 +394,7 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 	{
 		for(int i=0;i<player.AdditionalActions.Count;i++)
 		{
-			if (player.AdditionalActions [i].Marker == MarkerType.Scroll)
+			if (player.AdditionalActions [i].Marker == MarkerType.ScrollAction)
 			{
 				Scroll7Button.transform.parent.GetComponent<Animator> ().SetBool ("Animating", true);
 				MiracleButton.GetComponent<Animator> ().SetBool ("Animating", false);
@@ -410,7 +410,7 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 	{
 		for(int i=0;i<player.AdditionalActions.Count;i++)
 		{
-			if (player.AdditionalActions [i].Marker == MarkerType.Miracle)
+			if (player.AdditionalActions [i].Marker == MarkerType.MiracleAction)
 			{
 				Scroll7Button.transform.parent.GetComponent<Animator> ().SetBool ("Animating", false);
 				MiracleButton.GetComponent<Animator> ().SetBool ("Animating", true);
@@ -426,7 +426,7 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 	{
 		for(int i=0;i<player.AdditionalActions.Count;i++)
 		{
-			if (player.AdditionalActions [i].Marker == MarkerType.Feat)
+			if (player.AdditionalActions [i].Marker == MarkerType.FactionAction)
 			{
 				if (player.AdditionalActions [i].Exhausted) {
 					Scroll7Button.transform.parent.GetComponent<Animator> ().SetBool ("Animating", false);

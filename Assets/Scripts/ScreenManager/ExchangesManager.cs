@@ -229,7 +229,7 @@ public class ExchangesManager : zfMonoBehaviourSingleton<ExchangesManager> {
 		this.Hide();
 		Player player = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data.Players[zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data.CurrentPlayer];
 		for (int index = 0; index < player.AdditionalActions.Count; index++) {
-			if (player.AdditionalActions[index].Marker == MarkerType.TELEPORT) {
+			if (player.AdditionalActions[index].Marker == MarkerType.FactionAction) {
 				zfMonoBehaviourSingleton<MessageManager>._.RequestSpecialAction(player.Id, index, false);
 				return;
 			}

@@ -7,14 +7,8 @@ namespace garvoVo.Logic.RENRATRO.Model.Actions
     {
         ScrollAction,
         MiracleAction,
-        FactionAction,
-
-        Scroll = ScrollAction,
-        Miracle = MiracleAction,
-        // The faction's own action (button with the faction's feat sprite).
-        Feat = FactionAction,
-        // Mermaids' town connection and the stronghold actions.
-        DiamondD = FactionAction,
-        TELEPORT = FactionAction
+        // The faction's own action (button with the faction's feat sprite), e.g. the Mermaids' town connection and the
+        // stronghold actions.
+        FactionAction
     }
 }

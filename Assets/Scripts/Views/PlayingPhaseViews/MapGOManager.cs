@@ -555,7 +555,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 		if (player.Faction == FactionType.Mermaids) {
 			for (int i = 0; i < player.AdditionalActions.Count; i++) {
 				var action = player.AdditionalActions [i];
-				if (action.Marker == MarkerType.DiamondD) {
+				if (action.Marker == MarkerType.FactionAction) {
 					if (PreconditionController.CheckAllPreconditions (action, game, player)) {
 						var fields = MapController.GetMermaidRiverConnectionFields (game, player, false);
 						Action confirmmermaidAction = delegate {
@@ -695,7 +695,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 				if (player.Faction == FactionType.Witches ||player.Faction == FactionType.Swarmlings || player.Faction == FactionType.Nomads || player.Faction == FactionType.ChaosMagicians || player.Faction == FactionType.Giants || player.Faction == FactionType.Auren) {
 					//check if any free action usable
 					for (int i = 0; i < player.AdditionalActions.Count; i++) {
-						if (player.AdditionalActions [i].Marker == MarkerType.DiamondD) {
+						if (player.AdditionalActions [i].Marker == MarkerType.FactionAction) {
 							if (!player.AdditionalActions [i].Exhausted) {
 								//focus field
 								MapFields [fieldId].SetFocus (false, delegate(int fieldid) {
