@@ -121,11 +121,11 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 		actionButtons [4].interactable = canDo;
 		canDo = false;
 		foreach (var action in game.PowerActions) {
-			if (action.Exhausted && !player.SpecialAbilities.Contains(SpecialAbility.NoExhaustionOnMagicAction)) {
+			if (action.Exhausted && !player.SpecialAbilities.Contains(SpecialAbility.IgnoreExhausted)) {
 				continue;
 			}
 			var copy = RENRATROActionBase.CopyAction(action);
-			if (player.SpecialAbilities.Contains (SpecialAbility.ExtraCubeOnMagicAction)) {
+			if (player.SpecialAbilities.Contains (SpecialAbility.PowerActionDiscount)) {
 				copy.PaymentDict[RessourceType.ManaRed]--;
 				var precondition = new MinRessourcesPrecondition ();
 				precondition.MinRessources = new Dictionary<RessourceType, int> ();

@@ -13,12 +13,9 @@ namespace garvoVo.Logic.RENRATRO.Model
         CanExtractOrange,
         CanExtractRed,
         CanExtractYellow,
-        PowerActionDiscount,
-        IgnoreExhausted,
-
         // Power actions cost one power less.
-        ExtraCubeOnMagicAction = PowerActionDiscount,
+        PowerActionDiscount,
         // Power actions can be taken even when already used.
-        NoExhaustionOnMagicAction = IgnoreExhausted
+        IgnoreExhausted
     }
 }
