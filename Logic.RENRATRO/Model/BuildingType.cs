@@ -11,13 +11,6 @@ namespace garvoVo.Logic.RENRATRO.Model
         Temple,
         Castle,
         Sanctuary,
-        NotAsigned,
-
-        Tradehouse = TradeHouse,
-        // The four upgrades of DisplayUpgradeBuildingCommand.
-        Sawmill = TradeHouse,
-        Smeltery = Temple,
-        Tribe = Castle,
-        IceBank = Sanctuary
+        NotAsigned
     }
 }

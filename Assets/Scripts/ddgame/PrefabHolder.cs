@@ -590,7 +590,7 @@ public class PrefabHolder : zfMonoBehaviourSingleton<PrefabHolder>
 						return Sanctuary_Colorless;
 					case BuildingType.Temple:
 						return Temple_Colorless;
-					case BuildingType.Tradehouse:
+					case BuildingType.TradeHouse:
 						return Tradehouse_Colorless;
 				}
 				break;
@@ -606,7 +606,7 @@ public class PrefabHolder : zfMonoBehaviourSingleton<PrefabHolder>
 						return Sanctuary_Desert;
 					case BuildingType.Temple:
 						return Temple_Desert;
-					case BuildingType.Tradehouse:
+					case BuildingType.TradeHouse:
 						return Tradehouse_Desert;
 				}
 				break;
@@ -622,7 +622,7 @@ public class PrefabHolder : zfMonoBehaviourSingleton<PrefabHolder>
 						return Sanctuary_Field;
 					case BuildingType.Temple:
 						return Temple_Field;
-					case BuildingType.Tradehouse:
+					case BuildingType.TradeHouse:
 						return Tradehouse_Field;
 				}
 				break;
@@ -638,7 +638,7 @@ public class PrefabHolder : zfMonoBehaviourSingleton<PrefabHolder>
 						return Sanctuary_Forest;
 					case BuildingType.Temple:
 						return Temple_Forest;
-					case BuildingType.Tradehouse:
+					case BuildingType.TradeHouse:
 						return Tradehouse_Forest;
 				}
 				break;
@@ -654,7 +654,7 @@ public class PrefabHolder : zfMonoBehaviourSingleton<PrefabHolder>
 						return Sanctuary_Ice;
 					case BuildingType.Temple:
 						return Temple_Ice;
-					case BuildingType.Tradehouse:
+					case BuildingType.TradeHouse:
 						return Tradehouse_Ice;
 				}
 				break;
@@ -670,7 +670,7 @@ public class PrefabHolder : zfMonoBehaviourSingleton<PrefabHolder>
 						return Sanctuary_Lake;
 					case BuildingType.Temple:
 						return Temple_Lake;
-					case BuildingType.Tradehouse:
+					case BuildingType.TradeHouse:
 						return Tradehouse_Lake;
 				}
 				break;
@@ -686,7 +686,7 @@ public class PrefabHolder : zfMonoBehaviourSingleton<PrefabHolder>
 						return Sanctuary_Mountain;
 					case BuildingType.Temple:
 						return Temple_Mountain;
-					case BuildingType.Tradehouse:
+					case BuildingType.TradeHouse:
 						return Tradehouse_Mountain;
 				}
 				break;
@@ -702,7 +702,7 @@ public class PrefabHolder : zfMonoBehaviourSingleton<PrefabHolder>
 						return Sanctuary_Swamp;
 					case BuildingType.Temple:
 						return Temple_Swamp;
-					case BuildingType.Tradehouse:
+					case BuildingType.TradeHouse:
 						return Tradehouse_Swamp;
 				}
 				break;
@@ -718,7 +718,7 @@ public class PrefabHolder : zfMonoBehaviourSingleton<PrefabHolder>
 						return Sanctuary_Volcano;
 					case BuildingType.Temple:
 						return Temple_Volcano;
-					case BuildingType.Tradehouse:
+					case BuildingType.TradeHouse:
 						return Tradehouse_Volcano;
 				}
 				break;
@@ -734,7 +734,7 @@ public class PrefabHolder : zfMonoBehaviourSingleton<PrefabHolder>
 						return Sanctuary_Wasteland;
 					case BuildingType.Temple:
 						return Temple_Wasteland;
-					case BuildingType.Tradehouse:
+					case BuildingType.TradeHouse:
 						return Tradehouse_Wasteland;
 				}
 				break;

@@ -20,7 +20,7 @@ namespace garvoVo.Logic.RENRATRO.Model.Actions
         Terraform,
         HouseLevel,
         TradeHouseLevel,
-        // UpgradeSawmill ... UpgradeIceBank: paired with BuildingType.Sawmill/Smeltery/Tribe/IceBank.
+        // UpgradeSawmill ... UpgradeIceBank: paired with BuildingType.TradeHouse/Temple/Castle/Sanctuary.
         UpgradeSawmill = TradeHouseLevel,
         TempleLevel,
         UpgradeSmeltery = TempleLevel,
