@@ -177,7 +177,7 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 		incomes.Add (player.CastleIncomeActions[player.Ressources[(int)RessourceType.CastleCounter]]);
 		incomes.Add (player.SanctuaryIncomeActions[player.Ressources[(int)RessourceType.SanctuaryCounter]]);
 		incomes.AddRange (player.AdditionalIncomeActions);
-		var inc = ActionController.MergeIncomeActions (game, player, incomes, IncomeSource.All);
+		var inc = ActionController.MergeIncomeActions (game, player, incomes, IncomeSource.Round);
 		if (inc.RessourceDict.ContainsKey (RessourceType.ManaBlack))
 			magicIncomeValue.text = inc.RessourceDict [RessourceType.ManaBlack].ToString ();
 		else

@@ -63,7 +63,7 @@ public class ConfirmViewManager : zfMonoBehaviourSingleton<ConfirmViewManager>
         incomeActions.Add(player.SanctuaryIncomeActions[player.Ressources[(int)RessourceType.SanctuaryCounter]]);
         incomeActions.AddRange (player.AdditionalIncomeActions);
 
-        var income = ActionController.MergeIncomeActions(game, player, incomeActions, IncomeSource.BeginMove);
+        var income = ActionController.MergeIncomeActions(game, player, incomeActions, IncomeSource.Round);
 
         if (income.RessourceDict.ContainsKey(RessourceType.ManaBlack))
         {

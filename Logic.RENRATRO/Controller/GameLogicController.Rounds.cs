@@ -155,7 +155,7 @@ namespace garvoVo.Logic.RENRATRO.Controller
                     mm.DisplayEarnRessourcePerRessource(player.Id, times, cult, new Dictionary<RessourceType, int> { { reward, amount } });
                     if (reward != RessourceType.Shovel)
                     {
-                        IncomeSource source = cult == RessourceType.Priest ? IncomeSource.Round : IncomeSource.RoundPower_Fire + (cult - RessourceType.Fire);
+                        IncomeSource source = cult == RessourceType.Priest ? IncomeSource.Round : IncomeSource.PowerAction1 + (cult - RessourceType.Fire);
                         EarnWithUnlocks(game, player, new Dictionary<RessourceType, int> { { reward, times * amount } }, source, false, mm);
                     }
                 }

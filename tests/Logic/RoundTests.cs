@@ -107,7 +107,7 @@ namespace Tests.Logic
             (game.RoundBonuses[0], game.RoundBonuses[1]) = (4, 5);
             (Res(0)[(int)R.Fire], Res(1)[(int)R.Fire], Res(0)[(int)R.Water], Res(1)[(int)R.Water]) = (9, 3, 4, 7);
             Pass();
-            var reward = Calls.Single(c => c.Name == "RessourceEarned" && (IncomeSource)c.Args[2] == IncomeSource.RoundPower_Fire);
+            var reward = Calls.Single(c => c.Name == "RessourceEarned" && (IncomeSource)c.Args[2] == IncomeSource.PowerAction1);
             Assert.Equal((ids[0], 8), ((Guid)reward.Args[0], ((Dictionary<R, int>)reward.Args[1])[R.ManaBlack]));
             Assert.Equal(("PlayerTurn0", 1), (Asked, game.RoundIndex));
             Pass();

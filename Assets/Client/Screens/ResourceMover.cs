@@ -93,7 +93,7 @@ public class ResourceMover : zfMonoBehaviourSingleton<ResourceMover>
         {
             return prefabs.GetMiracle(s - 20);
         }
-        if (source >= IncomeSource.RoundPower_Fire && source <= IncomeSource.RoundPower_Air)
+        if (source >= IncomeSource.PowerAction1 && source <= IncomeSource.RoundPower_Air)
         {
             return prefabs.GetPowerAction(s - 52);
         }

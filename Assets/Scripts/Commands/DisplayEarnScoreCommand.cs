@@ -72,7 +72,7 @@ namespace Assets.Scripts.Commands
                             {
                                 ResourceMover.Instance.Bank.StartTransition("Exit", () =>
                                 {
-                                    ResourceMover.Instance.CurrentSource = IncomeSource.Main;
+                                    ResourceMover.Instance.CurrentSource = IncomeSource.None;
                                     PlayerInfosManager.Instance.UpdateData(false);
                                     def.Resolve();
                                 });

@@ -62,7 +62,7 @@ namespace Assets.Scripts.Commands
                     {
                         ResourceMover.Instance.Bank.StartTransition("Exit", () =>
                         {
-                            ResourceMover.Instance.CurrentSource = IncomeSource.Main;
+                            ResourceMover.Instance.CurrentSource = IncomeSource.None;
                             PlayerInfosManager.Instance.UpdateData(true);
                             def.Resolve();
                         });
@@ -107,7 +107,7 @@ namespace Assets.Scripts.Commands
                             {
                                 ResourceMover.Instance.Bank.StartTransition("Exit", () =>
                                 {
-                                    ResourceMover.Instance.CurrentSource = IncomeSource.Main;
+                                    ResourceMover.Instance.CurrentSource = IncomeSource.None;
                                     PlayerInfosManager.Instance.UpdateData(true);
                                     def.Resolve();
                                 });
@@ -162,7 +162,7 @@ namespace Assets.Scripts.Commands
                             {
                                 ResourceMover.Instance.Bank.StartTransition("Exit", () =>
                                 {
-                                    ResourceMover.Instance.CurrentSource = IncomeSource.Main;
+                                    ResourceMover.Instance.CurrentSource = IncomeSource.None;
                                     PlayerInfosManager.Instance.UpdateData(true);
                                     def.Resolve();
                                 });

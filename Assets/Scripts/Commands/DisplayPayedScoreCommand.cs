@@ -68,7 +68,7 @@ namespace Assets.Scripts.Commands
                         {
                             ResourceMover.Instance.Bank.StartTransition("Exit", () =>
                             {
-                                ResourceMover.Instance.CurrentSource = IncomeSource.Main;
+                                ResourceMover.Instance.CurrentSource = IncomeSource.None;
                                 PlayerInfosManager.Instance.UpdateData(true);
                                 def.Resolve();
                             });

@@ -126,7 +126,7 @@ namespace Assets.Scripts.Commands
                                                                     "Exit",
                                                                     () =>
                                                                         {
-                                                                            ResourceMover._.CurrentSource = IncomeSource.NoSource;
+                                                                            ResourceMover._.CurrentSource = IncomeSource.None;
                                                                             PlayerInfosManager._.UpdateData(true);
                                                                             def.Resolve();
                                                                         });
@@ -192,7 +192,7 @@ namespace Assets.Scripts.Commands
                                                                     "Exit", 
                                                                     () =>
                                                                         {
-                                                                            ResourceMover._.CurrentSource = IncomeSource.NoSource;
+                                                                            ResourceMover._.CurrentSource = IncomeSource.None;
                                                                             PlayerInfosManager._.UpdateData(true);
                                                                             def.Resolve();
                                                                         });

@@ -40,13 +40,13 @@ namespace Assets.Scripts.Commands
 
 		    switch (BuildingType)
 		    {
-                case BuildingType.TradeHouse: PlayerInfosManager._.GetPlayerInfo(this.PlayerId).ShowSource(IncomeSource.UpgradeSawmill, this.PlayerId);
+                case BuildingType.TradeHouse: PlayerInfosManager._.GetPlayerInfo(this.PlayerId).ShowSource(IncomeSource.TradeHouseLevel, this.PlayerId);
                     break;
-                case BuildingType.Temple: PlayerInfosManager._.GetPlayerInfo(this.PlayerId).ShowSource(IncomeSource.UpgradeSmeltery, this.PlayerId);
+                case BuildingType.Temple: PlayerInfosManager._.GetPlayerInfo(this.PlayerId).ShowSource(IncomeSource.TempleLevel, this.PlayerId);
                     break;
-                case BuildingType.Castle: PlayerInfosManager._.GetPlayerInfo(this.PlayerId).ShowSource(IncomeSource.UpgradeTribe, this.PlayerId);
+                case BuildingType.Castle: PlayerInfosManager._.GetPlayerInfo(this.PlayerId).ShowSource(IncomeSource.CastleLevel, this.PlayerId);
                     break;
-                case BuildingType.Sanctuary: PlayerInfosManager._.GetPlayerInfo(this.PlayerId).ShowSource(IncomeSource.UpgradeIceBank, this.PlayerId);
+                case BuildingType.Sanctuary: PlayerInfosManager._.GetPlayerInfo(this.PlayerId).ShowSource(IncomeSource.SanctuaryLevel, this.PlayerId);
                     break;
 
 		    }

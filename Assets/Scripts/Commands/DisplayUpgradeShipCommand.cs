@@ -29,7 +29,7 @@ namespace Assets.Scripts.Commands
 		
 		private void DoExecute (Promises.Deferred<System.Exception> def)
 		{
-            PlayerInfosManager._.GetPlayerInfo(this.PlayerId).ShowSource(IncomeSource.UpgradeShip, this.PlayerId);
+            PlayerInfosManager._.GetPlayerInfo(this.PlayerId).ShowSource(IncomeSource.BoatLevel, this.PlayerId);
 			GameLogicController.RequestUpgradeShip (GameHolder.Instance.GetCurrentGameData().Data, PlayerId, MessageManager.Instance);
 		    def.Resolve();
 		}

@@ -29,7 +29,7 @@ namespace Assets.Scripts.Commands
 		
 		private void DoExecute (Promises.Deferred<System.Exception> def)
 		{
-		    PlayerInfosManager._.GetPlayerInfo(this.PlayerId).ShowSource(IncomeSource.UpgradeShovel, this.PlayerId);
+		    PlayerInfosManager._.GetPlayerInfo(this.PlayerId).ShowSource(IncomeSource.ShovelLevel, this.PlayerId);
 			GameLogicController.RequestUpgradeShovel (GameHolder.Instance.GetCurrentGameData().Data, PlayerId, MessageManager.Instance);
 		    def.Resolve();
 		}

@@ -706,7 +706,7 @@ public class PlayerInfo : MonoBehaviour
 						case IncomeSource.WorkerPriest:
 							sourceObject = TrashMan.spawn(zfMonoBehaviourSingleton<PrefabHolder>._.PlacePriest);
 							break;
-						case IncomeSource.RoundPower_Fire:
+						case IncomeSource.PowerAction1:
 						case IncomeSource.RoundPower_Water:
 						case IncomeSource.RoundPower_Earth:
 						case IncomeSource.RoundPower_Air:

@@ -5,33 +5,17 @@ namespace garvoVo.Logic.RENRATRO.Model.Actions
     [Serializable]
     public enum IncomeSource
     {
-        // Listed in value order, so .NET keeps this order of the names. With over 32 names, Enum.ToString finds a value by
-        // binary search: each value's own name stands where that search lands among its names (tests: EnumNameTests).
-        // Set after the bank closes: no source shown.
-        NoSource = None,
-        Main = None,
         // 0: default(IncomeSource) is "no source shown".
         None = 0,
-        // Labels of the merged building income in the income previews.
-        Turn = Round,
-        All = Round,
-        BeginMove = Round,
-        Round = 1,
+        Round,
         Terraform,
         HouseLevel,
         TradeHouseLevel,
-        // UpgradeSawmill ... UpgradeIceBank: paired with BuildingType.TradeHouse/Temple/Castle/Sanctuary.
-        UpgradeSawmill = TradeHouseLevel,
         TempleLevel,
-        UpgradeSmeltery = TempleLevel,
         CastleLevel,
-        UpgradeTribe = CastleLevel,
-        UpgradeIceBank = SanctuaryLevel,
-        SanctuaryLevel = 7,
-        UpgradeShovel = ShovelLevel,
-        ShovelLevel = 8,
-        UpgradeShip = BoatLevel,
-        BoatLevel = 9,
+        SanctuaryLevel,
+        ShovelLevel,
+        BoatLevel,
         WorkerPriest,
         GroundGain,
         // PlayerInfo.ShowSource shows exchange (source - 12).
@@ -66,8 +50,7 @@ namespace garvoVo.Logic.RENRATRO.Model.Actions
         Pass,
         // Power action i (0..5) is PowerAction + 1 + i; PlayerInfo.ShowSource shows power action (source - 52).
         PowerAction = 51,
-        // RoundPower_Fire ... RoundPower_Air: shown as power actions 0..3.
-        RoundPower_Fire = PowerAction1,
+        // PowerAction1 ... RoundPower_Air: also a round's reward per cult (Fire ... Air), shown as power actions 0..3.
         PowerAction1 = 52,
         RoundPower_Water = PowerAction1 + 1,
         RoundPower_Earth = PowerAction1 + 2,

@@ -142,7 +142,7 @@ public class TerraformViewManager : zfMonoBehaviourSingleton<TerraformViewManage
 
         income.AddRange(player.AdditionalIncomeActions);
 
-        var i_income = ActionController.MergeIncomeActions(game, player, income, IncomeSource.Turn);
+        var i_income = ActionController.MergeIncomeActions(game, player, income, IncomeSource.Round);
         if (i_income.RessourceDict.ContainsKey(RessourceType.ManaBlack))
         {
             magicIncomeValue[0].text = i_income.RessourceDict[RessourceType.ManaBlack].ToString();
@@ -247,7 +247,7 @@ public class TerraformViewManager : zfMonoBehaviourSingleton<TerraformViewManage
 
         income.AddRange(player.AdditionalIncomeActions);
 
-        var i_income = ActionController.MergeIncomeActions(game, player, income, IncomeSource.Turn);
+        var i_income = ActionController.MergeIncomeActions(game, player, income, IncomeSource.Round);
         if (i_income.RessourceDict.ContainsKey(RessourceType.ManaBlack))
         {
             magicIncomeValue[0].text = i_income.RessourceDict[RessourceType.ManaBlack].ToString();
