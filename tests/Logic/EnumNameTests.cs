@@ -9,7 +9,7 @@ namespace Tests.Logic
 {
     public class EnumNameTests
     {
-        // Every value prints its own name, not one of its aliases (the game log shows these names).
+        // Every value prints its own name (the game log shows these names).
         [Theory]
         [InlineData(typeof(FactionType), "Witches Auren Halflings Cultists Alchemists Darklings Engineers Dwarves Mermaids Swarmlings ChaosMagicians Giants Fakirs Nomads IceMaidens Yetis Acolytes Dragonlords Shapeshifters Riverwalkers None Unknown")]
         [InlineData(typeof(RessourceType), "Coin Worker Priest Fire Water Earth Air ManaBlack ManaBlue ManaRed PriestKey HouseCounter TradeHouseCounter TempleCounter CastleCounter SanctuaryCounter BuiltBridges Shovel PriestsOwned ManaBurn BONUSCARD NUM_RESOURCE_TYPES")]
