@@ -121,17 +121,17 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 		actionButtons [4].interactable = canDo;
 		canDo = false;
 		foreach (var action in game.PowerActions) {
-			if (action.Exhausted && !player.SpecialAbilities.Contains(SpecialAbility.NoExhaustionOnMagicAction)) {
+			if (action.Exhausted && !player.SpecialAbilities.Contains(SpecialAbility.IgnoreExhausted)) {
 				continue;
 			}
 			var copy = RENRATROActionBase.CopyAction(action);
-			if (player.SpecialAbilities.Contains (SpecialAbility.ExtraCubeOnMagicAction)) {
-				copy.PaymentDict[RessourceType.GrayCube]--;
+			if (player.SpecialAbilities.Contains (SpecialAbility.PowerActionDiscount)) {
+				copy.PaymentDict[RessourceType.ManaRed]--;
 				var precondition = new MinRessourcesPrecondition ();
 				precondition.MinRessources = new Dictionary<RessourceType, int> ();
 				foreach (var ressource in (copy.Preconditions [0] as MinRessourcesPrecondition).MinRessources) {
 					precondition.MinRessources [ressource.Key] = ressource.Value;
-					if (ressource.Key == RessourceType.GrayCube)
+					if (ressource.Key == RessourceType.ManaRed)
 						precondition.MinRessources [ressource.Key]--;
 				}
 				copy.Preconditions [0] = precondition;
@@ -166,10 +166,10 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 			actionButtons [i].interactable = true;
 		}
 		candoAction [7] = true;
-		magicValue3a.text = player.Ressources [(int)RessourceType.GrayCube].ToString ();
+		magicValue3a.text = player.Ressources [(int)RessourceType.ManaRed].ToString ();
 		priestValue.text = player.Ressources [(int)RessourceType.Priest].ToString ();
 		workerValue.text = player.Ressources [(int)RessourceType.Worker].ToString ();
-		goldValue.text = player.Ressources [(int)RessourceType.Gold].ToString ();
+		goldValue.text = player.Ressources [(int)RessourceType.Coin].ToString ();
 		List<EarnRessourceAction> incomes = new List<EarnRessourceAction>();
 		incomes.Add (player.HouseIncomeActions[player.Ressources[(int)RessourceType.HouseCounter]]);
 		incomes.Add (player.TradeHouseIncomeActions[player.Ressources[(int)RessourceType.TradeHouseCounter]]);
@@ -177,9 +177,9 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 		incomes.Add (player.CastleIncomeActions[player.Ressources[(int)RessourceType.CastleCounter]]);
 		incomes.Add (player.SanctuaryIncomeActions[player.Ressources[(int)RessourceType.SanctuaryCounter]]);
 		incomes.AddRange (player.AdditionalIncomeActions);
-		var inc = ActionController.MergeIncomeActions (game, player, incomes, IncomeSource.All);
-		if (inc.RessourceDict.ContainsKey (RessourceType.Magic))
-			magicIncomeValue.text = inc.RessourceDict [RessourceType.Magic].ToString ();
+		var inc = ActionController.MergeIncomeActions (game, player, incomes, IncomeSource.Round);
+		if (inc.RessourceDict.ContainsKey (RessourceType.ManaBlack))
+			magicIncomeValue.text = inc.RessourceDict [RessourceType.ManaBlack].ToString ();
 		else
 			magicIncomeValue.text = "0";
 		if (inc.RessourceDict.ContainsKey (RessourceType.Priest))
@@ -190,8 +190,8 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 			workerIncomeValue.text = inc.RessourceDict [RessourceType.Worker].ToString ();
 		else
 			workerIncomeValue.text = "0";
-		if (inc.RessourceDict.ContainsKey (RessourceType.Gold))
-			goldIncomeValue.text = inc.RessourceDict [RessourceType.Gold].ToString ();
+		if (inc.RessourceDict.ContainsKey (RessourceType.Coin))
+			goldIncomeValue.text = inc.RessourceDict [RessourceType.Coin].ToString ();
 		else
 			goldIncomeValue.text = "0";
 	}
@@ -221,7 +221,7 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
                 case 0:
                     actionText.text = I2.Loc.ScriptLocalization.Get("TerraformDescription");
                     var cost = new Dictionary<RessourceType, int>();
-                    if (player.Faction == FactionType.Dwarfs)
+                    if (player.Faction == FactionType.Darklings)
                         cost[RessourceType.Priest] = 1;
                     else
                         cost[RessourceType.Worker] = player.ShovelWorkerCost;
@@ -335,7 +335,7 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 				if(FeatButton.transform.childCount>0)
 					TrashMan.despawn(FeatButton.transform.GetChild(0).gameObject);
 				foreach (var action in player.AdditionalActions) {
-					if(action.Marker==MarkerType.Feat)
+					if(action.Marker==MarkerType.FactionAction)
 					{
 						FeatButton.gameObject.SetActive(true);
 						var featGo = TrashMan.spawn(zfMonoBehaviourSingleton<PrefabHolder>.Instance.GetFeatSprite(player.Faction));
@@ -351,7 +351,7 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 					MiracleButton.gameObject.SetActive(true);
 					for(int i=0;i<player.AdditionalActions.Count;i++)
 					{
-						if(player.AdditionalActions[i].Marker==MarkerType.Miracle)
+						if(player.AdditionalActions[i].Marker==MarkerType.MiracleAction)
 						{
 							BlockedMiracle.SetActive(player.AdditionalActions[i].Exhausted);
 							MiracleButton.interactable=!player.AdditionalActions[i].Exhausted;
@@ -370,7 +370,7 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 				{
 					for(int i=0;i<player.AdditionalActions.Count;i++)
 					{
-						if(player.AdditionalActions[i].Marker==MarkerType.Scroll)
+						if(player.AdditionalActions[i].Marker==MarkerType.ScrollAction)
 						{
 							BlockedScroll.SetActive(player.AdditionalActions[i].Exhausted);
 							Scroll4Button.interactable=!player.AdditionalActions[i].Exhausted;
@@ -393,7 +393,7 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 	{
 		for(int i=0;i<player.AdditionalActions.Count;i++)
 		{
-			if (player.AdditionalActions [i].Marker == MarkerType.Scroll)
+			if (player.AdditionalActions [i].Marker == MarkerType.ScrollAction)
 			{
 				Scroll7Button.transform.parent.GetComponent<Animator> ().SetBool ("Animating", true);
 				MiracleButton.GetComponent<Animator> ().SetBool ("Animating", false);
@@ -409,7 +409,7 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 	{
 		for(int i=0;i<player.AdditionalActions.Count;i++)
 		{
-			if (player.AdditionalActions [i].Marker == MarkerType.Miracle)
+			if (player.AdditionalActions [i].Marker == MarkerType.MiracleAction)
 			{
 				Scroll7Button.transform.parent.GetComponent<Animator> ().SetBool ("Animating", false);
 				MiracleButton.GetComponent<Animator> ().SetBool ("Animating", true);
@@ -425,7 +425,7 @@ public class ActionViewManager : zfMonoBehaviourSingleton<ActionViewManager> {
 	{
 		for(int i=0;i<player.AdditionalActions.Count;i++)
 		{
-			if (player.AdditionalActions [i].Marker == MarkerType.Feat)
+			if (player.AdditionalActions [i].Marker == MarkerType.FactionAction)
 			{
 				if (player.AdditionalActions [i].Exhausted) {
 					Scroll7Button.transform.parent.GetComponent<Animator> ().SetBool ("Animating", false);

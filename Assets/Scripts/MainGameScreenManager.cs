@@ -125,7 +125,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 					if (f.XCoordinate == 10 && f.YCoordinate == 2)
 						terraformFieldId = f.Id;
 				MapGOManager._.GoToField(terraformFieldId);
-				MessageManager._.DisplayTerraformField(terraformFieldId, FieldColor.BROWN);
+				MessageManager._.DisplayTerraformField(terraformFieldId, FieldColor.Fields);
 				break;
 			case 14:
 				TutorialScreenManager.Instance.Show(TutorialStep++, 17, true, true, 0, "TopRight");
@@ -622,13 +622,13 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 			OnlinePowerButton.GetComponent<Button>().interactable = true;
 			OnlinePowerButton.transform.GetChild(0).gameObject.SetActive(true);
 		} else {
-			OnlinePowerButton.GetComponent<Button>().interactable = game.Data.MetaGameInfos.GameType != GameType.LocalGame;
-			OnlinePowerButton.transform.GetChild(0).gameObject.SetActive(game.Data.MetaGameInfos.GameType != GameType.LocalGame);
+			OnlinePowerButton.GetComponent<Button>().interactable = game.Data.MetaGameInfos.GameType != GameType.Local;
+			OnlinePowerButton.transform.GetChild(0).gameObject.SetActive(game.Data.MetaGameInfos.GameType != GameType.Local);
 
 		}
 
-		ChatButton.GetComponent<Button>().interactable = game.Data.MetaGameInfos.GameType != GameType.LocalGame;
-		ChatButton.transform.GetChild(0).gameObject.SetActive(game.Data.MetaGameInfos.GameType != GameType.LocalGame);
+		ChatButton.GetComponent<Button>().interactable = game.Data.MetaGameInfos.GameType != GameType.Local;
+		ChatButton.transform.GetChild(0).gameObject.SetActive(game.Data.MetaGameInfos.GameType != GameType.Local);
 
 		if (!game.IsLocal) {
 			if (game.LocalPlayers.Count > 0) {
@@ -738,15 +738,15 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 				ScoresManager._.Init(game, true);
 				MainGameScreenManager._.DisplayEndGame();
 				MainGameScreenManager._.MenuTweener.StartTransition("Exit");
-			} else if (game.GamePhase == GamePhases.CHOOSE_FACTION) {
+			} else if (game.GamePhase == GamePhases.ChooseFaction) {
 				MessageManager._.InteractionChooseFaction(game.CurrentPlayer);
-			} else if (game.GamePhase == GamePhases.CHOOSE_VULCAN_COLOR) {
+			} else if (game.GamePhase == GamePhases.ChooseVulcanColor) {
 				MessageManager._.InteractionChooseVulcanColor(game.CurrentPlayer);
-			} else if (game.GamePhase == GamePhases.PLACE_INITIAL_WORKER) {
+			} else if (game.GamePhase == GamePhases.PlaceHouseFreely) {
 				MessageManager._.InteractionPlaceHouseFreely(game.CurrentPlayer);
-			} else if (game.GamePhase == GamePhases.EXCHANGE_ROUND_SCROLL) {
+			} else if (game.GamePhase == GamePhases.ExchangeScroll) {
 				MessageManager._.InteractionExchangeScroll(game.CurrentPlayer);
-			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.OPTIONAL_ACTION
+			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.Optional
 			           && (game.RoundDescription.CurrentPlayerID == game.CurrentPlayer)) {
 				OptionalAction action = (OptionalAction) game.RoundDescription.ActionToComplete;
 				if (action.LocaString == "Optional_EarnNeighboringMana" && game.Map.FieldsAsList[((EarnNeighboringManaAction)action.Action).TargetField].Owner == game.CurrentPlayer) {
@@ -758,22 +758,22 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 				} else {
 					MessageManager._.InteractionOptional(game.CurrentPlayer, action.LocaString, action.LocaValue);
 				}
-			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.EARN_CHOSEN_CULT) {
+			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.EarnChosenCult) {
 				EarnChosenCultAction action = (EarnChosenCultAction) game.RoundDescription.ActionToComplete;
 				MessageManager._.InteractionEarnChosenCult(game.CurrentPlayer, action.Amount);
-			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.TERRAFORM) {
+			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.Terraform) {
 				TerraformAction action = (TerraformAction) game.RoundDescription.ActionToComplete;
 				if (!action.EndOfRound) {
 					MapController.SetOpenFieldsInRange(game, game.Players[game.CurrentPlayer]);
 				}
 				MessageManager._.InteractionChooseTerraformField(game.CurrentPlayer, action.EndOfRound);
-			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.TERRAFORM_TO_COLOR) {
+			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.TerraformToColor) {
 				TerraformToColorAction action = (TerraformToColorAction) game.RoundDescription.ActionToComplete;
 				if (!action.EndOfRound) {
 					MapController.SetOpenFieldsInRange(game, game.Players[game.CurrentPlayer]);
 				}
 				MessageManager._.InteractionChooseTerraformField(game.CurrentPlayer, action.EndOfRound);
-			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.BUILD_RIVERWALKER_HOUSE) {
+			} else if (game.RoundDescription.ActionToComplete != null && game.RoundDescription.ActionToComplete.Type == ActionType.RiverwalkerPlaceHouse) {
 				MessageManager._.InteractionRiverwalkerPlaceHouse(game.CurrentPlayer);
 			} else if (game.RoundDescription.WaitingForEndTurn) {
 				LeftSideConsoleManager._.EnableEndTurn();
@@ -863,7 +863,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 		}
 
 		Game game = GameHolder._.GetCurrentGameData().Data;
-		if (game.MetaGameInfos.GameType == GameType.LocalGame) {
+		if (game.MetaGameInfos.GameType == GameType.Local) {
 			string path = Application.persistentDataPath + "/games/";
 			if (File.Exists(path + game.Id + ".gam")) {
 				File.Delete(path + game.Id + ".gam");
@@ -925,7 +925,7 @@ public class MainGameScreenManager : zfMonoBehaviourSingleton<MainGameScreenMana
 		Guid playerid = game.Data.PlayerGuidsSorted[index];
 		Player player = game.Data.Players[playerid];
 		bool isown = game.LocalPlayers.Contains(playerid);
-		if (game.Data.MetaGameInfos.GameType != GameType.LocalGame) {
+		if (game.Data.MetaGameInfos.GameType != GameType.Local) {
 			Guid id = AccountInformationHolder.Instance.Id;
 			ProfileRepo.Instance.Friends(id).Done((Dictionary<Guid, FriendInfo> infos) => {
 				FriendInfo info;

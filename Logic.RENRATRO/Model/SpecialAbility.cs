@@ -5,7 +5,7 @@ namespace garvoVo.Logic.RENRATRO.Model
     [Serializable]
     public enum SpecialAbility
     {
-        // Riverwalkers' unlocked terrains, in FieldColor order (same colour names as FieldColor.C<colour>).
+        // Riverwalkers' unlocked terrains, in FieldColor order (Brown: Fields ... Yellow: Desert).
         CanExtractBrown,
         CanExtractPurple,
         CanExtractBlue,
@@ -13,12 +13,9 @@ namespace garvoVo.Logic.RENRATRO.Model
         CanExtractOrange,
         CanExtractRed,
         CanExtractYellow,
-        PowerActionDiscount,
-        IgnoreExhausted,
-
         // Power actions cost one power less.
-        ExtraCubeOnMagicAction = PowerActionDiscount,
+        PowerActionDiscount,
         // Power actions can be taken even when already used.
-        NoExhaustionOnMagicAction = IgnoreExhausted
+        IgnoreExhausted
     }
 }

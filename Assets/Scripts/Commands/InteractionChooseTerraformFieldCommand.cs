@@ -141,14 +141,14 @@ namespace Assets.Scripts.Commands
 				}
 				else
 				{
-					if(player.Faction == FactionType.Generic){
+					if(player.Faction == FactionType.Nomads){
 						var fieldslist = new List<int>();
 
 						foreach(int fieldid in player.OwnedFields){
 							var field = game.Data.Map.FieldsAsList[fieldid];
 							foreach(int neighborId in field.NeighborIds){
 								var neighbor = game.Data.Map.FieldsAsList[neighborId];
-								if(neighbor.Color != FieldColor.Red && neighbor.Owner == System.Guid.Empty){
+								if(neighbor.Color != FieldColor.River && neighbor.Owner == System.Guid.Empty){
 									if(!fieldslist.Contains(neighbor.Id))
 										fieldslist.Add(neighbor.Id);
 								}
@@ -158,7 +158,7 @@ namespace Assets.Scripts.Commands
 						MapGOManager.Instance.FocusFields(fieldslist, chooseField);
 					}else{
 						var actionToComplete = (TerraformToColorAction)game.Data.RoundDescription.ActionToComplete;
-						if(player.Faction == FactionType.Vulcans && !PreconditionController.EvaluateCanAffordShovelPrecondition(new garvoVo.Logic.RENRATRO.Model.Preconditions.CanAffordShovelOrHousePrecondition(){Amount = Math.Max(0,2 - actionToComplete.FreeShovels)},game.Data,player)){
+						if(player.Faction == FactionType.Giants && !PreconditionController.EvaluateCanAffordShovelPrecondition(new garvoVo.Logic.RENRATRO.Model.Preconditions.CanAffordShovelOrHousePrecondition(){Amount = Math.Max(0,2 - actionToComplete.FreeShovels)},game.Data,player)){
 							MapGOManager.Instance.FocusTerraformableFields(player, chooseField, actionToComplete.FreeShovels, EndOfRound);
 						}else{
 							MapGOManager.Instance.FocusTerraformableFields(player, chooseField, int.MaxValue, EndOfRound);

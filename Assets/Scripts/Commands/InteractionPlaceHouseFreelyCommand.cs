@@ -47,7 +47,7 @@ namespace Assets.Scripts.Commands
         {
 
             var gameData = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>.Instance.GetCurrentGameData();
-            if (gameData.Data.GamePhase == GamePhases.Setup)
+            if (gameData.Data.GamePhase == GamePhases.PlaceHouseFreely)
             {
                 if (!(gameData.Data.PlayerGuidsSorted.Last() == gameData.Data.CurrentPlayer && gameData.Data.Players[gameData.Data.CurrentPlayer].Ressources[(int)RessourceType.HouseCounter] == 1))
                 {
@@ -175,15 +175,15 @@ namespace Assets.Scripts.Commands
 				});
 
 				var color = player.Homefield;
-                if (color == FieldColor.IceHex)
+                if (color == FieldColor.Ice)
                 {
                     color = gameData.Data.ColorToIce;
                 }
-                if (color == FieldColor.VolcanoHex)
+                if (color == FieldColor.Volcano)
                 {
                     color = gameData.Data.ColorToVolcano;
                 }
-                if (color == FieldColor.ColorlessHex)
+                if (color == FieldColor.Colorless)
                 {
                     color = gameData.Data.ColorToColorless;
                 }

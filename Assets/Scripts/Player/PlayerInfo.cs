@@ -240,11 +240,11 @@ public class PlayerInfo : MonoBehaviour
 		Game game = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data;
 		List<EarnRessourceAction> incomeActions = new List<EarnRessourceAction>();
 
-		incomeActions.Add(player.HouseIncomeActions[player.Ressources[(int)RessourceType.CurrentHouseLevel]]);
-		incomeActions.Add(player.TradeHouseIncomeActions[player.Ressources[(int)RessourceType.CurrentTradehouseLevel]]);
-		incomeActions.Add(player.TempleIncomeActions[player.Ressources[(int)RessourceType.CurrentTempelLevel]]);
-		incomeActions.Add(player.CastleIncomeActions[player.Ressources[(int)RessourceType.CurrentCastleLevel]]);
-		incomeActions.Add(player.SanctuaryIncomeActions[player.Ressources[(int)RessourceType.CurrentSanctuaryLevel]]);
+		incomeActions.Add(player.HouseIncomeActions[player.Ressources[(int)RessourceType.HouseCounter]]);
+		incomeActions.Add(player.TradeHouseIncomeActions[player.Ressources[(int)RessourceType.TradeHouseCounter]]);
+		incomeActions.Add(player.TempleIncomeActions[player.Ressources[(int)RessourceType.TempleCounter]]);
+		incomeActions.Add(player.CastleIncomeActions[player.Ressources[(int)RessourceType.CastleCounter]]);
+		incomeActions.Add(player.SanctuaryIncomeActions[player.Ressources[(int)RessourceType.SanctuaryCounter]]);
 		incomeActions.AddRange(player.AdditionalIncomeActions);
 		if (player.CurrentRoundScrollIndex > -1 && ((player.HasPassed || game.RoundIndex == -1)))
 		{
@@ -706,11 +706,11 @@ public class PlayerInfo : MonoBehaviour
 						case IncomeSource.WorkerPriest:
 							sourceObject = TrashMan.spawn(zfMonoBehaviourSingleton<PrefabHolder>._.PlacePriest);
 							break;
-						case IncomeSource.RoundPower_Fire:
+						case IncomeSource.PowerAction1:
 						case IncomeSource.RoundPower_Water:
 						case IncomeSource.RoundPower_Earth:
 						case IncomeSource.RoundPower_Air:
-							sourceObject = TrashMan.spawn(zfMonoBehaviourSingleton<PrefabHolder>._.GetPowerAction(source - IncomeSource.RoundPower_Fire));
+							sourceObject = TrashMan.spawn(zfMonoBehaviourSingleton<PrefabHolder>._.GetPowerAction(source - IncomeSource.PowerAction1));
 						    break;
 					    case IncomeSource.GroundGain:
 					        sourceObject = TrashMan.spawn(zfMonoBehaviourSingleton<PrefabHolder>._.GetFeatPrefab(player.Faction));

@@ -78,54 +78,54 @@ public class PlayersManager : zfMonoBehaviourSingleton<PlayersManager>
             {
                 switch (pair.Key)
                 {
-                    case(FactionType.CHAOS_MAGICIANS):
-                    case (FactionType.GIANTS):
-                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.BLUE));
+                    case(FactionType.ChaosMagicians):
+                    case (FactionType.Giants):
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Wasteland));
                         break;
-                    case(FactionType.WITCHES):
-                    case (FactionType.AUREN):
-                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.WHITE));
+                    case(FactionType.Witches):
+                    case (FactionType.Auren):
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Forest));
                         break;
-                    case (FactionType.FAKIRS):
-                    case (FactionType.NOMADS):
-                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.BLACK));
+                    case (FactionType.Fakirs):
+                    case (FactionType.Nomads):
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Desert));
                         break;
-                    case (FactionType.CULTISTS):
-                    case (FactionType.HALFLINGS):
-                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.BROWN));
+                    case (FactionType.Cultists):
+                    case (FactionType.Halflings):
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Fields));
                         break;
-                    case (FactionType.MERMAIDS):
-                    case (FactionType.SWARMLINGS):
-                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.GREEN));
+                    case (FactionType.Mermaids):
+                    case (FactionType.Swarmlings):
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Lake));
                         break;
-                    case (FactionType.YETIS):
-                    case (FactionType.ICE_MAIDENS):
+                    case (FactionType.Yetis):
+                    case (FactionType.IceMaidens):
                         if(game.FireAndIce)
-                            pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.ICE));
+                            pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Ice));
                         else
                             pair.Value.SetActive(false);
                         break;
-                    case (FactionType.SHAPESHIFTERS):
-                    case (FactionType.RIVERWALKERS):
+                    case (FactionType.Shapeshifters):
+                    case (FactionType.Riverwalkers):
                         if (game.FireAndIce)
-                            pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.RIVER));
+                            pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Colorless));
                         else
                             pair.Value.SetActive(false);
                         break;
-                    case (FactionType.ACOLYTES):
-                    case (FactionType.DRAGONLORDS):
+                    case (FactionType.Acolytes):
+                    case (FactionType.Dragonlords):
                         if (game.FireAndIce)
-                            pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.LAVA));
+                            pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Volcano));
                         else
                             pair.Value.SetActive(false);
                         break;
-                    case (FactionType.ALCHEMISTS):
-                    case (FactionType.DARKLINGS):
-                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.RED));
+                    case (FactionType.Alchemists):
+                    case (FactionType.Darklings):
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Swamp));
                         break;
-                    case (FactionType.ENGINEERS):
-                    case (FactionType.DWARVES):
-                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.GREY));
+                    case (FactionType.Engineers):
+                    case (FactionType.Dwarves):
+                        pair.Value.SetActive(!game.ReservedColors.Contains(FieldColor.Mountain));
                         break;
                 }
             }
@@ -154,68 +154,68 @@ public class PlayersManager : zfMonoBehaviourSingleton<PlayersManager>
         selectedFaction = (FactionType)Enum.Parse(typeof(FactionType), faction);
         switch (selectedFaction)
         {
-            case FactionType.GIANTS:
+            case FactionType.Giants:
                 GiantsCreator.Create(player, false);
                 break;
-            case FactionType.CHAOS_MAGICIANS:
+            case FactionType.ChaosMagicians:
                 ChaosMagiciansCreator.Create(player, false);
                 break;
-            case FactionType.WITCHES:
+            case FactionType.Witches:
                 WitchesCreator.Create(player, false);
                 break;
-            case FactionType.AUREN:
+            case FactionType.Auren:
                 AurenCreator.Create(player, false);
                 break;
-            case FactionType.NOMADS:
+            case FactionType.Nomads:
                 NomadsCreator.Create(player, false);
                 break;
-            case FactionType.FAKIRS:
+            case FactionType.Fakirs:
                 FakirsCreator.Create(player, false);
                 break;
-            case FactionType.HALFLINGS:
+            case FactionType.Halflings:
                 HalflingsCreator.Create(player, false);
                 break;
-            case FactionType.CULTISTS:
+            case FactionType.Cultists:
                 CultistsCreator.Create(player, false);
                 break;
-            case FactionType.SWARMLINGS:
+            case FactionType.Swarmlings:
                 SwarmlingsCreator.Create(player, false);
                 break;
-            case FactionType.MERMAIDS:
+            case FactionType.Mermaids:
                 MermaidsCreator.Create(player, false);
                 break;
-            case FactionType.ICE_MAIDENS:
+            case FactionType.IceMaidens:
                 IceMaidensCreator.Create(player, false);
                 break;
-            case FactionType.YETIS:
+            case FactionType.Yetis:
                 YetisCreator.Create(player, false);
                 break;
-            case FactionType.SHAPESHIFTERS:
+            case FactionType.Shapeshifters:
                 ShapeshiftersCreator.Create(player, false);
                 break;
-            case FactionType.RIVERWALKERS:
+            case FactionType.Riverwalkers:
                 RiverwalkersCreator.Create(player, false);
                 if (zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data.NetworkGameInfos == null || zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data.NetworkGameInfos.Version > 39)
                 {
                     player.Ressources[(int)RessourceType.PriestsOwned] = 1;
                 }
                 break;
-            case FactionType.DRAGONLORDS:
+            case FactionType.Dragonlords:
                 DragonlordsCreator.Create(player, false);
                 break;
-            case FactionType.ACOLYTES:
+            case FactionType.Acolytes:
                 AcolytesCreator.Create(player, false);
                 break;
-            case FactionType.DARKLINGS:
+            case FactionType.Darklings:
                 DarklingsCreator.Create(player, false);
                 break;
-            case FactionType.ALCHEMISTS:
+            case FactionType.Alchemists:
                 AlchemistsCreator.Create(player, false);
                 break;
-            case FactionType.DWARVES:
+            case FactionType.Dwarves:
                 DwarvesCreator.Create(player, false);
                 break;
-            case FactionType.ENGINEERS:
+            case FactionType.Engineers:
                 EngineersCreator.Create(player, false);
                 break;
         }
@@ -232,7 +232,7 @@ public class PlayersManager : zfMonoBehaviourSingleton<PlayersManager>
         if(zfMonoBehaviourSingleton<MainGameScreenManager>._.InTutorial)
         {
             Game game = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData().Data;
-            zfMonoBehaviourSingleton<MessageManager>._.RequestCompleteChooseFaction(FactionType.ENGINEERS, game.PlayerOrder[1]);
+            zfMonoBehaviourSingleton<MessageManager>._.RequestCompleteChooseFaction(FactionType.Engineers, game.PlayerOrder[1]);
         }
     }
 

@@ -5,36 +5,20 @@ namespace garvoVo.Logic.RENRATRO.Model.Actions
     [Serializable]
     public enum IncomeSource
     {
-        // Listed in value order, so .NET keeps this order of the names. With over 32 names, Enum.ToString finds a value by
-        // binary search: each value's own name stands where that search lands among its names (tests: EnumNameTests).
-        // Set after the bank closes: no source shown.
-        NoSource = None,
-        Main = None,
         // 0: default(IncomeSource) is "no source shown".
         None = 0,
-        // Labels of the merged building income in the income previews.
-        Turn = Round,
-        All = Round,
-        BeginMove = Round,
-        Round = 1,
+        Round,
         Terraform,
         HouseLevel,
         TradeHouseLevel,
-        // UpgradeSawmill ... UpgradeIceBank: paired with BuildingType.Sawmill/Smeltery/Tribe/IceBank.
-        UpgradeSawmill = TradeHouseLevel,
         TempleLevel,
-        UpgradeSmeltery = TempleLevel,
         CastleLevel,
-        UpgradeTribe = CastleLevel,
-        UpgradeIceBank = SanctuaryLevel,
-        SanctuaryLevel = 7,
-        UpgradeShovel = ShovelLevel,
-        ShovelLevel = 8,
-        UpgradeShip = BoatLevel,
-        BoatLevel = 9,
+        SanctuaryLevel,
+        ShovelLevel,
+        BoatLevel,
         WorkerPriest,
         GroundGain,
-        // PlayerInfo.ShowSource shows exchange (source - 12).
+        // PlayerInfo.ShowSource shows exchange (source - Exchange_1).
         Exchange_1 = 12,
         Exchange_2,
         Exchange_3,
@@ -43,7 +27,7 @@ namespace garvoVo.Logic.RENRATRO.Model.Actions
         Exchange_6,
         Exchange_7,
         Exchange_8,
-        // PlayerInfo.ShowSource shows favour tile (source - 20).
+        // PlayerInfo.ShowSource shows favour tile (source - Feat_1).
         Feat_1 = 20,
         Feat_2,
         Feat_3,
@@ -64,10 +48,9 @@ namespace garvoVo.Logic.RENRATRO.Model.Actions
         Miracle_Coins_6,
         RoundScroll,
         Pass,
-        // Power action i (0..5) is PowerAction + 1 + i; PlayerInfo.ShowSource shows power action (source - 52).
+        // Power action i (0..5) is PowerAction + 1 + i; PlayerInfo.ShowSource shows power action (source - PowerAction1).
         PowerAction = 51,
-        // RoundPower_Fire ... RoundPower_Air: shown as power actions 0..3.
-        RoundPower_Fire = PowerAction1,
+        // PowerAction1 ... RoundPower_Air: also a round's reward per cult (Fire ... Air), shown as power actions 0..3.
         PowerAction1 = 52,
         RoundPower_Water = PowerAction1 + 1,
         RoundPower_Earth = PowerAction1 + 2,

@@ -187,7 +187,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 					}
 					bridge.ShowCenterPiece (true, game.Players [selectedOwner].Faction);
 				} else {
-					bridge.ShowCenterPiece (false, FactionType.NotAsignedYet);
+					bridge.ShowCenterPiece (false, FactionType.None);
 				}
 				bridgeGo.transform.SetParent (transform);
 			}
@@ -306,31 +306,31 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 		bool normalHousePay = true;
 		bool crystalshovel = false;
 
-		if (player.Faction == FactionType.Blackshrouded) {
+		if (player.Faction == FactionType.Giants) {
 			shovelPrecondition = new CanAffordShovelOrHousePrecondition();
 			//substract the shovel-action
 			shovelPrecondition.Amount = Math.Max(0, 2 - freeAmount);
 			normalShovelPay = PreconditionController.EvaluateCanAffordShovelPrecondition(shovelPrecondition, game,player);
 		}
-		if (player.Faction == FactionType.Crystal) {
+		if (player.Faction == FactionType.Dragonlords) {
 			int amountNeeded = 1;
 			if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref crystalshovel)) {
 				amountNeeded = 2;
 			} 
-			normalShovelPay = player.Ressources [(int)RessourceType.Chest2] + player.Ressources [(int)RessourceType.Chest1] + player.Ressources [(int)RessourceType.Chest3] >= amountNeeded;
+			normalShovelPay = player.Ressources [(int)RessourceType.ManaBlue] + player.Ressources [(int)RessourceType.ManaBlack] + player.Ressources [(int)RessourceType.ManaRed] >= amountNeeded;
 			//house
-			normalHousePay = player.Ressources [(int)RessourceType.Chest2] + player.Ressources [(int)RessourceType.Chest1] + player.Ressources [(int)RessourceType.Chest3] >= 2;
+			normalHousePay = player.Ressources [(int)RessourceType.ManaBlue] + player.Ressources [(int)RessourceType.ManaBlack] + player.Ressources [(int)RessourceType.ManaRed] >= 2;
 			//shovel
 			freeAmount = 0;
 		}
-		if (player.Faction == FactionType.Metalmen) {
+		if (player.Faction == FactionType.Acolytes) {
 			int amountNeeded = 3;
 			if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref crystalshovel)) {
 				amountNeeded = 4;
 			} 
-			normalShovelPay = player.Ressources [(int)RessourceType.Cog4] >= amountNeeded || player.Ressources [(int)RessourceType.Cog3] >= amountNeeded || player.Ressources [(int)RessourceType.Cog1] >= amountNeeded || !(player.Ressources [(int)RessourceType.Cog2] < amountNeeded);
+			normalShovelPay = player.Ressources [(int)RessourceType.Air] >= amountNeeded || player.Ressources [(int)RessourceType.Earth] >= amountNeeded || player.Ressources [(int)RessourceType.Fire] >= amountNeeded || !(player.Ressources [(int)RessourceType.Water] < amountNeeded);
 			//house
-			normalHousePay = player.Ressources [(int)RessourceType.Cog4] >= 4 || player.Ressources [(int)RessourceType.Cog3] >= 4 || player.Ressources [(int)RessourceType.Cog1] >= 4 || !(player.Ressources [(int)RessourceType.Cog2] < 4);
+			normalHousePay = player.Ressources [(int)RessourceType.Air] >= 4 || player.Ressources [(int)RessourceType.Earth] >= 4 || player.Ressources [(int)RessourceType.Fire] >= 4 || !(player.Ressources [(int)RessourceType.Water] < 4);
 			//shovel
 			freeAmount = 0;
 		}
@@ -369,30 +369,30 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 
 
 
-		if (player.Faction == FactionType.Mermaid || player.Faction == FactionType.RedFlagged) {
+		if (player.Faction == FactionType.Dwarves || player.Faction == FactionType.Fakirs) {
 			//add with coinpayment afforded fields
 			if (!endOfRound) {
 				bool goldpayment = false;
 				bool freeshovelpayment = false;
 				Dictionary<RessourceType, int> cost = new Dictionary<RessourceType, int> (player.TeleportCost);
-				if (!cost.ContainsKey (RessourceType.Skullcoin)) {
-					cost [RessourceType.Skullcoin] = 0;
+				if (!cost.ContainsKey (RessourceType.Worker)) {
+					cost [RessourceType.Worker] = 0;
 				}
-				cost [RessourceType.Skullcoin]++;
-				if (!cost.ContainsKey (RessourceType.Gold)) {
-					cost [RessourceType.Gold] = 0;
+				cost [RessourceType.Worker]++;
+				if (!cost.ContainsKey (RessourceType.Coin)) {
+					cost [RessourceType.Coin] = 0;
 				}
-				cost [RessourceType.Gold] += 2;
+				cost [RessourceType.Coin] += 2;
 				
 				if (PreconditionController.CheckRessourceAndPowerCosts (game, player, cost, true)) {
 					goldpayment = true;
 				}
 				cost = new Dictionary<RessourceType, int> (player.TeleportCost);
 				if (freeAmount == 0) {
-					if (!cost.ContainsKey (RessourceType.Skullcoin)) {
-						cost [RessourceType.Skullcoin] = 0;
+					if (!cost.ContainsKey (RessourceType.Worker)) {
+						cost [RessourceType.Worker] = 0;
 					}
-					cost [RessourceType.Skullcoin] += player.ShovelWorkerCost;
+					cost [RessourceType.Worker] += player.ShovelWorkerCost;
 
 				}
 				if (PreconditionController.CheckRessourceAndPowerCosts (game, player, cost, true)) {
@@ -432,7 +432,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 				if (canBuildTradehouse) {
 					var goldneeded = new Dictionary<RessourceType, int> (player.BuildTradeHouseAction.PaymentDict);
 					if (MapController.GetForeignNeighbors (game, field.Id, true).Count == 0) {
-						goldneeded [RessourceType.Gold] += ((garvoVo.Logic.RENRATRO.Model.Actions.UpgradeBuildingAction)player.BuildTradeHouseAction).NoNeighborCoinCost;
+						goldneeded [RessourceType.Coin] += ((garvoVo.Logic.RENRATRO.Model.Actions.UpgradeBuildingAction)player.BuildTradeHouseAction).NoNeighborCoinCost;
 					}
 					if (PreconditionController.CheckRessourceAndPowerCosts (game, player, goldneeded, true)) {
 						MapFields [fieldId].SetFocus (true, onclickAction);
@@ -551,10 +551,10 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 		RemoveAllFocus ();
 		//set all normal shortcuts---------------------------------------------------------------
 		//build Dragon Son
-		if (player.Faction == FactionType.Forester) {
+		if (player.Faction == FactionType.Mermaids) {
 			for (int i = 0; i < player.AdditionalActions.Count; i++) {
 				var action = player.AdditionalActions [i];
-				if (action.Marker == MarkerType.DiamondD) {
+				if (action.Marker == MarkerType.FactionAction) {
 					if (PreconditionController.CheckAllPreconditions (action, game, player)) {
 						var fields = MapController.GetMermaidRiverConnectionFields (game, player, false);
 						Action confirmmermaidAction = delegate {
@@ -612,7 +612,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 				selectedBuildingType = BuildingType.TradeHouse;
 				costDictionary = new Dictionary<RessourceType,int>(player.BuildTradeHouseAction.PaymentDict);
 				if (MapController.GetForeignNeighbors (game, fieldId, true).Count == 0) {
-					costDictionary[RessourceType.Gold] += ((garvoVo.Logic.RENRATRO.Model.Actions.UpgradeBuildingAction)player.BuildTradeHouseAction).NoNeighborCoinCost;
+					costDictionary[RessourceType.Coin] += ((garvoVo.Logic.RENRATRO.Model.Actions.UpgradeBuildingAction)player.BuildTradeHouseAction).NoNeighborCoinCost;
 				}
 				//substract ressoruces
 				var pre = new MinRessourcesPrecondition {
@@ -672,7 +672,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 				if (tradepossible) {
 					var goldneeded = new Dictionary<RessourceType, int> (player.BuildTradeHouseAction.PaymentDict);
 					if (MapController.GetForeignNeighbors (game, field.Id, true).Count == 0) {
-						goldneeded [RessourceType.Gold] += ((garvoVo.Logic.RENRATRO.Model.Actions.UpgradeBuildingAction)player.BuildTradeHouseAction).NoNeighborCoinCost;
+						goldneeded [RessourceType.Coin] += ((garvoVo.Logic.RENRATRO.Model.Actions.UpgradeBuildingAction)player.BuildTradeHouseAction).NoNeighborCoinCost;
 					}
 					if (PreconditionController.CheckRessourceAndPowerCosts(game,player,goldneeded, true)){
 						MapFields[fieldId].SetFocus(false, normalUpgrade);
@@ -691,10 +691,10 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 				}
 				break;
 			case BuildingType.Castle:
-				if (player.Faction == FactionType.BlueFlagged ||player.Faction == FactionType.Rascals || player.Faction == FactionType.Beastwagon || player.Faction == FactionType.Northmen || player.Faction == FactionType.Blackshrouded || player.Faction == FactionType.Eriador) {
+				if (player.Faction == FactionType.Witches ||player.Faction == FactionType.Swarmlings || player.Faction == FactionType.Nomads || player.Faction == FactionType.ChaosMagicians || player.Faction == FactionType.Giants || player.Faction == FactionType.Auren) {
 					//check if any free action usable
 					for (int i = 0; i < player.AdditionalActions.Count; i++) {
-						if (player.AdditionalActions [i].Marker == MarkerType.DiamondD) {
+						if (player.AdditionalActions [i].Marker == MarkerType.FactionAction) {
 							if (!player.AdditionalActions [i].Exhausted) {
 								//focus field
 								MapFields [fieldId].SetFocus (false, delegate(int fieldid) {
@@ -713,7 +713,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 		Action<FieldColor> confirmAction = delegate(FieldColor color) {
 			zfMonoBehaviourSingleton<zfTransitionQueueManager>.Instance.Play ("ExitAllPlayerScreens", () => {
 				zfMonoBehaviourSingleton<MapGOManager>.Instance.GoToOverview ().Done (() => {
-					if (player.Faction == FactionType.Geome) {
+					if (player.Faction == FactionType.Riverwalkers) {
 						InteractionRiverwalkerPlaceHouseCommand.doInOne = true;
 					} else {
 						InteractionChooseTerraformFieldCommand.doInOne = true;
@@ -757,7 +757,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 
 			}));
 		};
-		if (player.Faction == FactionType.Geome) {
+		if (player.Faction == FactionType.Riverwalkers) {
 			//inrange+homecolor
 			var riverwalkerFields = MapController.GetOpenFieldsInRiverwalkerRange (game, player,false);
 			foreach (var fieldId in riverwalkerFields) {
@@ -769,32 +769,32 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 			var fields = new List<int> (player.OpenFieldsInRange);
 
 			int normalShovelAmount = 1;
-			if (player.Faction == FactionType.Blackshrouded) {
+			if (player.Faction == FactionType.Giants) {
 				normalShovelAmount = 2;
 				//free action
 			}
 			var normalShovelPay = PreconditionController.EvaluateCanAffordShovelPrecondition (new CanAffordShovelOrHousePrecondition{Amount = normalShovelAmount}, game, player);
 			bool reservedColorPay = true;
-			bool normalHousePay = player.Ressources [(int)RessourceType.City] < 8 ? PreconditionController.CheckRessourceAndPowerCosts (game, player, player.BuildHouseAction.PaymentDict, true) : false;
+			bool normalHousePay = player.Ressources [(int)RessourceType.HouseCounter] < 8 ? PreconditionController.CheckRessourceAndPowerCosts (game, player, player.BuildHouseAction.PaymentDict, true) : false;
 
 			bool crystalshovel = false;
-			if (player.Faction == FactionType.Crystal) {
+			if (player.Faction == FactionType.Dragonlords) {
 				int amountNeeded = 1;
 				if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref crystalshovel)) {
 					amountNeeded = 2;
 				} 
-				normalShovelPay = player.Ressources [(int)RessourceType.Chest2] + player.Ressources [(int)RessourceType.Chest1] + player.Ressources [(int)RessourceType.Chest3] >= amountNeeded;
+				normalShovelPay = player.Ressources [(int)RessourceType.ManaBlue] + player.Ressources [(int)RessourceType.ManaBlack] + player.Ressources [(int)RessourceType.ManaRed] >= amountNeeded;
 				//house
-				reservedColorPay =  player.Ressources [(int)RessourceType.Chest2] + player.Ressources [(int)RessourceType.Chest1] + player.Ressources [(int)RessourceType.Chest3] >= 2;
+				reservedColorPay =  player.Ressources [(int)RessourceType.ManaBlue] + player.Ressources [(int)RessourceType.ManaBlack] + player.Ressources [(int)RessourceType.ManaRed] >= 2;
 			}
-			if (player.Faction == FactionType.Metalmen) {
+			if (player.Faction == FactionType.Acolytes) {
 				int amountNeeded = 3;
 				if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref crystalshovel)) {
 					amountNeeded = 4;
 				} 
-				normalShovelPay = player.Ressources [(int)RessourceType.Cog4] >= amountNeeded || player.Ressources [(int)RessourceType.Cog3] >= amountNeeded || player.Ressources [(int)RessourceType.Cog1] >= amountNeeded || !(player.Ressources [(int)RessourceType.Cog2] < amountNeeded);
+				normalShovelPay = player.Ressources [(int)RessourceType.Air] >= amountNeeded || player.Ressources [(int)RessourceType.Earth] >= amountNeeded || player.Ressources [(int)RessourceType.Fire] >= amountNeeded || !(player.Ressources [(int)RessourceType.Water] < amountNeeded);
 				//house
-				reservedColorPay = player.Ressources [(int)RessourceType.Cog4] >= 4 || player.Ressources [(int)RessourceType.Cog3] >= 4 || player.Ressources [(int)RessourceType.Cog1] >= 4 || !(player.Ressources [(int)RessourceType.Cog2] < 4);
+				reservedColorPay = player.Ressources [(int)RessourceType.Air] >= 4 || player.Ressources [(int)RessourceType.Earth] >= 4 || player.Ressources [(int)RessourceType.Fire] >= 4 || !(player.Ressources [(int)RessourceType.Water] < 4);
 			}
 			var freecolor = player.Homefield;
 			if (freecolor == FieldColor.Colorless) {
@@ -844,28 +844,28 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 
 
 
-			if (player.Faction == FactionType.Mermaid || player.Faction == FactionType.RedFlagged) {
+			if (player.Faction == FactionType.Dwarves || player.Faction == FactionType.Fakirs) {
 
 				bool goldpayment = false;
 				bool freeshovelpayment = false;
 				Dictionary<RessourceType, int> cost = new Dictionary<RessourceType, int> (player.TeleportCost);
-				if (!cost.ContainsKey (RessourceType.Skullcoin)) {
-					cost [RessourceType.Skullcoin] = 0;
+				if (!cost.ContainsKey (RessourceType.Worker)) {
+					cost [RessourceType.Worker] = 0;
 				}
-				cost [RessourceType.Skullcoin]++;
-				if (!cost.ContainsKey (RessourceType.Gold)) {
-					cost [RessourceType.Gold] = 0;
+				cost [RessourceType.Worker]++;
+				if (!cost.ContainsKey (RessourceType.Coin)) {
+					cost [RessourceType.Coin] = 0;
 				}
-				cost [RessourceType.Gold] += 2;
+				cost [RessourceType.Coin] += 2;
 
 				if (PreconditionController.CheckRessourceAndPowerCosts (game, player, cost, true) && normalHousePay){
 					goldpayment = true;
 				}
 				cost = new Dictionary<RessourceType, int> (player.TeleportCost);
-				if (!cost.ContainsKey (RessourceType.Skullcoin)) {
-					cost [RessourceType.Skullcoin] = 0;
+				if (!cost.ContainsKey (RessourceType.Worker)) {
+					cost [RessourceType.Worker] = 0;
 				}
-				cost [RessourceType.Skullcoin] += player.ShovelWorkerCost;
+				cost [RessourceType.Worker] += player.ShovelWorkerCost;
 				if (PreconditionController.CheckRessourceAndPowerCosts (game, player, cost, true)) {
 					freeshovelpayment = true;
 				}

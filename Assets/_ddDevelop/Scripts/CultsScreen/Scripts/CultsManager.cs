@@ -59,7 +59,7 @@ public class CultsManager : zfMonoBehaviourSingleton<CultsManager>
             moving = false;
             def.Resolve();
         });
-        EnableAnimation(RessourceType.Workers);
+        EnableAnimation(RessourceType.Worker);
         scrollRect.verticalNormalizedPosition = 0;
 
         if (data.LocalPlayers.Contains(data.Data.CurrentPlayer))
@@ -113,13 +113,12 @@ public class CultsManager : zfMonoBehaviourSingleton<CultsManager>
         {
             var game = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData();
             if (!zfMonoBehaviourSingleton<LeftSideConsoleManager>._.EndTurnButton.interactable && game.Data.RoundDescription.ActionToComplete != null
-                && (game.Data.RoundDescription.ActionToComplete.Type == ActionType.ChooseRessource ||
-                    game.Data.RoundDescription.ActionToComplete.Type == ActionType.PowerActionSimpleChooseRessource)
+                && game.Data.RoundDescription.ActionToComplete.Type == ActionType.EarnChosenCult
                 && game.LocalPlayers.Contains(game.Data.CurrentPlayer))
             {
                 InitWithAction();
             }
-            else if (!game.Data.RoundDescription.WaitingForEndTurn && game.LocalPlayers.Contains(game.Data.CurrentPlayer) && game.Data.RoundDescription.ActionToComplete == null && game.Data.Players[game.Data.CurrentPlayer].Ressources[(int)RessourceType.ActionPriests] > 0)
+            else if (!game.Data.RoundDescription.WaitingForEndTurn && game.LocalPlayers.Contains(game.Data.CurrentPlayer) && game.Data.RoundDescription.ActionToComplete == null && game.Data.Players[game.Data.CurrentPlayer].Ressources[(int)RessourceType.Priest] > 0)
             {
                 Action<RessourceType> onclickAction = culttype =>
                 {
@@ -215,8 +214,8 @@ public class CultsManager : zfMonoBehaviourSingleton<CultsManager>
             return def.Promise();
         }
         var game = zfMonoBehaviourSingleton<GameHolderBase<Game, Player, Statistics>>._.GetCurrentGameData();
-        if (!confirmed && game.Data.RoundDescription.ActionToComplete != null && (game.Data.RoundDescription.ActionToComplete.Type == ActionType.ChooseRessource ||
-            game.Data.RoundDescription.ActionToComplete.Type == ActionType.PowerActionSimpleChooseRessource) && game.LocalPlayers.Contains(game.Data.CurrentPlayer))
+        if (!confirmed && game.Data.RoundDescription.ActionToComplete != null && game.Data.RoundDescription.ActionToComplete.Type == ActionType.EarnChosenCult
+            && game.LocalPlayers.Contains(game.Data.CurrentPlayer))
         {
             zfMonoBehaviourSingleton<TutorialScreenManager>._.StartCultTabAnimation(false);
         }
