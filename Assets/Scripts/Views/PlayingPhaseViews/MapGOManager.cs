@@ -304,7 +304,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 		shovelPrecondition.Amount = 1;
 		bool normalShovelPay = PreconditionController.EvaluateCanAffordShovelPrecondition (shovelPrecondition, game, player);
 		bool normalHousePay = true;
-		bool crystalshovel = false;
+		bool reservedColorInReach = false;
 
 		if (player.Faction == FactionType.Giants) {
 			shovelPrecondition = new CanAffordShovelOrHousePrecondition();
@@ -314,7 +314,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 		}
 		if (player.Faction == FactionType.Dragonlords) {
 			int amountNeeded = 1;
-			if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref crystalshovel)) {
+			if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref reservedColorInReach)) {
 				amountNeeded = 2;
 			} 
 			normalShovelPay = player.Ressources [(int)RessourceType.ManaBlue] + player.Ressources [(int)RessourceType.ManaBlack] + player.Ressources [(int)RessourceType.ManaRed] >= amountNeeded;
@@ -325,7 +325,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 		}
 		if (player.Faction == FactionType.Acolytes) {
 			int amountNeeded = 3;
-			if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref crystalshovel)) {
+			if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref reservedColorInReach)) {
 				amountNeeded = 4;
 			} 
 			normalShovelPay = player.Ressources [(int)RessourceType.Air] >= amountNeeded || player.Ressources [(int)RessourceType.Earth] >= amountNeeded || player.Ressources [(int)RessourceType.Fire] >= amountNeeded || !(player.Ressources [(int)RessourceType.Water] < amountNeeded);
@@ -777,10 +777,10 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 			bool reservedColorPay = true;
 			bool normalHousePay = player.Ressources [(int)RessourceType.HouseCounter] < 8 ? PreconditionController.CheckRessourceAndPowerCosts (game, player, player.BuildHouseAction.PaymentDict, true) : false;
 
-			bool crystalshovel = false;
+			bool reservedColorInReach = false;
 			if (player.Faction == FactionType.Dragonlords) {
 				int amountNeeded = 1;
-				if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref crystalshovel)) {
+				if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref reservedColorInReach)) {
 					amountNeeded = 2;
 				} 
 				normalShovelPay = player.Ressources [(int)RessourceType.ManaBlue] + player.Ressources [(int)RessourceType.ManaBlack] + player.Ressources [(int)RessourceType.ManaRed] >= amountNeeded;
@@ -789,7 +789,7 @@ public class MapGOManager : zfMonoBehaviourSingleton<MapGOManager> {
 			}
 			if (player.Faction == FactionType.Acolytes) {
 				int amountNeeded = 3;
-				if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref crystalshovel)) {
+				if (!MapController.HasNeighboringFieldOfFreeColor (game, player, ref reservedColorInReach)) {
 					amountNeeded = 4;
 				} 
 				normalShovelPay = player.Ressources [(int)RessourceType.Air] >= amountNeeded || player.Ressources [(int)RessourceType.Earth] >= amountNeeded || player.Ressources [(int)RessourceType.Fire] >= amountNeeded || !(player.Ressources [(int)RessourceType.Water] < amountNeeded);
