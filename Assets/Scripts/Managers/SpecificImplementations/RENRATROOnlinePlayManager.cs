@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using garvoVo.Logic.RENRATRO.Model;
 using garvoVo.Logic.RENRATRO.Model.Map;
 using Assets.Scripts.Shared;
-using Assets.Scripts.RENRATROHubsOld;
 using Assets.Scripts.RENRATROHubs;
 using Assets.Scripts.RENRATROSpecific;
 using Assets._GarvoVoLibs.Net;
@@ -12,10 +11,6 @@ using Assets.Scripts.RENRATROControls;
 using Assets.Scripts.RENRATROScreens;
 using garvoVo.Logic.RENRATRO.EmbeddedMaps;
 using garvoVo.Logic.RENRATRO.Controller;
-using garvoVo.Logic.RENRATRO.View;
-using garvoVo.Logic.RENRATRO.Model.MetaData;
-using garvoVo.Logic.Base.Messaging;
-using garvoVo.Logic.RENRATRO.Messaging.ClientSignals;
 using garvoVo.BaseLogic.BaseModel;
 using garvoVo.BaseLogic.garvoVoMessaging;
 using garvoVo.BaseLogic.garvoVoMessaging.Signals.Games;
@@ -23,8 +18,6 @@ using garvoVo.BaseLogic.TurnSteps;
 using garvoVo.BaseLogic.garvoVoMessaging.Signals.Chat;
 using garvoVo.BaseLogic.Profile;
 using garvoVo.BaseLogic.garvoVoMessaging.Signals;
-using garvoVo.Logic.Base.Controller;
-using Assets._GarvoVoLibs.Java;
 using I2.Loc;
 
 public class RENRATROOnlinePlayManager : OnlinePlayManagerBase<Game, Player, Statistics>

@@ -1,6 +1,5 @@
 using garvoVo.Logic.RENRATRO.Model;
 using Assets.Scripts.RENRATROControls;
-using Assets._GarvoVoLibs.Java;
 using garvoVo.BaseLogic.garvoVoMessaging.Signals;
 using garvoVo.BaseLogic.garvoVoMessaging.Signals.Statistics;
 
